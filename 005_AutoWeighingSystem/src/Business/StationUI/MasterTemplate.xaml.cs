@@ -1,0 +1,43 @@
+using System.Timers;
+using System.Windows;
+using System.Windows.Controls;
+using AutoWeighingSystem.AutoScaleService;
+using AutoWeighingSystem.FrmManualForm;
+using AutoWeighingSystem.Lib;
+using AutoWeighingSystem.Service;
+using Model;
+using Lib.Bll.StationBll;
+
+namespace AutoWeighingSystem.Business.StationUI
+{
+    /// <summary>
+    /// masterTemplate.xaml 的交互逻辑
+    /// </summary>
+    public partial class MasterTemplate : UserControl
+    {
+        public MasterTemplate()
+        {
+            // InitializeComponent loads the XAML and attaches the SizeChanged, Unloaded and Click
+            // handlers; LayoutBody, btnStart and btnManual stay null until it has run.
+            InitializeComponent();
+        }
+
+        private void UserControl_Unloaded(object sender, RoutedEventArgs e)
+        {
+
+        }
+        private void UserControl_SizeChanged(object sender, SizeChangedEventArgs e)
+        {
+
+        }
+        
+        private void btnStart_Click(object sender, RoutedEventArgs e)
+        {
+            
+        }
+        private void btnManual_Click(object sender, RoutedEventArgs e)
+        {
+
+        }
+    }
+}

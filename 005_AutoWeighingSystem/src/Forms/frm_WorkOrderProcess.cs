@@ -1,0 +1,67 @@
+using System;
+using System.Data;
+using System.Windows.Forms;
+
+namespace AutoWeighingSystem.Forms
+{
+    public partial class frm_WorkOrderProcess : AutoWeighingSystem.Forms.frmTemplates.FrmTemp1
+    {
+        string WorkOrderNo = string.Empty;
+        public frm_WorkOrderProcess(string _WorkOrderNo)
+        {
+            WorkOrderNo = _WorkOrderNo;
+            InitializeComponent();
+        }
+
+        private void frm_WorkOrderProcess_Load(object sender, EventArgs e)
+        {
+            try
+            {
+                // Tabs are hidden by clearing Parent. Only a high-mixer setup without automatic
+                // control keeps the high and low tabs; every other setup keeps the general tab.
+                if (!Common.Mtd.UseAutomaticControl && Common.Mtd.UseHighMixerControl)//仅只有单高混
+                {
+                    tabProcess.Parent = null;
+                }
+                else
+                {
+                    tabHProcess.Parent = null;
+                    tabLProcess.Parent = null;
+                }
+                AutoScale.BLL.AWS.B_Formula Balance = new AutoScale.BLL.AWS.B_Formula();
+                if (!Common.Mtd.UseHighMixerControl)
+                {
+                    // An empty type argument loads the general steps, while "HM" and "LM" load the
+                    // high- and low-mixer steps.
+                    DataTable fromula = Balance.GetProcessEntryByFormula(WorkOrderNo,"");
+                    // Only designer columns show, matched by DataPropertyName; unmatched fields
+                    // stay hidden.
+                    dgvProcessEntry.AutoGenerateColumns = false;
+                    dgvProcessEntry.DataSource = fromula;
+                }
+                else
+                {
+                    DataTable fromula = Balance.GetProcessEntryByFormula(WorkOrderNo, "HM");
+                    dgvHMProcessEntry.AutoGenerateColumns = false;
+                    dgvHMProcessEntry.DataSource = fromula;
+                    if (Common.Mtd.UseLowMixerControl)
+                    {
+                        fromula = Balance.GetProcessEntryByFormula(WorkOrderNo, "LM");
+                        dgvLMProcessEntry.AutoGenerateColumns = false;
+                        dgvLMProcessEntry.DataSource = fromula;
+                    }
+                    else
+                        tabLProcess.Parent = null;
+                        
+                }
+                SetDecimalDigit(this);
+            }
+            catch (Exception q)
+            {
+                MessageBox.Show(q.Message);
+                // Lets the caller see that loading failed.
+                this.DialogResult = DialogResult.Cancel;
+            }
+        }
+    }
+}
