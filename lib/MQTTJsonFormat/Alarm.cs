@@ -1,0 +1,10 @@
+namespace MQTTJsonFormat
+{
+    /// <summary>
+    /// 报警（主题 Alarm）
+    /// </summary>
+    public class Alarm
+    {
+        public string ErrorMassage { get; set; }
+    }
+}
