@@ -1,5 +1,5 @@
 using DriverServiceEx;
-using DriverServiceEx.Device;
+using DriverObject;
 using DriverServiceEx.Handshake;
 using System;
 using System.Collections.Generic;

@@ -1,0 +1,90 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DriverObject;
+using DriverServiceEx.Handshake;
+using VanView;
+
+namespace DriverServiceEx
+{
+    /// <summary>
+    /// 驱动服务：持有配置文件中的设备，登记按组名创建的分组
+    /// </summary>
+    public class SubServer : ISubServer
+    {
+        /// <summary>
+        /// 已创建的分组，键为组名
+        /// </summary>
+        Dictionary<string, ISubGroup> groups = new Dictionary<string, ISubGroup>();
+
+        public List<Device<Group<Item>>> Devices { get; } = new List<Device<Group<Item>>>();
+
+        /// <summary>
+        /// 配置文件中有设备才算连接成功
+        /// </summary>
+        public bool Connect()
+        {
+            return Devices.Count > 0;
+        }
+
+        public ISubGroup CreateGroup(Group<Item> Group)
+        {
+            Group<Item> g = Devices.SelectMany(d => d).FirstOrDefault(o => o.Name == Group.Name);
+            return g == null ? null : Add(g);
+        }
+
+        public ISubGroup CreateGroup(Channel<Group<Item>> Channel, String GroupName)
+        {
+            Group<Item> g = Channel.FirstOrDefault(o => o.Name == GroupName);
+            return g == null ? null : Add(g);
+        }
+
+        ISubGroup Add(Group<Item> g)
+        {
+            groups[g.Name] = new SubGroup { Group = g };
+            return groups[g.Name];
+        }
+
+        public bool RemoveGroup(String GroupName)
+        {
+            return groups.Remove(GroupName);
+        }
+
+        public bool ExistGroup(String GroupName)
+        {
+            return groups.ContainsKey(GroupName);
+        }
+
+        public IMonitorDevice CreateMonitor(String LogName)
+        {
+            return new MonitorDevice { LogName = LogName };
+        }
+
+        public IPCRequestHandshake CreatePCRequestHandshake(Group<Item> Group)
+        {
+            return new PCRequestHandshake { Group = Group };
+        }
+
+        public IPLCRepuestHandshake CreatePLCRepuestHandshake(Group<Item> Group)
+        {
+            return new PLCRepuestHandshake { Group = Group };
+        }
+
+        public IPCRequestHandshake CreatePCRequestHandshake(Channel<Group<Item>> Channel, string GroupName)
+        {
+            Group<Item> g = Channel.FirstOrDefault(o => o.Name == GroupName);
+            return g == null ? null : CreatePCRequestHandshake(g);
+        }
+
+        public IPLCRepuestHandshake CreatePLCRepuestHandshake(Channel<Group<Item>> Channel, string GroupName)
+        {
+            Group<Item> g = Channel.FirstOrDefault(o => o.Name == GroupName);
+            return g == null ? null : CreatePLCRepuestHandshake(g);
+        }
+
+        class SubGroup : ISubGroup { public Group<Item> Group; }
+        class MonitorDevice : IMonitorDevice { public string LogName; }
+        class PCRequestHandshake : IPCRequestHandshake { public Group<Item> Group; }
+        class PLCRepuestHandshake : IPLCRepuestHandshake { public Group<Item> Group; }
+    }
+}
