@@ -666,14 +666,14 @@ namespace AutoWeighingSystem
         private void icmqttSystem_Connected()
         {
             //记录日志
-            AutoWeighingSystem.Common.Log.GetIns().WriteReadmeLog(new List<string>() { "MQTT连接成功" }, Common.Log.LogType.错误日志);
+            global::Common.Log.GetIns().WriteReadmeLog(new List<string>() { "MQTT连接成功" }, Common.Log.LogType.错误日志);
         }
 
         //断开服务器事件
         private void icmqttSystem_Disconnected()
         {
             //记录日志
-            AutoWeighingSystem.Common.Log.GetIns().WriteReadmeLog(new List<string>() { "MQTT连接失败" }, Common.Log.LogType.错误日志);
+            global::Common.Log.GetIns().WriteReadmeLog(new List<string>() { "MQTT连接失败" }, Common.Log.LogType.错误日志);
         }
 
         #endregion

@@ -26,7 +26,6 @@ using System.Windows.Shell;
 using UserAuthority.BLL;
 using UserAuthority.DAL;
 using UserAuthority.Model;
-using SystemClass = AutoWeighingSystem.Business.Common.SystemClass;
 
 namespace AutoWeighingSystem
 {

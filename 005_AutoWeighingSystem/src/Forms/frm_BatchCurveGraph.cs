@@ -220,7 +220,7 @@ namespace AutoWeighingSystem.Forms
         private void frm_BatchCurveGraph_Load(object sender, EventArgs e)
         {
             //根据设备控制方式显示/隐藏图表中的series
-            if (AutoWeighingSystem.Common.Mtd.UseHighMixerControl)
+            if (global::Common.Mtd.UseHighMixerControl)
             {
                 // These boxes stay checked while hidden, and the checkbox handlers still count
                 // them in their "all unchecked" test.
@@ -433,7 +433,7 @@ namespace AutoWeighingSystem.Forms
 
                 // The flag only changes the last argument to GetCurveValues. The same five curves
                 // are read either way.
-                if (AutoWeighingSystem.Common.Mtd.DataCollectionUseMysql)
+                if (global::Common.Mtd.DataCollectionUseMysql)
                 {
                     dtPressure = brd.GetCurveValues("Pressure", this.WorkOrderNo, this.Batch.ToString(), true);
                     dtSpeed = brd.GetCurveValues("Speed", this.WorkOrderNo, this.Batch.ToString(), true);

@@ -77,7 +77,7 @@ namespace AutoWeighingSystem.Forms
         {
             isDefaultLoad = true;
             // The packing entry is offered only when a packing scale is present.
-            tsmiPacking.Visible = AutoWeighingSystem.Common.Mtd.PackingScaleExist;
+            tsmiPacking.Visible = global::Common.Mtd.PackingScaleExist;
             BindWorkOrder();
             SetLanguage();
             SetAuth();
@@ -91,7 +91,7 @@ namespace AutoWeighingSystem.Forms
                 dgvWorkOrder.AutoGenerateColumns = false;
                 // Contains avoids an exception if the column is ever removed; LineID is shown only
                 // for machine type 1.
-                if (AutoWeighingSystem.Common.Mtd.MachineType != 1 && dgvWorkOrder.Columns.Contains("LineID"))
+                if (global::Common.Mtd.MachineType != 1 && dgvWorkOrder.Columns.Contains("LineID"))
                     dgvWorkOrder.Columns["LineID"].Visible = false;
                 dgvWorkOrder.DataSource = bo.GetWorkOrder(strProductNo, DateF, DateT, ltState, isDefaultLoad);
                 SetDecimalDigit(this);

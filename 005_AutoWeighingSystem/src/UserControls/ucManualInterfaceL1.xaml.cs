@@ -46,7 +46,7 @@ namespace AutoWeighingSystem.UserControls
             {
                 // Without the liquid section, its relay-tank and air-blowing controls are hidden
                 // and a different background is shown.
-                if (!AutoWeighingSystem.Common.Mtd.liquidMSection)
+                if (!global::Common.Mtd.liquidMSection)
                 {
                     imgBg.Source = new BitmapImage(new Uri("/AutoWeighingSystem;component/Images/AWS_ManualInterface_L1a.png", UriKind.RelativeOrAbsolute));
                     imgBlowdownRelayTank.Visibility = Visibility.Hidden;

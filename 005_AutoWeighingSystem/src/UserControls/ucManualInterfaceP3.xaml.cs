@@ -1,5 +1,5 @@
 using AutoWeighingSystem.Business.Common.SystemClass;
-using AutoWeighingSystem.Common;
+using Common;
 using DeviceService;
 using DeviceService.NetWork.ReceiveEvent;
 using System;
@@ -318,10 +318,10 @@ namespace AutoWeighingSystem.UserControls
                 }
                 d1 = gg.listDevices.Where(p => p.Title == "AreaNo").FirstOrDefault();
                 arrData[1, 0] = d1.IO_Address;
-                arrData[1, 1] = new AutoWeighingSystem.Common.Function().Convert10To16(areaNo, 4);
+                arrData[1, 1] = new global::Common.Function().Convert10To16(areaNo, 4);
                 d1 = gg.listDevices.Where(p => p.Title == "BucketNo").FirstOrDefault();
                 arrData[2, 0] = d1.IO_Address;
-                arrData[2, 1] = new AutoWeighingSystem.Common.Function().Convert10To16(bucketNo, 4);
+                arrData[2, 1] = new global::Common.Function().Convert10To16(bucketNo, 4);
 
                 fpWrite.WriteMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.SingleBitWrite, arrData);
 

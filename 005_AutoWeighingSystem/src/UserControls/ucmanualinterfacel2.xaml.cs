@@ -11,7 +11,7 @@ using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using AutoScale.BLL.AWS;
 using AutoWeighingSystem.Business.Common.SystemClass;
-using AutoWeighingSystem.Common;
+using Common;
 using DeviceService;
 using CommandCode = DeviceService.CommandCode;
 
@@ -346,10 +346,10 @@ namespace AutoWeighingSystem.UserControls
 
                 d = gg.listDevices.Where(p => p.Title == "AreaNo").FirstOrDefault();
                 ArgsList[1, 0] = d.IO_Address;
-                ArgsList[1, 1] = new AutoWeighingSystem.Common.Function().Convert10To16(nAreaNo, 4);
+                ArgsList[1, 1] = new global::Common.Function().Convert10To16(nAreaNo, 4);
                 d = gg.listDevices.Where(p => p.Title == "BucketNo").FirstOrDefault();
                 ArgsList[2, 0] = d.IO_Address;
-                ArgsList[2, 1] = new AutoWeighingSystem.Common.Function().Convert10To16(nBucketNo, 4);
+                ArgsList[2, 1] = new global::Common.Function().Convert10To16(nBucketNo, 4);
                 fpWrite.WriteMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.ContactWrite,
                     ArgsList);
                 // The flags are set at once on open, so a second click before the next poll is

@@ -13,7 +13,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using AutoWeighingSystem.Business.PropertyUI;
-using SystemClass = AutoWeighingSystem.Business.Common.SystemClass;
 
 namespace AutoWeighingSystem.Business.CustomMachine
 {

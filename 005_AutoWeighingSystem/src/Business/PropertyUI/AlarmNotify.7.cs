@@ -1,4 +1,3 @@
-using SystemClass = AutoWeighingSystem.Business.Common.SystemClass;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;

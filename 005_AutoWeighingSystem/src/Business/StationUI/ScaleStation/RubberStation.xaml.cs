@@ -20,7 +20,6 @@ using AutoWeighingSystem.Business.DevicesControl;
 using AutoWeighingSystem.Business.Common.SystemClass;
 using AutoWeighingSystem.Business.Common.Device;
 using AutoWeighingSystem.Business.Common.GroupDevice;
-using SystemClass = AutoWeighingSystem.Business.Common.SystemClass;
 
 using System.IO.Ports;
 using System.ComponentModel;
