@@ -1,0 +1,229 @@
+-- Production and report tables of AMMWS (work orders, weighing records, process records, data collection).
+-- Re-runnable: mysql < AMMWS_production.sql (after AMMWS.sql).
+-- Tables whose comment is 'ProcessDataBase' are copied by B_Common.CreateProcessDataBase into the
+-- half-year process databases AMMWSyyyy0101 / AMMWSyyyy0701, where B_Process writes them.
+-- 'Production' tables are cleared with the other production data by B_Config.ClearDatabase.
+USE AMMWS;
+
+-- The WorkOrder table itself is in AMMWS.sql.
+
+-- 称量记录（每批每个原料一行）
+CREATE TABLE IF NOT EXISTS WeighingRecord (
+  id INT AUTO_INCREMENT PRIMARY KEY,
+  WorkOrderNo VARCHAR(50) NOT NULL,
+  Batch INT NOT NULL,
+  ScaleNo VARCHAR(10) NOT NULL DEFAULT '',
+  AreaNo INT NOT NULL DEFAULT 0,
+  BucketNo INT NOT NULL DEFAULT 0,
+  BucketGroupNo VARCHAR(20) NOT NULL DEFAULT '',
+  ChannelNo INT NOT NULL DEFAULT 0,
+  MaterialNo VARCHAR(50) NOT NULL DEFAULT '',
+  StepNo INT NOT NULL DEFAULT 0,
+  WeighingValue DECIMAL(18,3) NOT NULL DEFAULT 0,
+  StartTime DATETIME NULL,
+  HighSpeedTime INT NOT NULL DEFAULT 0,
+  LowSpeedTime INT NOT NULL DEFAULT 0,
+  MeasurementIndex INT NOT NULL DEFAULT 0,
+  isLastMeter TINYINT(1) NOT NULL DEFAULT 0,
+  Barcode VARCHAR(100) NOT NULL DEFAULT '',
+  WeighTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  KEY IX_WeighingRecord_WO (WorkOrderNo, Batch),
+  KEY IX_WeighingRecord_Time (WeighTime)
+) CHARACTER SET utf8mb4 COMMENT 'Production';
+
+-- 即时称量记录（每称完一个原料即写入；胶料扣重也写这里）
+CREATE TABLE IF NOT EXISTS RealTimeWeighingRecord (
+  id INT AUTO_INCREMENT PRIMARY KEY,
+  WorkOrderNo VARCHAR(50) NOT NULL,
+  Batch INT NOT NULL,
+  ScaleNo VARCHAR(10) NOT NULL DEFAULT '',
+  AreaNo INT NOT NULL DEFAULT 0,
+  BucketNo INT NOT NULL DEFAULT 0,
+  MaterialNo VARCHAR(50) NOT NULL DEFAULT '',
+  StepNo INT NOT NULL DEFAULT 0,
+  WeighingValue DECIMAL(18,3) NOT NULL DEFAULT 0,
+  Barcode VARCHAR(100) NOT NULL DEFAULT '',
+  IsRubber TINYINT(1) NOT NULL DEFAULT 0,
+  WeighTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  KEY IX_RealTimeWeighingRecord_WO (WorkOrderNo, Batch)
+) CHARACTER SET utf8mb4 COMMENT 'Production';
+
+-- 胶料条码
+CREATE TABLE IF NOT EXISTS RubberBarcode (
+  id INT AUTO_INCREMENT PRIMARY KEY,
+  WorkOrderNo VARCHAR(50) NOT NULL,
+  Batch INT NOT NULL,
+  MaterialNo VARCHAR(50) NOT NULL DEFAULT '',
+  Barcode VARCHAR(100) NOT NULL DEFAULT '',
+  WeighingValue DECIMAL(18,3) NOT NULL DEFAULT 0,
+  CreateTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) CHARACTER SET utf8mb4 COMMENT 'Production';
+
+-- 原料条码（IsUsed：已在秤上用掉）
+CREATE TABLE IF NOT EXISTS MaterialBarcode (
+  id INT AUTO_INCREMENT PRIMARY KEY,
+  Barcode VARCHAR(100) NOT NULL,
+  MaterialNo VARCHAR(50) NOT NULL DEFAULT '',
+  Weight DECIMAL(18,3) NOT NULL DEFAULT 0,
+  ExpiryDate DATE NULL,
+  IsUsed TINYINT(1) NOT NULL DEFAULT 0,
+  UseTime DATETIME NULL,
+  CreateTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  UNIQUE KEY UK_MaterialBarcode (Barcode)
+) CHARACTER SET utf8mb4 COMMENT 'Production';
+
+-- 称量复秤记录
+CREATE TABLE IF NOT EXISTS WeighingRecheckRecord (
+  id INT AUTO_INCREMENT PRIMARY KEY,
+  WorkOrderNo VARCHAR(50) NOT NULL,
+  Batch INT NOT NULL,
+  ScaleNo INT NOT NULL DEFAULT 0,
+  StepNo INT NOT NULL DEFAULT 0,
+  SettingValue DECIMAL(18,3) NOT NULL DEFAULT 0,
+  WeighingValue DECIMAL(18,3) NOT NULL DEFAULT 0,
+  RecheckingValue DECIMAL(18,3) NOT NULL DEFAULT 0,
+  RecheckingTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  KEY IX_WeighingRecheckRecord_Time (RecheckingTime)
+) CHARACTER SET utf8mb4 COMMENT 'Production';
+
+-- 工单完成批次（每完成一批一行）
+CREATE TABLE IF NOT EXISTS WorkOrderCompletion (
+  id INT AUTO_INCREMENT PRIMARY KEY,
+  WorkOrderNo VARCHAR(50) NOT NULL,
+  Batch INT NOT NULL,
+  BatchWeight DECIMAL(18,3) NOT NULL DEFAULT 0,
+  CompletionTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  KEY IX_WorkOrderCompletion_Time (CompletionTime)
+) CHARACTER SET utf8mb4 COMMENT 'Production';
+
+-- 自动校秤记录
+CREATE TABLE IF NOT EXISTS AutoCheckScaleRecord (
+  id INT AUTO_INCREMENT PRIMARY KEY,
+  MachineID VARCHAR(20) NOT NULL DEFAULT '',
+  RecordNo VARCHAR(30) NOT NULL DEFAULT '',
+  CalibrateType INT NOT NULL DEFAULT 0,
+  ScaleNo INT NOT NULL DEFAULT 0,
+  StandardValue DECIMAL(18,3) NOT NULL DEFAULT 0,
+  Tolerance DECIMAL(18,3) NOT NULL DEFAULT 0,
+  RealValue DECIMAL(18,3) NOT NULL DEFAULT 0,
+  StartTime DATETIME NULL,
+  EndTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  IsError TINYINT(1) NOT NULL DEFAULT 0
+) CHARACTER SET utf8mb4 COMMENT 'Production';
+
+-- 数据采集（机台属性值，每工单批次每属性一行）
+CREATE TABLE IF NOT EXISTS DataCollection (
+  id INT AUTO_INCREMENT PRIMARY KEY,
+  LineID INT NOT NULL DEFAULT 0,
+  MachineType INT NOT NULL DEFAULT 0,
+  WorkOrderNo VARCHAR(50) NOT NULL DEFAULT '',
+  Batch INT NOT NULL DEFAULT 0,
+  AttributeID VARCHAR(50) NOT NULL DEFAULT '',
+  AttributeName VARCHAR(100) NOT NULL DEFAULT '',
+  AttributeValue VARCHAR(200) NOT NULL DEFAULT '',
+  DischargeTemp DECIMAL(18,3) NOT NULL DEFAULT 0,
+  CollectTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+) CHARACTER SET utf8mb4 COMMENT 'Production';
+
+-- 数据采集实时值与机台状态（每机台每属性一行）
+CREATE TABLE IF NOT EXISTS RealTimeDataCollection (
+  LineID INT NOT NULL,
+  MachineType INT NOT NULL,
+  AttributeID VARCHAR(50) NOT NULL,
+  WorkOrderNo VARCHAR(50) NOT NULL DEFAULT '',
+  Batch INT NOT NULL DEFAULT 0,
+  AttributeName VARCHAR(100) NOT NULL DEFAULT '',
+  AttributeValue VARCHAR(200) NOT NULL DEFAULT '',
+  UpdateTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  PRIMARY KEY (LineID, MachineType, AttributeID)
+) CHARACTER SET utf8mb4 COMMENT 'Production';
+
+-- 工时
+CREATE TABLE IF NOT EXISTS ManHours (
+  id INT AUTO_INCREMENT PRIMARY KEY,
+  Corp VARCHAR(20) NOT NULL DEFAULT '',
+  MachineID INT NOT NULL DEFAULT 0,
+  WorkOrderNo VARCHAR(50) NOT NULL DEFAULT '',
+  Batch INT NOT NULL DEFAULT 0,
+  StartTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  EndTime DATETIME NULL,
+  KEY IX_ManHours_WO (WorkOrderNo, Batch)
+) CHARACTER SET utf8mb4 COMMENT 'Production';
+
+-- 以下为过程库表（注释 ProcessDataBase）：主库中的是建过程库时的样板
+CREATE TABLE IF NOT EXISTS ProcessTypeRecord (
+  id INT AUTO_INCREMENT PRIMARY KEY,
+  WorkOrderNo VARCHAR(50) NOT NULL,
+  Batch INT NOT NULL,
+  ProcessType INT NOT NULL DEFAULT 0,
+  ProcessSN INT NOT NULL DEFAULT 0,
+  AttributeGroup VARCHAR(50) NOT NULL DEFAULT '',
+  AttributeID VARCHAR(50) NOT NULL DEFAULT '',
+  AttributeName VARCHAR(100) NOT NULL DEFAULT '',
+  AttributeValue VARCHAR(200) NOT NULL DEFAULT '',
+  RecordTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  KEY IX_ProcessTypeRecord_WO (WorkOrderNo, Batch)
+) CHARACTER SET utf8mb4 COMMENT 'ProcessDataBase';
+
+CREATE TABLE IF NOT EXISTS ProcessDataCollection (
+  id INT AUTO_INCREMENT PRIMARY KEY,
+  WorkOrderNo VARCHAR(50) NOT NULL,
+  Batch INT NOT NULL,
+  LineID INT NOT NULL DEFAULT 0,
+  MachineType INT NOT NULL DEFAULT 0,
+  ProcessType INT NOT NULL DEFAULT 0,
+  AttributeID VARCHAR(50) NOT NULL DEFAULT '',
+  AttributeName VARCHAR(100) NOT NULL DEFAULT '',
+  AttributeValue VARCHAR(200) NOT NULL DEFAULT '',
+  CollectTime DATETIME(3) NOT NULL DEFAULT CURRENT_TIMESTAMP(3),
+  KEY IX_ProcessDataCollection_WO (WorkOrderNo, Batch)
+) CHARACTER SET utf8mb4 COMMENT 'ProcessDataBase';
+
+CREATE TABLE IF NOT EXISTS TRS_DataCollection (
+  id INT AUTO_INCREMENT PRIMARY KEY,
+  WorkOrderNo VARCHAR(50) NOT NULL,
+  Batch INT NOT NULL,
+  CurrentTime DECIMAL(18,3) NOT NULL DEFAULT 0,
+  CurrentTemperature DECIMAL(18,3) NOT NULL DEFAULT 0,
+  CurrentRotateSpeed DECIMAL(18,3) NOT NULL DEFAULT 0,
+  CollectTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  KEY IX_TRS_DataCollection_WO (WorkOrderNo, Batch)
+) CHARACTER SET utf8mb4 COMMENT 'ProcessDataBase';
+
+CREATE TABLE IF NOT EXISTS TRS_StepData (
+  id INT AUTO_INCREMENT PRIMARY KEY,
+  StepIndex INT NOT NULL DEFAULT 0,
+  WorkOrderNo VARCHAR(50) NOT NULL,
+  Batch INT NOT NULL,
+  SetTime DECIMAL(18,3) NOT NULL DEFAULT 0,
+  SetTemperature DECIMAL(18,3) NOT NULL DEFAULT 0,
+  CurrentTime DECIMAL(18,3) NOT NULL DEFAULT 0,
+  CurrentTemperature DECIMAL(18,3) NOT NULL DEFAULT 0,
+  CurrentRotateSpeed DECIMAL(18,3) NOT NULL DEFAULT 0,
+  TheoreticalTemperature DECIMAL(18,3) NOT NULL DEFAULT 0,
+  TheoreticalRotateSpeed DECIMAL(18,3) NOT NULL DEFAULT 0,
+  TheoreticalTemperatureRiseSpeed DECIMAL(18,3) NOT NULL DEFAULT 0,
+  TemperatureDeviation DECIMAL(18,3) NOT NULL DEFAULT 0,
+  TemperatureRiseSpeed DECIMAL(18,3) NOT NULL DEFAULT 0,
+  TemperatureRiseSpeedDeviation DECIMAL(18,3) NOT NULL DEFAULT 0,
+  RotateSpeedAdd DECIMAL(18,3) NOT NULL DEFAULT 0,
+  OutPutRotateSpeed DECIMAL(18,3) NOT NULL DEFAULT 0,
+  CollectTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  KEY IX_TRS_StepData_WO (WorkOrderNo, Batch)
+) CHARACTER SET utf8mb4 COMMENT 'ProcessDataBase';
+
+CREATE TABLE IF NOT EXISTS TRS_Parameter (
+  id INT AUTO_INCREMENT PRIMARY KEY,
+  WorkOrderNo VARCHAR(50) NOT NULL,
+  Batch INT NOT NULL,
+  LowSpeed DECIMAL(18,3) NOT NULL DEFAULT 0,
+  LowTime DECIMAL(18,3) NOT NULL DEFAULT 0,
+  HighSpeed DECIMAL(18,3) NOT NULL DEFAULT 0,
+  HighTime DECIMAL(18,3) NOT NULL DEFAULT 0,
+  IntervalTime DECIMAL(18,3) NOT NULL DEFAULT 0,
+  RotateSpeedChangeRange DECIMAL(18,3) NOT NULL DEFAULT 0,
+  C DECIMAL(18,3) NOT NULL DEFAULT 0,
+  Gn DECIMAL(18,3) NOT NULL DEFAULT 0,
+  CollectTime DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+  KEY IX_TRS_Parameter_WO (WorkOrderNo, Batch)
+) CHARACTER SET utf8mb4 COMMENT 'ProcessDataBase';

@@ -1,0 +1,31 @@
+using AutoScale.DBUtility;
+using AutoScale.Model.AWS;
+
+namespace AutoScale.BLL.AWS
+{
+    /// <summary>
+    /// 原料条码（胶料秤扫码防呆）
+    /// </summary>
+    public class B_MaterialBarcode
+    {
+        /// <summary>
+        /// 条码已登记为该原料且未用过；BarcodeShelfLife 为 true 时还须未过保质期
+        /// </summary>
+        public bool CheckRubberScaleBarcode(MaterialBarcodeModel mb)
+        {
+            return DbHelperMySQL.Exists(
+                "SELECT COUNT(1) FROM MaterialBarcode WHERE Barcode = @Barcode AND MaterialNo = @MaterialNo AND IsUsed = 0 " +
+                "AND (@ShelfLife = 0 OR ExpiryDate IS NULL OR ExpiryDate >= CURDATE())",
+                DbHelperMySQL.Param("@Barcode", mb.Barcode), DbHelperMySQL.Param("@MaterialNo", mb.MaterialNo), DbHelperMySQL.Param("@ShelfLife", mb.BarcodeShelfLife));
+        }
+
+        /// <summary>
+        /// 记下条码已在胶料秤用掉
+        /// </summary>
+        public bool UpdateRubberScaleBarcode(MaterialBarcodeModel mb)
+        {
+            return DbHelperMySQL.ExecuteSql("UPDATE MaterialBarcode SET IsUsed = 1, UseTime = NOW() WHERE Barcode = @Barcode AND MaterialNo = @MaterialNo",
+                DbHelperMySQL.Param("@Barcode", mb.Barcode), DbHelperMySQL.Param("@MaterialNo", mb.MaterialNo)) > 0;
+        }
+    }
+}

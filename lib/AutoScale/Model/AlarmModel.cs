@@ -1,0 +1,15 @@
+using System;
+
+namespace AutoScale.Model
+{
+    /// <summary>
+    /// 报警记录
+    /// </summary>
+    public class AlarmModel
+    {
+        public string AlarmGroup { get; set; }
+        public string AlarmCode { get; set; }
+        public string WorkOrderNo { get; set; }
+        public int Batch { get; set; }
+    }
+}
