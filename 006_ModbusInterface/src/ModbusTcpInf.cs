@@ -10,8 +10,8 @@ using DeviceService;
 using ModbusTCP.DTC;
 using ModbusTCP.DTC.DataClass;
 
-using DeviceServiceEx;
-using DeviceServiceEx.Device;
+using DriverServiceEx;
+using DriverObject;
 
 namespace ModbusInterface
 {

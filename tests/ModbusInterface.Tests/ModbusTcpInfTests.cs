@@ -1,0 +1,110 @@
+using System;
+using System.Configuration;
+using System.IO;
+using System.Net.Sockets;
+using System.Threading;
+using System.Xml;
+using FatekPLC;
+using ModbusInterface;
+using Xunit;
+
+namespace ModbusInterface.Tests
+{
+    /// <summary>
+    /// One interface for all tests (its register tables are static): Fatek map as shipped with 005,
+    /// pointed at a Fatek PLC stand-in on a free port of 127.0.0.1.
+    /// </summary>
+    public class ModbusFixture : IDisposable
+    {
+        public FatekPlcServer Plc = new FatekPlcServer(0, 1);
+        public ModbusTcpInf Mti;
+
+        public ModbusFixture()
+        {
+            Plc.Start();
+            Plc.Set("R00103", "04D2");
+            Plc.Set("R00100", "0064");
+            Plc.Set("M0101", "1");
+            string map = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ModbusInf", "ModbusAddressMap_Fatek.xml");
+            var xd = new XmlDocument();
+            xd.Load(map);
+            ((XmlElement)xd.SelectSingleNode("/Project/DeviceService")).SetAttribute("Port", Plc.Port.ToString());
+            xd.Save(map);
+            Mti = new ModbusTcpInf(0, "MWS01");
+        }
+
+        public void Dispose()
+        {
+            Mti.Dispose();
+            Plc.Stop();
+        }
+    }
+
+    public class ModbusTcpInfTests : IClassFixture<ModbusFixture>
+    {
+        readonly ModbusFixture f;
+        public ModbusTcpInfTests(ModbusFixture f) { this.f = f; }
+
+        /// <summary>
+        /// Modbus TCP request to the interface (App.config ModbusTcpPort, default 502); returns the reply PDU.
+        /// </summary>
+        static byte[] Request(params byte[] pdu)
+        {
+            using (var c = new TcpClient("127.0.0.1", int.Parse(ConfigurationManager.AppSettings["ModbusTcpPort"] ?? "502")))
+            {
+                var s = c.GetStream();
+                byte[] frame = new byte[7 + pdu.Length];
+                frame[1] = 1;
+                frame[5] = (byte)(pdu.Length + 1);
+                frame[6] = 1;
+                pdu.CopyTo(frame, 7);
+                s.Write(frame, 0, frame.Length);
+                byte[] head = new byte[7];
+                for (int n = 0; n < 7; ) n += s.Read(head, n, 7 - n);
+                byte[] reply = new byte[(head[4] << 8 | head[5]) - 1];
+                for (int n = 0; n < reply.Length; ) n += s.Read(reply, n, reply.Length - n);
+                return reply;
+            }
+        }
+
+        static int Register(byte[] reply, int i) { return reply[2 + i * 2] << 8 | reply[3 + i * 2]; }
+
+        [Fact]
+        public void Modbus_registers_mirror_the_PLC()
+        {
+            byte[] regs = null, coils = null;
+            for (int i = 0; i < 100; i++)
+            {
+                regs = Request(3, 0, 0, 0, 7);
+                coils = Request(1, 0, 0, 0, 3);
+                if (Register(regs, 6) != 0 && coils[2] != 0) break;
+                Thread.Sleep(100);
+            }
+            Assert.Equal(1234, Register(regs, 6));                 // R00103 INT
+            Assert.Equal(10.0f, BitConverter.ToSingle(BitConverter.GetBytes((uint)(Register(regs, 0) << 16 | Register(regs, 1))), 0)); // R00100 0x64, 1 decimal
+            Assert.Equal(0b010, coils[2]);                         // M0101 only
+        }
+
+        [Fact]
+        public void Custom_function_code_raises_the_refresh_event()
+        {
+            int raised = 0;
+            f.Mti.CustomFunCodeRefreshWOEvent += () => raised++;
+            Assert.Equal(new byte[] { 0x41 }, Request(0x41));
+            Assert.Equal(1, raised);
+        }
+
+        [Fact]
+        public void Work_order_slots_reach_the_input_tables()
+        {
+            f.Mti.blWO[0] = "Y";
+            f.Mti.blWO[10] = "WO123";
+            f.Mti.blWO[12] = "7";
+            byte[] inputs = Request(2, 0, 0, 0, 10);
+            byte[] regs = Request(4, 0, 0, 0, 11);
+            Assert.Equal(1, inputs[2]);
+            Assert.Equal(new[] { 'W' << 8 | 'O', '1' << 8 | '2', '3' << 8 }, new[] { Register(regs, 0), Register(regs, 1), Register(regs, 2) });
+            Assert.Equal(7, Register(regs, 10));                   // PlanBatch
+        }
+    }
+}
