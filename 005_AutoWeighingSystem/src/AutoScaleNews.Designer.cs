@@ -18,7 +18,6 @@ using AutoWeighingSystem.UserControls2;
 using AutoWeighingSystem.WindowClass;
 using UserAuthority.Model;
 using UserAuthority.BLL;
-using WpfAnimatedGif;
 using AutoScale.BLL;
 using AutoScale.BLL.AWS;
 using System.Data;
@@ -33,8 +32,6 @@ using System.ComponentModel;
 using AutoWeighingSystem.Business.Common;
 using System.ServiceProcess;
 using DeviceService;
-using AutoScale.Existing.Device;
-using AutoScale.Ext;
 using MQTTJsonFormat;
 using Common;
 
@@ -47,7 +44,7 @@ namespace AutoWeighingSystem
     {
         private B_Api UserApi = null;
         private UserControls.ucPackingScale ps;
-        private CustomMachine.CustomTemplate ms = null;
+        private Business.CustomMachine.CustomTemplate ms = null;
         LEDBoard ledBoard = null;
         public AutoScaleNews()
         {

@@ -13,7 +13,6 @@ using AutoWeighingSystem.Forms;
 using Mitsubishi.AutoWeighingSystem.MQTTClient;
 using UserAuthority.FormsStyle2;
 using AutoScale.BLL;
-using AutoScale.BLL.Common;
 using AutoWeighingSystem.Business.Common.ModbusClass;
 
 namespace AutoWeighingSystem

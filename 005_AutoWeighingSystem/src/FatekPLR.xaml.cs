@@ -1,7 +1,6 @@
 using AutoWeighingSystem.Business.Common.SystemClass;
 using AutoWeighingSystem.Business.CustomMachine;
 using AutoWeighingSystem.UserControls;
-using AutoWeighingSystem.Window_V5._2._0.Report;
 using CustomControl;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
-using AutoWeighingSystem.Business.CustomMachine.CustomTemplate;
+using static AutoWeighingSystem.Business.CustomMachine.CustomTemplate;
 using AutoWeighingSystem.Business.Common;
 using Common;
-using AutoWeighingSystem.Module.CommonUIComponent;
 using AutoWeighingSystem.Model;
 using CustomControl;
 using System;

@@ -1,5 +1,5 @@
 using AutoWeighingSystem.Business.Common.SystemClass;
-using AutoWeighingSystem.Business.CustomMachine.CustomTemplate;
+using static AutoWeighingSystem.Business.CustomMachine.CustomTemplate;
 using AutoWeighingSystem.Business.CustomMachine;
 using System;
 using System.Windows;
@@ -8,7 +8,6 @@ using System.Windows.Data;
 using System.Timers;
 using CustomControl;
 using AutoWeighingSystem.Business.Common;
-using AutoWeighingSystem.Business.CustomMachine.Devices;
 using AutoWeighingSystem.UserControls;
 using System.Windows.Threading;
 using System.Collections.Generic;

@@ -8,9 +8,7 @@ using System.Windows.Input;
 using Common;
 using AutoWeighingSystem.Forms;
 using CustomControl;
-using AutoWeighingSystem.Business.CustomMachine.CustomFatek;
 using AutoWeighingSystem.Business.CustomMachine;
-using AutoWeighingSystem.Business.Common.Resources;
 using AutoWeighingSystem.Business.Common.SystemClass;
 using System.Threading;
 using System.Threading.Tasks;
@@ -19,7 +17,6 @@ using Color = System.Drawing.Color;
 using MessageBox = System.Windows.MessageBox;
 using AutoScale.BLL.AWS;
 using AutoScale.Model;
-using AutoWeighingSystem.Business.Order;
 using MQTTJsonFormat;
 using Newtonsoft.Json;
 

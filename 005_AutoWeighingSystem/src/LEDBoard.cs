@@ -1,12 +1,10 @@
 using AutoScale.BLL.AWS;
-using AutoScale.MachineCodeBLL;
 using AutoScale.Model;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows;
-using AutoWeighingSystem.Device.Service;
 using Common;
 using LEDDeviceServiceEx;
 using LEDDeviceService;

@@ -3,19 +3,13 @@ using System.Windows;
 using System.Windows.Controls;
 using AutoWeighingSystem.Business.CustomMachine;
 using System.ComponentModel;
-using AutoWeighingSystem.Properties;
 using AutoScale.Model;
 using System.Threading.Tasks;
 using System.Threading;
 using AutoWeighingSystem.Business.Common.SystemClass;
 using AutoScale.BLL.AWS;
-using AutoWeighingSystem.Login;
 using System.Windows.Input;
-using System.Windows.Permissions;
-using AutoWeighingSystem.Forecase;
-using AutoWeighingSystem.printer;
 using System.Configuration;
-using MQTTClient;
 using AutoWeighingSystem.Business.Common.ModbusClass;
 
 

@@ -4,7 +4,7 @@ using AutoWeighingSystem.Business.Common.SystemClass;
 using AutoWeighingSystem.Business.CustomMachine;
 using AutoWeighingSystem.Business.StationUI;
 using AutoWeighingSystem.UserControls;
-using AutoWeighingSystem.UserControls.uc;
+using static AutoWeighingSystem.UserControls.uc;
 using Common;
 using System;
 using System.Collections;
@@ -16,6 +16,7 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using CustomTemplate = AutoWeighingSystem.Business.CustomMachine.CustomTemplate;
 
 namespace AutoWeighingSystem
 {

@@ -8,7 +8,6 @@ using System.Windows.Data;
 using AutoWeighingSystem.Business.Common;
 using AutoWeighingSystem.Business.StationUI;
 using System.Windows.Controls;
-using AutoWeighingSystem.DataAccess;
 using AutoWeighingSystem.Business.PropertyUI;
 using AutoWeighingSystem.Business.CustomMachine;
 using AutoScale.Model;
@@ -17,6 +16,7 @@ using System.ComponentModel;
 using AutoWeighingSystem.Forms;
 using AutoWeighingSystem.UserControls2;
 using AutoWeighingSystem.UserControls;
+using CustomTemplate = AutoWeighingSystem.Business.CustomMachine.CustomTemplate;
 
 namespace AutoWeighingSystem
 {

@@ -16,15 +16,10 @@ using System.Threading;
 using System.Windows.Threading;
 using AutoWeighingSystem.Business.Common;
 using Common;
-using AutoWeighingSystem.Business.ModBusCoreUtility;
-using AutoWeighingSystem.Business.ModBusTCP;
-using AutoWeighingSystem.Business.PLC;
 using System.Collections.Concurrent;
-using AutoWeighingSystem.Business.ModBusRTUExpand;
-using AutoWeighingSystem.Business.Database;
 using System.Threading.Tasks;
 using AutoWeighingSystem.Business.PropertyUI;
-using AutoWeighingSystem.UserControls.uc;
+using static AutoWeighingSystem.UserControls.uc;
 using AutoWeighingSystem.Business.Common.SystemClass;
 
 namespace AutoWeighingSystem

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Data;
 using System.Collections.Generic;
-using AutoWeighingSystem.Common;
 using AutoWeighingSystem.Business.Common;
 using Mitsubishi.AutoWeighingSystem.Business.CustomMachine;
 using CustomControl;

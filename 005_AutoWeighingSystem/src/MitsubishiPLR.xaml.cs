@@ -6,12 +6,9 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Windows.Controls;
 using System.Windows.Markup;
-using AutoWeighingSystem.Common;
 using AutoWeighingSystem.Model;
 using AutoWeighingSystem.Business;
-using AutoWeighingSystem.SL;
 using OPC.AutoWeighingSystem;
-using AutoWeighingSystem.BLL;
 using Mitsubishi.AutoWeighingSystem.Business.CustomMachine;
 
 namespace AutoWeighingSystem

@@ -12,7 +12,6 @@ using Microsoft.Reporting.WinForms;
 using CustomControl;
 using AutoWeighingSystem.Business.Common.SystemClass;
 using AutoWeighingSystem.UserControls;
-using CommonEnum = AutoWeighingSystem.Business.Common.SystemClass.CommonEnum;
 
 namespace AutoWeighingSystem
 {

@@ -1,5 +1,4 @@
 using AutoWeighingSystem.Business.Common;
-using AutoWeighingSystem.Common;
 using AutoWeighingSystem.UserControls;
 using CustomControl;
 using OPC.AutoWeighingSystem.Business;

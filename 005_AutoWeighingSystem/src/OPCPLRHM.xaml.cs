@@ -10,8 +10,6 @@ using EncryptDogCancel;
 using Microsoft.Win32;
 using ModbusInterface;
 using LEDDeviceService;
-using Common.Models.FeedingStatus;
-using ReportParam;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -23,21 +21,12 @@ using ScreenMonitor;
 using System.Windows.Threading;
 using UserAuthority;
 using OPC.AutoWeighingSystem.Business.BLL;
-using ProductINOUTLib;
 using UserAuthority.Common;
-using AutoWeighingSystem.Ingredient;
 using AutoWeighingSystem.UserControls;
 using OPC.AutoWeighingSystem.Business.CustomMachine;
-using Formula;
 using Newtonsoft.Json;
-using Common.InterFaces;
-using DynamicDataDisplay;
-using DynamicDataDisplay.Common;
 using DataBackupRestore.Common;
 using DBDataClear.Common.Client;
-using LogReportLib;
-using ReportQuery.ReportBase;
-using AutoWeighingSystem.Common;
 
 namespace AutoWeighingSystem
 {

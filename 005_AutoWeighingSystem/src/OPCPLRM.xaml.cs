@@ -1,4 +1,3 @@
-using AutoMaterialMtd.ServiceCommon;
 using AutoWeighingSystem.Business.Common;
 using AutoWeighingSystem.Business.Common.SystemClass;
 using AutoWeighingSystem.UserControls;

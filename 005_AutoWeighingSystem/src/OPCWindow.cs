@@ -14,16 +14,13 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
 
-using AutoScale.BLL.DB;
 using DraroRia.DataAccess;
-using CustomUserApi;
 using DraroRia.Database;
 
 using OPC.AutoWeighingSystem.Business.CustomMachine;
 using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
 using AutoCustomControl.Model;
 using AutoCustomControl;
-using AutoWeighingSystem.Business.Common.AutoWeightCheckDll;
 using OPC.AutoWeighingSystem.Business.Common.SystemManage;
 using OPC.AutoWeighingSystem.Business.SystemConfig;
 using AutoWeighingSystem.Business.Common;

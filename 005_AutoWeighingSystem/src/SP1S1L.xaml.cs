@@ -3,7 +3,6 @@ using AutoScale.Model;
 using AutoWeighingSystem.Business.Common;
 using AutoWeighingSystem.Business.Common.ModbusClass;
 using AutoWeighingSystem.Business.CustomMachine;
-using AutoWeighingSystem.Common;
 using AutoWeighingSystem.UserControls;
 using System;
 using System.Configuration;

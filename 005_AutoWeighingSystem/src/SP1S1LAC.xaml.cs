@@ -2,7 +2,7 @@ using AutoWeighingSystem.Business.Common;
 using AutoWeighingSystem.Business.Common.ModbusClass;
 using AutoWeighingSystem.Business.Common.SystemClass;
 using AutoWeighingSystem.UserControls;
-using AutoWeighingSystem.UserControls.uc;
+using static AutoWeighingSystem.UserControls.uc;
 using System;
 using System.IO;
 using System.Threading;

@@ -10,7 +10,6 @@ using System.Data.SqlClient;
 using AutoScale.BLL;
 using AutoScale.Model;
 using AutoWeighingSystem.Business.Common.SystemClass;
-using AutoWeighingSystem.Forms.Classes;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Data;

@@ -11,17 +11,15 @@ using System.ComponentModel;
 using AutoScale.BLL.AWS;
 using System.Data;
 using AutoWeighingSystem.UserControls;
-using AutoWeighingSystem.UserControls.uc;
+using static AutoWeighingSystem.UserControls.uc;
 using System.Threading;
 using Common;
-using AutoWeighingSystem.DataAccessLayer;
-using AutoWeighingSystem.DataAccessLayer.ModelDAL;
 using AutoWeighingSystem.Business.Common;
 using AutoWeighingSystem.Business.CustomMachine;
 using AutoWeighingSystem.Business.Common.SystemClass;
 using AutoWeighingSystem.Business.StationUI;
 using AutoWeighingSystem.Business.Common.ModbusClass;
-using AutoWeighingSystem.Forms.Classes;
+using CustomTemplate = AutoWeighingSystem.Business.CustomMachine.CustomTemplate;
 
 namespace AutoWeighingSystem
 {

@@ -14,7 +14,6 @@ using OPC.AutoWeighingSystem.Business.Common.Dllimport;
 using OPC.AutoWeighingSystem.Business.SystemConfig;
 using AutoWeighingSystem.Business.Common.SystemClass;
 using AutoWeighingSystem.Business.StationUI;
-using AutoWeighingSystem.Forms.Classes;
 using AutoWeighingSystem.Model;
 
 namespace AutoWeighingSystem

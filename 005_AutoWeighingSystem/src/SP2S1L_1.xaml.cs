@@ -5,7 +5,7 @@ using AutoWeighingSystem.Business.Common;
 using AutoWeighingSystem.Business.CustomMachine;
 using AutoWeighingSystem.Business.StationUI;
 using AutoWeighingSystem.UserControls;
-using AutoWeighingSystem.UserControls.uc;
+using static AutoWeighingSystem.UserControls.uc;
 using Common;
 using System;
 using System.ComponentModel;

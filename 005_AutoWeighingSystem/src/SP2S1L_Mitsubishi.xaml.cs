@@ -3,12 +3,11 @@ using Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
 using Mitsubishi.AutoWeighingSystem.Business.CustomMachine;
 using Mitsubishi.AutoWeighingSystem.Business.SystemConfig;
 using AutoWeighingSystem.UserControls;
-using AutoWeighingSystem.UserControls.uc;
+using static AutoWeighingSystem.UserControls.uc;
 
 using AutoWeighingSystem.Business.Common.SystemClass;
 using AutoWeighingSystem.Business.Common.ModbusClass;
 using AutoWeighingSystem.Business.StationUI;
-using AutoWeighingSystem.Forms.Classes;
 
 using AutoScale.BLL.AWS;
 using AutoScale.Model;

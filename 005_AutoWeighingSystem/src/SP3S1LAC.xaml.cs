@@ -3,7 +3,7 @@ using AutoScale.Model;
 using AutoWeighingSystem.Business.Common.ModbusClass;
 using AutoWeighingSystem.Business.Common.SystemClass;
 using AutoWeighingSystem.UserControls;
-using AutoWeighingSystem.UserControls.uc;
+using static AutoWeighingSystem.UserControls.uc;
 using Common;
 using System;
 using System.Collections;

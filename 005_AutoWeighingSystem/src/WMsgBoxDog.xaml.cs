@@ -1,4 +1,3 @@
-using AutoWeighingSystem.Business.Common.SystemClass.RealTimeSoftDogValue;
 using System;
 using System.Threading;
 using System.Threading.Tasks;

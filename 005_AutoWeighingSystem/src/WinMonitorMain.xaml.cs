@@ -1,5 +1,4 @@
 using AutoWeighingSystem.Business.Common.SystemClass;
-using AutoWeighingSystem.Pages;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,4 @@
 using AutoScaleEncryptDogMtd;
-using AutoWeighingSystem.Pages;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,6 +1,6 @@
 using AutoWeighingSystem.Business.Common;
 using AutoWeighingSystem.UserControls;
-using AutoWeighingSystem.UserControls.uc;
+using static AutoWeighingSystem.UserControls.uc;
 using Common;
 using System;
 using System.ComponentModel;

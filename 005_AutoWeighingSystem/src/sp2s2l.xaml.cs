@@ -11,7 +11,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using AutoWeighingSystem.Business.CustomMachine;
 using AutoWeighingSystem.Business.Common.ModbusClass;
-using AutoWeighingSystem.UserControls.uc;
+using static AutoWeighingSystem.UserControls.uc;
 
 namespace AutoWeighingSystem
 {

@@ -1,5 +1,4 @@
 using AutoScale.BLL.Forms;
-using AutoWeighingSystem.Bellelin;
 using System;
 using System.Collections.Generic;
 using System.Configuration;

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Configuration;
+using AutoScale.BLL;
 
 
 namespace AutoWeighingSystem.Forms

@@ -9,10 +9,7 @@ using System.Configuration;
 using AutoScale.BLL.AWS;
 using AutoScale.Model;
 using AutoScale.Model.AWS;
-using Common.Resources;
 using Common;
-using Common.DataBaseOperate;
-using AutoWeighingSystem.Properties;
 
 namespace AutoWeighingSystem.Forms
 {

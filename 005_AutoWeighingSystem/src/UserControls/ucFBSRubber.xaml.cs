@@ -1,12 +1,10 @@
 using AutoWeighingSystem.Business.Common;
-using AutoWeighingSystem.Model.ProDB;
 using Common;
 using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Shapes;
-using static Common.WeighingFunction;
 
 namespace AutoWeighingSystem.UserControls
 {

@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Imaging;
 using Common;
-using uc;
+using static AutoWeighingSystem.UserControls.uc;
 
 namespace AutoWeighingSystem.UserControls
 {

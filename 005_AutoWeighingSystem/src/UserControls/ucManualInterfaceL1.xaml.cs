@@ -1,8 +1,6 @@
 using AutoScale.BLL.AWS;
-using AutoScale.BLL.Client;
 using AutoScale.Common;
 using AutoWeighingSystem.Business.Common.SystemClass;
-using DataProcess;
 using DeviceService;
 using DeviceService.NetWork.ReceiveEvent;
 using System;

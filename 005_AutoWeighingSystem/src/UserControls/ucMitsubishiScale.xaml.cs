@@ -6,7 +6,7 @@ using Mitsubishi.AutoWeighingSystem.Business.CustomModel;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using Common;
-using uc;
+using static AutoWeighingSystem.UserControls.uc;
 using AutoScale.BLL.AWS;
 
 namespace AutoWeighingSystem.UserControls

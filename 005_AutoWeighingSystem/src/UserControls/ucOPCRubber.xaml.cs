@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using Common;
-using uc;
 using AutoScale.BLL.AWS;
 using OPC.AutoWeighingSystem.Business.PropertyUI;
 using OPC.AutoWeighingSystem.Business.CustomModel;

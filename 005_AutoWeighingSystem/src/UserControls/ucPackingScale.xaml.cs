@@ -12,7 +12,6 @@ using System.Configuration;
 using System.Text;
 using System.ComponentModel;
 using System.Threading.Tasks;
-using AutoWeighingSystem.Forms.Classes;
 using Model;
 
 namespace AutoWeighingSystem.UserControls

@@ -1,4 +1,3 @@
-using AutoWeighingSystem.CommonClass;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,10 +1,6 @@
-using AutoWeighingSystem.Business.Common.File;
-using AutoWeighingSystem.Business.Common.PLC;
 using AutoWeighingSystem.Business.Common.SystemClass;
 using AutoWeighingSystem.Business.PropertyUI;
-using AutoWeighingSystem.Common;
 using AutoWeighingSystem.Model;
-using AutoWeighingSystem.Model.MapperModel;
 using System;
 using System.Runtime.CompilerServices;
 using System.Windows;

@@ -1,4 +1,4 @@
-using AutoWeighingSystem.UserControls.uc;
+using static AutoWeighingSystem.UserControls.uc;
 using System.Windows;
 using System.Windows.Controls;
 

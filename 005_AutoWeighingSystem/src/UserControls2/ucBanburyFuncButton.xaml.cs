@@ -1,5 +1,4 @@
 using Common;
-using Common.BLL;
 using System;
 using System.Windows;
 using System.Windows.Controls;

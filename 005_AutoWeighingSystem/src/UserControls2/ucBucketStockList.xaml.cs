@@ -1,5 +1,4 @@
 using AutoWeighingSystem.Business.PropertyUI;
-using AutoWeighingSystem.ViewModel;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;

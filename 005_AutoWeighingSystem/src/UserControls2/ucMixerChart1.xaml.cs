@@ -76,7 +76,7 @@ namespace AutoWeighingSystem.UserControls2
 				pPressure.SetXYMapping(p => new Point
 				{
 					X = TimeSpanAxis1.ConvertToDouble(p.OrderRankTimeSpan),
-					Y = p.Pressure
+					Y = (double)p.Pressure
 				});
 				lineGraphPressure.LinePen = new Pen(new SolidColorBrush(Colors.Brown), 1.5);
 				lineGraphPressure.DataSource = pPressure;
@@ -84,7 +84,7 @@ namespace AutoWeighingSystem.UserControls2
 				pSpeed.SetXYMapping(p => new Point
 				{
 					X = TimeSpanAxis1.ConvertToDouble(p.OrderRankTimeSpan),
-					Y = p.Speed
+					Y = (double)p.Speed
 				});
 				lineGraphSpeed.LinePen = new Pen(new SolidColorBrush(Colors.Green), 1.5);
 				lineGraphSpeed.DataSource = pSpeed;
@@ -92,7 +92,7 @@ namespace AutoWeighingSystem.UserControls2
 				pTemperature.SetXYMapping(p => new Point
 				{
 					X = TimeSpanAxis1.ConvertToDouble(p.OrderRankTimeSpan),
-					Y = p.Temperature
+					Y = (double)p.Temperature
 				});
 				lineGraphTemperature.LinePen = new Pen(new SolidColorBrush(Colors.Red), 1.5);
 				lineGraphTemperature.DataSource = pTemperature;

@@ -66,13 +66,13 @@ namespace AutoWeighingSystem.UserControls2
 
                 //测量线条
                 this.pCurrent.SetXYMapping(p =>
-                        new Point(TimeSpanAxis.ConvertToDouble(p.OrderRankTimeSpan), p.Current));
+                        new Point(TimeSpanAxis.ConvertToDouble(p.OrderRankTimeSpan), (double)p.Current));
                 this.lineGraphCurrent.LinePen = new System.Windows.Media.Pen(new SolidColorBrush(Color.FromRgb(255, 60, 157)), 1.5);
                 this.lineGraphCurrent.DataSource = pCurrent;
 
                 //功率线条
                 this.pPower.SetXYMapping(p =>
-                       new Point(TimeSpanAxis.ConvertToDouble(p.OrderRankTimeSpan), p.Power));
+                       new Point(TimeSpanAxis.ConvertToDouble(p.OrderRankTimeSpan), (double)p.Power));
                 this.lineGraphPower.LinePen = new System.Windows.Media.Pen(new SolidColorBrush(Color.FromRgb(102, 255, 255)), 1.5);
                 this.lineGraphPower.DataSource = pPower;
 

@@ -10,7 +10,6 @@ using System.Windows.Input;
 using AutoWeighingSystem.Business.Common.SystemClass;
 using UserAuthority;
 using Common;
-using AutoWeighingSystem.BLL;
 using AutoWeighingSystem.Business.Common;
 
 namespace AutoWeighingSystem.UserControls3

@@ -1,5 +1,4 @@
 using AutoScale.BLL.AWS;
-using AutoScale.Model.AWS.DB4;
 using AutoWeighingSystem.Business.Common.SystemClass;
 using System;
 using System.Collections.Generic;

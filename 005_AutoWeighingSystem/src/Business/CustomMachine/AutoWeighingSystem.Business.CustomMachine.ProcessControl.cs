@@ -1,4 +1,3 @@
-using AUTOMES.AppLog;
 using AutoScale.Model;
 using AutoScale.Model.AWS;
 using AutoScale.Model.XML;

@@ -4,7 +4,6 @@ using AutoScale.Model;
 using AutoScale.Model.AWS;
 using AutoWeighingSystem.Business.Common;
 using AutoWeighingSystem.Business.CustomModel;
-using AutoWeighingSystem.Business.CustomView;
 using Common;
 using DataBackupRestore;
 using System;

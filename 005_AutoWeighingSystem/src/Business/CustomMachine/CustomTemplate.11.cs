@@ -1,9 +1,6 @@
 using AutoWeighingSystem.Business.Common;
 using AutoWeighingSystem.Business.CustomModel;
-using AutoWeighingSystem.Business.CustomService;
-using AutoWeighingSystem.Business.InterfaceCommon;
 using AutoWeighingSystem.Business.PropertyUI;
-using AutoWeighingSystem.Business.UIService;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,10 +12,9 @@ using System.Windows.Controls;
 namespace AutoWeighingSystem.Business.CustomMachine
 {
     [TemplatePart(Name = "PART_ButtonStart", Type = typeof(Button))]
-    public class CustomTemplate : Control
+    public partial class CustomTemplate : Control
     {
         #region 工单对象 
-        protected WorkOrderModel CurrentWorkOrder;
         public delegate void MaterialMeterChangeEventArgs(string MaterialNo, decimal MaterialWeight, int Batch);//物料计量完成消息委托
         /// <summary>
         /// 刷新集中控制下料信息

@@ -18,6 +18,9 @@ using System.Windows.Media;
 using AutoWeighingSystem.Business.Common;
 using AutoWeighingSystem.Business.Common.GroupDevice;
 using System.Data;
+using Device = DeviceService.Device.Device;
+using Group = DeviceService.Device.Group;
+using WorkOrderModel = AutoWeighingSystem.Business.CustomModel.WorkOrderModel;
 
 namespace AutoWeighingSystem.Business.CustomMachine
 {

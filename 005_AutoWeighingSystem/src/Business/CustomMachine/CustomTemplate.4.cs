@@ -7,7 +7,6 @@ using System.Windows.Documents;
 using System.Windows.Media.Animation;
 using AutoWeighingSystem.Business.Common.SystemClass;
 using Common;
-using Common.DAO;
 using DeviceService.Device;
 using DeviceService.Handshake;
 using Config = System.Configuration.Configuration;
@@ -15,6 +14,8 @@ using AutoWeighingSystem.Business.Common.GroupDevice;
 using System.Windows.Threading;
 using AutoWeighingSystem.Business.PropertyUI;
 using OPC.AutoWeighingSystem;
+using Device = DeviceService.Device.Device;
+using Group = DeviceService.Device.Group;
 
 namespace AutoWeighingSystem.Business.CustomMachine
 {

@@ -8,20 +8,16 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using AutoScale.Model.AWS;
-using AutoWeighingSystem.Business.AWSMQTT;
-using AutoWeighingSystem.Business.Common.AWS;
-using AutoWeighingSystem.Business.Common.CommonDataApply;
 using AutoWeighingSystem.Business.Common.GroupDevice;
 using AutoWeighingSystem.Business.Common.SystemClass;
-using AutoWeighingSystem.Business.Common.SystemConfig;
-using AutoWeighingSystem.Business.Common.SystemEntity;
-using AutoWeighingSystem.Business.ModbusTCP;
 using AutoWeighingSystem.Business.PropertyUI;
 using Common;
 using DeviceService;
 using DeviceService.Device;
 using DeviceService.Handshake;
 using LogType = Common.Log.LogType;
+using Device = DeviceService.Device.Device;
+using Group = DeviceService.Device.Group;
 
 namespace AutoWeighingSystem.Business.CustomMachine
 {

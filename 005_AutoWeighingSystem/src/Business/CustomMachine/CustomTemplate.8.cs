@@ -1,10 +1,6 @@
-using AutoScale.BLL.PLCHandshake;
 using AutoScale.Model.AWS;
 using AutoWeighingSystem.Business.Common;
-using AutoWeighingSystem.Business.Common.InterfaceWrapper;
-using AutoWeighingSystem.Business.Common.ManualMode;
 using AutoWeighingSystem.Business.Common.SystemClass;
-using AutoWeighingSystem.Business.CustomMachine.Message;
 using AutoWeighingSystem.Business.CustomModel;
 using AutoWeighingSystem.Business.CustomScale;
 using AutoWeighingSystem.Business.PropertyUI;
@@ -756,6 +752,69 @@ namespace AutoWeighingSystem.Business.CustomMachine
         /// 低速搅拌器复位
         /// </summary>
         public virtual void OnLowMixerReset()
+        {
+        }
+
+        /// <summary>
+        /// 混炼机工艺启动（各机台覆盖）
+        /// </summary>
+        protected virtual void OnMixerProcessRun()
+        {
+        }
+
+        /// <summary>
+        /// 混炼工艺启动完成（各机台覆盖）
+        /// </summary>
+        protected virtual void OnMixerProcessRunComplete()
+        {
+        }
+
+        /// <summary>
+        /// 混炼机工艺结束（各机台覆盖）
+        /// </summary>
+        protected virtual void OnMixerProcessEnd()
+        {
+        }
+
+        /// <summary>
+        /// 更新工艺状态及开启下一个工艺（各机台覆盖）
+        /// </summary>
+        protected virtual void OnUpdateProcessStateAndNextProcess()
+        {
+        }
+
+        /// <summary>
+        /// 更新工单件数（各机台覆盖）
+        /// </summary>
+        public virtual bool UpdateWorkOrderBatch(string strWorkOrderNO, int Batch, bool isComplete)
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// 更新工单件数，并返回当前批次（各机台覆盖）
+        /// </summary>
+        public virtual bool UpdateWorkOrderBatch(string strWorkOrderNO, int Batch, out int CurrentBatch, bool isComplete)
+        {
+            CurrentBatch = 0;
+            return false;
+        }
+
+        /// <summary>
+        /// 手动条码输入（有条码枪的机台覆盖）
+        /// </summary>
+        public virtual void ManualBarcode_DataReceived(string data)
+        {
+        }
+
+        /// <summary>
+        /// 测试用（Test 窗口）
+        /// </summary>
+        public virtual void test1()
+        {
+        }
+
+        public virtual void test2()
         {
         }
 

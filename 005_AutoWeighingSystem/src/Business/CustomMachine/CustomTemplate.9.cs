@@ -18,7 +18,6 @@ using UserAuthority;
 using MQTTJsonFormat;
 using OPC.AutoWeighingSystem;
 using CustomControl;
-using ICMQTT.Services;
 using Mitsubishi.AutoWeighingSystem;
 using MQTTnet;
 

@@ -14,13 +14,9 @@ using DeviceService.Device;
 using DeviceService.Handshake;
 using DeviceService.Protocol;
 using AutoWeighingSystem.Model;
-using DeviceService.DeviceModel;
 using DeviceService;
 using AutoWeighingSystem.Business.Common.GroupDevice;
 using DeviceService.Protocol.FatekProtocol;
-using AutoWeighingSystem.Business.CustomBLL;
-using AutoWeighingSystem.Model.CustomModel.ReportModel;
-using AutoWeighingSystem.Model.CustomModel;
 using DBDataClear;
 
 namespace AutoWeighingSystem.Business.CustomMachine

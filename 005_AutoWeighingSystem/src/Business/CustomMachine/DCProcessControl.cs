@@ -13,7 +13,6 @@ using DeviceService.Device;
 using DeviceService.Handshake;
 using DeviceService;
 using System.Timers;
-using MQTTJsonFormat.Model.AWS;
 using AutoScale.Model.AWS;
 using AutoScaleEncryptDogMtd;
 using AutoWeighingSystem.Business.Common.GroupDevice;

@@ -9,8 +9,8 @@ using AutoScale.Model;
 using AutoScale.Model.AWS;
 using AutoWeighingSystem.Business.Common;
 using AutoWeighingSystem.Business.CustomModel;
-using AutoWeighingSystem.Mitsubishi.HostMachine;
 using Common;
+using WorkOrderModel = AutoWeighingSystem.Business.CustomModel.WorkOrderModel;
 
 namespace AutoWeighingSystem.Business.CustomMachine
 {

@@ -1,11 +1,9 @@
 using AutoScale.BLL;
 using AutoScale.Model;
 using AutoScale.Model.AWS;
-using AutoScale.Model.BaseDevice;
 using AutoScale.Model.CWS;
 using AutoScale.Model.XML;
 using AutoWeighingSystem.Business.CustomData;
-using AutoWeighingSystem.Business.CustomMethod;
 using AutoWeighingSystem.Business.CustomModel;
 using AutoWeighingSystem.Business.CustomScale;
 using AutoWeighingSystem.Business.Common;

@@ -1,5 +1,4 @@
 using AutoWeighingSystem.Business.Common.SystemClass;
-using AutoWeighingSystem.Common;
 using Common;
 using DeviceService;
 using DeviceService.Device;
@@ -11,6 +10,8 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
+using Device = DeviceService.Device.Device;
+using Group = DeviceService.Device.Group;
 
 namespace AutoWeighingSystem.Business.CustomScale
 {

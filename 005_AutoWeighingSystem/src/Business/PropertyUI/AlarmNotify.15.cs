@@ -1,7 +1,5 @@
 using AutoWeighingSystem.Business.Common.ModbusClass;
 using AutoWeighingSystem.Business.Common.SystemClass;
-using AutoWeighingSystem.Business.LanguageChg;
-using AutoWeighingSystem.Business.Sys;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows;
@@ -10,11 +8,6 @@ namespace AutoWeighingSystem.Business.PropertyUI
 {
     public partial class AlarmNotify : INotifyPropertyChanged
     {
-        /// <summary>
-        /// Handlers receive the scale type code and the alarm code, not the localized text. The
-        /// alarm code is the resource key that RefreshImportantAlarm used to look up the message.
-        /// </summary>
-        public delegate void AddMachineAlarmEventArgs(string ScaleType, string AlarmMessage);
 
         /// <summary>
         /// 字典汇总真正存在的报警

@@ -1,5 +1,4 @@
 using AutoWeighingSystem.Business.Common.SystemClass;
-using AutoWeighingSystem.Business.Common.Tool.Language;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -16,6 +16,8 @@ using AutoWeighingSystem.Business.StationUI;
 using AutoWeighingSystem.Business.PropertyUI;
 using AutoWeighingSystem.Business.Common.SystemClass;
 using AutoScale.Model.AWS;
+using Device = DeviceService.Device.Device;
+using Group = DeviceService.Device.Group;
 
 namespace AutoWeighingSystem.Business.Scales
 {

@@ -17,7 +17,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
-using static AutoWeighingSystem.Business.StationUI.SystemEnum;
 
 namespace AutoWeighingSystem.Business.Scales
 {

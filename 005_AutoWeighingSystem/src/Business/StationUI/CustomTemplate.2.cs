@@ -11,36 +11,27 @@ using System.Threading;
 using System.Threading.Tasks;
 
 
-using AssemblyInfo;
 
 using AutoWeighingSystem.Business.PropertyUI;
-using AutoWeighingSystem.Business.Return;
 using AutoWeighingSystem.Business.Common.SystemClass;
 
 using CustomControl;
 using AutoWeighingSystem.Business.Scales;
 using Common;
 
-using AutoScale.Model.StdScale;
 using AutoScale.Model.AWS;
-using AutoScale.BLL.Interface;
 using AutoScale.BLL.AWS;
-using AutoScale.Model.VirtualBasis;
-using AutoScale.Model.Basis;
-using ControlCommon;
 
 using DeviceService;
 using DeviceService.Device;
 using DeviceService.Handshake;
 
-using WeighingData = CustomControl.WeighingData;
-using AutoWeighingSystem.Plugin.Interface;
 using Newtonsoft.Json;
 using System.Windows.Threading;
-using AutoWeighingSystem.Plugin.Command.MainApp;
-using AutoWeighingSystem.Plugin.Business;
 using System.Configuration.Assemblies;
 using UserAuthority;
+using Device = DeviceService.Device.Device;
+using Group = DeviceService.Device.Group;
 
 namespace AutoWeighingSystem.Business.StationUI
 {

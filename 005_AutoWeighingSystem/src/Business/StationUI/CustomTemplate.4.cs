@@ -4,7 +4,6 @@ using DeviceService.Device;
 using DeviceService.Handshake;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
-using ServiceClass;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -17,19 +16,14 @@ using System.Windows.Documents;
 using System.Windows.Threading;
 using System.Collections;
 using Common;
-using AutoScale.Model.ValueModel;
 using System.Threading;
 using AutoWeighingSystem.Business.Common;
-using AutoScale.Model.ScaleModel;
 using System.Windows.Media.Animation;
 using AutoWeighingSystem.Business.Common.GroupDevice;
-using AutoWeighingSystem.Business.Common.Printer;
 using System.Management;
 using System.ServiceProcess;
 using System.Data;
 using System.Data.OleDb;
-using AutoWeighingSystem.Business.Common.DataMining;
-using LED_DeviceService;
 namespace AutoWeighingSystem.Business.StationUI
 {
     public partial class CustomTemplate : Control

@@ -1,8 +1,6 @@
 using AutoScale.BLL.AWS;
 using AutoScale.Model.AWS;
 using AutoWeighingSystem.Business.Common;
-using AutoWeighingSystem.Business.Common.Templete;
-using AutoWeighingSystem.Business.SocketConnect;
 using Common;
 using CustomControl;
 using DeviceService;
@@ -23,7 +21,6 @@ using System.Timers;
 using System.Windows;
 using System.Windows.Controls;
 using Timer = System.Threading.Timer;
-using AutoWeighingSystem.Business.PLCService;
 
 namespace AutoWeighingSystem.Business.StationUI
 {

@@ -13,7 +13,6 @@ using AutoWeighingSystem.Business.Common;
 using AutoWeighingSystem.Business.Common.SystemClass;
 using Common;
 using AutoWeighingSystem.Business.PropertyUI;
-using AutoWeighingSystem.Business.RecheckOrderForm;
 using System.Data;
 using Newtonsoft.Json;
 using AutoScale.BLL;

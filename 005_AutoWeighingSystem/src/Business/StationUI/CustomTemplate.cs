@@ -1,11 +1,7 @@
 using AutoWeighingSystem.Business.Common;
 using AutoWeighingSystem.Business.Common.GroupDevice;
-using AutoWeighingSystem.Business.MeterImageCapture;
 using AutoWeighingSystem.Business.PropertyUI;
-using AutoWeighingSystem.Business.Recipe;
 using AutoWeighingSystem.Business.Scales;
-using AutoWeighingSystem.Common;
-using AutoWeighingSystem.Model.Common.TableData;
 using DeviceService;
 using DeviceService.Device;
 using DeviceService.Handshake;

@@ -8,27 +8,15 @@ using System.ComponentModel;
 using System.Data;
 
 using Common;
-using Common.Log;
-using Common.UI;
-using Common.Utils;
-using DeviceService.Configuration.Device.Extension;
-using DeviceService.Device.Interface.DI;
-using DeviceService.Device.Interface.DIDO;
+using static Common.Log;
 using AutoWeighingSystem.Business.PropertyUI;
 using AutoWeighingSystem.Business.Common.SystemClass;
-using AutoWeighingSystem.Business.Common.Common;
-using AutoWeighingSystem.Business.Common.Configuration;
 using AutoWeighingSystem.Business.Scales;
 using AutoScale.Model;
 using AutoScale.Model.AWS;
 
 using DataBackupRestore;
-using DeviceService.Device.Interface.AIAO;
-using DeviceService.Device.Interface;
-using HbmParam;
 
-using AutoWeighingSystem.Business.Common.UI;
-using AutoWeighingSystem.Business.Common.Extensions;
 
 namespace AutoWeighingSystem.Business.StationUI
 {

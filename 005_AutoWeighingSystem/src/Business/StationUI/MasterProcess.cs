@@ -1,15 +1,12 @@
 using AutoScale.Model;
 using AutoScale.Model.AWS;
-using AutoWeighingSystem.Business.BitOperation;
 using AutoWeighingSystem.Business.Common;
 using AutoWeighingSystem.Business.CustomData;
-using static AutoWeighingSystem.Business.Common.SystemClass;
-using AutoWeighingSystem.Business.MachineAlarmNotifyClass;
+using AutoWeighingSystem.Business.Common.SystemClass;
 using AutoWeighingSystem.Business.PropertyUI;
 using AutoWeighingSystem.Business.Scales;
 using AutoWeighingSystem.Business.WindowsForm;
 using Common;
-using DeviceService.Controller;
 using DeviceService.Device;
 using Mitsubishi;
 using System;

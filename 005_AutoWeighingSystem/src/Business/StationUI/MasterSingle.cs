@@ -11,12 +11,10 @@ using AutoScale.BLL;
 using AutoScale.Model.AWS;
 using AutoWeighingSystem.Business;
 using AutoWeighingSystem.Business.Scales;
-using AutoWeighingSystem.Business.DataRelation;
 using AutoWeighingSystem.Business.Common;
 using AutoWeighingSystem.Business.PropertyUI;
 using RealTimeValue = AutoWeighingSystem.Business.Common.SystemClass.RealTimeValue;
 using System.Threading;
-using AutoWeighingSystem.Business.StatusModel;
 
 namespace AutoWeighingSystem.Business.StationUI
 {

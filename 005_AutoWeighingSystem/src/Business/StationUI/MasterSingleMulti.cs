@@ -15,21 +15,12 @@ using Common;
 using AutoScale.Model;
 using AutoWeighingSystem.Business.PropertyUI;
 using AutoWeighingSystem.Business.Common;
-using AutoWeighingSystem.Business.CustomEventArgs;
-using AutoWeighingSystem.BasicClassLibrary.Task;
-using AutoScale.Model.Message;
-using AutoWeighingSystem.Business.Terminal;
 using AutoScale.Model.AWS;
-using AutoWeighingSystem.Error;
-using AutoWeighingSystem.BasicClassLibrary.Formula;
 using CustomControl;
-using AutoScale.Model.Status;
 using System.Windows.Forms;
 using AutoScale.BLL;
 using MQTTnet;
 using ICMQTT;
-using DeviceService.ReadWriteDevice;
-using DevelopCommon.SqliteHelper;
 using LogType = Common.Log.LogType;
 
 

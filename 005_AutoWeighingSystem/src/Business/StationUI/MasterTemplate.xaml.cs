@@ -1,12 +1,6 @@
 using System.Timers;
 using System.Windows;
 using System.Windows.Controls;
-using AutoWeighingSystem.AutoScaleService;
-using AutoWeighingSystem.FrmManualForm;
-using AutoWeighingSystem.Lib;
-using AutoWeighingSystem.Service;
-using Model;
-using Lib.Bll.StationBll;
 
 namespace AutoWeighingSystem.Business.StationUI
 {

@@ -2,22 +2,9 @@ using AutoScale.BLL.AWS;
 using AutoScale.Common;
 using AutoScale.Model.AWS;
 using AutoWeighingSystem.Business.Common.SystemClass;
-using AutoWeighingSystem.Business.Common.SystemMQTT;
-using AutoWeighingSystem.Business.Common.SystemThread;
-using AutoWeighingSystem.Business.CustomControl;
-using AutoWeighingSystem.Business.LoseWeighingRecord;
-using AutoWeighingSystem.Business.LoseWeighingRecord.Result;
-using AutoWeighingSystem.Business.ParameterSet;
-using AutoWeighingSystem.Business.ParameterSet.OtherSet;
-using AutoWeighingSystem.Business.ProductionRecord;
-using AutoWeighingSystem.Business.RecipeLibrary;
-using AutoWeighingSystem.Business.StationUI.ChildForm;
 using Common;
-using Common.CustomControl;
 using ICMQTT;
-using LEDDevice;
 using LEDDeviceService;
-using DevicesService;
 using Mitsubishi.PLCService;
 using Newtonsoft.Json;
 using OPC.AWS.Service;
@@ -28,7 +15,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using UserAuthority.BLL;
-using Modbus.OutDevService;
 
 namespace AutoWeighingSystem.Business.StationUI
 {

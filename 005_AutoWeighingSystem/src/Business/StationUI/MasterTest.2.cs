@@ -8,8 +8,6 @@ using AutoWeighingSystem.Business.Common.SystemClass;
 using AutoWeighingSystem.Business.PropertyUI;
 using AutoWeighingSystem.Business.StationUI.ScaleStation;
 using Mitsubishi;
-using Modbus;
-using PlcAdress;
 using System.ComponentModel;
 using System.Windows;
 using System.Linq;

@@ -1,11 +1,8 @@
 using AutoScale.BLL.AWS;
-using AutoScale.BLL.Communication;
 using AutoScale.Model.AWS;
-using AutoScale.Model.Communication;
 using AutoWeighingSystem.Business.Common.SystemClass;
 using AutoWeighingSystem.Business.StationUI.ScaleStation;
 using Common;
-using DynamicDataDisplay;
 using Mitsubishi.AutoWeighingSystem;
 using Mitsubishi.AutoWeighingSystem.MCProtocol;
 using ModbusInterface;

@@ -1,4 +1,3 @@
-using ICMQTT.Control;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -10,17 +9,12 @@ using System.Windows.Controls;
 using AutoWeighingSystem.Business.StationUI.ScaleStation;
 using AutoWeighingSystem.Business.Common;
 using AutoWeighingSystem.Business.Common.SystemClass;
-using AutoWeighingSystem.Business.Common.Uitility;
-using AutoWeighingSystem.Business.LeddeviceService;
 using Common;
 using DeviceService;
-using DeviceService.Module;
-using AutoScale.BLL.Ibll;
 using AutoScale.BLL;
 using AutoScale.Model.AWS;
 using AutoScale.Model;
 using AutoScale.Common;
-using UserAuthority.Bll;
 using UserAuthority.Model;
 
 

@@ -6,7 +6,6 @@ using System.Data;
 using System.Linq;
 using System.Windows.Controls;
 using AutoWeighingSystem.Business.Common.Device;
-using AutoWeighingSystem.Business.Common.PlcCommon;
 using AutoWeighingSystem.Business.Common.SystemClass;
 using AutoWeighingSystem.Business.PropertyUI;
 using AutoWeighingSystem.Business.StationUI.ScaleStation;
@@ -15,7 +14,6 @@ using AutoScale.Model;
 using AutoScale.Model.AWS;
 using Common;
 using CustomControl;
-using ExcuteAction;
 
 namespace AutoWeighingSystem.Business.StationUI
 {

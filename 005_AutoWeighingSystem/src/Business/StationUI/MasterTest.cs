@@ -1,7 +1,4 @@
 using AutoWeighingSystem.Business.Common.SystemClass;
-using AutoWeighingSystem.Business.StationUI.BatchingStation;
-using AutoWeighingSystem.Business.StationUI.FeedingStation;
-using AutoWeighingSystem.UI.StationUI;
 using Common;
 using DeviceService;
 using System;

@@ -1,13 +1,7 @@
-using AutoScale.Common.ClassModel;
-using AutoWeighingSystem.Business.AutoResult;
-using AutoWeighingSystem.Business.ClassModel;
 using AutoWeighingSystem.Business.Common.Device;
 using AutoWeighingSystem.Business.Common.SystemClass;
-using AutoWeighingSystem.Business.Mtd;
 using AutoWeighingSystem.Business.PropertyUI;
 using AutoWeighingSystem.Business.StationUI.ScaleStation;
-using AutoWeighingSystem.Business.ValueEntity;
-using AutoWeighingSystem.Business.Window;
 using AutoWeighingSystem.Model;
 using System;
 using System.Collections;
@@ -164,10 +158,6 @@ namespace AutoWeighingSystem.Business.StationUI
 
 		public RunningState runningState;
 
-		/// <summary>
-		/// Storage behind MState. The getter casts whatever this property holds to RunningState.
-		/// </summary>
-		public static readonly DependencyProperty xStateMachine;
 
 		private bool _HostMeasurement_NO_1;
 

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Media;
-using System.Windows.Effects;
 using System.Windows.Controls.Primitives;
 
 namespace AutoWeighingSystem.Business.StationUI

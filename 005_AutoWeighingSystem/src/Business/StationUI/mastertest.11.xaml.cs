@@ -9,8 +9,7 @@ using System.Data;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using static AutoWeighingSystem.Business.Common.SystemClass;
-using static Common.DataFormat;
+using AutoWeighingSystem.Business.Common.SystemClass;
 using static Common.Log;
 
 namespace AutoWeighingSystem.Business.StationUI

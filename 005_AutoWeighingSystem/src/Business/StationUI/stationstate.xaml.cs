@@ -3,7 +3,6 @@ using AutoScale.Model.AWS;
 using AutoWeighingSystem.Business.PropertyUI;
 using DataBackupRestore;
 using DBDataClear;
-using DeviceService.Modbus;
 using ICMQTT;
 using MQTTJsonFormat;
 using OPC.AutoWeighingSystem;
@@ -13,16 +12,13 @@ using System.ComponentModel;
 using System.Linq;
 using System.Threading;
 using System.Windows.Controls;
-using static AutoWeighingSystem.Business.Common.SystemClass;
+using AutoWeighingSystem.Business.Common.SystemClass;
 using System.Threading.Tasks;
 using System.Windows;
 using DeviceService;
 using System.Net.Sockets;
-using DeviceService.Interface;
 using Newtonsoft.Json;
-using static Common.Stopwatch;
 using LEDDeviceService;
-using AutoWeighingSystem.Business.PropertyUI.DataParameter;
 using Common;
 
 namespace AutoWeighingSystem.Business.StationUI

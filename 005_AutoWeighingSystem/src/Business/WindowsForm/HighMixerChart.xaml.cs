@@ -89,20 +89,20 @@ namespace AutoWeighingSystem.Business.WindowsForm
                 if (HighProcessTypeEnum == HighProcessTypeEnum.HighProcess)
                 {
                     //高速温度曲线图
-                    pHTemperature.SetXYMapping(p => new Point(TimeSpanAxis1.ConvertToDouble(p.OrderRankTimeSpan), p.Temperature));
+                    pHTemperature.SetXYMapping(p => new Point(TimeSpanAxis1.ConvertToDouble(p.OrderRankTimeSpan), (double)p.Temperature));
                     lineGraphTemperature.LinePen = new Pen(new SolidColorBrush(Colors.Red), 1.5);
                     lineGraphTemperature.DataSource = pHTemperature;
                     //高速电流曲线图
-                    pHCurrent.SetXYMapping(p => new Point(TimeSpanAxis1.ConvertToDouble(p.OrderRankTimeSpan), p.Current));
+                    pHCurrent.SetXYMapping(p => new Point(TimeSpanAxis1.ConvertToDouble(p.OrderRankTimeSpan), (double)p.Current));
                     lineGraphCurrent.LinePen = new Pen(new SolidColorBrush(Color.FromRgb(255, 60, 157)), 1.5);//洋红
                 }
                 else
                 {
                     //低速温度曲线图
-                    pHTemperature.SetXYMapping(p => new Point(TimeSpanAxis1.ConvertToDouble(p.OrderRankTimeSpan), p.LowTemperature));
+                    pHTemperature.SetXYMapping(p => new Point(TimeSpanAxis1.ConvertToDouble(p.OrderRankTimeSpan), (double)p.LowTemperature));
                     lineGraphTemperature.LinePen = new Pen(new SolidColorBrush(Colors.Red), 1.5);
                     lineGraphTemperature.DataSource = pHTemperature;
-                    pHCurrent.SetXYMapping(p => new Point(TimeSpanAxis1.ConvertToDouble(p.OrderRankTimeSpan), p.LowCurrent));
+                    pHCurrent.SetXYMapping(p => new Point(TimeSpanAxis1.ConvertToDouble(p.OrderRankTimeSpan), (double)p.LowCurrent));
                     lineGraphCurrent.LinePen = new Pen(new SolidColorBrush(Color.FromRgb(255, 60, 157)), 1.5);//洋红
                 }
                 lineGraphCurrent.DataSource = pHCurrent;

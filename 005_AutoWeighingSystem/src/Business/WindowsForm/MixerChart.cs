@@ -114,23 +114,23 @@ namespace AutoWeighingSystem.Business.WindowsForm
                 // Each mapping must use the time axis of the plotter its graph sits in, since each
                 // axis keeps its own conversion. Current and power are in plotter2 with
                 // TimeSpanAxis; the rest are in plotter with TimeSpanAxis1.
-                pCurrent.SetXYMapping(p => new Point(TimeSpanAxis.ConvertToDouble(p.OrderRankTimeSpan), p.Current));
+                pCurrent.SetXYMapping(p => new Point(TimeSpanAxis.ConvertToDouble(p.OrderRankTimeSpan), (double)p.Current));
                 lineGraphCurrent.LinePen = new Pen(new SolidColorBrush(Color.FromRgb(255, 60, 157)), 1.5);
                 this.lineGraphCurrent.DataSource = this.pCurrent;
 
-                pPower.SetXYMapping(p => new Point(TimeSpanAxis.ConvertToDouble(p.OrderRankTimeSpan), p.Power));
+                pPower.SetXYMapping(p => new Point(TimeSpanAxis.ConvertToDouble(p.OrderRankTimeSpan), (double)p.Power));
                 lineGraphPower.LinePen = new Pen(new SolidColorBrush(Color.FromRgb(102, 255, 255)), 1.5);
                 this.lineGraphPower.DataSource = this.pPower;
 
-                pPressure.SetXYMapping(p => new Point(TimeSpanAxis1.ConvertToDouble(p.OrderRankTimeSpan), p.Pressure));
+                pPressure.SetXYMapping(p => new Point(TimeSpanAxis1.ConvertToDouble(p.OrderRankTimeSpan), (double)p.Pressure));
                 lineGraphPressure.LinePen = new Pen(new SolidColorBrush(Color.FromRgb(0, 51, 255)), 1.5);
                 this.lineGraphPressure.DataSource = this.pPressure;
 
-                pSpeed.SetXYMapping(p => new Point(TimeSpanAxis1.ConvertToDouble(p.OrderRankTimeSpan), p.Speed));
+                pSpeed.SetXYMapping(p => new Point(TimeSpanAxis1.ConvertToDouble(p.OrderRankTimeSpan), (double)p.Speed));
                 lineGraphSpeed.LinePen = new Pen(new SolidColorBrush(Color.FromRgb(51, 255, 51)), 1.5);
                 this.lineGraphSpeed.DataSource = this.pSpeed;
 
-                pTemperature.SetXYMapping(p => new Point(TimeSpanAxis1.ConvertToDouble(p.OrderRankTimeSpan), p.Temperature));
+                pTemperature.SetXYMapping(p => new Point(TimeSpanAxis1.ConvertToDouble(p.OrderRankTimeSpan), (double)p.Temperature));
                 lineGraphTemperature.LinePen = new Pen(new SolidColorBrush(Colors.Red), 1.5);
                 this.lineGraphTemperature.DataSource = this.pTemperature;
                 #endregion

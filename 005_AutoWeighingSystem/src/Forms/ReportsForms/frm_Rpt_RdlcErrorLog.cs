@@ -1,3 +1,4 @@
+using AutoScale.BLL.BaseParameters;
 using Common;
 using Microsoft.Reporting.WinForms;
 using System;

@@ -22,11 +22,11 @@ namespace AutoScale.BLL.AWS
 
         #region 配方
         /// <summary>
-        /// 配方组（GroupNo）；addBlank 为 true 时第一行为空白，表示全部
+        /// 配方组（GroupNo, GroupName）；addBlank 为 true 时第一行为空白，表示全部
         /// </summary>
         public DataTable GetFormulaGroup(bool addBlank)
         {
-            DataTable dt = DbHelperMySQL.QueryTable("SELECT GroupNo FROM FormulaGroup ORDER BY GroupNo");
+            DataTable dt = DbHelperMySQL.QueryTable("SELECT GroupNo, GroupName FROM FormulaGroup ORDER BY GroupNo");
             if (addBlank)
             {
                 DataRow dr = dt.NewRow();
@@ -46,6 +46,55 @@ namespace AutoScale.BLL.AWS
                 "f.MachineCode, f.CreateTime, f.UpdateTime, f.ReviewTime, f.P, f.I, f.D, f.MinRotatingSpeed, f.MaxRotatingSpeed FROM Formula f";
             if (!string.IsNullOrEmpty(groupNo)) sql += " WHERE f.FormulaGroupNo = @GroupNo";
             return DbHelperMySQL.QueryTable(sql + " ORDER BY f.FormulaCode", P("@GroupNo", groupNo));
+        }
+
+        public int AddFormulaGroup(string groupNo, string groupName)
+        {
+            return DbHelperMySQL.ExecuteSql("INSERT IGNORE INTO FormulaGroup (GroupNo, GroupName) VALUES (@GroupNo, @GroupName)", P("@GroupNo", groupNo), P("@GroupName", groupName));
+        }
+
+        /// <summary>
+        /// 没有配方使用的配方组才可删除
+        /// </summary>
+        public bool CanBeDeleteFormulaGroup(string groupNo)
+        {
+            return !DbHelperMySQL.Exists("SELECT COUNT(1) FROM Formula WHERE FormulaGroupNo = @GroupNo", P("@GroupNo", groupNo));
+        }
+
+        public int DeleteFormulaGroup(string groupNo)
+        {
+            return DbHelperMySQL.ExecuteSql("DELETE FROM FormulaGroup WHERE GroupNo = @GroupNo", P("@GroupNo", groupNo));
+        }
+
+        /// <summary>
+        /// 配方 fm.FormulaCode 改到配方组 fm.FormulaGroupNo
+        /// </summary>
+        public int UpdateFormulaGroup(FormulaModel fm)
+        {
+            return DbHelperMySQL.ExecuteSql("UPDATE Formula SET FormulaGroupNo = @FormulaGroupNo, UpdateTime = NOW() WHERE FormulaCode = @FormulaCode",
+                P("@FormulaGroupNo", fm.FormulaGroupNo ?? string.Empty), P("@FormulaCode", fm.FormulaCode));
+        }
+
+        /// <summary>
+        /// 复制配方 source（GUID）为新配方 target（编号、名称），连同明细、工艺与排料路线；新配方未审核，GUID 写回 target.GUID
+        /// </summary>
+        public int CopyFormula(FormulaModel source, FormulaModel target)
+        {
+            target.GUID = Guid.NewGuid().ToString();
+            MySqlParameter[] ps() { return new[] { P("@Source", source.GUID), P("@GUID", target.GUID), P("@FormulaCode", target.FormulaCode), P("@FormulaName", target.FormulaName) }; }
+            List<KeyValuePair<string, MySqlParameter[]>> list = new List<KeyValuePair<string, MySqlParameter[]>>();
+            list.Add(new KeyValuePair<string, MySqlParameter[]>(
+                "INSERT INTO Formula (GUID, FormulaCode, FormulaName, FormulaGroupNo, FormulaVersion, MachineCode, ProcCode, P, I, D, MinRotatingSpeed, MaxRotatingSpeed, CreateTime, UpdateTime) " +
+                "SELECT @GUID, @FormulaCode, @FormulaName, FormulaGroupNo, FormulaVersion, MachineCode, ProcCode, P, I, D, MinRotatingSpeed, MaxRotatingSpeed, NOW(), NOW() FROM Formula WHERE GUID = @Source", ps()));
+            list.Add(new KeyValuePair<string, MySqlParameter[]>(
+                "INSERT INTO FormulaEntry (MFormulaGUID, MaterialNo, ScaleNo, StepNo, MaterialWeight, Speed1, DropDiff, Tolerance, Inch, WeighingSequenceNo, CreateTime, UpdateTime) " +
+                "SELECT @GUID, MaterialNo, ScaleNo, StepNo, MaterialWeight, Speed1, DropDiff, Tolerance, Inch, WeighingSequenceNo, NOW(), NOW() FROM FormulaEntry WHERE MFormulaGUID = @Source ORDER BY id", ps()));
+            list.Add(new KeyValuePair<string, MySqlParameter[]>(
+                "INSERT INTO FormulaProcess (MFormulaGUID, MixerType, SN, StepNo, ConfigCode, ActionID, MixingTime, MixingTemp, RotateSpeed, Pressure, PlatformID, ClosingConditionID, HighLowSpeedID, TurningTimes, RisingTime, FallingTime) " +
+                "SELECT @GUID, MixerType, SN, StepNo, ConfigCode, ActionID, MixingTime, MixingTemp, RotateSpeed, Pressure, PlatformID, ClosingConditionID, HighLowSpeedID, TurningTimes, RisingTime, FallingTime FROM FormulaProcess WHERE MFormulaGUID = @Source ORDER BY id", ps()));
+            list.Add(new KeyValuePair<string, MySqlParameter[]>(
+                "INSERT INTO FormulaBlowdown (MFormulaGUID, StepNo, ScaleNo, `Interval`) SELECT @GUID, StepNo, ScaleNo, `Interval` FROM FormulaBlowdown WHERE MFormulaGUID = @Source", ps()));
+            return DbHelperMySQL.ExecuteSqlTran(list);
         }
 
         public bool isFormulaExisting(FormulaModel fm)
@@ -228,6 +277,26 @@ namespace AutoScale.BLL.AWS
         public int SaveFormulaProcess(DataTable dt, DataGridView dgv)
         {
             return GridSaveHelper.Save("FormulaProcess", "id", dt, dgv);
+        }
+
+        /// <summary>
+        /// 在序号 sn 之后（sn 为空时在最后）插入工艺步骤（动作、结束条件、平台、转速），其后的步骤序号依次后移；返回新步骤的序号
+        /// </summary>
+        public int AddFormulaProcess(string formulaGUID, string mixerType, string sn, string actionID, string closingConditionID, string platformID, string highLowSpeedID, object stepNo)
+        {
+            object max = DbHelperMySQL.GetSingle("SELECT MAX(SN) FROM FormulaProcess WHERE MFormulaGUID = @GUID AND MixerType = @MixerType", P("@GUID", formulaGUID), P("@MixerType", mixerType));
+            int newSN = (string.IsNullOrEmpty(sn) ? (max == null ? 0 : Convert.ToInt32(max)) : int.Parse(sn)) + 1;
+            List<KeyValuePair<string, MySqlParameter[]>> list = new List<KeyValuePair<string, MySqlParameter[]>>();
+            list.Add(new KeyValuePair<string, MySqlParameter[]>(
+                "UPDATE FormulaProcess SET SN = SN + 1 WHERE MFormulaGUID = @GUID AND MixerType = @MixerType AND SN >= @SN",
+                new[] { P("@GUID", formulaGUID), P("@MixerType", mixerType), P("@SN", newSN) }));
+            list.Add(new KeyValuePair<string, MySqlParameter[]>(
+                "INSERT INTO FormulaProcess (MFormulaGUID, MixerType, SN, StepNo, ConfigCode, ActionID, ClosingConditionID, PlatformID, HighLowSpeedID) " +
+                "SELECT @GUID, @MixerType, @SN, @StepNo, ConfigCode, id, @ClosingConditionID, @PlatformID, @HighLowSpeedID FROM ProcessConfig WHERE id = @ActionID",
+                new[] { P("@GUID", formulaGUID), P("@MixerType", mixerType), P("@SN", newSN), P("@StepNo", stepNo), P("@ActionID", actionID),
+                    P("@ClosingConditionID", closingConditionID ?? "0"), P("@PlatformID", platformID ?? "0"), P("@HighLowSpeedID", highLowSpeedID ?? "0") }));
+            DbHelperMySQL.ExecuteSqlTran(list);
+            return newSN;
         }
 
         /// <summary>

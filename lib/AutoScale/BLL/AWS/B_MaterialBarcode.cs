@@ -27,5 +27,21 @@ namespace AutoScale.BLL.AWS
             return DbHelperMySQL.ExecuteSql("UPDATE MaterialBarcode SET IsUsed = 1, UseTime = NOW() WHERE Barcode = @Barcode AND MaterialNo = @MaterialNo",
                 DbHelperMySQL.Param("@Barcode", mb.Barcode), DbHelperMySQL.Param("@MaterialNo", mb.MaterialNo)) > 0;
         }
+
+        /// <summary>
+        /// 登记的原料条码，新登记的在前
+        /// </summary>
+        public System.Data.DataTable GetMaterialBarcode()
+        {
+            return DbHelperMySQL.QueryTable("SELECT id, Barcode, MaterialNo, Weight, ExpiryDate, IsUsed, UseTime, CreateTime FROM MaterialBarcode ORDER BY id DESC");
+        }
+
+        /// <summary>
+        /// 保存表格中新增、修改、删除的原料条码
+        /// </summary>
+        public int SaveMaterialBarcode(System.Data.DataTable dt, System.Windows.Forms.DataGridView dgv)
+        {
+            return GridSaveHelper.Save("MaterialBarcode", "id", dt, dgv);
+        }
     }
 }

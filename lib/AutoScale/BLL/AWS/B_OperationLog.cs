@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Data;
 using AutoScale.DBUtility;
 using AutoScale.Model;
 using MySqlConnector;
@@ -28,6 +30,17 @@ namespace AutoScale.BLL.AWS
                     DbHelperMySQL.Param("@Operator", header.Operator), DbHelperMySQL.Param("@OperatingTime", header.OperatingTime) }));
             }
             return DbHelperMySQL.ExecuteSqlTran(list);
+        }
+
+        /// <summary>
+        /// 时间段内的操作日志
+        /// </summary>
+        public DataTable GetOperationLog(DateTime dtFrom, DateTime dtTo)
+        {
+            return DbHelperMySQL.QueryTable(
+                "SELECT OperatingForm, OperatingType, OperatingContent, Field, OldValue, NewValue, Operator, OperatingTime FROM OperationLog " +
+                "WHERE OperatingTime BETWEEN @From AND @To ORDER BY OperatingTime, id",
+                DbHelperMySQL.Param("@From", dtFrom), DbHelperMySQL.Param("@To", dtTo));
         }
     }
 }

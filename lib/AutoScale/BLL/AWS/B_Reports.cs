@@ -71,6 +71,31 @@ namespace AutoScale.BLL.AWS
         }
 
         /// <summary>
+        /// 碎片化称量记录：每次计量一行（不转列），同一原料分多次计量时 MeasurementIndex 为计量序号
+        /// </summary>
+        public DataTable GetFractionalWeighingRecord(string workOrderNo, DateTime? dtFrom, DateTime? dtTo, string formulaCode)
+        {
+            return DbHelperMySQL.QueryTable(
+                "SELECT r.WeighTime, r.WorkOrderNo, IFNULL(w.ProductNo, '') AS FormulaCode, r.Batch, r.ScaleNo, r.MaterialNo, r.StepNo, r.MeasurementIndex, " +
+                "r.WeighingValue, r.isLastMeter FROM WeighingRecord r LEFT JOIN WorkOrder w ON w.WorkOrderNo = r.WorkOrderNo " +
+                "WHERE (@From IS NULL OR r.WeighTime >= @From) AND (@To IS NULL OR r.WeighTime <= @To) AND r.WorkOrderNo LIKE @WorkOrderNo " +
+                "AND IFNULL(w.ProductNo, '') LIKE @FormulaCode ORDER BY r.WeighTime, r.id",
+                P("@From", dtFrom), P("@To", dtTo), P("@WorkOrderNo", "%" + workOrderNo + "%"), P("@FormulaCode", "%" + formulaCode + "%"));
+        }
+
+        /// <summary>
+        /// 生产配料记录：每完成一批一行
+        /// </summary>
+        public DataTable GetWorkOrderBatch(string workOrderNo, DateTime dtFrom, DateTime dtTo, string formulaCode)
+        {
+            return DbHelperMySQL.QueryTable(
+                "SELECT c.CompletionTime, c.WorkOrderNo, IFNULL(w.LineID, '') AS LineID, IFNULL(w.ProductNo, '') AS FormulaCode, c.Batch, c.BatchWeight " +
+                "FROM WorkOrderCompletion c LEFT JOIN WorkOrder w ON w.WorkOrderNo = c.WorkOrderNo WHERE c.CompletionTime BETWEEN @From AND @To " +
+                "AND c.WorkOrderNo LIKE @WorkOrderNo AND IFNULL(w.ProductNo, '') LIKE @FormulaCode ORDER BY c.CompletionTime, c.id",
+                P("@From", dtFrom), P("@To", dtTo), P("@WorkOrderNo", "%" + workOrderNo + "%"), P("@FormulaCode", "%" + formulaCode + "%"));
+        }
+
+        /// <summary>
         /// 复秤记录，Tolerance 为配方中该秤该步的公差
         /// </summary>
         public DataTable GetWeighingRecheckRecord(string workOrderNo, DateTime? dtFrom, DateTime? dtTo, string formulaCode)

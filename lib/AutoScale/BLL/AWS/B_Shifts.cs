@@ -35,5 +35,21 @@ namespace AutoScale.BLL.AWS
                 DbHelperMySQL.Param("@Minutes", minutes));
             return obj == null ? string.Empty : obj.ToString();
         }
+
+        /// <summary>
+        /// 班别维护用的班别列表
+        /// </summary>
+        public DataTable GetShifts()
+        {
+            return DbHelperMySQL.QueryTable("SELECT id, ShiftName, StartTimeMinutes, EndTimeMinutes FROM Shifts ORDER BY StartTimeMinutes, id");
+        }
+
+        /// <summary>
+        /// 保存表格中新增、修改、删除的班别
+        /// </summary>
+        public int SaveShifts(DataTable dt, System.Windows.Forms.DataGridView dgv)
+        {
+            return GridSaveHelper.Save("Shifts", "id", dt, dgv);
+        }
     }
 }

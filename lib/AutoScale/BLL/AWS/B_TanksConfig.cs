@@ -25,5 +25,37 @@ namespace AutoScale.BLL.AWS
         {
             return DbHelperMySQL.QueryTable(ChannelSql + "ORDER BY MachineID, ChannelType, ChannelNo");
         }
+
+        /// <summary>
+        /// 保存表格中新增、修改、删除的管道与料桶
+        /// </summary>
+        public int SaveChannelsTanks(DataTable dt, System.Windows.Forms.DataGridView dgv)
+        {
+            return GridSaveHelper.Save("Buckets", "id", dt, dgv);
+        }
+
+        /// <summary>
+        /// 料桶组（BucketGroup），第一行为空白，表示不指定
+        /// </summary>
+        public DataTable GetBucketGroups()
+        {
+            return DbHelperMySQL.QueryTable("SELECT '' AS BucketGroup UNION SELECT DISTINCT BucketGroup FROM Buckets WHERE BucketGroup <> '' ORDER BY BucketGroup");
+        }
+
+        /// <summary>
+        /// 多机组选择：同一原料放在几个料桶时优先使用的料桶组，没有选时为空
+        /// </summary>
+        public string GetTankGroup()
+        {
+            object obj = DbHelperMySQL.GetSingle("SELECT ConfigValue FROM SysConfig WHERE ConfigKey = 'TankGroup'");
+            return obj == null ? string.Empty : obj.ToString();
+        }
+
+        public int UpdateTankGroup(string bucketGroup)
+        {
+            return DbHelperMySQL.ExecuteSql(
+                "INSERT INTO SysConfig (ConfigKey, ConfigValue, UpdateTime) VALUES ('TankGroup', @BucketGroup, NOW()) ON DUPLICATE KEY UPDATE ConfigValue = @BucketGroup, UpdateTime = NOW()",
+                DbHelperMySQL.Param("@BucketGroup", bucketGroup));
+        }
     }
 }

@@ -16,7 +16,8 @@ namespace AutoScale.BLL.AWS
     {
         /// <summary>
         /// 工单配方明细（每原料一行），列名与 FormulaDetailModel 的属性一致；
-        /// 批次：Batch 目标批次，CurrentBatch/StartBatch 已完成批次
+        /// 批次：Batch 目标批次，CurrentBatch/StartBatch 已完成批次；
+        /// 同一原料放在几个料桶时，取多机组选择（SysConfig TankGroup）所选料桶组的料桶，没有时取 id 最小的
         /// </summary>
         private const string FormulaDetailSql =
             "SELECT CAST(w.LineID AS CHAR) AS `LineNo`, '' AS BU_Code, w.WorkOrderNo, f.FormulaCode AS FormulaNo, f.FormulaName, " +
@@ -28,7 +29,8 @@ namespace AutoScale.BLL.AWS
             "ROW_NUMBER() OVER (PARTITION BY w.id ORDER BY e.ScaleNo, e.StepNo, e.WeighingSequenceNo, e.id) - 1 AS Sequence " +
             "FROM WorkOrder w JOIN Formula f ON f.FormulaCode = w.ProductNo JOIN FormulaEntry e ON e.MFormulaGUID = f.GUID " +
             "LEFT JOIN Parts p ON p.PartNo = e.MaterialNo " +
-            "LEFT JOIN (SELECT PartNo, ChannelType, MIN(id) AS id FROM Buckets GROUP BY PartNo, ChannelType) bm ON bm.PartNo = e.MaterialNo AND bm.ChannelType = CAST(e.ScaleNo AS CHAR) " +
+            "LEFT JOIN (SELECT PartNo, ChannelType, CAST(SUBSTRING_INDEX(GROUP_CONCAT(id ORDER BY BucketGroup = (SELECT ConfigValue FROM SysConfig WHERE ConfigKey = 'TankGroup') DESC, id), ',', 1) AS SIGNED) AS id " +
+            "FROM Buckets GROUP BY PartNo, ChannelType) bm ON bm.PartNo = e.MaterialNo AND bm.ChannelType = CAST(e.ScaleNo AS CHAR) " +
             "LEFT JOIN Buckets b ON b.id = bm.id " +
             "LEFT JOIN FormulaBlowdown fb ON fb.MFormulaGUID = e.MFormulaGUID AND fb.StepNo = e.StepNo AND fb.ScaleNo = e.ScaleNo ";
 
@@ -178,6 +180,14 @@ namespace AutoScale.BLL.AWS
             if (!dr.Table.Columns.Contains(column)) return null;
             string s = dr[column].ToString().Trim();
             return s == "" ? null : s;
+        }
+
+        /// <summary>
+        /// 保存表格中修改的派工顺序（SortID）
+        /// </summary>
+        public int SaveWorkOrderSort(DataTable dt, System.Windows.Forms.DataGridView dgv)
+        {
+            return GridSaveHelper.Save("WorkOrder", "id", dt, dgv);
         }
 
         /// <summary>

@@ -1,15 +1,10 @@
-using AutoWeighingSystem.Business.Common.ItemBll;
 using AutoWeighingSystem.Business.Common.SystemClass;
-using AutoWeighingSystem.Business.Enums;
-using AutoWeighingSystem.Business.ModularBll;
 using AutoWeighingSystem.Model;
 using AutoWeighingSystem.Business.PropertyUI;
 using ModbusInterface;
 using System;
 using System.Timers;
 using AutoWeighingSystem.UserControls;
-using Common.Enums;
-using AutoWeighingSystem.Business.Sys;
 using Newtonsoft.Json;
 
 namespace AutoWeighingSystem.Business.Common.ModbusClass

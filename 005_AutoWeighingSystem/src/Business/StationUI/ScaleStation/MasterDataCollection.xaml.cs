@@ -14,8 +14,6 @@ using AutoWeighingSystem.Business.Common.Device;
 using AutoWeighingSystem.Business.Common.GroupDevice;
 using AutoWeighingSystem.Business.Common.SystemClass;
 using AutoWeighingSystem.Business.PropertyUI;
-using AutoWeighingSystem.CustomControl;
-using AutoWeighingSystem.UserControls.UCOperatorRecord;
 using CustomControl;
 using DeviceService;
 using MQTTJsonFormat;

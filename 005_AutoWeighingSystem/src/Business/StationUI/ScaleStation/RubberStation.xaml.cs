@@ -9,14 +9,10 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 
-using AutoWeighingSystem.Business.Common.RegularCheck;
-using AutoWeighingSystem.Business.EntryStation;
-using AutoWeighingSystem.Business.Report;
 using CustomControl;
 using AutoWeighingSystem.Business.PropertyUI;
 using System.Threading;
 using System.Threading.Tasks;
-using AutoWeighingSystem.Business.DevicesControl;
 using AutoWeighingSystem.Business.Common.SystemClass;
 using AutoWeighingSystem.Business.Common.Device;
 using AutoWeighingSystem.Business.Common.GroupDevice;

@@ -1,0 +1,93 @@
+using System;
+using System.Data;
+using System.Windows.Forms;
+using AutoScale.BLL.AWS;
+
+namespace AutoWeighingSystem.Forms
+{
+    /// <summary>
+    /// 排程中工单的派工顺序：上移、下移或直接改 SortID，存档后写回
+    /// </summary>
+    public partial class frm_WorkOrderModSort : frmTemplates.FrmTemp1
+    {
+        public delegate void ParamEventArgs();
+        public event ParamEventArgs EndModifyWorkOrderSort;
+
+        DataTable dt = new DataTable();
+
+        public frm_WorkOrderModSort()
+        {
+            InitializeComponent();
+        }
+
+        private void frm_WorkOrderModSort_Load(object sender, EventArgs e)
+        {
+            BindWorkOrder();
+        }
+
+        private void BindWorkOrder()
+        {
+            try
+            {
+                B_MainForm bm = new B_MainForm();
+                dgvWorkOrder.AutoGenerateColumns = false;
+                dt = bm.GetWorkOrderListNew();
+                dt.DefaultView.Sort = "SortID, id";
+                dgvWorkOrder.DataSource = dt.DefaultView;
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// 选中行与相邻行对调顺序；先按当前顺序编号为 1..n，相同的 SortID 也能对调
+        /// </summary>
+        private void MoveSelected(int step)
+        {
+            if (dgvWorkOrder.CurrentRow == null) return;
+            int index = dgvWorkOrder.CurrentRow.Index;
+            int other = index + step;
+            if (other < 0 || other >= dt.DefaultView.Count) return;
+            DataRowView[] rows = new DataRowView[dt.DefaultView.Count];
+            dt.DefaultView.CopyTo(rows, 0);
+            for (int i = 0; i < rows.Length; i++)
+            {
+                if (Convert.ToInt32(rows[i]["SortID"]) != i + 1) rows[i]["SortID"] = i + 1;
+            }
+            rows[index]["SortID"] = other + 1;
+            rows[other]["SortID"] = index + 1;
+            dgvWorkOrder.CurrentCell = dgvWorkOrder.Rows[other].Cells["WorkOrderNo"];
+        }
+
+        private void tsmiUp_Click(object sender, EventArgs e)
+        {
+            MoveSelected(-1);
+        }
+
+        private void tsmiDown_Click(object sender, EventArgs e)
+        {
+            MoveSelected(1);
+        }
+
+        private void tsmiSave_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                this.Validate();
+                B_WorkOrder bo = new B_WorkOrder();
+                bo.SaveWorkOrderSort(dt, dgvWorkOrder);
+                if (EndModifyWorkOrderSort != null)
+                    EndModifyWorkOrderSort();
+                BindWorkOrder();
+                DataRow[] rows = dtLang.Select("ControlName='W0140'");
+                MessageBox.Show(rows.Length > 0 ? rows[0]["ControlText"].ToString() : "执行成功");
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+        }
+    }
+}
