@@ -42,7 +42,7 @@ namespace AutoWeighingSystem.Forms
         private void tsmiDelete_Click(object sender, EventArgs e)
         {
             if (dgvGroups.CurrentRow == null || dgvGroups.CurrentRow.IsNewRow) return;
-            dgvGroups.Rows.Remove(dgvGroups.CurrentRow);
+            ((DataRowView)dgvGroups.CurrentRow.DataBoundItem).Row.Delete();
         }
 
         private void tsmiSave_Click(object sender, EventArgs e)

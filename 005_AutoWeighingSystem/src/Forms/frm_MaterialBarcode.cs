@@ -42,7 +42,7 @@ namespace AutoWeighingSystem.Forms
         private void tsmiDelete_Click(object sender, EventArgs e)
         {
             if (dgvMaterialBarcode.CurrentRow == null || dgvMaterialBarcode.CurrentRow.IsNewRow) return;
-            dgvMaterialBarcode.Rows.Remove(dgvMaterialBarcode.CurrentRow);
+            ((DataRowView)dgvMaterialBarcode.CurrentRow.DataBoundItem).Row.Delete();
         }
 
         private void tsmiSave_Click(object sender, EventArgs e)

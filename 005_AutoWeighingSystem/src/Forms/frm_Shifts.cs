@@ -42,7 +42,7 @@ namespace AutoWeighingSystem.Forms
         private void tsmiDelete_Click(object sender, EventArgs e)
         {
             if (dgvShifts.CurrentRow == null || dgvShifts.CurrentRow.IsNewRow) return;
-            dgvShifts.Rows.Remove(dgvShifts.CurrentRow);
+            ((DataRowView)dgvShifts.CurrentRow.DataBoundItem).Row.Delete();
         }
 
         private void tsmiSave_Click(object sender, EventArgs e)

@@ -45,7 +45,7 @@ namespace AutoWeighingSystem.Forms
         private void tsmiDelete_Click(object sender, EventArgs e)
         {
             if (dgvTanks.CurrentRow == null || dgvTanks.CurrentRow.IsNewRow) return;
-            dgvTanks.Rows.Remove(dgvTanks.CurrentRow);
+            ((DataRowView)dgvTanks.CurrentRow.DataBoundItem).Row.Delete();
         }
 
         private void tsmiSave_Click(object sender, EventArgs e)

@@ -42,7 +42,7 @@ namespace AutoWeighingSystem.Forms
         }
 
         /// <summary>
-        /// 选中行与相邻行对调顺序；先按当前顺序编号为 1..n，相同的 SortID 也能对调
+        /// 选中行与相邻行对调 SortID；两者相同时选中行排到相邻行的前一位或后一位
         /// </summary>
         private void MoveSelected(int step)
         {
@@ -50,14 +50,19 @@ namespace AutoWeighingSystem.Forms
             int index = dgvWorkOrder.CurrentRow.Index;
             int other = index + step;
             if (other < 0 || other >= dt.DefaultView.Count) return;
-            DataRowView[] rows = new DataRowView[dt.DefaultView.Count];
-            dt.DefaultView.CopyTo(rows, 0);
-            for (int i = 0; i < rows.Length; i++)
+            DataRowView drv = dt.DefaultView[index];
+            DataRowView drvOther = dt.DefaultView[other];
+            int sort = Convert.ToInt32(drv["SortID"]);
+            int sortOther = Convert.ToInt32(drvOther["SortID"]);
+            if (sort == sortOther)
             {
-                if (Convert.ToInt32(rows[i]["SortID"]) != i + 1) rows[i]["SortID"] = i + 1;
+                drv["SortID"] = sortOther + step;
             }
-            rows[index]["SortID"] = other + 1;
-            rows[other]["SortID"] = index + 1;
+            else
+            {
+                drv["SortID"] = sortOther;
+                drvOther["SortID"] = sort;
+            }
             dgvWorkOrder.CurrentCell = dgvWorkOrder.Rows[other].Cells["WorkOrderNo"];
         }
 

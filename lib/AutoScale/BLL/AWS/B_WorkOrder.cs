@@ -29,7 +29,7 @@ namespace AutoScale.BLL.AWS
             "ROW_NUMBER() OVER (PARTITION BY w.id ORDER BY e.ScaleNo, e.StepNo, e.WeighingSequenceNo, e.id) - 1 AS Sequence " +
             "FROM WorkOrder w JOIN Formula f ON f.FormulaCode = w.ProductNo JOIN FormulaEntry e ON e.MFormulaGUID = f.GUID " +
             "LEFT JOIN Parts p ON p.PartNo = e.MaterialNo " +
-            "LEFT JOIN (SELECT PartNo, ChannelType, CAST(SUBSTRING_INDEX(GROUP_CONCAT(id ORDER BY BucketGroup = (SELECT ConfigValue FROM SysConfig WHERE ConfigKey = 'TankGroup') DESC, id), ',', 1) AS SIGNED) AS id " +
+            "LEFT JOIN (SELECT PartNo, ChannelType, CAST(SUBSTRING_INDEX(GROUP_CONCAT(id ORDER BY BucketGroup = NULLIF((SELECT ConfigValue FROM SysConfig WHERE ConfigKey = 'TankGroup'), '') DESC, id), ',', 1) AS SIGNED) AS id " +
             "FROM Buckets GROUP BY PartNo, ChannelType) bm ON bm.PartNo = e.MaterialNo AND bm.ChannelType = CAST(e.ScaleNo AS CHAR) " +
             "LEFT JOIN Buckets b ON b.id = bm.id " +
             "LEFT JOIN FormulaBlowdown fb ON fb.MFormulaGUID = e.MFormulaGUID AND fb.StepNo = e.StepNo AND fb.ScaleNo = e.ScaleNo ";

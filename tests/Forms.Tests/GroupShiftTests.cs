@@ -1,0 +1,57 @@
+using System.Data;
+using System.Windows.Forms;
+using AutoScale.BLL.AWS;
+using AutoWeighingSystem.Forms;
+using Xunit;
+
+namespace Forms.Tests
+{
+    /// <summary>
+    /// 班组与班别维护
+    /// </summary>
+    public class GroupShiftTests
+    {
+        public GroupShiftTests()
+        {
+            Ui.EnsureDisplay();
+        }
+
+        [Fact]
+        public void ShiftsSaveAddedRowsAndDeleteRemovedOnes()
+        {
+            string s = Ui.NewCode("S");
+            using (frm_Shifts frm = Ui.Open(new frm_Shifts()))
+            {
+                DataTable dt = Ui.Get<DataTable>(frm, "dt");
+                DataRow dr = dt.NewRow();
+                dr["ShiftName"] = s; dr["StartTimeMinutes"] = 0; dr["EndTimeMinutes"] = 0;
+                dt.Rows.Add(dr);
+                Ui.Click(frm, "tsmiSave_Click");
+            }
+            Assert.Equal(1L, Ui.Scalar("SELECT COUNT(*) FROM Shifts WHERE ShiftName = @0", s));
+            using (frm_Shifts frm = Ui.Open(new frm_Shifts()))
+            {
+                DataGridView dgv = Ui.Get<DataGridView>(frm, "dgvShifts");
+                foreach (DataGridViewRow r in dgv.Rows)
+                    if (!r.IsNewRow && r.Cells["ShiftName"].Value.ToString() == s) dgv.CurrentCell = r.Cells["ShiftName"];
+                Ui.Click(frm, "tsmiDelete_Click");
+                Ui.Click(frm, "tsmiSave_Click");
+            }
+            Assert.Equal(0L, Ui.Scalar("SELECT COUNT(*) FROM Shifts WHERE ShiftName = @0", s));
+        }
+
+        [Fact]
+        public void GroupsSaveAnEditedName()
+        {
+            string g = Ui.NewCode("G");
+            Ui.Exec("INSERT INTO `Groups` (GroupNo, GroupName) VALUES (@0, 'old')", g);
+            using (frm_Groups frm = Ui.Open(new frm_Groups()))
+            {
+                foreach (DataRow dr in Ui.Get<DataTable>(frm, "dt").Rows)
+                    if (dr["GroupNo"].ToString() == g) dr["GroupName"] = "甲班";
+                Ui.Click(frm, "tsmiSave_Click");
+            }
+            Assert.Equal("甲班", Ui.Scalar("SELECT GroupName FROM `Groups` WHERE GroupNo = @0", g));
+        }
+    }
+}
