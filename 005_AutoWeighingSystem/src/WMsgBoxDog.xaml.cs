@@ -1,3 +1,4 @@
+using static AutoWeighingSystem.Business.Common.SystemClass.RealTimeSoftDogValue;
 using System;
 using System.Threading;
 using System.Threading.Tasks;

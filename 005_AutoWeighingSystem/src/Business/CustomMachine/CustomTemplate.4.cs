@@ -13,7 +13,6 @@ using Config = System.Configuration.Configuration;
 using AutoWeighingSystem.Business.Common.GroupDevice;
 using System.Windows.Threading;
 using AutoWeighingSystem.Business.PropertyUI;
-using OPC.AutoWeighingSystem;
 using Device = DeviceService.Device.Device;
 using Group = DeviceService.Device.Group;
 

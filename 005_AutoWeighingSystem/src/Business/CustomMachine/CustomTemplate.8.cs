@@ -755,32 +755,226 @@ namespace AutoWeighingSystem.Business.CustomMachine
         {
         }
 
+        #region 工艺步骤（工艺状态：0 等待，10 执行中，20 完成）
+
         /// <summary>
-        /// 混炼机工艺启动（各机台覆盖）
+        /// 混炼机工艺启动：取第一个等待中的工艺为当前工艺，再交给 OnMixerProcessRunComplete 按工艺类型执行
         /// </summary>
         protected virtual void OnMixerProcessRun()
         {
+            try
+            {
+                if (UpdateCurrentProcessStep())
+                {
+                    OnMixerProcessRunComplete();
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.GetIns().WriteErrorLog(ex, LogType.Exception);
+            }
         }
 
         /// <summary>
-        /// 混炼工艺启动完成（各机台覆盖）
+        /// 当前工艺已启动，按工艺类型执行（各机台覆盖）
         /// </summary>
         protected virtual void OnMixerProcessRunComplete()
         {
         }
 
         /// <summary>
-        /// 混炼机工艺结束（各机台覆盖）
+        /// 混炼机当前批次所有工艺完成（各机台覆盖，决定下一批或结束）
         /// </summary>
         protected virtual void OnMixerProcessEnd()
         {
+            ArrayList arrLog = new ArrayList();
+            arrLog.Add("密炼机当前批次所有工艺完成");
+            Log.GetIns().WriteReadmeLog(arrLog, LogType.Readme, "process");
         }
 
         /// <summary>
-        /// 更新工艺状态及开启下一个工艺（各机台覆盖）
+        /// 更新工艺状态及开启下一个工艺：当前工艺完成；全部完成则 OnMixerProcessEnd，否则启动下一个工艺
         /// </summary>
         protected virtual void OnUpdateProcessStateAndNextProcess()
         {
+            try
+            {
+                UpdateCurrentProcessComplete();
+                if (CurrentProcessIsEnd())
+                {
+                    OnMixerProcessEnd();
+                }
+                else if (UpdateCurrentProcessStep())
+                {
+                    OnMixerProcessRunComplete();
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.GetIns().WriteErrorLog(ex, LogType.Exception);
+            }
+        }
+
+        /// <summary>
+        /// 当前工艺（状态10）改为完成（状态20）
+        /// </summary>
+        private bool UpdateCurrentProcessComplete()
+        {
+            if (RealTimeValue.processNotify.listWorkOrderProcessDetails == null || RealTimeValue.processNotify.listWorkOrderProcessDetails.Count == 0) return false;
+            RealTimeValue.processNotify.listWorkOrderProcessDetails.Where(ps => ps.ProcessState == 10).ToList().ForEach(pss => pss.ProcessState = 20);
+            UpdatelistWorkOrderProcessNotifys(RealTimeValue.processNotify.listWorkOrderProcessDetails);
+            RealTimeValue.processNotify.UpdateShowProcess();
+            return true;
+        }
+
+        /// <summary>
+        /// 第一个等待中（状态0）的工艺改为执行中（状态10）并设为当前工艺；没有则返回 false
+        /// </summary>
+        private bool UpdateCurrentProcessStep()
+        {
+            if (RealTimeValue.processNotify.listWorkOrderProcessDetails == null || RealTimeValue.processNotify.listWorkOrderProcessDetails.Count == 0) return false;
+            WorkOrderProcessNotify process = RealTimeValue.processNotify.listWorkOrderProcessDetails.Where(ps => ps.ProcessState == 0).FirstOrDefault();
+            if (process == null) return false;
+            process.ProcessState = 10;
+            RealTimeValue.processNotify.CurrentProcess = process;
+            UpdatelistWorkOrderProcessNotifys(RealTimeValue.processNotify.listWorkOrderProcessDetails);
+            RealTimeValue.processNotify.UpdateShowProcess();
+            return true;
+        }
+
+        /// <summary>
+        /// 当前批次的工艺是否全部完成（没有状态0或10的工艺；空集合为未完成）
+        /// </summary>
+        protected bool CurrentProcessIsEnd()
+        {
+            if (RealTimeValue.processNotify.listWorkOrderProcessDetails == null || RealTimeValue.processNotify.listWorkOrderProcessDetails.Count == 0) return false;
+            return RealTimeValue.processNotify.listWorkOrderProcessDetails.Where(ps => ps.ProcessState == 0 || ps.ProcessState == 10).Count() == 0;
+        }
+
+        /// <summary>
+        /// 刷新界面上的工艺列表
+        /// </summary>
+        protected void UpdatelistWorkOrderProcessNotifys(System.Collections.Generic.List<WorkOrderProcessNotify> listProcess)
+        {
+            this.Dispatcher.Invoke(new System.Action(() =>
+            {
+                try
+                {
+                    RealTimeValue.listWorkOrderProcessNotifys.Clear();
+                    foreach (WorkOrderProcessNotify process in listProcess)
+                    {
+                        RealTimeValue.listWorkOrderProcessNotifys.Add(process);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Log.GetIns().WriteErrorLog(ex, LogType.Monitor);
+                }
+            }));
+        }
+
+        /// <summary>
+        /// 记录一次当前工艺的温度、电流
+        /// </summary>
+        protected void AddProcessDataCollection()
+        {
+            try
+            {
+                if (!string.IsNullOrWhiteSpace(RealTimeValue.processNotify.WorkOrderNo) && RealTimeValue.processNotify.CurrentBatch > 0 && RealTimeValue.processNotify.CurrentProcess.Type > 0)
+                {
+                    var listModels = new System.Collections.Generic.List<ProcessDataCollectionModel>();
+                    listModels.Add(new ProcessDataCollectionModel { WorkOrderNo = RealTimeValue.processNotify.WorkOrderNo, Batch = RealTimeValue.processNotify.CurrentBatch, LineID = 1, MachineType = 1, ProcessType = RealTimeValue.processNotify.CurrentProcess.Type, AttributeID = "Temperature", AttributeName = "温度", AttributeValue = RealTimeValue.mixerRealTimeParameterNotify.Temperature.ToString() });
+                    listModels.Add(new ProcessDataCollectionModel { WorkOrderNo = RealTimeValue.processNotify.WorkOrderNo, Batch = RealTimeValue.processNotify.CurrentBatch, LineID = 1, MachineType = 1, ProcessType = RealTimeValue.processNotify.CurrentProcess.Type, AttributeID = "Current", AttributeName = "电流", AttributeValue = RealTimeValue.mixerRealTimeParameterNotify.Current.ToString() });
+                    b_Process.AddProcessDataCollection(listModels, false);
+                }
+            }
+            catch (Exception ex)
+            {
+                Log.GetIns().WriteErrorLog(ex, LogType.OnlyFileType);
+            }
+        }
+
+        #endregion
+
+        #region LED看板（工艺开始、约批更新、工艺结束）
+
+        public event ProcessControlEventArgs EProStart;
+        public event ProcessControlEventArgs EProBatchUpt;
+        public event ProcessControlEventArgs EProEnd;
+
+        protected void OnLed_ProStart()
+        {
+            EProStart?.Invoke(null);
+        }
+
+        protected void OnLed_ProBatchUpt()
+        {
+            EProBatchUpt?.Invoke(null);
+        }
+
+        /// <summary>
+        /// isEnd 为 true 时看板写入结束
+        /// </summary>
+        protected void OnLed_ProEnd(bool isEnd)
+        {
+            EProEnd?.Invoke(isEnd);
+        }
+
+        #endregion
+
+        /// <summary>
+        /// 启动按钮：空闲时启动，就绪时复位，运行中暂停，暂停中继续
+        /// </summary>
+        private void btnStart_Click(object sender, RoutedEventArgs e)
+        {
+            switch (MState)
+            {
+                case RunningState.IDLE:
+                    OnSystemRun();
+                    break;
+                case RunningState.Ready:
+                    MState = RunningState.IDLE;
+                    SystemReset();
+                    break;
+                case RunningState.RUNNING:
+                    OnPauseON();
+                    break;
+                case RunningState.Pause:
+                    OnPauseOFF();
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// 复位前把所有写入状态旗标恢复为 true
+        /// </summary>
+        private void ResetBool()
+        {
+            isAutoManual = true;
+            isPauseON = true;
+            isPauseOFF = true;
+            isCall_AON = true;
+            isCall_AOFF = true;
+            isCall_BON = true;
+            isCall_BOFF = true;
+            isACallON = true;
+            isACallOFF = true;
+            isBCallON = true;
+            isBCallOFF = true;
+            isAMeteringON = true;
+            isAMeteringOFF = true;
+            isBMeteringON = true;
+            isBMeteringOFF = true;
+            isADischargeON = true;
+            isADischargeOFF = true;
+            isBDischargeON = true;
+            isBDischargeOFF = true;
+            isDischargeReadyON = true;
+            isDischargeReadyOFF = true;
+            isDischargeBReadyON = true;
+            isDischargeBReadyOFF = true;
+            isReadyON = true;
+            isReadyOFF = true;
         }
 
         /// <summary>

@@ -16,9 +16,7 @@ using System.Windows.Threading;
 using AutoScale.Model.AWS;
 using UserAuthority;
 using MQTTJsonFormat;
-using OPC.AutoWeighingSystem;
 using CustomControl;
-using Mitsubishi.AutoWeighingSystem;
 using MQTTnet;
 
 namespace AutoWeighingSystem.Business.CustomMachine

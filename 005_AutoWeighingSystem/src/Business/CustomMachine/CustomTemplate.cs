@@ -17,7 +17,6 @@ using AutoWeighingSystem.Model;
 using DeviceService;
 using AutoWeighingSystem.Business.Common.GroupDevice;
 using DeviceService.Protocol.FatekProtocol;
-using DBDataClear;
 
 namespace AutoWeighingSystem.Business.CustomMachine
 {

@@ -2,6 +2,11 @@ namespace AutoWeighingSystem.Business.CustomModel
 {
     public enum MeteringStateEnum
     {
+        /// <summary>
+        /// 不处理（没有段处于此状态，RemoveAll(!= NotDo) 即清除全部段）
+        /// </summary>
+        NotDo = -1,
+        None = NotDo,
         DownloadFormula = 0,
         Metering = 1,
         Discharge = 2,

@@ -3136,7 +3136,7 @@ namespace AutoWeighingSystem.Business.CustomScale
         /// <summary>
         /// Writes the scale-reading log for one start or end point, keyed by which bucket (weigh
         /// bucket or intermediate bucket) and which phase (metering or discharging). It only reads
-        /// the scale formula whose ScaleFormulaType is Original for this scale type, so sections of
+        /// the scale formula whose ScaleFormulaType is AutoDischarge for this scale type, so sections of
         /// other formula types never show up in these entries. Entries go to the log named
         /// ScaleType + "ScaleReading", kept apart from the handshake log. Any exception is logged
         /// and swallowed, so a logging failure never stops the handshake that called it.
@@ -3145,9 +3145,9 @@ namespace AutoWeighingSystem.Business.CustomScale
         {
             try
             {
-                // Only the Original formula type of this scale is logged. Without one, the weigh
+                // Only the AutoDischarge formula type of this scale is logged. Without one, the weigh
                 // bucket entries carry no work order line and metering entries are skipped.
-                ScaleFormulaModel scaleFormulaModel = CurrentWorkOrder.listScaleFormulas.Where(fts => fts.ScaleFormulaType == MaterialTypeEnum.Original && fts.FormulaType == scaleGroupParamModel.ScaleType).FirstOrDefault();
+                ScaleFormulaModel scaleFormulaModel = CurrentWorkOrder.listScaleFormulas.Where(fts => fts.ScaleFormulaType == ScaleFormulaTypeEnum.AutoDischarge && fts.FormulaType == scaleGroupParamModel.ScaleType).FirstOrDefault();
                 switch (eScaleReading)
                 {
                     case EScaleReading.MeasuringPounds:
