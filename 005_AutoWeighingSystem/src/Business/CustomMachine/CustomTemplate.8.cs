@@ -894,6 +894,25 @@ namespace AutoWeighingSystem.Business.CustomMachine
             }
         }
 
+        /// <summary>
+        /// 工艺批次排料完成：保存该批完成明细并更新工单完成批数（工艺路径）
+        /// </summary>
+        protected void UpdateWorkOrderBatch()
+        {
+            try
+            {
+                WorkOrderCompletionModel workOrderCompletionModel = new WorkOrderCompletionModel();
+                workOrderCompletionModel.WorkOrderNo = RealTimeValue.processNotify.WorkOrderNo;
+                workOrderCompletionModel.Batch = RealTimeValue.processNotify.CurrentBatch;
+                AddWorkOrderCompletion(workOrderCompletionModel);
+                b_WorkOrder.UpdateWorkOrderFinishBatch(new AutoScale.Model.WorkOrderModel { FinishBatchNum = RealTimeValue.processNotify.CurrentBatch, WorkOrderNo = RealTimeValue.processNotify.WorkOrderNo });
+            }
+            catch (Exception ex)
+            {
+                Log.GetIns().WriteErrorLog(ex, LogType.DataBase);
+            }
+        }
+
         #endregion
 
         #region LED看板（工艺开始、约批更新、工艺结束）

@@ -17,6 +17,7 @@ using System.Threading;
 using System.IO;
 using DeviceService.Device;
 
+using static System.Windows.Controls.ContentControl;
 namespace AutoWeighingSystem.Business.CustomMachine
 {
     /// <summary>

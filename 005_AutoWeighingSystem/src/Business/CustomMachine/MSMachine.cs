@@ -24,6 +24,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
     public class MSMachine: CustomTemplate
     {
         /// <summary>
+        /// 运行记录日志内容
+        /// </summary>
+        private System.Collections.ArrayList strRecord;
+        /// <summary>
         /// The style key points at CustomTemplate, so this machine uses the base control's
         /// template.
         /// </summary>

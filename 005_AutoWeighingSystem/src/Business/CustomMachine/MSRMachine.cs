@@ -24,6 +24,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
     public class MSRMachine : MSMachine
     {
         /// <summary>
+        /// 运行记录日志内容
+        /// </summary>
+        private System.Collections.ArrayList loggingMessages;
+        /// <summary>
         /// Pending rubber discharge request. Every add is guarded by a check for LineNo "Rubber",
         /// so it holds at most one entry. Discharge completion, manual completion and reset clear
         /// it.

@@ -21,6 +21,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
     /// </summary>
     public class MSTMachine : MSMachine
     {
+        /// <summary>
+        /// 运行记录日志内容
+        /// </summary>
+        private System.Collections.ArrayList list;
         static MSTMachine()
         {
             // Points this control's default style key at CustomTemplate, so WPF looks up the style

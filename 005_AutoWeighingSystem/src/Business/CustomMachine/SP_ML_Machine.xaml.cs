@@ -24,6 +24,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
     public class SP_ML_Machine : CustomTemplate
     {
         /// <summary>
+        /// 运行记录日志内容
+        /// </summary>
+        private System.Collections.ArrayList Lc;
+        /// <summary>
         /// Reuses the CustomTemplate default style, so no separate style is needed for this type.
         /// </summary>
         static SP_ML_Machine()

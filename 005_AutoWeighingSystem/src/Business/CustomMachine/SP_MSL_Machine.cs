@@ -837,7 +837,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                         {
                             // A database failure is only logged. The in-memory batch below is
                             // updated anyway.
-                            bool b = b_WorkOrder.UpdateWorkOrderFinishBatch(new WorkOrderModel
+                            bool b = b_WorkOrder.UpdateWorkOrderFinishBatch(new AutoScale.Model.WorkOrderModel
                             {
                                 FinishBatchNum = CurrentWorkOrder.CurrentBatch,
                                 WorkOrderNo = CurrentWorkOrder.WorkOrderNo

@@ -14,6 +14,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows;
 
+using ELBELOR.Model;
 namespace AutoWeighingSystem.Business.CustomMachine
 {
     /// <summary>
@@ -23,6 +24,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
     /// </summary>
     public class SSMachine : CustomTemplate
     {
+        /// <summary>
+        /// 运行记录日志内容
+        /// </summary>
+        private System.Collections.ArrayList arrReadme;
         #region 机台逻辑
 
         /// <summary>

@@ -28,6 +28,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
     [TemplatePart(Name = "PART_ButtonProcess", Type = typeof(Button))]
     public class SSRMachineProcessControl : SSRMachine
     {
+        /// <summary>
+        /// 运行记录日志内容
+        /// </summary>
+        private System.Collections.ArrayList readmeLogstr;
         protected MixerStation mixerStation;
 
         /// <summary>

@@ -12,6 +12,25 @@ namespace AutoWeighingSystem.Business.CustomModel
     public class MixerProcessModel
     {
         /// <summary>
+        /// 工艺类型（Type）：1 胶料，2 胶料主磅，3 投料，10 密炼排料；其余为药品及升温斜率
+        /// </summary>
+        public enum ProcessType
+        {
+            Rubber = 1,
+            RubberMaster = 2,
+            Material = 3,
+            Chemical1 = 4,
+            Chemical2 = 5,
+            Chemical3 = 6,
+            Chemical4 = 7,
+            Chemical5 = 8,
+            Chemical6 = 9,
+            Discharge = 10,
+            Chemical7 = 11,
+            Chemical8 = 12,
+            TemperatureRiseSlope = 13
+        }
+        /// <summary>
         /// 工单号（工艺序列号）
         /// </summary>
         public string WorkOrderNo { get; set; }

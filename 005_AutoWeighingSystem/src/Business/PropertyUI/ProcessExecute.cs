@@ -17,6 +17,10 @@ namespace AutoWeighingSystem.Business.PropertyUI
         /// <summary>
         /// 取消当前步骤，并暂停
         /// </summary>
-        ProcessCancel = 2
+        ProcessCancel = 2,
+        /// <summary>
+        /// 等待：启动确认后即进入下一工艺
+        /// </summary>
+        Waiting = 3
     }
 }

@@ -82,12 +82,12 @@ namespace AutoScale.BLL.AWS
         /// <summary>
         /// 改工单状态：生产中记开工时间，已完成记完工时间
         /// </summary>
-        public int UpdateWorkOrderState(WorkOrderModel workOrderModel)
+        public bool UpdateWorkOrderState(WorkOrderModel workOrderModel)
         {
             return DbHelperMySQL.ExecuteSql(
                 "UPDATE WorkOrder SET OrderState = @OrderState, StartTime = IF(@OrderState >= 2, IFNULL(StartTime, NOW()), StartTime), " +
                 "FinishTime = IF(@OrderState = 3, NOW(), FinishTime), UpdateTime = NOW() WHERE WorkOrderNo = @WorkOrderNo",
-                DbHelperMySQL.Param("@OrderState", workOrderModel.OrderState), DbHelperMySQL.Param("@WorkOrderNo", workOrderModel.WorkOrderNo));
+                DbHelperMySQL.Param("@OrderState", workOrderModel.OrderState), DbHelperMySQL.Param("@WorkOrderNo", workOrderModel.WorkOrderNo)) > 0;
         }
 
         /// <summary>
