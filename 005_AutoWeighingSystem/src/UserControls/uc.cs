@@ -17,7 +17,8 @@ namespace AutoWeighingSystem.UserControls
 			RightSide,
 			UpSide,
 			DownSide,
-			NoCornerCenter
+			NoCornerCenter,
+			Default
 		}
 
 		public enum BucketsColor

@@ -258,14 +258,14 @@ namespace AutoWeighingSystem.UserControls{
                     if (value)
                     {
                         // Any AssistantScaleType other than "P" gets the L tank images here.
-                        MyBitmapImage = AutoWeighingSystem.Common.Mtd.AssistantScaleType == "P" ?
+                        MyBitmapImage = global::Common.Mtd.AssistantScaleType == "P" ?
                             new BitmapImage(new System.Uri("../Images/WeighingTank_P_Error.png", UriKind.Relative)) :
                             new BitmapImage(new System.Uri("../Images/WeighingTank_L_Error.png", UriKind.Relative));
                         imgWeighingBucket.Source = MyBitmapImage;
                     }
                     else
                     {
-                        MyBitmapImage = AutoWeighingSystem.Common.Mtd.AssistantScaleType == "P" ?
+                        MyBitmapImage = global::Common.Mtd.AssistantScaleType == "P" ?
                             new BitmapImage(new System.Uri("../Images/WeighingTank_P.png", UriKind.Relative)) :
                             new BitmapImage(new System.Uri("../Images/WeighingTank_L.png", UriKind.Relative));
                         imgWeighingBucket.Source = MyBitmapImage;
@@ -291,14 +291,14 @@ namespace AutoWeighingSystem.UserControls{
                     if (value)
                     {
                         // Applies the same P/L choice to the relay tank image in imgMiddlebucket.
-                        MyBitmapImage = AutoWeighingSystem.Common.Mtd.AssistantScaleType == "P" ?
+                        MyBitmapImage = global::Common.Mtd.AssistantScaleType == "P" ?
                             new BitmapImage(new System.Uri("../Images/RelayTank_P_Error.png", UriKind.Relative)) :
                             new BitmapImage(new System.Uri("../Images/RelayTank_L_Error.png", UriKind.Relative));
                         imgMiddlebucket.Source = MyBitmapImage;
                     }
                     else
                     {
-                        MyBitmapImage = AutoWeighingSystem.Common.Mtd.AssistantScaleType == "P" ?
+                        MyBitmapImage = global::Common.Mtd.AssistantScaleType == "P" ?
                             new BitmapImage(new System.Uri("../Images/RelayTank_P.png", UriKind.Relative)) :
                             new BitmapImage(new System.Uri("../Images/RelayTank_L.png", UriKind.Relative));
                         imgMiddlebucket.Source = MyBitmapImage;
@@ -323,7 +323,7 @@ namespace AutoWeighingSystem.UserControls{
                 BitmapImage MyBitmapImage;
                 // Only "L" takes this branch; every other AssistantScaleType gets the P images and
                 // offsets.
-                if (AutoWeighingSystem.Common.Mtd.AssistantScaleType == "L")
+                if (global::Common.Mtd.AssistantScaleType == "L")
                 {
                     MyBitmapImage = new BitmapImage(new System.Uri("../Images/WeighingTank_L.png", UriKind.Relative));
                     imgWeighingBucket.Source = MyBitmapImage;
@@ -335,7 +335,7 @@ namespace AutoWeighingSystem.UserControls{
                     imgArrowToMixer.Margin = new Thickness(0, 5, 0, 5);
                     // With MachineType below 2 the recorded-value area is hidden. Hidden, unlike
                     // Collapsed, keeps row 9's space, so nothing below moves up.
-                    if (AutoWeighingSystem.Common.Mtd.MachineType < 2)
+                    if (global::Common.Mtd.MachineType < 2)
                     {
                         vbv1.Visibility = Visibility.Hidden;
                         bd1v1.Visibility = Visibility.Hidden;
@@ -355,7 +355,7 @@ namespace AutoWeighingSystem.UserControls{
                     imgArrowToMixer.Margin = new Thickness(30, 5, -30, 5);
                     // For the P tank with MachineType below 2, the relay tank and mixer arrow are
                     // hidden as well, and their rows keep their space.
-                    if (AutoWeighingSystem.Common.Mtd.MachineType < 2)
+                    if (global::Common.Mtd.MachineType < 2)
                     {
                         imgMiddlebucket.Visibility = Visibility.Hidden;
                         imgArrowToMixer.Visibility = Visibility.Hidden;
@@ -368,7 +368,7 @@ namespace AutoWeighingSystem.UserControls{
                 // tank, both readout rows, mixer arrow) get zero height. Row 5 becomes 3*, so the
                 // remaining rows total 9 stars. The weighing tank spans rows 3 to 5 and so takes 5
                 // of 9 stars instead of 3 of 12.
-                if((AutoWeighingSystem.Common.Mtd.ScaleType.IndexOf("L") < 0) || (!AutoWeighingSystem.Common.Mtd.liquidMSection))
+                if((global::Common.Mtd.ScaleType.IndexOf("L") < 0) || (!global::Common.Mtd.liquidMSection))
                 {
                     MainGrid.RowDefinitions[5].Height = new GridLength(3, GridUnitType.Star);
                     MainGrid.RowDefinitions[7].Height = new GridLength(0, GridUnitType.Star);
@@ -395,7 +395,7 @@ namespace AutoWeighingSystem.UserControls{
            
             // CommType decides who handles a click. "0" opens the manual window here, while "1"
             // and "2" pass the click to ScaleClick subscribers. Any other value ignores the click.
-            if (AutoWeighingSystem.Common.Mtd.CommType == "0")
+            if (global::Common.Mtd.CommType == "0")
             {
                 // Clicks outside MANUAL state are dropped, so the manual window opens only during
                 // manual running.
@@ -406,7 +406,7 @@ namespace AutoWeighingSystem.UserControls{
                 // ShowDialog blocks here until the operator closes the window.
                 aaa.ShowDialog();
             }
-            else if (AutoWeighingSystem.Common.Mtd.CommType == "1")
+            else if (global::Common.Mtd.CommType == "1")
             {
                 // The event is null when nobody has subscribed, and the click is then dropped.
                 if (ScaleClick != null)
@@ -414,7 +414,7 @@ namespace AutoWeighingSystem.UserControls{
                     ScaleClick("2");
                 }
             }
-            else if (AutoWeighingSystem.Common.Mtd.CommType == "2")
+            else if (global::Common.Mtd.CommType == "2")
             {
                 if (ScaleClick != null)
                 {
@@ -431,12 +431,12 @@ namespace AutoWeighingSystem.UserControls{
             {
                 // Leaves all visibility untouched for machines below type 2 that have a P scale or
                 // lack liquidMSection.
-                if((AutoWeighingSystem.Common.Mtd.MachineType < 2) && (AutoWeighingSystem.Common.Mtd.AssistantScaleType == "P" || !AutoWeighingSystem.Common.Mtd.liquidMSection))
+                if((global::Common.Mtd.MachineType < 2) && (global::Common.Mtd.AssistantScaleType == "P" || !global::Common.Mtd.liquidMSection))
                     return;
 
                 // Users below LevelOfRelayTankValue do not see the relay weighing value tbv1. For
                 // example, level 1 against a required 2 hides it, while level 2 shows it.
-                if (AutoWeighingSystem.Common.Mtd.UserLevel < AutoWeighingSystem.Common.Mtd.LevelOfRelayTankValue)
+                if (global::Common.Mtd.UserLevel < global::Common.Mtd.LevelOfRelayTankValue)
                 {
                     // vbv1 ends collapsed on both paths, which keeps the borders and tbv2 inside
                     // it off screen whatever their own setting. tbv1 sits in vbv2, so its setting
@@ -475,7 +475,7 @@ namespace AutoWeighingSystem.UserControls{
             try
             {
                 // Uses the same early exit as the parameterless overload.
-                if((AutoWeighingSystem.Common.Mtd.MachineType < 2) && (AutoWeighingSystem.Common.Mtd.AssistantScaleType == "P" || !AutoWeighingSystem.Common.Mtd.liquidMSection))
+                if((global::Common.Mtd.MachineType < 2) && (global::Common.Mtd.AssistantScaleType == "P" || !global::Common.Mtd.liquidMSection))
                     return;
 
                 // The caller's flag decides here instead of the user level: false hides tbv1 and

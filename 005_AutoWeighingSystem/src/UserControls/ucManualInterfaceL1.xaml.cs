@@ -1,6 +1,7 @@
 using AutoScale.BLL.AWS;
 using AutoScale.Common;
 using AutoWeighingSystem.Business.Common.SystemClass;
+using Common;
 using DeviceService;
 using DeviceService.NetWork.ReceiveEvent;
 using System;

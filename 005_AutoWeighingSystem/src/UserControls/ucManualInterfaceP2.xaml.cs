@@ -58,10 +58,10 @@ namespace AutoWeighingSystem.UserControls
                 DeviceGroupName = ScaleNo == "1" ? "MasterScale" : "AssistantScale";
 
                 fpWrite = new FatekProtocol();
-                fpWrite.WriteMixedDataComplete += new ReceiveEvent.PLCRespondHandler(fpWrite_WriteMixedDataComplete);
+                fpWrite.WriteMixedDataComplete += new DeviceService.NetWork.ReceiveEvent.PLCRespondHandler(fpWrite_WriteMixedDataComplete);
 
                 fpReadButtonStatus = new FatekProtocol();
-                fpReadButtonStatus.ReadMixedDataComplete += new ReceiveEvent.PLCRespondHandler(fpReadButtonStatus_ReadMixedDataComplete);
+                fpReadButtonStatus.ReadMixedDataComplete += new DeviceService.NetWork.ReceiveEvent.PLCRespondHandler(fpReadButtonStatus_ReadMixedDataComplete);
 
                 // If no group matches, gg is null and the loop below throws, so no polling starts.
                 gg = ds.listGroups.Where(d => d.Name == DeviceGroupName).FirstOrDefault();

@@ -359,7 +359,7 @@ namespace AutoWeighingSystem.UserControls
             {
                 // Manual control opens only when the running state is MANUAL; in any other state
                 // the click is dropped without notice.
-                if (SystemClass.RealTimeValue.runningState != PropertyUI.RunningState.MANUAL) //设备状态为手动时才可操作
+                if (SystemClass.RealTimeValue.runningState != Business.PropertyUI.RunningState.MANUAL) //设备状态为手动时才可操作
                 {
                     return;
                 }

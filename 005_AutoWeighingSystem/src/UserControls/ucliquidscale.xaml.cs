@@ -1,5 +1,6 @@
 using AutoWeighingSystem.Business.Common.SystemClass;
 using AutoWeighingSystem.Business.PropertyUI;
+using Common;
 using AutoWeighingSystem.Model;
 using System;
 using System.Runtime.CompilerServices;
