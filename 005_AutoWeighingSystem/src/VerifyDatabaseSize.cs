@@ -23,7 +23,7 @@ namespace AutoWeighingSystem
                     while (true)
                     {
                         decimal size;
-                        dtSize = new AutoScale.BLL.B_MainForm().getAMMWSSize();
+                        dtSize = new AutoScale.BLL.AWS.B_MainForm().getAMMWSSize();
                         if (dtSize.Rows.Count > 0)
                         {
                             // First needs a row named "AMMWS"; without one it throws, which ends
