@@ -33,6 +33,8 @@ using AutoWeighingSystem.Business.Common;
 using System.ServiceProcess;
 using DeviceService;
 using MQTTJsonFormat;
+using MWS = MQTTJsonFormat.MWS;
+using WoSchedule = MQTTJsonFormat.WoSchedule;
 using Common;
 
 namespace AutoWeighingSystem
@@ -58,9 +60,14 @@ namespace AutoWeighingSystem
             this.FunBtn.pccSRun.DataContext = RealTimeValue.systemParametersNotify;
             this.FunBtn.pccSRun.ccClick += PccSRun_ccClick;
             this.FunBtn.pccSRun.ccRunStateChange += PccSRun_ccRunStateChange;
+            this.FunBtn.ClickReset += FunBtn_ClickReset;
+            this.FunBtn.ClickChaDan += FunBtn_ClickChaDan;
+            this.FunBtn.ClickKanDan += FunBtn_ClickKanDan;
+            this.FunBtn.AutoManualMode += FunBtn_AutoManualMode;
             this.BanburyFuncButton.DataContext = RealTimeValue.mixerStateNotify;
             this.BanburyFuncButton.pccMixRun.DataContext = RealTimeValue.MixerParametersNotify;
             this.BanburyFuncButton.pccMixRun.ccClick += PccMixRun_ccClick;
+            this.BanburyFuncButton.ClickReset += BanburyFuncButton_ClickReset;
             this.BindmixerProcess();
             this.MixerImage.DataContext = RealTimeValue.currentProductionNotify;
             this.RubberFuncButton.DataContext = RealTimeValue.autoRubberNotify;
@@ -372,6 +379,7 @@ namespace AutoWeighingSystem
                 UserApi.SetFormAuthInitDelegentEvent(SetFormAuth);
                 this.xMenu.VLoginUser.Visibility = Visibility.Hidden;
                 this.xMenu.MenuLoad();
+                this.xMenu.MenuClickDeleg += OnMenuClickEvent;
                 #region ICMQTT
                 if (SystemSetting.IsSendMQTT)
                 {
@@ -685,7 +693,7 @@ namespace AutoWeighingSystem
                 if (ms != null)
                 {
                     int nBatch;
-                    ms.UpdateWorkOrderBatch(strWorkOrderNo, RealTimeValue.processNotify.CurrentBatch, out nBatch);
+                    ms.UpdateWorkOrderBatch(strWorkOrderNo, RealTimeValue.processNotify.CurrentBatch, out nBatch, false);
                     BMain.UpdateSortIDForChaDan(strWorkOrderNo, strNextWorkOrderNo, nNewSortID);
 
                     if (RealTimeValue.currentProductionNotify.WorkOrderNo != null)

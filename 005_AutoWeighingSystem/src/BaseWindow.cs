@@ -7,12 +7,10 @@ using UserAuthority.Model;
 using AutoWeighingSystem.Business.Common.SystemClass;
 using Newtonsoft.Json;
 using ICMQTT;
-using Mitsubishi.AutoWeighingSystem.ClientModel;
-using Mitsubishi.AutoWeighingSystem;
 using AutoWeighingSystem.Forms;
-using Mitsubishi.AutoWeighingSystem.MQTTClient;
 using UserAuthority.FormsStyle2;
 using AutoScale.BLL;
+using AutoScale.Model;
 using AutoWeighingSystem.Business.Common.ModbusClass;
 
 namespace AutoWeighingSystem
@@ -482,7 +480,7 @@ namespace AutoWeighingSystem
                         // The remaining settings cases open nothing here. They are command names
                         // the derived window must recognise, and an unrecognised name is ignored
                         // by the empty base handler.
-                        OnMenuAfterMenuClick("SystemConfig", null);
+                        OnMenuAfterMenuClick("SystemConfig", pListAuth);
                         break;
 
                     //工厂设置

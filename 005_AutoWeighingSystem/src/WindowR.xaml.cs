@@ -8,7 +8,7 @@ namespace AutoWeighingSystem
     public partial class WindowR : Window
     {
         /// <summary>
-        /// Layout comes only from WindowR.xaml, which defines an empty grid.
+        /// Layout comes only from WindowR.xaml, which hosts the helix fill-run control (HelixFillRun).
         /// </summary>
         public WindowR()
         {

@@ -10,7 +10,7 @@ namespace AutoWeighingSystem
     public partial class WindowS : Window
     {
         /// <summary>
-        /// Window with an empty root grid, so it shows nothing until content is added.
+        /// Window whose root grid hosts the suction (fan supply) settings control, usSuctionSetting.
         /// </summary>
         public WindowS()
         {
