@@ -693,7 +693,7 @@ namespace AutoWeighingSystem
                 if (ms != null)
                 {
                     int nBatch;
-                    ms.UpdateWorkOrderBatch(strWorkOrderNo, RealTimeValue.processNotify.CurrentBatch, out nBatch, false);
+                    ms.UpdateWorkOrderBatch(strWorkOrderNo, RealTimeValue.processNotify.CurrentBatch, out nBatch);
                     BMain.UpdateSortIDForChaDan(strWorkOrderNo, strNextWorkOrderNo, nNewSortID);
 
                     if (RealTimeValue.currentProductionNotify.WorkOrderNo != null)
