@@ -1167,6 +1167,15 @@ namespace AutoWeighingSystem.Business.CustomScale
         /// </summary>
         public void MeteringRun()
         {
+            // 机台只把段留在下载配方状态：没有计量中的段时，第一个下载配方的段开始计量
+            if (listRubberSectionFormulaModels.Where(sms => sms.meteringState == MeteringStateEnum.Metering).Count() == 0)
+            {
+                SectionFormulaModel next = listRubberSectionFormulaModels.Where(sms => sms.meteringState == MeteringStateEnum.DownloadFormula).FirstOrDefault();
+                if (next != null)
+                {
+                    next.meteringState = MeteringStateEnum.Metering;
+                }
+            }
             // The material must be selected before the download, because DownloadFormula reads the
             // detail that RubberMaterialMetering puts in Metering.
             RubberMaterialMetering();
