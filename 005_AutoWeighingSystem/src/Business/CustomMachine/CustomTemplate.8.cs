@@ -836,7 +836,25 @@ namespace AutoWeighingSystem.Business.CustomMachine
             WorkOrderProcessNotify process = RealTimeValue.processNotify.listWorkOrderProcessDetails.Where(ps => ps.ProcessState == 0).FirstOrDefault();
             if (process == null) return false;
             process.ProcessState = 10;
-            RealTimeValue.processNotify.CurrentProcess = process;
+            // 当前工艺对象不替换（界面绑定它），逐项复制
+            WorkOrderProcessNotify current = RealTimeValue.processNotify.CurrentProcess;
+            current.Condition = process.Condition;
+            current.ConfigCode = process.ConfigCode;
+            current.DownTime = process.DownTime;
+            current.MixingTime = process.MixingTime;
+            current.Pressure = process.Pressure;
+            current.processExecute = process.processExecute;
+            current.ProcessMassage = process.ProcessMassage;
+            current.ProcessState = process.ProcessState;
+            current.SN = process.SN;
+            current.Speed = process.Speed;
+            current.Sort = process.Sort;
+            current.StepNo = process.StepNo;
+            current.Temperature = process.Temperature;
+            current.TippingBucketTime = process.TippingBucketTime;
+            current.Type = process.Type;
+            current.UpTime = process.UpTime;
+            current.WorkOrderNo = process.WorkOrderNo;
             UpdatelistWorkOrderProcessNotifys(RealTimeValue.processNotify.listWorkOrderProcessDetails);
             RealTimeValue.processNotify.UpdateShowProcess();
             return true;
@@ -942,6 +960,21 @@ namespace AutoWeighingSystem.Business.CustomMachine
         #endregion
 
         /// <summary>
+        /// 手自动切换：true 切为自动，false 切为手动（写 PLCAuto 起的自动、手动两点）
+        /// </summary>
+        public void AutoManual(bool isAuto)
+        {
+            try
+            {
+                AutoManualWrite(isAuto ? new string[] { "1", "0" } : new string[] { "0", "1" });
+            }
+            catch (Exception ex)
+            {
+                Log.GetIns().WriteErrorLog(ex, LogType.Error);
+            }
+        }
+
+        /// <summary>
         /// 启动按钮：空闲时启动，就绪时复位，运行中暂停，暂停中继续
         /// </summary>
         private void btnStart_Click(object sender, RoutedEventArgs e)
@@ -1007,7 +1040,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
         /// <summary>
         /// 更新工单件数，并返回当前批次（各机台覆盖）
         /// </summary>
-        public virtual bool UpdateWorkOrderBatch(string strWorkOrderNO, int Batch, out int CurrentBatch, bool isComplete)
+        public virtual bool UpdateWorkOrderBatch(string strWorkOrderNO, int Batch, out int CurrentBatch, bool isComplete = false)
         {
             CurrentBatch = 0;
             return false;
