@@ -44,6 +44,7 @@ namespace Engine.Tests
         {
             plc.Stop();
             DbHelperMySQL.ExecuteSql("DELETE FROM WeighingRecord WHERE WorkOrderNo = @WorkOrderNo", DbHelperMySQL.Param("@WorkOrderNo", workOrder.WorkOrderNo));
+            DbHelperMySQL.ExecuteSql("DELETE FROM MaterialBarcode WHERE Barcode = @Barcode", DbHelperMySQL.Param("@Barcode", workOrder.WorkOrderNo));
         }
 
         private static bool WaitFor(Func<bool> done)
@@ -119,6 +120,29 @@ namespace Engine.Tests
             Assert.True(WaitFor(() => plc.Get("M0850") == "0"));
             Thread.Sleep(300);
             Assert.False(meteringComplete);
+        }
+    
+        // F8 → ManualBarcode → machine.ManualBarcode_DataReceived → the scale: the barcode must be a stocked, unused one of the
+        // material being weighed (or start with ScanGeneralBarcode, "N" in App.config); ScanBarcodeFlag tells the PLC.
+        [Fact]
+        public void AManualBarcodeIsRefusedUnlessItIsAStockedBarcodeOfTheMaterialBeingWeighed()
+        {
+            section.listFormulaDetails.Add(new FormulaDetailModel { MaterialNo = "R-001", SetValue = 1m });
+            string barcode = workOrder.WorkOrderNo;   // does not start with "N"
+            scale.MeteringRun();
+            Assert.True(WaitFor(() => plc.Get("M0810") == "1"));
+            FormulaDetailModel material = section.listFormulaDetails[0];
+
+            scale.ManualBarcode_DataReceived(barcode);
+            Assert.Equal(1, Convert.ToInt32(plc.Get("R00945"), 16));
+            Assert.Equal(BarcodeScanStateEnum.NotScanning, material.BarcodeState);
+
+            DbHelperMySQL.ExecuteSql("INSERT INTO MaterialBarcode (Barcode, MaterialNo) VALUES (@Barcode, 'R-001')", DbHelperMySQL.Param("@Barcode", barcode));
+            scale.ManualBarcode_DataReceived(barcode);
+            Assert.Equal(0, Convert.ToInt32(plc.Get("R00945"), 16));
+            Assert.Equal(BarcodeScanStateEnum.ScanComplete, material.BarcodeState);
+            Assert.Equal(barcode, material.Barcode);
+            Assert.True(DbHelperMySQL.Exists("SELECT COUNT(1) FROM MaterialBarcode WHERE Barcode = @Barcode AND IsUsed = 1", DbHelperMySQL.Param("@Barcode", barcode)));
         }
     }
 }
