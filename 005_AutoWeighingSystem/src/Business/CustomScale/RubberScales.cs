@@ -16,7 +16,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
-using System.Windows.Controls;
 
 namespace AutoWeighingSystem.Business.CustomScale
 {
@@ -1522,7 +1521,7 @@ namespace AutoWeighingSystem.Business.CustomScale
                 MaterialNo = GetScanMaterialNo();
                 // With no material in Metering, the scan is dropped with no flag write and no log.
                 if (MaterialNo == "") return;
-                // The lock is static, so scans from every RubberStation instance are handled one
+                // The lock is static, so scans from every RubberScales instance are handled one
                 // at a time. ScanBarcodeFlag can wait up to about 10 s inside the lock, and a
                 // following scan waits that long.
                 lock (scanBarcodeState)
