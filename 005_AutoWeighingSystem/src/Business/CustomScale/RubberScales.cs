@@ -16,7 +16,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
-using System.Windows.Controls;
 
 namespace AutoWeighingSystem.Business.CustomScale
 {
@@ -1167,6 +1166,15 @@ namespace AutoWeighingSystem.Business.CustomScale
         /// </summary>
         public void MeteringRun()
         {
+            // 机台只把段留在下载配方状态：没有计量中的段时，第一个下载配方的段开始计量
+            if (listRubberSectionFormulaModels.Where(sms => sms.meteringState == MeteringStateEnum.Metering).Count() == 0)
+            {
+                SectionFormulaModel next = listRubberSectionFormulaModels.Where(sms => sms.meteringState == MeteringStateEnum.DownloadFormula).FirstOrDefault();
+                if (next != null)
+                {
+                    next.meteringState = MeteringStateEnum.Metering;
+                }
+            }
             // The material must be selected before the download, because DownloadFormula reads the
             // detail that RubberMaterialMetering puts in Metering.
             RubberMaterialMetering();
@@ -1513,7 +1521,7 @@ namespace AutoWeighingSystem.Business.CustomScale
                 MaterialNo = GetScanMaterialNo();
                 // With no material in Metering, the scan is dropped with no flag write and no log.
                 if (MaterialNo == "") return;
-                // The lock is static, so scans from every RubberStation instance are handled one
+                // The lock is static, so scans from every RubberScales instance are handled one
                 // at a time. ScanBarcodeFlag can wait up to about 10 s inside the lock, and a
                 // following scan waits that long.
                 lock (scanBarcodeState)
