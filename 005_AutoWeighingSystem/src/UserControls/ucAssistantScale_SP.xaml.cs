@@ -153,14 +153,14 @@ namespace AutoWeighingSystem.UserControls{
                     if (value)
                     {
                         // Any AssistantScaleType other than "P" gets the L tank images.
-                        MyBitmapImage = AutoWeighingSystem.Common.Mtd.AssistantScaleType == "P" ?
+                        MyBitmapImage = global::Common.Mtd.AssistantScaleType == "P" ?
                             new BitmapImage(new System.Uri("../Images/WeighingTank_P_Error.png", UriKind.Relative)) :
                             new BitmapImage(new System.Uri("../Images/WeighingTank_L_Error.png", UriKind.Relative));
                         imgWeighingBucket.Source = MyBitmapImage;
                     }
                     else
                     {
-                        MyBitmapImage = AutoWeighingSystem.Common.Mtd.AssistantScaleType == "P" ? 
+                        MyBitmapImage = global::Common.Mtd.AssistantScaleType == "P" ? 
                             new BitmapImage(new System.Uri("../Images/WeighingTank_P.png", UriKind.Relative)) :
                             new BitmapImage(new System.Uri("../Images/WeighingTank_L.png", UriKind.Relative));
                         imgWeighingBucket.Source = MyBitmapImage;
@@ -180,7 +180,7 @@ namespace AutoWeighingSystem.UserControls{
             {
                 BitmapImage MyBitmapImage;
                 // Only "L" takes this branch; every other value gets the P image and offset.
-                if (AutoWeighingSystem.Common.Mtd.AssistantScaleType == "L")
+                if (global::Common.Mtd.AssistantScaleType == "L")
                 {
                     MyBitmapImage = new BitmapImage(new System.Uri("../Images/WeighingTank_L.png", UriKind.Relative));
                     imgWeighingBucket.Source = MyBitmapImage;
