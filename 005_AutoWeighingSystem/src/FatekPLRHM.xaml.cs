@@ -445,7 +445,7 @@ namespace AutoWeighingSystem
                 // inherited DataContext.
                 BindingOperations.SetBinding(HighMixer, UserControls.ucHighLowMixer_H.xControlState, new Binding("MixerControlMode") { Source = SystemClass.RealTimeValue.mixerStateNotify });
                 BindingOperations.SetBinding(HighMixer, UserControls.ucHighLowMixer_H.xHighMixerRunning, new Binding("HHostMotorRun") { Source = SystemClass.RealTimeValue.mixerStateNotify });
-                BindingOperations.SetBinding(HighMixer, UserControls.ucHighLowMixer_H.xHighMixerRunning, new Binding("HMixerFeedingDoorOpenEnough") { Source = SystemClass.RealTimeValue.mixerStateNotify });
+                BindingOperations.SetBinding(HighMixer, UserControls.ucHighLowMixer_H.xFeedingDoorOpen, new Binding("HMixerFeedingDoorOpenEnough") { Source = SystemClass.RealTimeValue.mixerStateNotify });
                 BindingOperations.SetBinding(HighMixer, UserControls.ucHighLowMixer_H.xDischargeState, new Binding("HDischargeDoorOpenEnough") { Source = SystemClass.RealTimeValue.mixerStateNotify });
                 BindingOperations.SetBinding(HighMixer, UserControls.ucHighLowMixer_H.xHighLowSpeed, new Binding("HighLowSpeed") { Source = SystemClass.RealTimeValue.processNotify });
 
