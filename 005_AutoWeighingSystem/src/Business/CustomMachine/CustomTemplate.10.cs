@@ -5,6 +5,7 @@ using AutoScale.Model.AWS;
 using AutoWeighingSystem.Business.Common;
 using AutoWeighingSystem.Business.CustomModel;
 using Common;
+using DataBackupRestore;
 using System;
 using System.Collections;
 using System.Collections.Generic;

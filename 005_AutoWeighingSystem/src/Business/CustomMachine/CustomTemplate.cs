@@ -17,6 +17,7 @@ using AutoWeighingSystem.Model;
 using DeviceService;
 using AutoWeighingSystem.Business.Common.GroupDevice;
 using DeviceService.Protocol.FatekProtocol;
+using DBDataClear;
 
 namespace AutoWeighingSystem.Business.CustomMachine
 {
