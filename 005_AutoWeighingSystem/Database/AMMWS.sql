@@ -338,3 +338,18 @@ INSERT IGNORE INTO MultiLanguage (FormName, ControlName, LanguageCode, ControlTe
   ('', 'W0984', 'en-US', 'Small bag'),
   ('', 'W1168', 'en-US', 'Pass'),
   ('', 'W1169', 'en-US', 'Fail');
+
+-- 报表设计-列显示（frm_ReportView）：XML/ReportColumnDisplay.xml 各表（报表窗体名 + 表格名）的报表名称
+INSERT IGNORE INTO MultiLanguage (FormName, ControlName, LanguageCode, ControlText) VALUES
+  ('frm_ReportView', 'frm_Rpt_WeighingRecorddgvWeighing', 'zh-CN', '称量记录'),
+  ('frm_ReportView', 'frm_Rpt_FractionalWeighingRecorddgvWeighing', 'zh-CN', '碎片化称量记录'),
+  ('frm_ReportView', 'frm_Rpt_ErrorLogdgvErrorLog', 'zh-CN', '报警记录'),
+  ('frm_ReportView', 'frm_Rpt_WorkOrderBatchdgvWorkOrderBatch', 'zh-CN', '生产配料记录'),
+  ('frm_ReportView', 'frm_Rpt_WeighingRecheckRecorddgvWeighing', 'zh-CN', '复称记录'),
+  ('frm_ReportView', 'frm_Rpt_DataAnalysedgvCropDay', 'zh-CN', '数据分析-日产量'),
+  ('frm_ReportView', 'frm_Rpt_DataAnalysedgvCropHour', 'zh-CN', '数据分析-小时产量'),
+  ('frm_ReportView', 'frm_Rpt_DataAnalysedgvMaterialUseAnalyse', 'zh-CN', '数据分析-原料用量'),
+  ('frm_ReportView', 'frm_Rpt_TRSDataRecorddgvTRS_Parameter', 'zh-CN', 'TRS参数记录'),
+  ('frm_ReportView', 'frm_Rpt_TRSDataRecorddgvTRS_StepData', 'zh-CN', 'TRS步序数据'),
+  ('frm_ReportView', 'frm_Rpt_AutoCalibrateRecorddgvAutoCalibrate', 'zh-CN', '自动校秤记录'),
+  ('frm_ReportView', 'frm_Rpt_OperationLogdgvOperationLog', 'zh-CN', '操作记录');
