@@ -24,6 +24,13 @@ namespace DeviceService
         private bool disposed = false;
 
         /// <summary>
+        /// 接口钩子：不为 null 时，报文不经永宏以太网模块，而交给它换成别家PLC的读写
+        /// （参数 IP、端口、FACON请求报文，返回FACON应答报文，null 表示没有应答）。
+        /// 三菱(CommType 2)和OPC(CommType 1)线体的引擎（005 Business/CustomMachineEx）在建立时设它。
+        /// </summary>
+        public static Func<string, int, string, string> Gateway;
+
+        /// <summary>
         /// 读连续点：接点用命令44，暂存器用命令46。返回从 IO_Address 起的 Length 个点。
         /// </summary>
         public void ReadSeriesData(string IP, int Port, string StationNo, CommandCode commandCode, string IO_Address, int Length)

@@ -84,6 +84,11 @@ namespace DeviceService.Protocol.FatekProtocol
 
         private string Exchange(string frame)
         {
+            Func<string, int, string, string> gateway = FatekProtocolYH.Gateway;
+            if (gateway != null)
+            {
+                return gateway(ip, port, frame);
+            }
             if (client == null)
             {
                 // 刚连不上时，排队中的请求不再各等一次连线超时
