@@ -15,5 +15,12 @@ namespace AutoWeighingSystem
             InitializeComponent();
             
         }
+
+        /// <summary>
+        /// 三菱/OPC线体从菜单打开时带上线体的配置；窗口内容与上面相同
+        /// </summary>
+        public WindowR(Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage.SystemClass.SystemSetting setting) : this()
+        {
+        }
     }
 }
