@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Data;
 using System.Collections.Generic;
 using AutoWeighingSystem.Business.Common;
+using Common;
 using Mitsubishi.AutoWeighingSystem.Business.CustomMachine;
 using CustomControl;
 

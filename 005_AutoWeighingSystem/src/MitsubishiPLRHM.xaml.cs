@@ -6,7 +6,6 @@ using System.Linq.Expressions;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using Mitsubishi.AutoWeighingSystem.Business.CustomMachine;
-using Mitsubishi.AutoWeighingSystem.Business.AxisModbus;
 using System.Windows.Data;
 using Microsoft.Reporting.WinForms;
 using CustomControl;

@@ -5,7 +5,6 @@ using AutoWeighingSystem.UserControls;
 using CustomControl;
 using Mitsubishi.AutoWeighingSystem;
 using Mitsubishi.AutoWeighingSystem.Business.CustomMachine;
-using Mitsubishi.AutoWeighingSystem.Business.LogRecord;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -1034,6 +1033,48 @@ namespace AutoWeighingSystem
         {
 
         }
+
+        /// <summary>
+        /// 按键处理（与 FatekWindow_KeyDown 相同）
+        /// </summary>
+        private void MitsubishiWindow_KeyDown(object sender, KeyEventArgs e)
+        {
+            try
+            {
+                switch (e.Key)
+                {
+                    case Key.F8:
+                        {
+                            if (ct != null)
+                            {
+                                ManualBarcode frm = new ManualBarcode();
+                                // 手动输入的条码交给引擎，与扫码枪读到的一样处理
+                                frm.manualBarcodeComplete += ct.ManualBarcode_DataReceived;
+                                frm.ShowDialog();
+                            }
+                        }
+                        break;
+                    case Key.F2:
+                        // F2、F3 的权限功能只给一个指定的用户（不分大小写）
+                        if (UserAuthority.Common.Mtd.UserName.ToUpper() == "lantebex".ToUpper())
+                        {
+                            this.InitRoleAuth();
+                        }
+                        break;
+                    case Key.F3:
+                        if (UserAuthority.Common.Mtd.UserName.ToUpper() == "lantebex".ToUpper())
+                        {
+                            InitReserRoleAuth();
+                        }
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+        }
+
 
         private WinRubberScale rubberScale;
 

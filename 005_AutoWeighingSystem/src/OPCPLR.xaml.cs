@@ -1,8 +1,8 @@
 using AutoWeighingSystem.Business.Common;
+using Common;
 using AutoWeighingSystem.UserControls;
 using CustomControl;
 using OPC.AutoWeighingSystem.Business;
-using OPC.AutoWeighingSystem.Business.Common.OPC;
 using OPC.AutoWeighingSystem.Business.CustomMachine;
 using System;
 using System.Linq;

@@ -1,10 +1,4 @@
 using DataBackupRestore;
-using DataBackupRestore.CommClass;
-using DBDataClear;
-using DBDataClear.CommClass.Reports;
-using DBDataClear.CommClass.SqlDB;
-using DBDataClear.Common;
-using DBDataClear.Model;
 using DeviceService;
 using EncryptDogCancel;
 using Microsoft.Win32;
@@ -16,17 +10,13 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
-using DBDataClear.Model.WorkOrder;
 using ScreenMonitor;
 using System.Windows.Threading;
 using UserAuthority;
-using OPC.AutoWeighingSystem.Business.BLL;
 using UserAuthority.Common;
 using AutoWeighingSystem.UserControls;
 using OPC.AutoWeighingSystem.Business.CustomMachine;
 using Newtonsoft.Json;
-using DataBackupRestore.Common;
-using DBDataClear.Common.Client;
 
 namespace AutoWeighingSystem
 {

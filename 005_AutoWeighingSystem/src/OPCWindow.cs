@@ -9,25 +9,22 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
+using System.Windows.Input;
 using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
 
-using DraroRia.DataAccess;
-using DraroRia.Database;
 
 using OPC.AutoWeighingSystem.Business.CustomMachine;
 using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
-using AutoCustomControl.Model;
-using AutoCustomControl;
 using OPC.AutoWeighingSystem.Business.Common.SystemManage;
 using OPC.AutoWeighingSystem.Business.SystemConfig;
 using AutoWeighingSystem.Business.Common;
+using Common;
 using AutoWeighingSystem.UserControls;
 using AutoScale.BLL.AWS;
 using AutoScale.Model;
-using DraroRia.MELSEC;
 using CustomControl;
 using UserAuthority;
 using System.Collections.Concurrent;
@@ -989,7 +986,7 @@ namespace AutoWeighingSystem
                 }
                 ArrayList records = new ArrayList();
                 records.Add(sRun.ToString());
-                Log.GetIns().WriteReadmeLog(records, AutoWeighingSystem.Business.Common.Log.LogType.system, "RunState");
+                Log.GetIns().WriteReadmeLog(records, Common.Log.LogType.system, "RunState");
                 AutoWeighingSystem.Business.Common.SystemClass.RealTimeValue.RunState = sRun;
             }
             catch (Exception ex)
@@ -1076,6 +1073,47 @@ namespace AutoWeighingSystem
         {
             // Starts the database watch loop. Each Loaded event starts another one.
             OnChangeDBConn();//开启实时监控数据库连接
+        }
+
+        /// <summary>
+        /// 按键处理（与 FatekWindow_KeyDown 相同）
+        /// </summary>
+        private void OPCWindow_KeyDown(object sender, KeyEventArgs e)
+        {
+            try
+            {
+                switch (e.Key)
+                {
+                    case Key.F8:
+                        {
+                            if (ct != null)
+                            {
+                                ManualBarcode frm = new ManualBarcode();
+                                // 手动输入的条码交给引擎，与扫码枪读到的一样处理
+                                frm.manualBarcodeComplete += ct.ManualBarcode_DataReceived;
+                                frm.ShowDialog();
+                            }
+                        }
+                        break;
+                    case Key.F2:
+                        // F2、F3 的权限功能只给一个指定的用户（不分大小写）
+                        if (UserAuthority.Common.Mtd.UserName.ToUpper() == "lantebex".ToUpper())
+                        {
+                            this.InitRoleAuth();
+                        }
+                        break;
+                    case Key.F3:
+                        if (UserAuthority.Common.Mtd.UserName.ToUpper() == "lantebex".ToUpper())
+                        {
+                            InitReserRoleAuth();
+                        }
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
         }
 
         protected void ShowRubberScaleWindow()

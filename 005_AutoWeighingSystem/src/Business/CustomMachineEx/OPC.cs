@@ -12,7 +12,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
     /// <summary>
     /// OPC线体（CommType 1）的引擎：与三菱线体同一个引擎面，PLC读写经 OpcGateway 到OPC服务器。
     /// </summary>
-    public class CustomTemplateEx : Mitsubishi.AutoWeighingSystem.Business.CustomMachine.CustomTemplateEx
+    public partial class CustomTemplateEx : Mitsubishi.AutoWeighingSystem.Business.CustomMachine.CustomTemplateEx
     {
         public CustomTemplateEx(Func<Fatek.CustomTemplate> machine, SystemSetting setting) : base(machine, setting, new OpcGateway())
         {

@@ -1,0 +1,29 @@
+using RealTimeValue = AutoWeighingSystem.Business.Common.SystemClass.RealTimeValue;
+
+namespace Mitsubishi.AutoWeighingSystem.Business.CustomMachine
+{
+    public partial class CustomTemplateEx
+    {
+        /// <summary>
+        /// 手自动切换（与 FatekWindow 相同，交给机型写PLC）
+        /// </summary>
+        public void AutoManual(bool isAuto)
+        {
+            ms.AutoManual(isAuto);
+        }
+    }
+}
+
+namespace OPC.AutoWeighingSystem.Business.CustomMachine
+{
+    public partial class CustomTemplateEx
+    {
+        /// <summary>
+        /// OPC线体的按钮每按一次切换一次：自动中切到手动，否则切到自动
+        /// </summary>
+        public void AutoManual()
+        {
+            AutoManual(!RealTimeValue.autoNotify.AutoModel);
+        }
+    }
+}
