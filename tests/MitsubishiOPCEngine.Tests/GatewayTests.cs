@@ -62,6 +62,32 @@ namespace MitsubishiOPCEngine.Tests
         }
 
         [Fact]
+        public void MitsubishiEngineGetsRepliesAgainAfterThePlcComesBack()
+        {
+            McPlcServer plc = new McPlcServer(0);
+            plc.Start();
+            int port = plc.Port;
+            try
+            {
+                new Mitsubishi.AutoWeighingSystem.Business.CustomMachine.McGateway().Join();
+                FatekProtocolYH fp = new FatekProtocolYH();
+                Assert.NotNull(Wait(fp, true, () => fp.WriteSeriesData("127.0.0.1", port, "1", CommandCode.WriteSeriesData, "M0001", new[] { "1" })));
+                plc.Stop();
+                // PLC off: the request goes unanswered, and the engine's own wait repeats it.
+                Assert.Null(Wait(fp, true, () => fp.WriteSeriesData("127.0.0.1", port, "1", CommandCode.WriteSeriesData, "M0002", new[] { "1" })));
+                plc = new McPlcServer(port);
+                plc.Start();
+                Assert.NotNull(Wait(fp, true, () => fp.WriteSeriesData("127.0.0.1", port, "1", CommandCode.WriteSeriesData, "M0002", new[] { "1" })));
+                Assert.True(plc.GetM(2));
+            }
+            finally
+            {
+                FatekProtocolYH.Gateway = null;
+                plc.Stop();
+            }
+        }
+
+        [Fact]
         public void OpcEngineWritesThenReadsThroughTheOpcServer()
         {
             OpcItemServer server = new OpcItemServer(0);
