@@ -7,13 +7,31 @@ namespace OPCServer
     internal static class Program
     {
         /// <summary>
-        /// OPCServer.exe [port=4840]
+        /// OPCServer.exe [port=4840] [DeviceSettings.xml]
         /// Commands on standard input: "get NODEID", "set NODEID VALUE".
+        /// With a device file, the server is configured with one item per PLC point it names
+        /// (M0100 = False, R00100 = 0; a 32-bit point also gets the next R), as the OPC line's engine reads them.
         /// </summary>
         private static void Main(string[] args)
         {
             int port = args.Length > 0 ? int.Parse(args[0]) : 4840;
             OpcItemServer server = new OpcItemServer(port);
+            if (args.Length > 1)
+            {
+                foreach (System.Xml.Linq.XElement device in System.Xml.Linq.XDocument.Load(args[1]).Descendants("Device"))
+                {
+                    string address = (string)device.Attribute("IO_Address");
+                    int length = (int?)device.Attribute("Length") ?? 1;
+                    int words = (string)device.Attribute("Byte") == "2" ? 2 : 1;
+                    string prefix = address.TrimEnd("0123456789".ToCharArray());
+                    string digits = address.Substring(prefix.Length);
+                    for (int i = 0; i < length * (prefix == "M" ? 1 : words); i++)
+                    {
+                        string node = prefix + (int.Parse(digits) + i).ToString().PadLeft(digits.Length, '0');
+                        if (server.Get(node) == null) server.Set(node, prefix == "M" ? "False" : "0");
+                    }
+                }
+            }
             server.Start();
             Console.WriteLine("OPC server stand-in on " + server.Url);
             string line;
