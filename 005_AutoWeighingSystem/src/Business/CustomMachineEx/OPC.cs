@@ -18,7 +18,7 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
         {
         }
 
-        public new SystemEnum.RunningState MState
+        public SystemEnum.RunningState MState
         {
             get
             {
