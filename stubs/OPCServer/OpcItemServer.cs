@@ -82,6 +82,27 @@ namespace OPCServer
             lock (items) items[nodeId] = value;
         }
 
+        /// <summary>
+        /// Configures one item per PLC point that a device file (DeviceSettings.xml) names: M0100 = False, R00100 = 0;
+        /// a 32-bit point (Byte="2") also gets the next R. Items already set keep their value.
+        /// </summary>
+        public void LoadDeviceFile(string path)
+        {
+            foreach (System.Xml.Linq.XElement device in System.Xml.Linq.XDocument.Load(path).Descendants("Device"))
+            {
+                string address = (string)device.Attribute("IO_Address");
+                int length = (int?)device.Attribute("Length") ?? 1;
+                int words = (string)device.Attribute("Byte") == "2" ? 2 : 1;
+                string prefix = address.TrimEnd("0123456789".ToCharArray());
+                string digits = address.Substring(prefix.Length);
+                for (int i = 0; i < length * (prefix == "M" ? 1 : words); i++)
+                {
+                    string node = prefix + (int.Parse(digits) + i).ToString().PadLeft(digits.Length, '0');
+                    if (Get(node) == null) Set(node, prefix == "M" ? "False" : "0");
+                }
+            }
+        }
+
         private void Serve(TcpClient client)
         {
             using (client)

@@ -18,19 +18,7 @@ namespace OPCServer
             OpcItemServer server = new OpcItemServer(port);
             if (args.Length > 1)
             {
-                foreach (System.Xml.Linq.XElement device in System.Xml.Linq.XDocument.Load(args[1]).Descendants("Device"))
-                {
-                    string address = (string)device.Attribute("IO_Address");
-                    int length = (int?)device.Attribute("Length") ?? 1;
-                    int words = (string)device.Attribute("Byte") == "2" ? 2 : 1;
-                    string prefix = address.TrimEnd("0123456789".ToCharArray());
-                    string digits = address.Substring(prefix.Length);
-                    for (int i = 0; i < length * (prefix == "M" ? 1 : words); i++)
-                    {
-                        string node = prefix + (int.Parse(digits) + i).ToString().PadLeft(digits.Length, '0');
-                        if (server.Get(node) == null) server.Set(node, prefix == "M" ? "False" : "0");
-                    }
-                }
+                server.LoadDeviceFile(args[1]);
             }
             server.Start();
             Console.WriteLine("OPC server stand-in on " + server.Url);
