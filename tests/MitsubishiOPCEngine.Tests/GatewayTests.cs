@@ -50,6 +50,8 @@ namespace MitsubishiOPCEngine.Tests
                 Assert.Equal("1", read["M0010"]);
                 Assert.Equal("0", read["M0011"]);
                 Assert.Equal("12345678", read["DR00200"]);
+                read = Wait(fp, false, () => fp.ReadSeriesData("127.0.0.1", plc.Port, "1", CommandCode.ReadSeriesData, "DR00200", 1));
+                Assert.Equal("12345678", read["DR00200"]);
 
                 // An address the PLC has no device for gets no reply, as a PLC fault would.
                 Assert.Null(Wait(fp, false, () => fp.ReadSeriesData("127.0.0.1", plc.Port, "1", CommandCode.ReadSeriesData, "X0001", 1)));

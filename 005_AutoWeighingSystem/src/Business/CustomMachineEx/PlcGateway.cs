@@ -37,7 +37,7 @@ namespace Mitsubishi.AutoWeighingSystem.Business.CustomMachine
                 string command = frame.Substring(3, 2);
                 string data = frame.Substring(5, frame.Length - 8);
                 StringBuilder reply = new StringBuilder();
-                int count = int.Parse(data.Substring(0, 2), NumberStyles.HexNumber);
+                int count = command == "4E" ? 0 : int.Parse(data.Substring(0, 2), NumberStyles.HexNumber);
                 if (count == 0) count = 256;
                 int index = 2;
                 switch (command)
@@ -45,9 +45,19 @@ namespace Mitsubishi.AutoWeighingSystem.Business.CustomMachine
                     case "44":
                     case "46":
                         {
+                            // 连续点一次读完
                             string address = Address(data, ref index);
-                            for (int i = 0; i < count; i++)
-                                reply.Append(Read(ip, port, address, i * Step(address)));
+                            if (FatekAddress.IsDiscrete(address))
+                            {
+                                foreach (bool b in ReadBits(ip, port, Number(address, "M"), count))
+                                    reply.Append(b ? "1" : "0");
+                            }
+                            else
+                            {
+                                ushort[] words = ReadWords(ip, port, Number(address, "R"), count * Step(address));
+                                for (int i = 0; i < words.Length; i += Step(address))
+                                    reply.Append(Step(address) == 2 ? words[i + 1].ToString("X4") + words[i].ToString("X4") : words[i].ToString("X4"));
+                            }
                         }
                         break;
                     case "45":
@@ -64,7 +74,7 @@ namespace Mitsubishi.AutoWeighingSystem.Business.CustomMachine
                         break;
                     case "48":
                         for (int i = 0; i < count; i++)
-                            reply.Append(Read(ip, port, Address(data, ref index), 0));
+                            reply.Append(Read(ip, port, Address(data, ref index)));
                         break;
                     case "49":
                         for (int i = 0; i < count; i++)
@@ -119,13 +129,13 @@ namespace Mitsubishi.AutoWeighingSystem.Business.CustomMachine
             return int.Parse(address.Substring(prefix.Length));
         }
 
-        private string Read(string ip, int port, string address, int offset)
+        private string Read(string ip, int port, string address)
         {
             if (FatekAddress.IsDiscrete(address))
             {
-                return ReadBits(ip, port, Number(address, "M") + offset, 1)[0] ? "1" : "0";
+                return ReadBits(ip, port, Number(address, "M"), 1)[0] ? "1" : "0";
             }
-            int no = Number(address, "R") + offset;
+            int no = Number(address, "R");
             if (Width(address) == 8)
             {
                 ushort[] words = ReadWords(ip, port, no, 2);
