@@ -7,7 +7,7 @@ using Xunit;
 
 namespace UserAuthority.Tests
 {
-    // Runs on the seed rows of 005_AutoWeighingSystem/Database/UserAuthority.sql (password 123456).
+    // Runs on the seed rows of 005_AutoWeighingSystem/Database/AMMWS.sql (password 123456).
     public class B_ApiTests
     {
         private static List<string> Rights(B_Api api, string menuNo)
