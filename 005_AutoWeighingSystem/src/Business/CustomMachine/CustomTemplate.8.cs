@@ -975,26 +975,11 @@ namespace AutoWeighingSystem.Business.CustomMachine
         }
 
         /// <summary>
-        /// 启动按钮：空闲时启动，就绪时复位，运行中暂停，暂停中继续
+        /// 启动按钮：交给 OnBtnStartClick（空闲时先查加密狗再启动，就绪时复位，运行中暂停，暂停中继续）
         /// </summary>
         private void btnStart_Click(object sender, RoutedEventArgs e)
         {
-            switch (MState)
-            {
-                case RunningState.IDLE:
-                    OnSystemRun();
-                    break;
-                case RunningState.Ready:
-                    MState = RunningState.IDLE;
-                    SystemReset();
-                    break;
-                case RunningState.RUNNING:
-                    OnPauseON();
-                    break;
-                case RunningState.Pause:
-                    OnPauseOFF();
-                    break;
-            }
+            OnBtnStartClick();
         }
 
         /// <summary>

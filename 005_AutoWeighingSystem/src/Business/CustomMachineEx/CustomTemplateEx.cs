@@ -104,7 +104,7 @@ namespace Mitsubishi.AutoWeighingSystem.Business.CustomMachine
         /// </summary>
         public bool PCReadRun()
         {
-            if (LicenseEvent != null && !LicenseEvent(null))
+            if (LicenseEvent == null || !LicenseEvent(null))
             {
                 return false;
             }
