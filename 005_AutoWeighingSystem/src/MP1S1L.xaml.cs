@@ -212,7 +212,7 @@ namespace AutoWeighingSystem
             WorkOrderSechdule_Refresh();
         }
 
-        void WorkOrderSechdule_Refresh()
+        void WorkOrderSechdule_Refresh(object objs = null)
         {
             try
             {
@@ -380,7 +380,7 @@ namespace AutoWeighingSystem
             if (ms != null)
             {
        
-                ms.AutoManual();
+                ms.AutoManual(!SystemClass.RealTimeValue.autoNotify.AutoModel);
             }
 
 

@@ -220,7 +220,7 @@ namespace AutoWeighingSystem
         /// <summary>
         /// 更新生产流程
         /// </summary>
-        private void WorkOrderSechdule_Refresh()
+        private void WorkOrderSechdule_Refresh(object objs = null)
         {
             try
             {
@@ -382,7 +382,7 @@ namespace AutoWeighingSystem
         {
             if (ms != null)
             {
-                ms.AutoManual();
+                ms.AutoManual(!SystemClass.RealTimeValue.autoNotify.AutoModel);
             }
         }
 

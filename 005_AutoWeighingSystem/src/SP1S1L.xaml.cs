@@ -3,6 +3,7 @@ using AutoScale.Model;
 using AutoWeighingSystem.Business.Common;
 using AutoWeighingSystem.Business.Common.ModbusClass;
 using AutoWeighingSystem.Business.CustomMachine;
+using Common;
 using AutoWeighingSystem.UserControls;
 using System;
 using System.Configuration;
@@ -157,7 +158,7 @@ namespace AutoWeighingSystem
         /// <summary> 工单列表刷新
         /// 
         /// </summary>
-        private void WorkOrderSechdule_Refresh()
+        private void WorkOrderSechdule_Refresh(object objs = null)
         {
             try
             {
@@ -208,7 +209,7 @@ namespace AutoWeighingSystem
             }
             catch (Exception ex)
             {
-                Log.GetIns().WriteErrorLog(ex, AutoWeighingSystem.Common.Log.LogType.ProductionRecord);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.ProductionRecord);
             }
         }
         #endregion
@@ -303,7 +304,7 @@ namespace AutoWeighingSystem
             }
             catch (Exception ex)
             {
-                Log.GetIns().WriteErrorLog(ex, AutoWeighingSystem.Common.Log.LogType.SystemMalfunction);
+                Log.GetIns().WriteErrorLog(ex, Log.LogType.SystemMalfunction);
             }
 
         }
@@ -314,7 +315,7 @@ namespace AutoWeighingSystem
         {
             if (ms != null)
             {
-                ms.AutoManual();
+                ms.AutoManual(!SystemClass.RealTimeValue.autoNotify.AutoModel);
             }
         }
         #endregion

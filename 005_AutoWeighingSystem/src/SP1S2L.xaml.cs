@@ -138,7 +138,7 @@ namespace AutoWeighingSystem
             WorkOrderSechdule_Refresh();
         }
 
-        void WorkOrderSechdule_Refresh()
+        void WorkOrderSechdule_Refresh(object objs = null)
         {
             try
             {
@@ -272,7 +272,7 @@ namespace AutoWeighingSystem
         {
             if (ms != null)
             {
-               ms.AutoManual();
+               ms.AutoManual(!SystemClass.RealTimeValue.autoNotify.AutoModel);
             }
         }
 

@@ -188,7 +188,7 @@ namespace AutoWeighingSystem
         {
             WorkOrderSechdule_Refresh();
         }
-        private void WorkOrderSechdule_Refresh()
+        private void WorkOrderSechdule_Refresh(object objs = null)
         {
             try
             {
@@ -329,7 +329,7 @@ namespace AutoWeighingSystem
         {
             if (ms != null)
             {
-                ms.AutoManual();
+                ms.AutoManual(!SystemClass.RealTimeValue.autoNotify.AutoModel);
             }
         }
         private void FunBtn_ClickChaDan()

@@ -146,7 +146,7 @@ namespace AutoWeighingSystem
 
         #region WorkOrderSechdule
 
-        private void WorkOrderSechdule_Refresh()
+        private void WorkOrderSechdule_Refresh(object objs = null)
         {
             try
             {
@@ -285,7 +285,7 @@ namespace AutoWeighingSystem
         {
                 if (ms != null)
                 {
-                    ms.AutoManual();
+                    ms.AutoManual(!SystemClass.RealTimeValue.autoNotify.AutoModel);
                 }
         }
 

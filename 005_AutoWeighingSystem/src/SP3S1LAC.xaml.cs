@@ -339,7 +339,7 @@ namespace AutoWeighingSystem
         {
             WorkOrderSechdule_Refresh();
         }
-        private void WorkOrderSechdule_Refresh()
+        private void WorkOrderSechdule_Refresh(object objs = null)
         {
             try
             {
@@ -492,7 +492,7 @@ namespace AutoWeighingSystem
         {
             if (ms != null)
             {
-                ms.AutoManual();
+                ms.AutoManual(!SystemClass.RealTimeValue.autoNotify.AutoModel);
             }
         }
         /// <summary>

@@ -155,7 +155,7 @@ namespace AutoWeighingSystem
         /// <summary>
         /// 工单计划 刷新
         /// </summary>
-        private void WorkOrderSechdule_Refresh()
+        private void WorkOrderSechdule_Refresh(object objs = null)
         {
             try
             {
@@ -296,7 +296,7 @@ namespace AutoWeighingSystem
         {
             if (ms != null)
             {
-                ms.AutoManual();
+                ms.AutoManual(!SystemClass.RealTimeValue.autoNotify.AutoModel);
             }
         }
 

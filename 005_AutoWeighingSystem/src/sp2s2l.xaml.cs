@@ -165,7 +165,7 @@ namespace AutoWeighingSystem
         }
 
         //刷新工單日程表
-        void WorkOrderSechdule_Refresh()
+        void WorkOrderSechdule_Refresh(object objs = null)
         {
             try
             {
@@ -376,7 +376,7 @@ namespace AutoWeighingSystem
         {
             if (ms != null)
             {
-                ms.AutoManual();
+                ms.AutoManual(!SystemClass.RealTimeValue.autoNotify.AutoModel);
             }
         }
 

@@ -30,6 +30,11 @@ namespace AutoWeighingSystem.Business.Common.SystemClass
         /// 设备报警
         /// </summary>
         public static AlarmNotify MachineAlarm = new AlarmNotify();
+
+        /// <summary>
+        /// 异常修复
+        /// </summary>
+        public static AbnormalRepairNotify AbnormalRepairNotify = new AbnormalRepairNotify();
         
 
         /// <summary>
