@@ -655,11 +655,11 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                                 // example, Weight 12.345 gives 1234. int.Parse throws for results
                                 // outside the int range; the exception is logged and nothing is
                                 // retried.
-                                FpDownloadSetValue.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.BR, device.IO_Address, global::Common.Function.GetIns().Convert10To16(int.Parse(Math.Floor(formulaDetail.Weight * 100).ToString()), 8));
+                                FpDownloadSetValue.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.BR, device.IO_Address, new string[] { global::Common.Function.GetIns().Convert10To16(int.Parse(Math.Floor(formulaDetail.Weight * 100).ToString()), 8) });
                             }
                             else
                             {
-                                FpDownloadSetValue_Next.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.BR, device.IO_Address, global::Common.Function.GetIns().Convert10To16(int.Parse(Math.Floor(formulaDetail.Weight * 100).ToString()), 8));
+                                FpDownloadSetValue_Next.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.BR, device.IO_Address, new string[] { global::Common.Function.GetIns().Convert10To16(int.Parse(Math.Floor(formulaDetail.Weight * 100).ToString()), 8) });
                             }
                             arrLog = new ArrayList();
                             arrLog.Add(deviceParam.StationName + "  " + device.IO_Address + " 长度" + device.Length + "    " + strValue.Length + "  值" + formulaDetail.Weight + "   Send");
@@ -675,11 +675,11 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                             if (isRunOrEnd)
                             {
                                 // Same scaling as SetValue, e.g. Drop 0.5 gives 50.
-                                FpDownloadDrop.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.BR, device.IO_Address, global::Common.Function.GetIns().Convert10To16(int.Parse(Math.Floor(formulaDetail.Drop * 100).ToString()), 8));
+                                FpDownloadDrop.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.BR, device.IO_Address, new string[] { global::Common.Function.GetIns().Convert10To16(int.Parse(Math.Floor(formulaDetail.Drop * 100).ToString()), 8) });
                             }
                             else
                             {
-                                FpDownloadDrop_Next.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.BR, device.IO_Address, global::Common.Function.GetIns().Convert10To16(int.Parse(Math.Floor(formulaDetail.Drop * 100).ToString()), 8));
+                                FpDownloadDrop_Next.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.BR, device.IO_Address, new string[] { global::Common.Function.GetIns().Convert10To16(int.Parse(Math.Floor(formulaDetail.Drop * 100).ToString()), 8) });
                             }
                             arrLog = new ArrayList();
                             arrLog.Add(deviceParam.StationName + "  " + device.IO_Address + " 长度" + device.Length + "    " + strValue.Length + "  值" + formulaDetail.Drop + "   Send");
@@ -694,11 +694,11 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                         case "OverproofUp":
                             if (isRunOrEnd)
                             {
-                                FpDownloadOverproofUp.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.BR, device.IO_Address, global::Common.Function.GetIns().Convert10To16(int.Parse(Math.Floor(formulaDetail.OverproofUp * 100).ToString()), 8));
+                                FpDownloadOverproofUp.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.BR, device.IO_Address, new string[] { global::Common.Function.GetIns().Convert10To16(int.Parse(Math.Floor(formulaDetail.OverproofUp * 100).ToString()), 8) });
                             }
                             else
                             {
-                                FpDownloadOverproofUp_Next.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.BR, device.IO_Address, global::Common.Function.GetIns().Convert10To16(int.Parse(Math.Floor(formulaDetail.OverproofUp * 100).ToString()), 8));
+                                FpDownloadOverproofUp_Next.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.BR, device.IO_Address, new string[] { global::Common.Function.GetIns().Convert10To16(int.Parse(Math.Floor(formulaDetail.OverproofUp * 100).ToString()), 8) });
                             }
                             arrLog = new ArrayList();
                             arrLog.Add(deviceParam.StationName + "  " + device.IO_Address + " 长度" + device.Length + "    " + strValue.Length + "  值" + formulaDetail.OverproofUp + "   Send");
@@ -714,11 +714,11 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
 
                             if (isRunOrEnd)
                             {
-                                FpDownloadOverproofDown.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.BR, device.IO_Address, global::Common.Function.GetIns().Convert10To16(int.Parse(Math.Floor(formulaDetail.OverproofDown * 100).ToString()), 8));
+                                FpDownloadOverproofDown.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.BR, device.IO_Address, new string[] { global::Common.Function.GetIns().Convert10To16(int.Parse(Math.Floor(formulaDetail.OverproofDown * 100).ToString()), 8) });
                             }
                             else
                             {
-                                FpDownloadOverproofDown_Next.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.BR, device.IO_Address, global::Common.Function.GetIns().Convert10To16(int.Parse(Math.Floor(formulaDetail.OverproofDown * 100).ToString()), 8));
+                                FpDownloadOverproofDown_Next.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.BR, device.IO_Address, new string[] { global::Common.Function.GetIns().Convert10To16(int.Parse(Math.Floor(formulaDetail.OverproofDown * 100).ToString()), 8) });
                             }
                             arrLog = new ArrayList();
                             arrLog.Add(deviceParam.StationName + "  " + device.IO_Address + " 长度" + device.Length + "    " + strValue.Length + "  值" + formulaDetail.OverproofDown + "   Send");
@@ -735,11 +735,11 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                             if (isRunOrEnd)
                             {
                                 // The flag is sent unscaled with width 4. Both callers pass "1".
-                                FpDownloadFpMeteringFlag.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.BR, device.IO_Address, global::Common.Function.GetIns().Convert10To16(int.Parse(MeteringFlag), 4));
+                                FpDownloadFpMeteringFlag.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.BR, device.IO_Address, new string[] { global::Common.Function.GetIns().Convert10To16(int.Parse(MeteringFlag), 4) });
                             }
                             else
                             {
-                                FpDownloadFpMeteringFlag_Next.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.BR, device.IO_Address, global::Common.Function.GetIns().Convert10To16(int.Parse(MeteringFlag), 4));
+                                FpDownloadFpMeteringFlag_Next.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.BR, device.IO_Address, new string[] { global::Common.Function.GetIns().Convert10To16(int.Parse(MeteringFlag), 4) });
                             }
                             arrLog = new ArrayList();
                             arrLog.Add(deviceParam.StationName + "  " + device.IO_Address + " 长度" + device.Length + "    " + strValue.Length + "  值" + formulaDetail.OverproofDown + "   Send");
@@ -1874,7 +1874,7 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
             {
                 isMeteringFlag = false;
                 Device FpDOWrite = deviceService.listGroups.Where(g => g.Name == "SignalFlag").ToList().FirstOrDefault().listDevices.Where(t => t.Title == deviceParam.MeteringFlag).FirstOrDefault();
-                FpMeteringFlag.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.BR, FpDOWrite.IO_Address, strValue);
+                FpMeteringFlag.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.BR, FpDOWrite.IO_Address, new string[] { strValue });
                 using (Task task = new Task(() =>
                 {
                     int RS = 0;
@@ -1961,7 +1961,7 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                 }
                 isMeteringResetFlag = false;
                 Device FpDOWrite = deviceService.listGroups.Where(g => g.Name == "SignalFlag").ToList().FirstOrDefault().listDevices.Where(t => t.Title == deviceParam.MeteringFlag).FirstOrDefault();
-                FpMeteringResetFlag.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.BR, FpDOWrite.IO_Address, strValue);
+                FpMeteringResetFlag.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.BR, FpDOWrite.IO_Address, new string[] { strValue });
                 using (Task task = new Task(() =>
                 {
                     int RS = 0;
@@ -2122,7 +2122,7 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
             {
                 isScanBarcodeFlag = false;
                 Device FpDOWrite = deviceService.listGroups.Where(g => g.Name == "SignalFlag").ToList().FirstOrDefault().listDevices.Where(t => t.Title == deviceParam.RubberScanBarcodeFlag).FirstOrDefault();
-                FpScanBarcodeFlag.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.BR, FpDOWrite.IO_Address, strValue);
+                FpScanBarcodeFlag.WriteSeriesData(deviceService.IP, int.Parse(deviceService.Port), deviceService.StationNo, DeviceService.CommandCode.BR, FpDOWrite.IO_Address, new string[] { strValue });
                 using (Task task = new Task(() =>
                 {
                     int RS = 0;
