@@ -7,13 +7,19 @@ namespace OPCServer
     internal static class Program
     {
         /// <summary>
-        /// OPCServer.exe [port=4840]
+        /// OPCServer.exe [port=4840] [DeviceSettings.xml]
         /// Commands on standard input: "get NODEID", "set NODEID VALUE".
+        /// With a device file, the server is configured with one item per PLC point it names
+        /// (M0100 = False, R00100 = 0; a 32-bit point also gets the next R), as the OPC line's engine reads them.
         /// </summary>
         private static void Main(string[] args)
         {
             int port = args.Length > 0 ? int.Parse(args[0]) : 4840;
             OpcItemServer server = new OpcItemServer(port);
+            if (args.Length > 1)
+            {
+                server.LoadDeviceFile(args[1]);
+            }
             server.Start();
             Console.WriteLine("OPC server stand-in on " + server.Url);
             string line;
