@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using AutoWeighingSystem.Forms.frmTemplates;
 using System.Drawing.Imaging;
+using AutoScale.BLL;
 using AutoScale.BLL.Forms;
 using AutoScale.Model;
 using System.Configuration;

@@ -1,3 +1,4 @@
+using AutoScale.BLL;
 using AutoScale.BLL.Forms;
 using System;
 using System.Collections.Generic;
