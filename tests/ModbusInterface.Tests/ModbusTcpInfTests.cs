@@ -3,7 +3,9 @@ using System.Configuration;
 using System.IO;
 using System.Net.Sockets;
 using System.Threading;
+using System.Reflection;
 using System.Xml;
+using AutoWeighingSystem.Business.Common.ModbusClass;
 using FatekPLC;
 using ModbusInterface;
 using Xunit;
@@ -11,8 +13,9 @@ using Xunit;
 namespace ModbusInterface.Tests
 {
     /// <summary>
-    /// One interface for all tests (its register tables are static): Fatek map as shipped with 005,
-    /// pointed at a Fatek PLC stand-in on a free port of 127.0.0.1.
+    /// One interface for all tests (its register tables are static), started as App_Startup starts it
+    /// (ModbusServer.StartModbusTcpServer with CommType 0): Fatek map as shipped with 005, pointed at a
+    /// Fatek PLC stand-in on a free port of 127.0.0.1.
     /// </summary>
     public class ModbusFixture : IDisposable
     {
@@ -30,7 +33,8 @@ namespace ModbusInterface.Tests
             xd.Load(map);
             ((XmlElement)xd.SelectSingleNode("/Project/DeviceService")).SetAttribute("Port", Plc.Port.ToString());
             xd.Save(map);
-            Mti = new ModbusTcpInf(0, "MWS01");
+            ModbusServer.StartModbusTcpServer(0);
+            Mti = (ModbusTcpInf)typeof(ModbusServer).GetField("mti", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         }
 
         public void Dispose()
@@ -86,12 +90,12 @@ namespace ModbusInterface.Tests
         }
 
         [Fact]
-        public void Custom_function_code_raises_the_refresh_event()
+        public void Custom_function_code_raises_ModbusServer_refresh_event()
         {
-            int raised = 0;
-            f.Mti.CustomFunCodeRefreshWOEvent += () => raised++;
+            object raised = null;
+            ModbusServer.CustomFunCodeRefreshWOEvent += o => raised = o;
             Assert.Equal(new byte[] { 0x41 }, Request(0x41));
-            Assert.Equal(1, raised);
+            Assert.Equal(true, raised);
         }
 
         [Fact]
