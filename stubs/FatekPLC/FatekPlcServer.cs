@@ -102,7 +102,7 @@ namespace FatekPLC
             }
         }
 
-        public static string Checksum(string text)
+        private static string Checksum(string text)
         {
             int sum = 0;
             foreach (char c in text)
@@ -115,7 +115,7 @@ namespace FatekPLC
         /// <summary>
         /// Answers one request frame (STX ... ETX). Null when the frame is for another station.
         /// </summary>
-        public string Answer(string request)
+        private string Answer(string request)
         {
             if (request.Length < 7 || request[0] != 0x02 || request[request.Length - 1] != 0x03)
             {

@@ -17,7 +17,7 @@ namespace MQTTnet
         public string ClientId { get; set; }
         public string UserName { get; set; }
         public string Password { get; set; }
-        public int KeepAliveSeconds { get; set; } = 15;
+        public int KeepAliveSeconds { get; } = 15;
     }
 
     public class MqttApplicationMessage

@@ -1,5 +1,5 @@
 // Stand-in for the OPC server (the PLC's OPC gateway) that the OPC engine talks to through OPCUaClient.
-// It keeps item values by node id and answers the plain line protocol written at the top of lib/OPCUaClient/UaClient.cs
+// It keeps item values by node id and answers the plain line protocol written at the top of stubs/OPCUaClient/UaClient.cs
 // on 127.0.0.1: WRITE stores the value (and so creates the item), READ returns it, or "BadNodeIdUnknown"
 // for an item never written. A line it does not understand gets "ERR<TAB>BadRequest".
 using System;

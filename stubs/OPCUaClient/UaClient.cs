@@ -11,7 +11,7 @@ using System.Text;
 
 namespace OPCUaClient
 {
-    public class UaClient : IDisposable
+    public class UaClient
     {
         private readonly object sync = new object();
         private TcpClient client;
@@ -46,7 +46,7 @@ namespace OPCUaClient
             }
         }
 
-        public void Disconnect()
+        private void Disconnect()
         {
             lock (sync)
             {
@@ -58,11 +58,6 @@ namespace OPCUaClient
                 reader = null;
                 writer = null;
             }
-        }
-
-        public void Dispose()
-        {
-            Disconnect();
         }
 
         /// <summary>

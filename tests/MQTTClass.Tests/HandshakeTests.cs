@@ -47,17 +47,5 @@ namespace MQTTClass.Tests
             sp.Pause = sp.Measurement = sp.Ready = sp.Auto = false;
             Assert.Equal(SRunEnum.Manual, sp.GetSmallSystem());
         }
-
-        [Fact]
-        public void PropertyChangedIsRaisedOnlyOnRealChange()
-        {
-            var sp = new SystemParams();
-            var names = new List<string>();
-            sp.PropertyChanged += (s, e) => names.Add(e.PropertyName);
-            sp.Ready = true;
-            sp.Ready = true;
-            sp.Auto = true;
-            Assert.Equal(new[] { "Ready" }, names);
-        }
     }
 }

@@ -16,8 +16,8 @@ using System.Windows.Threading;
 using System.Threading;
 using System.IO;
 using DeviceService.Device;
-
 using static System.Windows.Controls.ContentControl;
+
 namespace AutoWeighingSystem.Business.CustomMachine
 {
     /// <summary>

@@ -13,8 +13,8 @@ using System.Data;
 using System.Linq;
 using System.Threading;
 using System.Windows;
-
 using ELBELOR.Model;
+
 namespace AutoWeighingSystem.Business.CustomMachine
 {
     /// <summary>
