@@ -1,3 +1,5 @@
+using System;
+
 namespace CustomControl
 {
     /// <summary>
@@ -6,50 +8,43 @@ namespace CustomControl
     public static class StateRule
     {
         /// <summary>
-        /// ccSRun 的 NormalState：计量中时暂停为 GoingOnPause00，否则 Pause(运行中)；手动为 OFF；
-        /// 就绪且非就地为 ON；其余为 Local。
+        /// 各线体运行按钮的状态，按情形排列：自动待机(单击启动)、手动、就绪(单击复位)、计量中(单击暂停)、已暂停(单击继续)、
+        /// 通讯故障(单击无动作)。线体即 CommType，App_Startup 按它打开窗体：1 OPCWindow，2 MitsubishiWindow，其余 AutoScaleNews。
         /// </summary>
-        public static SRunEnum GetNormalState(bool ready, bool pause, bool measurement, bool manual, bool mainLocal)
+        private static SRunEnum[] StatesOf(string commType)
         {
-            if (measurement) return pause ? SRunEnum.GoingOnPause00 : SRunEnum.Pause;
-            if (manual) return SRunEnum.OFF;
-            if (ready && !mainLocal) return SRunEnum.ON;
-            return SRunEnum.Local;
+            switch (commType)
+            {
+                case "1": return new[] { SRunEnum.Start, SRunEnum.Running, SRunEnum.Reset, SRunEnum.Pause, SRunEnum.Continued, SRunEnum.Fault };
+                case "2": return new[] { SRunEnum.InitCompletion, SRunEnum.Started, SRunEnum.Runing, SRunEnum.Pause, SRunEnum.Stop, SRunEnum.Fault };
+                default: return new[] { SRunEnum.ON, SRunEnum.Local, SRunEnum.OFF, SRunEnum.Pause, SRunEnum.GoingOnPause00, SRunEnum.Fault };
+            }
         }
 
-        /// <summary>ccSRun 的 RunState：PLC 或 PC 通讯故障时为 GoingOnPause01，否则为 NormalState</summary>
-        public static SRunEnum GetRunState(SRunEnum normalState, bool plcError, bool pcError)
+        private static readonly string[] StateTexts = { "自动", "手动", "就绪", "运行中", "已暂停", "通讯故障" };
+        private static readonly string[] StateColors = { "Gainsboro", "Orange", "White", "LimeGreen", "Yellow", "Red" };
+
+        /// <summary>
+        /// ccSRun 的 RunState，normalState 为不计通讯故障的状态。情形的先后如 SystemParams.GetSmallSystem：
+        /// 暂停、计量中、就绪、自动，其余为手动；PLC 或 PC 通讯故障时为 Fault，各窗体单击 Fault 都不启动。
+        /// </summary>
+        public static SRunEnum GetRunState(string commType, bool ready, bool pause, bool measurement, bool auto, bool plcError, bool pcError, out SRunEnum normalState)
         {
-            return plcError || pcError ? SRunEnum.GoingOnPause01 : normalState;
+            SRunEnum[] states = StatesOf(commType);
+            normalState = states[pause ? 4 : measurement ? 3 : ready ? 2 : auto ? 0 : 1];
+            return plcError || pcError ? states[5] : normalState;
         }
 
         /// <summary>ccSRun 上的文字</summary>
-        public static string GetStateText(SRunEnum state)
+        public static string GetStateText(string commType, SRunEnum state)
         {
-            switch (state)
-            {
-                case SRunEnum.ON: return "就绪";
-                case SRunEnum.Local: return "未就绪";
-                case SRunEnum.OFF: return "手动";
-                case SRunEnum.Pause: return "运行中";
-                case SRunEnum.GoingOnPause00: return "已暂停";
-                case SRunEnum.GoingOnPause01: return "通讯故障";
-                default: return state.ToString();
-            }
+            return StateTexts[Array.IndexOf(StatesOf(commType), state)];
         }
 
         /// <summary>ccSRun 的底色(颜色名)</summary>
-        public static string GetStateColor(SRunEnum state)
+        public static string GetStateColor(string commType, SRunEnum state)
         {
-            switch (state)
-            {
-                case SRunEnum.Local: return "White";
-                case SRunEnum.OFF: return "Orange";
-                case SRunEnum.Pause: return "LimeGreen";
-                case SRunEnum.GoingOnPause00: return "Yellow";
-                case SRunEnum.GoingOnPause01: return "Red";
-                default: return "Gainsboro";
-            }
+            return StateColors[Array.IndexOf(StatesOf(commType), state)];
         }
 
         /// <summary>ccAM 上的文字：true 自动，false 手动</summary>

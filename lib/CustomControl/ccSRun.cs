@@ -1,3 +1,4 @@
+using Common;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
@@ -6,8 +7,8 @@ using System.Windows.Media;
 namespace CustomControl
 {
     /// <summary>
-    /// 运行按钮。DataContext 为系统参数(Ready、Pause、Measurement、Manual、MainLocal、PLCError、PCError、rEnable)，
-    /// 按这些标志由 StateRule 给出状态，单击时把当前状态交给 ccClick，状态变化时触发 ccRunStateChange。
+    /// 运行按钮。DataContext 为系统参数(Ready、Pause、Measurement、Auto、PLCError、PCError、rEnable)，
+    /// 按这些标志由 StateRule 给出本线体(Mtd.CommType)窗体所用的状态，单击时把当前状态交给 ccClick，状态变化时触发 ccRunStateChange。
     /// </summary>
     public class ccSRun : Button
     {
@@ -20,8 +21,7 @@ namespace CustomControl
         private static readonly DependencyProperty xReady = Flag("Ready");
         private static readonly DependencyProperty xPause = Flag("Pause");
         private static readonly DependencyProperty xMeasurement = Flag("Measurement");
-        private static readonly DependencyProperty xManual = Flag("Manual");
-        private static readonly DependencyProperty xMainLocal = Flag("MainLocal");
+        private static readonly DependencyProperty xAuto = Flag("Auto");
         private static readonly DependencyProperty xPLCError = Flag("PLCError");
         private static readonly DependencyProperty xPCError = Flag("PCError");
 
@@ -36,18 +36,17 @@ namespace CustomControl
 
         /// <summary>不计通讯故障的状态</summary>
         public SRunEnum NormalState { get { return _NormalState; } }
-        /// <summary>当前状态，通讯故障时为 GoingOnPause01</summary>
+        /// <summary>当前状态，通讯故障时为 Fault</summary>
         public SRunEnum RunState { get { return _RunState; } }
 
         public ccSRun()
         {
             MinWidth = 80;
-            foreach (DependencyProperty dp in new[] { xReady, xPause, xMeasurement, xManual, xMainLocal, xPLCError, xPCError })
+            foreach (DependencyProperty dp in new[] { xReady, xPause, xMeasurement, xAuto, xPLCError, xPCError })
                 SetBinding(dp, new Binding(dp.Name.Substring(1)));
             // rEnable 为 false 时按钮不可点，防止重复启动
             SetBinding(IsEnabledProperty, new Binding("rEnable") { FallbackValue = true });
-            _NormalState = StateRule.GetNormalState(false, false, false, false, false);
-            _RunState = _NormalState;
+            _RunState = StateRule.GetRunState(Mtd.CommType, false, false, false, false, false, false, out _NormalState);
             Show();
         }
 
@@ -55,8 +54,7 @@ namespace CustomControl
 
         private void Refresh()
         {
-            _NormalState = StateRule.GetNormalState(F(xReady), F(xPause), F(xMeasurement), F(xManual), F(xMainLocal));
-            SRunEnum run = StateRule.GetRunState(_NormalState, F(xPLCError), F(xPCError));
+            SRunEnum run = StateRule.GetRunState(Mtd.CommType, F(xReady), F(xPause), F(xMeasurement), F(xAuto), F(xPLCError), F(xPCError), out _NormalState);
             if (run == _RunState) return;
             _RunState = run;
             Show();
@@ -65,8 +63,8 @@ namespace CustomControl
 
         private void Show()
         {
-            Content = StateRule.GetStateText(_RunState);
-            Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString(StateRule.GetStateColor(_RunState)));
+            Content = StateRule.GetStateText(Mtd.CommType, _RunState);
+            Background = new SolidColorBrush((Color)ColorConverter.ConvertFromString(StateRule.GetStateColor(Mtd.CommType, _RunState)));
         }
 
         protected override void OnClick()

@@ -1,21 +1,76 @@
-using AutoWeighingSystem;
+using AutoWeighingSystem.Business.PropertyUI;
+using CustomControl;
 using Xunit;
 
 namespace Windows.Tests
 {
     /// <summary>
-    /// The run button (AutoScaleNews.PccSRun_ccClick / FatekWindow.pccSRun_ccClick) asks the dongle before ms.OnSystemRun().
-    /// The windows are WPF and do not run under Mono; this is the part of the handler that does.
+    /// The run button (CustomControl.ccSRun) of each line. Its DataContext is the SystemParametersNotify that AutoScaleNews hands it
+    /// (RealTimeValue.systemParametersNotify) and MitsubishiWindow/OPCWindow hand it as ct.MachineParametersNotify (the same object);
+    /// the line is Mtd.CommType, by which App_Startup opens the window. ccSRun binds these flags and takes its state from StateRule;
+    /// WPF does not run under Mono, so the test hands the flags on as the bindings do.
     /// </summary>
     public class RunButtonTests
     {
-        [Fact]
-        public void RunIsRefusedWithoutTheDongle()
+        private static SRunEnum StateOf(string commType, SystemParametersNotify p)
         {
-            EncryptDogMtd emtd = new EncryptDogMtd();
-            emtd.WORunEncryptDogCheck();
-            // the handler returns here: "if (emtd.EncryptDogState == false) return;"
-            Assert.False(emtd.EncryptDogState);
+            SRunEnum normal;
+            return StateRule.GetRunState(commType, p.Ready, p.Pause, p.Measurement, p.Auto, p.PLCError, p.PCError, out normal);
+        }
+
+        // Each window's handler: start (dongle check, then OnSystemRun/PCReadRun) in auto; the auto/manual button switches from that
+        // state to manual and back from the manual state (AutoScaleNews ON/Local, MitsubishiWindow InitCompletion/Started), where a
+        // scale click opens the manual window; once ready a press resets, while weighing it pauses, when paused it continues.
+        [Fact]
+        public void EachLineGivesTheStatesItsWindowSwitchesOn()
+        {
+            // per CommType, the states for: auto, manual, ready, weighing, paused
+            string[] commTypes = { "0", "2", "1" };
+            SRunEnum[][] states =
+            {
+                new[] { SRunEnum.ON, SRunEnum.Local, SRunEnum.OFF, SRunEnum.Pause, SRunEnum.GoingOnPause00 },
+                new[] { SRunEnum.InitCompletion, SRunEnum.Started, SRunEnum.Runing, SRunEnum.Pause, SRunEnum.Stop },
+                new[] { SRunEnum.Start, SRunEnum.Running, SRunEnum.Reset, SRunEnum.Pause, SRunEnum.Continued },
+            };
+            for (int i = 0; i < commTypes.Length; i++)
+            {
+                string commType = commTypes[i];
+                SRunEnum[] line = states[i];
+                SystemParametersNotify p = new SystemParametersNotify { PLCError = false, PCError = false };
+                Assert.Equal(line[0], StateOf(commType, p));
+                p.Auto = false;
+                p.Manual = true;
+                Assert.Equal(line[1], StateOf(commType, p));
+                p.Auto = true;
+                p.Manual = false;
+                p.Ready = true;
+                Assert.Equal(line[2], StateOf(commType, p));
+                p.Measurement = true;
+                Assert.Equal(line[3], StateOf(commType, p));
+                p.Pause = true;
+                Assert.Equal(line[4], StateOf(commType, p));
+            }
+        }
+
+        // PLCError and PCError are true until the PLC answers. With either one, whatever the other flags, every line's button is
+        // Fault, which no window's handler starts on (nor the start states above, nor AutoScaleNews' GoingOnPause01, whose
+        // handler runs OnSystemRun without the dongle check).
+        [Fact]
+        public void ACommunicationFaultGivesNoStateThatStartsARun()
+        {
+            foreach (string commType in new[] { "0", "1", "2" })
+            {
+                Assert.Equal(SRunEnum.Fault, StateOf(commType, new SystemParametersNotify()));
+                for (int i = 0; i < 64; i++)
+                {
+                    SystemParametersNotify p = new SystemParametersNotify
+                    {
+                        Ready = (i & 1) != 0, Pause = (i & 2) != 0, Measurement = (i & 4) != 0, Auto = (i & 8) != 0,
+                        PLCError = (i & 16) != 0, PCError = (i & 32) != 0
+                    };
+                    if (p.PLCError || p.PCError) Assert.Equal(SRunEnum.Fault, StateOf(commType, p));
+                }
+            }
         }
     }
 }

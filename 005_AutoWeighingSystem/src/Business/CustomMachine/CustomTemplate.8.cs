@@ -960,13 +960,14 @@ namespace AutoWeighingSystem.Business.CustomMachine
         #endregion
 
         /// <summary>
-        /// 手自动切换：true 切为自动，false 切为手动（写 PLCAuto 起的自动、手动两点）
+        /// 手自动切换，如 StationUI 模板的 AutoManual()：自动中(true，运行按钮的启动状态)切为手动，手动中(false)切为自动
+        /// （写 PLCAuto 起的自动、手动两点）
         /// </summary>
         public void AutoManual(bool isAuto)
         {
             try
             {
-                AutoManualWrite(isAuto ? new string[] { "1", "0" } : new string[] { "0", "1" });
+                AutoManualWrite(isAuto ? new string[] { "0", "1" } : new string[] { "1", "0" });
             }
             catch (Exception ex)
             {

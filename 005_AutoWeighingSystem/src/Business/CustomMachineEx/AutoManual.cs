@@ -5,11 +5,11 @@ namespace Mitsubishi.AutoWeighingSystem.Business.CustomMachine
     public partial class CustomTemplateEx
     {
         /// <summary>
-        /// 手自动切换（与 FatekWindow 相同，交给机型写PLC）
+        /// 手自动切换：isAuto 为要切到的模式（MitsubishiWindow 启动状态下切手动，手动下切自动），机型要的是当前模式
         /// </summary>
         public void AutoManual(bool isAuto)
         {
-            ms.AutoManual(isAuto);
+            ms.AutoManual(!isAuto);
         }
     }
 }
