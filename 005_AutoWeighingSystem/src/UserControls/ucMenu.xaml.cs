@@ -76,12 +76,12 @@ namespace AutoWeighingSystem.UserControls
 
         private void mLogin_Click(object sender, RoutedEventArgs e)
         {
-            frm_UserLogin frm = new frm_UserLogin();
-            frm.AfterLogin += new frm_UserLogin.ParamEventArgs(() => {
+            UserAuthority.FormsStyle2.frm_Login frm = new UserAuthority.FormsStyle2.frm_Login();
+            if (frm.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+            {
                 bindUserRights();
                 if (AfterMenuClick != null) AfterMenuClick("UserLogin", null);
-            });
-            frm.ShowDialog();
+            }
         }
 
         private void mLogout_Click(object sender, RoutedEventArgs e)
@@ -108,7 +108,7 @@ namespace AutoWeighingSystem.UserControls
             {
                 #region PLC程序代码
                 // Exit is refused while the station is in any state other than Stop or Error.
-                if (AutoWeighingSystem.Business.Common.SystemClass.RealTimeValue.runningState != AutoWeighingSystem.Business.PropertyUI.RunningState.Stop
+                if (AutoWeighingSystem.Business.Common.SystemClass.RealTimeValue.runningState != AutoWeighingSystem.Business.PropertyUI.RunningState.IDLE
                     && AutoWeighingSystem.Business.Common.SystemClass.RealTimeValue.runningState != AutoWeighingSystem.Business.PropertyUI.RunningState.Error)
                 {
                     MessageBox.Show(Application.Current.FindResource("A602").ToString());
@@ -399,7 +399,7 @@ namespace AutoWeighingSystem.UserControls
 
         private void mPassword_Click(object sender, RoutedEventArgs e)
         {
-            frm_ChangePassword frm = new frm_ChangePassword();
+            UserAuthority.FormsStyle2.frm_UserChangePassword frm = new UserAuthority.FormsStyle2.frm_UserChangePassword();
             frm.ShowDialog();
         }
 

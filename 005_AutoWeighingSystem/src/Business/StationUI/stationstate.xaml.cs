@@ -19,6 +19,7 @@ using DeviceService;
 using System.Net.Sockets;
 using Newtonsoft.Json;
 using LEDDeviceService;
+using CommandCode = DeviceService.CommandCode;
 using Common;
 
 namespace AutoWeighingSystem.Business.StationUI
