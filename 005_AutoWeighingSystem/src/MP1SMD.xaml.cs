@@ -2,6 +2,7 @@ using AutoScale.BLL.AWS;
 using AutoScale.Model;
 using AutoWeighingSystem.Business.Common;
 using AutoWeighingSystem.Business.StationUI;
+using Common;
 using AutoWeighingSystem.UserControls;
 using static AutoWeighingSystem.UserControls.uc;
 using System;
@@ -226,7 +227,7 @@ namespace AutoWeighingSystem
         /// <summary>
         /// 刷新生产工单进度
         /// </summary>
-        private void WorkOrderSechdule_Refresh()
+        private void WorkOrderSechdule_Refresh(object objs = null)
         {
             try
             {

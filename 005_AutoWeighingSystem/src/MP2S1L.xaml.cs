@@ -13,13 +13,13 @@ using AutoWeighingSystem.Business.Common.SystemClass;
 using AutoScale.BLL.AWS;
 
 using Common;
+using AutoWeighingSystem.Forms.Classes;
 
 using AutoScale.Model;
 using System.Configuration;
 using AutoWeighingSystem.Business.CustomMachine;
 using System.ComponentModel;
 using AutoWeighingSystem.Business.Common.ModbusClass;
-using CustomTemplate = AutoWeighingSystem.Business.CustomMachine.CustomTemplate;
 
 namespace AutoWeighingSystem
 {

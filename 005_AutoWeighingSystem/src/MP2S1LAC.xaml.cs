@@ -254,7 +254,7 @@ namespace AutoWeighingSystem
         /// <summary>
         /// 刷新工单显示   
         /// </summary>
-        private void WorkOrderSechdule_Refresh()
+        private void WorkOrderSechdule_Refresh(object objs = null)
         {
             try
             {
@@ -397,7 +397,7 @@ namespace AutoWeighingSystem
         {
             if (ms != null)
             {
-                ms.AutoManual();
+                ms.AutoManual(!SystemClass.RealTimeValue.autoNotify.AutoModel);
             }
         }
         private void FunBtn_ClickChaDan()

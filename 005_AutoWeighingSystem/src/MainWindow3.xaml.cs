@@ -17,6 +17,8 @@ using AutoWeighingSystem.Forms;
 using AutoWeighingSystem.UserControls2;
 using AutoWeighingSystem.UserControls;
 using CustomTemplate = AutoWeighingSystem.Business.CustomMachine.CustomTemplate;
+using ucBanburyMonitor = AutoWeighingSystem.UserControls2.ucBanburyMonitor;
+using ucBanburyState = AutoWeighingSystem.UserControls2.ucBanburyState;
 
 namespace AutoWeighingSystem
 {

@@ -1,12 +1,17 @@
 using AutoScale.BLL.AWS;
+using AutoScale.BLL.BarcodeScan;
+using AutoScale.BLL.RubberModule;
 using AutoScale.Model;
 using AutoWeighingSystem.Business.Common;
 using AutoWeighingSystem.Business.Common.ModbusClass;
 using AutoWeighingSystem.Business.Common.SystemManage;
 using AutoWeighingSystem.Business.CustomMachine;
+using AutoWeighingSystem.Business.Records;
+using AutoWeighingSystem.Business.SystemConfig;
 using AutoWeighingSystem.Forms;
+using AutoWeighingSystem.Forms.Models;
 using AutoWeighingSystem.UserControls;
-using static AutoWeighingSystem.UserControls.uc;
+using AutoWeighingSystem.UserControls.uc;
 using Common;
 using Melvirix.AutoWeighingSystem.Business.CustomMachine;
 using System;

@@ -19,6 +19,7 @@ using AutoWeighingSystem.Business.CustomMachine;
 using AutoWeighingSystem.Business.Common.SystemClass;
 using AutoWeighingSystem.Business.StationUI;
 using AutoWeighingSystem.Business.Common.ModbusClass;
+using AutoWeighingSystem.Forms.Classes;
 using CustomTemplate = AutoWeighingSystem.Business.CustomMachine.CustomTemplate;
 
 namespace AutoWeighingSystem
@@ -288,7 +289,7 @@ namespace AutoWeighingSystem
         /// <summary>
         /// 刷新生产计划
         /// </summary>
-        private void WorkOrderSechdule_Refresh()
+        private void WorkOrderSechdule_Refresh(object objs = null)
         {
             try
             {
@@ -443,7 +444,7 @@ namespace AutoWeighingSystem
         {
             if (ms != null)
             {
-                ms.AutoManual();
+                ms.AutoManual(!SystemClass.RealTimeValue.autoNotify.AutoModel);
             }
         }
 

@@ -1,4 +1,5 @@
 using AutoWeighingSystem.Business.Common.SystemClass;
+using AutoWeighingSystem.Common;
 using Common;
 using DeviceService;
 using DeviceService.Device;
@@ -10,8 +11,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
-using Device = DeviceService.Device.Device;
-using Group = DeviceService.Device.Group;
 
 namespace AutoWeighingSystem.Business.CustomScale
 {

@@ -10,8 +10,6 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
-using Device = DeviceService.Device.Device;
-using Group = DeviceService.Device.Group;
 
 namespace AutoWeighingSystem.Business.CustomScale
 {

@@ -91,6 +91,16 @@ namespace AutoWeighingSystem.Business.PropertyUI
         }
         private string _FormulaName;//配方名称
 
+        /// <summary>
+        /// 投料中:皮带或主秤正在放料(BeltingNotify.IsDischarging 写入)
+        /// </summary>
+        public bool IsFeeding
+        {
+            get { return _IsFeeding; }
+            set { if (_IsFeeding != value) { _IsFeeding = value; OnPropertyChanged("IsFeeding"); } }
+        }
+        private bool _IsFeeding;
+
         #region INotifyPropertyChanged成员
 
         public event PropertyChangedEventHandler PropertyChanged;

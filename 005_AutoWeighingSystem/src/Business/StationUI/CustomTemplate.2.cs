@@ -21,6 +21,7 @@ using Common;
 
 using AutoScale.Model.AWS;
 using AutoScale.BLL.AWS;
+using AutoScale.Model;
 
 using DeviceService;
 using DeviceService.Device;

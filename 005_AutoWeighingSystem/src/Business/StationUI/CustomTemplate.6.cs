@@ -45,7 +45,7 @@ namespace AutoWeighingSystem.Business.StationUI
                 ((FatekProtocolYH)FpBDischargeOFF).WriteSeriesData(
                            deviceService.IP,
                            deviceService.Port,
-                           (Byte)deviceService.StationNo,
+                           deviceService.StationNo,
                            CommandCode.写入连续X,
                            ledDevice.IO_Address,
                            new string[] {
@@ -133,7 +133,7 @@ namespace AutoWeighingSystem.Business.StationUI
                 ((FatekProtocolYH)FpDischargeReadyON).WriteSeriesData(
                            deviceService.IP,
                            deviceService.Port,
-                           (Byte)deviceService.StationNo,
+                           deviceService.StationNo,
                            CommandCode.写入连续X,
                            ledDevice.IO_Address,
                            new string[] {
@@ -218,7 +218,7 @@ namespace AutoWeighingSystem.Business.StationUI
                 ((FatekProtocolYH)FpDischargeReadyOFF).WriteSeriesData(
                            deviceService.IP,
                            deviceService.Port,
-                           (Byte)deviceService.StationNo,
+                           deviceService.StationNo,
                            CommandCode.写入连续X,
                            ledDevice.IO_Address,
                            new string[] {
@@ -301,7 +301,7 @@ namespace AutoWeighingSystem.Business.StationUI
                 ((FatekProtocolYH)FpDischargeBReadyON).WriteSeriesData(
                            deviceService.IP,
                            deviceService.Port,
-                           (Byte)deviceService.StationNo,
+                           deviceService.StationNo,
                            CommandCode.写入连续X,
                            ledDevice.IO_Address,
                            new string[] {
@@ -378,7 +378,7 @@ namespace AutoWeighingSystem.Business.StationUI
                 ((FatekProtocolYH)FpDischargeBReadyOFF).WriteSeriesData(
                            deviceService.IP,
                            deviceService.Port,
-                           (Byte)deviceService.StationNo,
+                           deviceService.StationNo,
                            CommandCode.写入连续X,
                            ledDevice.IO_Address,
                            new string[] {

@@ -385,7 +385,7 @@ namespace AutoWeighingSystem.Business.StationUI
                 // Orders are appended to listWorkOrders without clearing it, so callers clear it
                 // first. An exception is logged as ProductionInfo and leaves any orders already
                 // added in place.
-                DataSet ds = b_WorkOrder.GetWorkOrder(strLineNo);
+                DataSet ds = b_WorkOrder.GetWorkOrderDetail(strLineNo);
                 if (ds != null && ds.Tables.Count > 0)
                 {
                     List<FormulaDetail> ltWorksFormula = chFormulaModel.ConvertToList(ds.Tables[0]);

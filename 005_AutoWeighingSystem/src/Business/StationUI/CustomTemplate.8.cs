@@ -35,7 +35,7 @@ namespace AutoWeighingSystem.Business.StationUI
             // interval, then details, from the rows the database returns for this order.
             try
             {
-                DataSet dsWorkOrder = b_WorkOrder.GetUpdateWorkOrder(strWorkOrderNO);
+                DataSet dsWorkOrder = b_WorkOrder.GetUpdateFormulaDetail(strWorkOrderNO);
                 // A null DataSet, one with no tables, or an empty first table changes nothing and
                 // still returns true.
                 if (dsWorkOrder != null && dsWorkOrder.Tables.Count > 0)

@@ -7,8 +7,6 @@ using AutoWeighingSystem.Business.Scales;
 using AutoWeighingSystem.Model;
 using Common;
 using LEDDeviceService;
-using Mitsubishi.AutoWeighingSystem.DAL;
-using Mitsubishi.AutoWeighingSystem.Entitys;
 using OPC.AutoWeighingSystem;
 using System;
 using System.Linq;

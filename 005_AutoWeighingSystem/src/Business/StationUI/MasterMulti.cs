@@ -1,5 +1,6 @@
 using AutoScale.Model;
 using AutoScale.Model.AWS;
+using AutoScale.Model.CWS;
 using AutoWeighingSystem.Business.Common;
 using AutoWeighingSystem.Business.Common.SystemClass;
 using AutoWeighingSystem.Business.PropertyUI;
@@ -68,7 +69,7 @@ namespace AutoWeighingSystem.Business.StationUI
                         //改变配方状态 - 进行中
                         ON_UpdateWorkOrderState(new WorkOrderModel
                         {
-                            OrderState = (int)SystemOrderCmd.SysImplement,
+                            OrderState = (int)EnumConstant.WorkOrderState.Producting,
                             WorkOrderNo = listWorkOrders[0].WorkOrderNo
                         });
                     }
@@ -267,19 +268,19 @@ namespace AutoWeighingSystem.Business.StationUI
                                 arrLog = new ArrayList();
                                 arrLog.Add("多段主磅开始通知PLC排料旗标");
                                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.FeedingLog, ScaleType);
-                                HostScale.DischargeFlag(((int)RealTimeValue.DischargeFlag.Pooling).ToString());
+                                HostScale.DischargeFlag("0");
                                 break;
                             case "2":
                                 arrLog = new ArrayList();
                                 arrLog.Add("多段副磅开始通知PLC排料旗标");
                                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.FeedingLog, ScaleType);
-                                DeputyScale.DischargeFlag(((int)RealTimeValue.DischargeFlag.Pooling).ToString());
+                                DeputyScale.DischargeFlag("0");
                                 break;
                             case "3":
                                 arrLog = new ArrayList();
                                 arrLog.Add("多段液磅开始通知PLC排料旗标");
                                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.FeedingLog, ScaleType);
-                                LiquidScale.DischargeFlag(((int)RealTimeValue.DischargeFlag.Pooling).ToString());
+                                LiquidScale.DischargeFlag("0");
                                 break;
                         }
                     }
@@ -354,13 +355,13 @@ namespace AutoWeighingSystem.Business.StationUI
                         switch (ScaleType)
                         {
                             case "1":
-                                HostScale.MeteringFlag(((int)RealTimeValue.MeteringFlag.SingleFormula).ToString());
+                                HostScale.MeteringFlag("1");
                                 break;
                             case "2":
-                                DeputyScale.MeteringFlag(((int)RealTimeValue.MeteringFlag.SingleFormula).ToString());
+                                DeputyScale.MeteringFlag("1");
                                 break;
                             case "3":
-                                LiquidScale.MeteringFlag(((int)RealTimeValue.MeteringFlag.SingleFormula).ToString());
+                                LiquidScale.MeteringFlag("1");
                                 break;
                         }
                     }
@@ -743,7 +744,7 @@ namespace AutoWeighingSystem.Business.StationUI
                         {
                             bool flag = b_WorkOrder.UpdateWorkOrderState(new WorkOrderModel
                             {
-                                OrderState = CurrentWorkOrder.FinishBatch >= CurrentWorkOrder.Batch ? (int)SystemOrderCmd.SysReject : CurrentWorkOrder.isComplete ? (int)SystemOrderCmd.SysReject : (int)SystemOrderCmd.SysReady,
+                                OrderState = CurrentWorkOrder.FinishBatch >= CurrentWorkOrder.Batch ? (int)EnumConstant.WorkOrderState.Complete : CurrentWorkOrder.isComplete ? (int)EnumConstant.WorkOrderState.Complete : (int)EnumConstant.WorkOrderState.YesWorkOrder,
                                 WorkOrderNo = CurrentWorkOrder.WorkOrderNo
                             });
                         }
@@ -798,13 +799,13 @@ namespace AutoWeighingSystem.Business.StationUI
                             switch (item.FormulaType)
                             {
                                 case "1":
-                                    HostScale.DischargeFlag(((int)RealTimeValue.DischargeFlag.Pooling).ToString());
+                                    HostScale.DischargeFlag("0");
                                     break;
                                 case "2":
-                                    DeputyScale.DischargeFlag(((int)RealTimeValue.DischargeFlag.Pooling).ToString());
+                                    DeputyScale.DischargeFlag("0");
                                     break;
                                 case "3":
-                                    LiquidScale.DischargeFlag(((int)RealTimeValue.DischargeFlag.Pooling).ToString());
+                                    LiquidScale.DischargeFlag("0");
                                     break;
                             }
                         }
@@ -922,7 +923,7 @@ namespace AutoWeighingSystem.Business.StationUI
                             case "1":
                                 isRun = true;
                                 //下新配方
-                                HostScale.MeteringFlag(((int)RealTimeValue.MeteringFlag.SingleFormula).ToString());
+                                HostScale.MeteringFlag("1");
                                 arrLog = new ArrayList();
                                 arrLog.Add("Write 主磅计量旗标 1(通知PLC下载新的配方)");
                                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.FeedingLog);
@@ -930,7 +931,7 @@ namespace AutoWeighingSystem.Business.StationUI
                             case "2":
                                 isRun = true;
                                 //下新配方
-                                DeputyScale.MeteringFlag(((int)RealTimeValue.MeteringFlag.SingleFormula).ToString());
+                                DeputyScale.MeteringFlag("1");
                                 arrLog = new ArrayList();
                                 arrLog.Add("Write 副磅计量旗标 1(通知PLC下载新的配方)");
                                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.FeedingLog);
@@ -938,7 +939,7 @@ namespace AutoWeighingSystem.Business.StationUI
                             case "3":
                                 isRun = true;
                                 //下新配方
-                                LiquidScale.MeteringFlag(((int)RealTimeValue.MeteringFlag.SingleFormula).ToString());
+                                LiquidScale.MeteringFlag("1");
                                 arrLog = new ArrayList();
                                 arrLog.Add("Write 液磅计量旗标 1(通知PLC下载新的配方)");
                                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.FeedingLog);

@@ -149,7 +149,7 @@ namespace AutoWeighingSystem.Business.StationUI
                     }
                     catch (Exception ex)
                     {
-                        global::Common.Log.Log.GetIns().WriteErrorLog(ex, LogType.ErrorLog);
+                        global::Common.Log.GetIns().WriteErrorLog(ex, LogType.ErrorLog);
                     }
                     #endregion
 
@@ -691,7 +691,7 @@ namespace AutoWeighingSystem.Business.StationUI
                         }
                         catch (Exception ex)
                         {
-                            global::Common.Log.Log.GetIns().WriteErrorLog(ex, LogType.ErrorLog);
+                            global::Common.Log.GetIns().WriteErrorLog(ex, LogType.ErrorLog);
                         }
 
                         listWorkOrders[0].CurrentBatch = CurrentWorkOrder.CurrentBatch;

@@ -631,7 +631,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                     DischargeTemp = dDischargeTemp,
                                     Batch = mixerParameters.Batch
                                 });
-                                b_WeighingRecord.AddRubberTemperature(listDataCollectionModels);
+                                b_WeighingRecord.AddDataCollection(listDataCollectionModels);
                             }
                             catch (Exception ex)
                             {

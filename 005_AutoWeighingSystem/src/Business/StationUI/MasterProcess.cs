@@ -2258,7 +2258,7 @@ namespace AutoWeighingSystem.Business.StationUI
                     case 8:
                     case 9:
                     case 10:
-                        if (SystemClass.RealTimeValue.processNotify.CurrentProcess.processExecute == ProcessExecute.ProcessStop || SystemClass.RealTimeValue.processNotify.CurrentProcess.processExecute == ProcessExecute.ProcessSkip)
+                        if (SystemClass.RealTimeValue.processNotify.CurrentProcess.processExecute == ProcessExecute.ProcessCancel || SystemClass.RealTimeValue.processNotify.CurrentProcess.processExecute == ProcessExecute.ProcessSkip)
                         {
                             UpdateProcessStateAndNextProcess();
                         }

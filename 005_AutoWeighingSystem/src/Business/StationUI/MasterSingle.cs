@@ -9,6 +9,7 @@ using System.ComponentModel;
 using AutoScale.Model;
 using AutoScale.BLL;
 using AutoScale.Model.AWS;
+using AutoScale.Model.CWS;
 using AutoWeighingSystem.Business;
 using AutoWeighingSystem.Business.Scales;
 using AutoWeighingSystem.Business.Common;
@@ -65,7 +66,7 @@ namespace AutoWeighingSystem.Business.StationUI
                     try
                     {
                         //定制功能需求--更改工单状态为--生产
-                        ON_UpdateWorkOrderState(new WorkOrderModel() { OrderState = (int)SystemProperty.WorkOrderState.InProduction, WorkOrderNo = listWorkOrders[0].WorkOrderNo });
+                        ON_UpdateWorkOrderState(new WorkOrderModel() { OrderState = (int)EnumConstant.WorkOrderState.Producting, WorkOrderNo = listWorkOrders[0].WorkOrderNo });
                     }
                     catch (Exception ex)
                     {
@@ -794,7 +795,7 @@ namespace AutoWeighingSystem.Business.StationUI
                     {
                         //定制需求 - 更改工单状态
                         bool isUpdateWorkOrderState = b_WorkOrder.UpdateWorkOrderState(new WorkOrderModel() { OrderState =
-                                                                (CurrentWorkOrder.FinishBatch >= CurrentWorkOrder.Batch ? (int)SystemProperty.WorkOrderState.Complete : (CurrentWorkOrder.isComplete ? (int)SystemProperty.WorkOrderState.Complete : (int)SystemProperty.WorkOrderState.Issued))
+                                                                (CurrentWorkOrder.FinishBatch >= CurrentWorkOrder.Batch ? (int)EnumConstant.WorkOrderState.Complete : (CurrentWorkOrder.isComplete ? (int)EnumConstant.WorkOrderState.Complete : (int)EnumConstant.WorkOrderState.YesWorkOrder))
                                                                                                           , WorkOrderNo = CurrentWorkOrder.WorkOrderNo });
                     }
                     catch (Exception ex)

@@ -5,9 +5,7 @@ using AutoWeighingSystem.Business.Common.SystemClass;
 using Common;
 using ICMQTT;
 using LEDDeviceService;
-using Mitsubishi.PLCService;
 using Newtonsoft.Json;
-using OPC.AWS.Service;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -464,7 +462,7 @@ namespace AutoWeighingSystem.Business.StationUI
         {
             try
             {
-                System.Data.DataSet ds = b_WorkOrder.GetUpdateWorkOrder(strWorkOrderNO);
+                System.Data.DataSet ds = b_WorkOrder.GetUpdateFormulaDetail(strWorkOrderNO);
                 if (ds != null && ds.Tables.Count > 0)
                 {
                     List<FormulaDetail> listformulaDetails = chFormulaModel.ConvertToList(ds.Tables[0]);

@@ -449,7 +449,7 @@ namespace AutoWeighingSystem.Business.StationUI
         {
             try
             {
-                DataSet ds = b_WorkOrder.GetWorkOrder(strLineNo);
+                DataSet ds = b_WorkOrder.GetWorkOrderDetail(strLineNo);
 
                 // A null or empty result adds nothing. An exception below leaves any orders
                 // already added in the list.
@@ -600,7 +600,7 @@ namespace AutoWeighingSystem.Business.StationUI
                     if (listWorkOrders.Count > 0)
                     {
                         // Process steps for all loaded orders are fetched in one query.
-                        DataSet ds1 = b_Process.GetWorkOrderProcess(listWorkOrders.Select(wop => wop.WorkOrderNo).ToArray(), "zh-CN");
+                        DataSet ds1 = b_Process.GetWorkOrderMixerProcess(listWorkOrders.Select(wop => wop.WorkOrderNo).ToArray());
 
                         if (ds1.Tables.Count > 0)
                         {

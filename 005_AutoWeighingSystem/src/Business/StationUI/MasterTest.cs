@@ -15,7 +15,6 @@ using System.Windows.Controls;
 using AutoWeighingSystem.Business.StationUI.ScaleStation;
 using AutoScale.BLL.AWS;
 using AutoScale.Model;
-using AutoScale.BLL.BaseInfo;
 namespace AutoWeighingSystem.Business.StationUI
 {
     public partial class MasterTest : UserControl
@@ -525,7 +524,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                         // stop the scale marking below.
                                         var result = b_WorkOrder.UpdateWorkOrderState(new WorkOrderModel()
                                         {
-                                            OrderState = (int)OrderState.Common,
+                                            OrderState = (int)AutoScale.Model.CWS.EnumConstant.WorkOrderState.Producting,
                                             WorkOrderNo = CurrentWorkOrder.WorkOrderNo
                                         });
                                         if (RefreshSchedule != null)

@@ -874,7 +874,7 @@ namespace AutoWeighingSystem.Business.StationUI
             {
                 // Adds one work order per distinct combination of line, order, batch, current
                 // batch, start batch and formula. The list is appended to, not cleared.
-                DataSet dsFormulaDetail = b_WorkOrder.GetWorkOrderEach(strLineNo);
+                DataSet dsFormulaDetail = b_WorkOrder.GetWorkOrderDetail(strLineNo);
                 if (dsFormulaDetail != null && dsFormulaDetail.Tables.Count > 0)
                 {
                     var listFormulaDetails = chFormulaModel.ConvertToList(dsFormulaDetail.Tables[0]);
@@ -981,7 +981,7 @@ namespace AutoWeighingSystem.Business.StationUI
                     // 获取工艺记录
                     if (listWorkOrders.Count > 0)
                     {
-                        DataSet dsWorkOrderProcess = b_Process.GetWorkOrderProcess(listWorkOrders.Select(wop => wop.WorkOrderNo).ToArray(), "zh-CN");
+                        DataSet dsWorkOrderProcess = b_Process.GetWorkOrderMixerProcess(listWorkOrders.Select(wop => wop.WorkOrderNo).ToArray());
                         // When the process query returns no table, every loaded work order is
                         // dropped and ON_PLCRunning finds nothing to start. Orders without process
                         // rows keep listWorkOrderProcess unset.
@@ -1037,7 +1037,7 @@ namespace AutoWeighingSystem.Business.StationUI
             try
             {
                 // 修改工单 下一界图 
-                DataSet dsFormulaDetail = b_WorkOrder.GetUpdateWorkOrderEach(strWorkOrderNO );
+                DataSet dsFormulaDetail = b_WorkOrder.GetUpdateFormulaDetail(strWorkOrderNO );
                 // Replaces the formulas of an order already in listWorkOrders. Returns false if
                 // the order is not there, and true when the query returns nothing.
                 // CurrentWorkOrder takes over only the new tolerances, through

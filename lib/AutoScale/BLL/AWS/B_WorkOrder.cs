@@ -24,7 +24,7 @@ namespace AutoScale.BLL.AWS
             "w.TargetBatchNum AS Batch, w.FinishBatchNum AS CurrentBatch, w.FinishBatchNum AS StartBatch, " +
             "CAST(e.ScaleNo AS CHAR) AS FormulaType, b.AreaNo, CONCAT('NO.', LPAD(b.ChannelNo, 2, '0')) AS ConduitNo, b.ChannelNo AS ConduitNoSort, " +
             "b.PlcBucketNo AS BarrelNo, b.BucketNo, b.BucketGroup AS BucketGroupNo, e.StepNo AS Section, e.MaterialNo, p.PartName AS MaterialName, " +
-            "p.PartClass AS MaterialType, e.MaterialWeight AS SetValue, e.MaterialWeight AS OriginalWeight, e.Speed1 AS Speed, e.DropDiff AS `Drop`, " +
+            "p.PartClass AS MaterialType, e.MaterialWeight AS SetValue, e.MaterialWeight AS Weight, e.MaterialWeight AS OriginalWeight, e.Speed1 AS Speed, e.DropDiff AS `Drop`, " +
             "e.Tolerance AS OverproofUp, e.Tolerance AS OverproofDown, e.Inch, IFNULL(fb.`Interval`, 0) AS `Interval`, e.WeighingSequenceNo, " +
             "ROW_NUMBER() OVER (PARTITION BY w.id ORDER BY e.ScaleNo, e.StepNo, e.WeighingSequenceNo, e.id) - 1 AS Sequence " +
             "FROM WorkOrder w JOIN Formula f ON f.FormulaCode = w.ProductNo JOIN FormulaEntry e ON e.MFormulaGUID = f.GUID " +

@@ -781,7 +781,7 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                                 // keeps whatever the shared record held from an earlier discharge.
                                 listDataCollectionModel.Add(DataCollectionModelDischargeTemp);
 
-                                b_WeighingRecord.AddRubberTemperature(listDataCollectionModel);
+                                b_WeighingRecord.AddDataCollection(listDataCollectionModel);
 
                             }
                             catch (Exception ex)
