@@ -380,7 +380,7 @@ namespace AutoWeighingSystem
             if (ms != null)
             {
        
-                ms.AutoManual(!SystemClass.RealTimeValue.autoNotify.AutoModel);
+                ms.AutoManual();
             }
 
 

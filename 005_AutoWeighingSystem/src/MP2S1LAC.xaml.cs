@@ -397,7 +397,7 @@ namespace AutoWeighingSystem
         {
             if (ms != null)
             {
-                ms.AutoManual(!SystemClass.RealTimeValue.autoNotify.AutoModel);
+                ms.AutoManual();
             }
         }
         private void FunBtn_ClickChaDan()

@@ -315,7 +315,7 @@ namespace AutoWeighingSystem
         {
             if (ms != null)
             {
-                ms.AutoManual(!SystemClass.RealTimeValue.autoNotify.AutoModel);
+                ms.AutoManual();
             }
         }
         #endregion

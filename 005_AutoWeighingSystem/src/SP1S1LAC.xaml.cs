@@ -415,7 +415,7 @@ namespace AutoWeighingSystem
         {
             if (ms != null)
             {
-                ms.AutoManual(!SystemClass.RealTimeValue.autoNotify.AutoModel);
+                ms.AutoManual();
             }
         }
         /// <summary>

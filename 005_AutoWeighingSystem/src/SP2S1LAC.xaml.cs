@@ -444,7 +444,7 @@ namespace AutoWeighingSystem
         {
             if (ms != null)
             {
-                ms.AutoManual(!SystemClass.RealTimeValue.autoNotify.AutoModel);
+                ms.AutoManual();
             }
         }
 

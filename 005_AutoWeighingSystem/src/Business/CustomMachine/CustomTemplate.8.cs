@@ -976,6 +976,14 @@ namespace AutoWeighingSystem.Business.CustomMachine
         }
 
         /// <summary>
+        /// 手自动切换：按当前模式切到另一个
+        /// </summary>
+        public void AutoManual()
+        {
+            AutoManual(SystemClass.RealTimeValue.autoNotify.AutoModel);
+        }
+
+        /// <summary>
         /// 启动按钮：交给 OnBtnStartClick（空闲时先查加密狗再启动，就绪时复位，运行中暂停，暂停中继续）
         /// </summary>
         private void btnStart_Click(object sender, RoutedEventArgs e)
