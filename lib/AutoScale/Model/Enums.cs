@@ -5,7 +5,10 @@ namespace AutoScale.Model
     /// </summary>
     public enum ProductionState
     {
-        Start, START, Run, Running, Producting, BATCH, BatchUpt, BeginBatch, CallEnd, Finish, End, END, LEDWriteAuto
+        // The windows name each event differently; the names of one event share the value LEDBoard handles.
+        LEDWriteAuto, Start = LEDWriteAuto, START = LEDWriteAuto, Run = LEDWriteAuto, Producting = LEDWriteAuto,
+        BeginBatch, BATCH = BeginBatch, BatchUpt = BeginBatch, Running = BeginBatch, CallEnd = BeginBatch,
+        Finish, End = Finish, END = Finish
     }
 
     /// <summary>

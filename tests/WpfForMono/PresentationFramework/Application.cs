@@ -1,5 +1,5 @@
 // Test-only stand-in for WPF's System.Windows.Application under Mono: as in WPF when no Application object was made
-// (a test host), Current is null.
+// (a test host), Current is null. LoadComponent loads no XAML: the named elements of a window stay null.
 using System.Windows.Threading;
 
 namespace System.Windows
@@ -9,6 +9,10 @@ namespace System.Windows
         public static Application Current
         {
             get { return null; }
+        }
+
+        public static void LoadComponent(object component, Uri resourceLocator)
+        {
         }
 
         public Dispatcher Dispatcher
