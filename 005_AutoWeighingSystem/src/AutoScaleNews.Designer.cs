@@ -1164,6 +1164,8 @@ namespace AutoWeighingSystem
                         dgWorkOrderlist.ListWorkOrderDetails = new ObservableCollection<Business.PropertyUI.WorkOrderNotify>();
 
                         Business.PropertyUI.WorkOrderNotify wrn = new Business.PropertyUI.WorkOrderNotify();
+                        // The first six orders are also what SendWoSchedule publishes to the MQTT work-order topic.
+                        ObservableCollection<WindowClass.WorkOrderNotify> listW = new ObservableCollection<WindowClass.WorkOrderNotify>();
 
                         int i = 1;
                         if (dtWorkOrder.Rows.Count > 0)
@@ -1184,6 +1186,7 @@ namespace AutoWeighingSystem
                                     WorkOrderNo = wrn.WorkOrderNo;
                                 }
                                 dgWorkOrderlist.ListWorkOrderDetails.Add(wrn);
+                                if (i <= 6) listW.Add(new WindowClass.WorkOrderNotify() { SerialNo = wrn.NO, WorkOrderNo = wrn.WorkOrderNo, FormulaNo = Common.Mtd.ShowFormulaName ? dr["FormulaName"].ToString() : wrn.FormulaNo, Batch = wrn.Batch.ToString(), OrderState = wrn.OrderState.ToString() });
                                 i++;
 
                                 if (wrn.WorkOrderNo == RealTimeValue.currentProductionNotify.WorkOrderNo && objs != null && Convert.ToBoolean(objs))
@@ -1192,6 +1195,7 @@ namespace AutoWeighingSystem
                                 }
                             }
                         }
+                        RealTimeValue.listWinClassWorkOrderNotifys = listW;
                     }));
                 };
 
