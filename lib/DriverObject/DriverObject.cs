@@ -10,6 +10,9 @@ namespace DriverObject
     public class Device<T> : List<T>
     {
         public string Name { get; set; }
+        public string IP { get; set; }
+        public int Port { get; set; }
+        public string StationNo { get; set; }
     }
 
     /// <summary>

@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Xml;
+using DeviceService;
 using DriverObject;
 using DriverServiceEx.Handshake;
 using VanView;
@@ -8,7 +12,7 @@ using VanView;
 namespace DriverServiceEx
 {
     /// <summary>
-    /// 驱动服务：持有配置文件中的设备，登记按组名创建的分组
+    /// 驱动服务：持有设备文件中的设备，登记按组名创建的分组
     /// </summary>
     public class SubServer : ISubServer
     {
@@ -20,11 +24,37 @@ namespace DriverServiceEx
         public List<Device<Group<Item>>> Devices { get; } = new List<Device<Group<Item>>>();
 
         /// <summary>
-        /// 配置文件中有设备才算连接成功
+        /// 读入驱动的设备文件（程序目录下的 DeviceSettings.xml）：每个 DeviceService 节点为一台设备，其下 Group 节点为其分组
+        /// </summary>
+        public SubServer()
+        {
+            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DeviceSettings.xml");
+            if (!File.Exists(file)) return;
+            XmlDocument doc = new XmlDocument();
+            doc.Load(file);
+            foreach (XmlElement d in doc.DocumentElement.GetElementsByTagName("DeviceService"))
+            {
+                Device<Group<Item>> device = new Device<Group<Item>> { Name = d.GetAttribute("Name"), IP = d.GetAttribute("IP"), Port = int.Parse(d.GetAttribute("Port")), StationNo = d.GetAttribute("StationNo") };
+                foreach (XmlElement g in d.GetElementsByTagName("Group")) device.Add(new Group<Item> { Name = g.GetAttribute("Name") });
+                Devices.Add(device);
+            }
+        }
+
+        /// <summary>
+        /// 逐台以回送测试（FATEK 命令4E）连接配置文件中的设备，每台都在3秒内回应才算连接成功
         /// </summary>
         public bool Connect()
         {
-            return Devices.Count > 0;
+            return Devices.Count > 0 && Devices.All(d =>
+            {
+                ManualResetEvent answered = new ManualResetEvent(false);
+                using (FatekProtocol fp = new FatekProtocol())
+                {
+                    fp.LoopBackComplete += (sender, pointValue) => answered.Set();
+                    fp.LoopBack(d.IP, d.Port, d.StationNo, CommandCode.RC, "ABC");
+                    return answered.WaitOne(3000);
+                }
+            });
         }
 
         public ISubGroup CreateGroup(Group<Item> Group)
