@@ -6,6 +6,7 @@ using System.Threading;
 using System.Reflection;
 using System.Xml;
 using AutoWeighingSystem.Business.Common.ModbusClass;
+using AutoWeighingSystem.Business.Common.SystemClass;
 using FatekPLC;
 using ModbusInterface;
 using Xunit;
@@ -25,9 +26,11 @@ namespace ModbusInterface.Tests
         public ModbusFixture()
         {
             Plc.Start();
-            Plc.Set("R00103", "04D2");
-            Plc.Set("R00100", "0064");
-            Plc.Set("M0101", "1");
+            // points of DeviceSettings.xml: MixerTemperature, HostScaleValue, DeputyScaleValue (32 bits, 2 decimals), AUTO
+            Plc.Set("DR02104", "00001D4C");
+            Plc.Set("DR00100", "000003E8");
+            Plc.Set("DR00104", "000000FA");
+            Plc.Set("M0104", "1");
             string map = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ModbusInf", "ModbusAddressMap_Fatek.xml");
             var xd = new XmlDocument();
             xd.Load(map);
@@ -73,20 +76,23 @@ namespace ModbusInterface.Tests
 
         static int Register(byte[] reply, int i) { return reply[2 + i * 2] << 8 | reply[3 + i * 2]; }
 
+        static float Real(byte[] regs, int i) { return BitConverter.ToSingle(BitConverter.GetBytes((uint)(Register(regs, i) << 16 | Register(regs, i + 1))), 0); }
+
         [Fact]
         public void Modbus_registers_mirror_the_PLC()
         {
             byte[] regs = null, coils = null;
             for (int i = 0; i < 100; i++)
             {
-                regs = Request(3, 0, 0, 0, 7);
+                regs = Request(3, 0, 0, 0, 8);
                 coils = Request(1, 0, 0, 0, 3);
                 if (Register(regs, 6) != 0 && coils[2] != 0) break;
                 Thread.Sleep(100);
             }
-            Assert.Equal(1234, Register(regs, 6));                 // R00103 INT
-            Assert.Equal(10.0f, BitConverter.ToSingle(BitConverter.GetBytes((uint)(Register(regs, 0) << 16 | Register(regs, 1))), 0)); // R00100 0x64, 1 decimal
-            Assert.Equal(0b010, coils[2]);                         // M0101 only
+            Assert.Equal(75.0f, Real(regs, 6));                    // MixerTemperature
+            Assert.Equal(10.0f, Real(regs, 0));                    // Scale01Weight
+            Assert.Equal(2.5f, Real(regs, 2));                     // Scale02Weight
+            Assert.Equal(0b010, coils[2]);                         // SystemAuto only
         }
 
         [Fact]
@@ -98,17 +104,32 @@ namespace ModbusInterface.Tests
             Assert.Equal(true, raised);
         }
 
+        /// <summary>
+        /// ModbusServer hands the engine's current production and scale states (RealTimeValue) to the interface once a second.
+        /// </summary>
         [Fact]
-        public void Work_order_slots_reach_the_input_tables()
+        public void Current_work_order_and_scale_states_reach_the_input_tables()
         {
-            f.Mti.blWO[0] = "Y";
-            f.Mti.blWO[10] = "WO123";
-            f.Mti.blWO[12] = "7";
-            byte[] inputs = Request(2, 0, 0, 0, 10);
-            byte[] regs = Request(4, 0, 0, 0, 11);
-            Assert.Equal(1, inputs[2]);
+            RealTimeValue.currentProductionNotify.WorkOrderNo = "WO123";
+            RealTimeValue.currentProductionNotify.Batch = 7;
+            RealTimeValue.currentProductionNotify.CurrentBatch = 3;
+            RealTimeValue.HostRealTimeValue.isSuction = true;
+            RealTimeValue.HostRealTimeValue.BucketNo = "5";
+            RealTimeValue.HostRealTimeValue.MaterialNo = "M01";
+            RealTimeValue.DeputyRealTimeValue.isDischarge = true;
+            byte[] inputs = null, regs = null;
+            for (int i = 0; i < 50; i++)
+            {
+                inputs = Request(2, 0, 0, 0, 10);
+                regs = Request(4, 0, 0, 0, 23);
+                if (Register(regs, 10) == 7) break;
+                Thread.Sleep(100);
+            }
+            Assert.Equal(0b10001, inputs[2]);                      // Scale01Weighing, Scale02Discharging
             Assert.Equal(new[] { 'W' << 8 | 'O', '1' << 8 | '2', '3' << 8 }, new[] { Register(regs, 0), Register(regs, 1), Register(regs, 2) });
-            Assert.Equal(7, Register(regs, 10));                   // PlanBatch
+            Assert.Equal(new[] { 7, 3 }, new[] { Register(regs, 10), Register(regs, 11) });   // PlanBatch, ActualBatch
+            Assert.Equal(5, Register(regs, 20));                   // Scale01WeighingTank
+            Assert.Equal(new[] { 'M' << 8 | '0', '1' << 8 }, new[] { Register(regs, 21), Register(regs, 22) });
         }
     }
 }

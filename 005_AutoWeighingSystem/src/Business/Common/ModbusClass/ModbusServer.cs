@@ -3,6 +3,7 @@ using AutoWeighingSystem.Model;
 using AutoWeighingSystem.Business.PropertyUI;
 using ModbusInterface;
 using System;
+using System.Collections.Generic;
 using System.Timers;
 using AutoWeighingSystem.UserControls;
 using Newtonsoft.Json;
@@ -32,6 +33,11 @@ namespace AutoWeighingSystem.Business.Common.ModbusClass
         static ModbusInterface.ModbusTcpInf mti;
 
         /// <summary>
+        /// Hands the current work orders and scale states to the interface's slots (mti.blWO) once a second.
+        /// </summary>
+        static Timer timerWO;
+
+        /// <summary>
         /// 启动tcp服务
         /// </summary>
         /// <param name="CommType">通讯类型</param>        
@@ -44,6 +50,9 @@ namespace AutoWeighingSystem.Business.Common.ModbusClass
                 // This subscription is how writes reach CustomFunCodeRefreshWOEvent. Without it
                 // the static event is never raised.
                 mti.CustomFunCodeRefreshWOEvent += new ModbusTcpInf.CustomFunCodeRefreshWOArgs(CustomFunCodeRefreshWO);
+                timerWO = new Timer(1000);
+                timerWO.Elapsed += (sender, e) => RefreshWO();
+                timerWO.Start();
             }
             catch (Exception err)
             {
@@ -53,6 +62,37 @@ namespace AutoWeighingSystem.Business.Common.ModbusClass
         }
 
 
+
+        /// <summary>
+        /// Slots in ModbusTcpInf's order: per scale (host, deputy, liquid) weighing, discharging and relay-tank discharging, then the
+        /// rubber scale discharging; the current work order, formula, plan and actual batch, the rubber batch, the mixer's formula,
+        /// plan and actual batch; per scale the bucket and the material being weighed. Only changed slots are written.
+        /// </summary>
+        private static void RefreshWO()
+        {
+            try
+            {
+                ScaleRealTimeNotify[] scales = { RealTimeValue.HostRealTimeValue, RealTimeValue.DeputyRealTimeValue, RealTimeValue.LiquidRealTimeValue };
+                CurrentProductionNotify cp = RealTimeValue.currentProductionNotify;
+                ProcessNotify mixer = RealTimeValue.processNotify;
+                List<string> wo = new List<string>();
+                foreach (ScaleRealTimeNotify scale in scales)
+                    wo.AddRange(new[] { scale.isSuction ? "Y" : "N", scale.isDischarge ? "Y" : "N", scale.isMiddleDischarge ? "Y" : "N" });
+                wo.Add(RealTimeValue.currentRubberNotify.isDischarge ? "Y" : "N");
+                wo.AddRange(new[] { cp.WorkOrderNo, cp.FormulaNo, cp.Batch.ToString(), cp.CurrentBatch.ToString(), RealTimeValue.currentRubberNotify.CurrentRubberBatch.ToString(),
+                    mixer.FormulaNo, mixer.Batch.ToString(), mixer.CurrentBatch.ToString() });
+                foreach (ScaleRealTimeNotify scale in scales)
+                    wo.AddRange(new[] { string.IsNullOrEmpty(scale.BucketNo) ? "0" : scale.BucketNo, scale.MaterialNo });
+                for (int i = 0; i < wo.Count; i++)
+                {
+                    if (mti.blWO[i] != (wo[i] ?? string.Empty)) mti.blWO[i] = wo[i] ?? string.Empty;
+                }
+            }
+            catch (Exception ex)
+            {
+                global::Common.Log.GetIns().WriteErrorLog(ex, global::Common.Log.LogType.ModbusMaster);
+            }
+        }
 
         /// <summary>
         /// Raised by the interface when written data changes. It forwards the notice to this
