@@ -1,6 +1,11 @@
 using Common;
 using Mitsubishi.AutoWeighingSystem.Business;
-using Mitsubishi.AutoWeighingSystem.Business.PropertyUI;
+using AutoWeighingSystem.Business.PropertyUI;
+using Mitsubishi.AutoWeighingSystem.Business.CustomMachine;
+using RubberMachineParameterNotify = AutoWeighingSystem.Business.PropertyUI.CurrentRubberNotify;
+using RubberMaterialNotify = AutoWeighingSystem.Business.PropertyUI.MaterialNotify;
+using ProcessConfigModel = AutoWeighingSystem.Business.PropertyUI.WorkOrderProcessNotify;
+using WorkOrderModel = AutoWeighingSystem.Business.CustomModel.WorkOrderModel;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -10,25 +15,25 @@ namespace AutoWeighingSystem.UserControls
     public partial class ucMitsubishiRubber : UserControl
     {
         private MixerRealTimeValueNotify MixerRealTimeValueNotify;
-        private Mitsubishi.AutoWeighingSystem.Business.CustomModel.WorkOrderModel CurrentProcessWorkOrder;
-        private Mitsubishi.AutoWeighingSystem.Business.CustomModel.WorkOrderModel CurrentWorkOrder;
+        private WorkOrderModel CurrentProcessWorkOrder;
+        private WorkOrderModel CurrentWorkOrder;
         private RubberMachineParameterNotify RubberMachineParameterNotify;
         private MixerStateNotify MixerStateNotify;
         private System.Collections.ObjectModel.ObservableCollection<RubberMaterialNotify> ListRubberMaterialNotifys;
-        private Mitsubishi.AutoWeighingSystem.Business.CustomModel.ProcessConfigModel TopProcessConfig;
+        private ProcessConfigModel TopProcessConfig;
 
-        private Mitsubishi.AutoWeighingSystem.Business.CustomModel.ProcessConfigModel CenterProcessConfig;
+        private ProcessConfigModel CenterProcessConfig;
 
-        private Mitsubishi.AutoWeighingSystem.Business.CustomModel.ProcessConfigModel BottomProcessConfig;
+        private ProcessConfigModel BottomProcessConfig;
 
         public ucMitsubishiRubber(MixerRealTimeValueNotify MixerRealTimeValueNotify,
-            Mitsubishi.AutoWeighingSystem.Business.CustomModel.WorkOrderModel CurrentProcessWorkOrder,
+            WorkOrderModel CurrentProcessWorkOrder,
             RubberMachineParameterNotify RubberMachineParameterNotify
             , MixerStateNotify MixerStateNotify,
             System.Collections.ObjectModel.ObservableCollection<RubberMaterialNotify> ListRubberMaterialNotifys,
-            Mitsubishi.AutoWeighingSystem.Business.CustomModel.ProcessConfigModel TopProcessConfig,
-            Mitsubishi.AutoWeighingSystem.Business.CustomModel.ProcessConfigModel CenterProcessConfig,
-            Mitsubishi.AutoWeighingSystem.Business.CustomModel.ProcessConfigModel BottomProcessConfig)
+            ProcessConfigModel TopProcessConfig,
+            ProcessConfigModel CenterProcessConfig,
+            ProcessConfigModel BottomProcessConfig)
         {
             InitializeComponent();
             try

@@ -1,8 +1,13 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using Mitsubishi.AutoWeighingSystem.Business.PropertyUI;
-using Mitsubishi.AutoWeighingSystem.Business.CustomModel;
+using AutoWeighingSystem.Business.PropertyUI;
+using Mitsubishi.AutoWeighingSystem.Business.CustomMachine;
+using RubberMachineParameterNotify = AutoWeighingSystem.Business.PropertyUI.CurrentRubberNotify;
+using RubberMaterialNotify = AutoWeighingSystem.Business.PropertyUI.MaterialNotify;
+using ProcessConfigModel = AutoWeighingSystem.Business.PropertyUI.WorkOrderProcessNotify;
+using WorkOrderModel = AutoWeighingSystem.Business.CustomModel.WorkOrderModel;
+using MachineParametersNotify = AutoWeighingSystem.Business.PropertyUI.SystemParametersNotify;
 using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using Common;

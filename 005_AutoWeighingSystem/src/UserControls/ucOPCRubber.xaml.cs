@@ -3,8 +3,12 @@ using System.Windows;
 using System.Windows.Controls;
 using Common;
 using AutoScale.BLL.AWS;
-using OPC.AutoWeighingSystem.Business.PropertyUI;
-using OPC.AutoWeighingSystem.Business.CustomModel;
+using AutoWeighingSystem.Business.PropertyUI;
+using Mitsubishi.AutoWeighingSystem.Business.CustomMachine;
+using RubberMachineParameterNotify = AutoWeighingSystem.Business.PropertyUI.CurrentRubberNotify;
+using RubberMaterialNotify = AutoWeighingSystem.Business.PropertyUI.MaterialNotify;
+using ProcessConfigModel = AutoWeighingSystem.Business.PropertyUI.WorkOrderProcessNotify;
+using WorkOrderModel = AutoWeighingSystem.Business.CustomModel.WorkOrderModel;
 using System.Collections.ObjectModel;
 
 namespace AutoWeighingSystem.UserControls
