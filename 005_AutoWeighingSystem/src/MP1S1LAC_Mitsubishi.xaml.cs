@@ -12,6 +12,7 @@ using Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage;
 using Ins = AutoWeighingSystem.Business.Common.SystemClass;
 using SysEnum = Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using static AutoWeighingSystem.UserControls.uc;
+using AutoWeighingSystem.Forms.Classes;
 using Common;
 using UserAuthority;
 using UserAuthority.Model;
@@ -247,9 +248,6 @@ namespace AutoWeighingSystem
 
                 ct = new MSRMachineProcessControl(subSystemSetting);
 
-                ct.Margin = new Thickness(10);
-
-                // Handlers are attached before ct is placed on the window.
                 ct.WorkOrderChange += new CustomTemplateEx.WorkOrderChangeEventArgs(ct_WorkOrderChange);
 
                 ct.LicenseEvent += new CustomTemplateEx.CustomActionEventArgs(ct_LicenseEvent);
@@ -291,10 +289,6 @@ namespace AutoWeighingSystem
 
                 //密炼机控制状态
                 this.BanburyControlState.DataContext = ct.MixerStateNotify;
-
-                // ct is added to MasterScaleGrid, which has no row or column definitions. It
-                // therefore lies over the whole window content below the menu.
-                MasterScaleGrid.Children.Add(ct);
             }
             catch (Exception ex)
             {
@@ -340,7 +334,9 @@ namespace AutoWeighingSystem
         {
             try
             {
-                return EncryptDogMtd.WORunEncryptDogCheck();
+                EncryptDogMtd encryptDog = new EncryptDogMtd();
+                encryptDog.WORunEncryptDogCheck();
+                return encryptDog.EncryptDogState;
             }
             catch
             {
@@ -538,7 +534,7 @@ namespace AutoWeighingSystem
                 case "FactoryConfig":
                     if (this.ct != null)
                     {
-                        this.ct.ShowDialogForm(SysEnum.ShowDialogEnum.FactoryConfig);
+                        this.ct.ShowDialogForm(SysEnum.ShowDialogEnum.FacConfig);
                     }
 
                     break;
@@ -763,8 +759,8 @@ namespace AutoWeighingSystem
 
                 if (this.ct != null)
                 {
-                    // Exit is refused while the machine state is anything other than 0 or Stoped.
-                    if (ct.MState != 0 && ct.MState != SysEnum.RunningState.Stoped)
+                    // Exit is refused while the machine state is anything other than 0 or stopped (both IDLE).
+                    if (ct.MState != SysEnum.RunningState.IDLE)
                     {
                         MessageBox.Show(Application.Current.FindResource("W007").ToString());
                         return;
@@ -1008,7 +1004,7 @@ namespace AutoWeighingSystem
                 case "FactoryConfig":
                     if (this.ct != null)
                     {
-                        this.ct.ShowDialogForm(SysEnum.ShowDialogEnum.FactoryConfig);
+                        this.ct.ShowDialogForm(SysEnum.ShowDialogEnum.FacConfig);
                     }
 
                     break;

@@ -21,10 +21,10 @@ using UserAuthority.BLL;
 using UserAuthority.Model;
 using UserAuthority.DAL;
 using System.Windows.Markup;
-using Mitsubishi.AutoWeighingSystem.Business.RubberScale;
 using Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage;
 using System.Data;
 using System.Security.Cryptography;
+using AutoWeighingSystem.Forms.Classes;
 using static AutoWeighingSystem.UserControls.uc;
 using System.Configuration;
 
@@ -211,7 +211,6 @@ namespace AutoWeighingSystem
                 // The process control owns the live data objects; every panel below binds to one
                 // of them, so these assignments must come after ct is built.
                 ct = new MSRMachineProcessControl(subSystemSetting);
-                ct.Margin = new Thickness(10);
                 ct.WorkOrderChange += new CustomTemplateEx.WorkOrderChangeEventArgs(ct_WorkOrderChange);
                 ct.LicenseEvent += new CustomTemplateEx.CustomActionEventArgs(ct_LicenseEvent);
                 #region Content
@@ -234,9 +233,6 @@ namespace AutoWeighingSystem
                 BanburyState.DataContext = ct.MixerStateNotify;
                 BanburyMonitor.DataContext = ct.MixerRealTimeValueNotify;
                 BanburyControlState.DataContext = ct.MixerStateNotify;
-                // ct is added to the visual tree last, after its events and data contexts are set
-                // up.
-                MasterScaleGrid.Children.Add(ct);
                 #endregion
             }
             catch (Exception ex)
@@ -378,11 +374,6 @@ namespace AutoWeighingSystem
                 //生产界面更新包装称工单显示
                 if (Mtd.PackingScaleExist == true)
                     ps.UpdateMixerWorkOrderSchedule();
-
-                // rubberScale stays null unless the second-screen window was created, so its
-                // schedule is refreshed only when it exists.
-                if (rubberScale != null)
-                    this.rubberScale.WorkOrderSechdule_Refresh();
             }
             catch (Exception ex)
             {
@@ -458,7 +449,7 @@ namespace AutoWeighingSystem
                 case "FactoryConfig":
                     if (ct != null)
                     {
-                        ct.ShowDialogForm(SystemEnum.ShowDialogEnum.FactoryConfig);
+                        ct.ShowDialogForm(SystemEnum.ShowDialogEnum.FacConfig);
                     }
                     break;
             }
@@ -663,9 +654,9 @@ namespace AutoWeighingSystem
             {
                 if (ct != null)
                 {
-                    // Exit is allowed only while the machine is initializing or on standby.
+                    // Exit is allowed only while the machine is initializing or on standby (both IDLE).
                     // Nothing happens at all when ct is null.
-                    if (ct.MState != SystemEnum.RunningState.initializing && ct.MState != SystemEnum.RunningState.standby)
+                    if (ct.MState != SystemEnum.RunningState.IDLE)
                     {
                         MessageBox.Show(Application.Current.FindResource("A602").ToString());
                         return;
@@ -885,15 +876,15 @@ namespace AutoWeighingSystem
                 case "FactoryConfig":
                     if (ct != null)
                     {
-                        ct.ShowDialogForm(SystemEnum.ShowDialogEnum.FactoryConfig);
+                        ct.ShowDialogForm(SystemEnum.ShowDialogEnum.FacConfig);
                     }
                     break;
                 case "HelixFillRun":
-                    var satm = new Mitsubishi.AutoWeighingSystem.WindowR(subSystemSetting);
+                    var satm = new WindowR(subSystemSetting);
                     satm.ShowDialog();
                     break;
                 case "SuctionSetting":
-                    var winSuction = new Mitsubishi.AutoWeighingSystem.WindowS(subSystemSetting);
+                    var winSuction = new WindowS(subSystemSetting);
                     winSuction.ShowDialog();
                     break;
             }

@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Input;
 using OPC.AutoWeighingSystem;
 using OPC.AutoWeighingSystem.Business.CustomMachine;
-using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
+using static OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
 using static AutoWeighingSystem.UserControls.uc;
 using AutoWeighingSystem.Business.Common.SystemClass;
@@ -244,9 +244,8 @@ namespace AutoWeighingSystem
                 {
                     ct = new MSMachine(OpcSystemSetting);
                 }
-                ct.Margin = new Thickness(10);
-                // These events are hooked before the controller is added to the visual tree, so
-                // early work-order changes and license checks reach this window.
+                // These events are hooked at once, so early work-order changes and license checks
+                // reach this window.
                 ct.WorkOrderChange += new CustomTemplateEx.WorkOrderChangeEventArgs(ct_WorkOrderChange);
                 ct.LicenseEvent += new CustomTemplateEx.CustomActionEventArgs(ct_LicenseEvent);
                 // Every panel is bound to a notify object owned by ct. Replacing ct would require
@@ -267,8 +266,6 @@ namespace AutoWeighingSystem
                 rubberGridCurrent.DataContext = ct.RubberMachineParameterNotify;
                 SystemScaleFeedState.DataContext = ct.MachineParametersNotify;
                 LackMaterialList1.DataContext = ct.MaterialStockNotify;
-                // The controller is added to the root grid last, after all bindings are in place.
-                MasterScaleGrid.Children.Add(ct);
             }
             catch (Exception ex)
             {
@@ -599,7 +596,7 @@ namespace AutoWeighingSystem
                     case "ScaleCalibration":
                         // The calibration window is told whether batch production is running. It
                         // is false when no controller exists.
-                        frm_CalibrationForMitsubishi = new frm_CalibrationForMitsubishi(OpcSystemSetting, ct == null ? false : ct.MState == RunningState.BatchProduction, ct.HostRealTimeValue, ct.DeputyRealTimeValue, ct.LiquidRealTimeValue);
+                        frm_CalibrationForMitsubishi = new frm_CalibrationForMitsubishi(OpcSystemSetting, ct == null ? false : ct.MState == RunningState.Running, ct.HostRealTimeValue, ct.DeputyRealTimeValue, ct.LiquidRealTimeValue);
                         frm_CalibrationForMitsubishi.ShowDialog();
                         break;
                     #endregion
@@ -814,7 +811,7 @@ namespace AutoWeighingSystem
                 {
                     // Manual weighing opens only during batch production. Scale clicks in any
                     // other state are ignored.
-                    if (ct.MState == RunningState.BatchProduction)
+                    if (ct.MState == RunningState.Running)
                     {
                         manualWindow = new ManualWindowEx(strScaleNo, OpcSystemSetting, ct.HostRealTimeValue, ct.DeputyRealTimeValue, ct.LiquidRealTimeValue);
                         manualWindow.ShowDialog();

@@ -247,7 +247,6 @@ namespace AutoWeighingSystem
 
 
 
-                ct.Margin = new Thickness(10);
                 ct.WorkOrderChange += ct_WorkOrderChange;
 
                 //设置投入秤
@@ -281,9 +280,6 @@ namespace AutoWeighingSystem
                 BanburyMonitor.DataContext = ct.MixerRealTimeValueNotify;
                 BanburyControlState.DataContext = ct.MixerStateNotify;
 
-                // ct is itself a visual element and is placed in the master grid so its own UI
-                // becomes part of this window.
-                MasterScaleGrid.Children.Add(ct);
 
 
 
@@ -382,7 +378,7 @@ namespace AutoWeighingSystem
         /// <summary>
         /// 刷新排程
         /// </summary>
-        private void WorkOrderSechdule_Refresh()
+        private void WorkOrderSechdule_Refresh(object objs = null)
         {
             try
             {
@@ -506,7 +502,7 @@ namespace AutoWeighingSystem
                 case "ScaleCalibration":
                     // Calibration is told whether the machine is in manual mode. The ct null check
                     // covers only that flag, and the following arguments still dereference ct.
-                    frm_CalibrationForMitsubishi = new frm_CalibrationForMitsubishi(OpcSystemSetting, ct == null ? false : ct.MState == OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.ManualMode, ct.HostRealTimeValue, ct.DeputyRealTimeValue, ct.LiquidRealTimeValue);
+                    frm_CalibrationForMitsubishi = new frm_CalibrationForMitsubishi(OpcSystemSetting, ct == null ? false : ct.MState == OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.Manual, ct.HostRealTimeValue, ct.DeputyRealTimeValue, ct.LiquidRealTimeValue);
                     frm_CalibrationForMitsubishi.ShowDialog();
                     break;
                 case "FactoryConfig":
@@ -716,7 +712,7 @@ namespace AutoWeighingSystem
                 {
                     // Manual dialogs for a scale open only in manual mode. Clicks in any other
                     // mode are ignored without a message.
-                    if (ct.MState == OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.ManualMode)
+                    if (ct.MState == OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.Manual)
                     {
                         manualWindow = new OPC.AutoWeighingSystem.ManualWindowEx(strScaleNo, OpcSystemSetting, ct.HostRealTimeValue, ct.DeputyRealTimeValue, ct.LiquidRealTimeValue);
                         manualWindow.ShowDialog();

@@ -5,6 +5,7 @@ using AutoWeighingSystem.Business.StationUI;
 using AutoWeighingSystem.UserControls;
 using Common;
 using Mitsubishi.AutoWeighingSystem;
+using ManualWindowEx = OPC.AutoWeighingSystem.ManualWindowEx;
 using Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage;
 using Mitsubishi.AutoWeighingSystem.Business.CustomMachine;
 using System;
@@ -31,10 +32,10 @@ namespace AutoWeighingSystem
     {
         Mitsubishi.AutoWeighingSystem.Business.CustomMachine.CustomTemplateEx ct;
         SystemSetting subSystemSetting;
-        Mitsubishi.AutoWeighingSystem.Business.SystemConfig.frm_SystemConfig frm_SystemConfig;
-        Mitsubishi.AutoWeighingSystem.Business.SystemConfig.frm_SystemConfig2 frm_SystemConfig2;
-        Mitsubishi.AutoWeighingSystem.Business.SystemConfig.frm_FactoryConfig frm_FactoryConfig;
-        Mitsubishi.AutoWeighingSystem.Business.SystemConfig.frm_CalibrationForMitsubishi frm_CalibrationForMitsubishi;
+        OPC.AutoWeighingSystem.Business.SystemConfig.frm_SystemConfig frm_SystemConfig;
+        OPC.AutoWeighingSystem.Business.SystemConfig.frm_SystemConfig2 frm_SystemConfig2;
+        OPC.AutoWeighingSystem.Business.SystemConfig.frm_FactoryConfig frm_FactoryConfig;
+        OPC.AutoWeighingSystem.Business.SystemConfig.frm_CalibrationForMitsubishi frm_CalibrationForMitsubishi;
         ManualWindowEx manualWindow;
         StationState ss;
         UserControls.ucPackingScale ps;
@@ -235,7 +236,6 @@ namespace AutoWeighingSystem
             else
                 ct = new Mitsubishi.AutoWeighingSystem.Business.CustomMachine.HM_SSRMachineProcessControl(subSystemSetting);
 
-            ct.Margin = new Thickness(10);
             ct.WorkOrderChange += new CustomTemplateEx.WorkOrderChangeEventArgs(ct_WorkOrderChange);
 
             this.MasterScale.DataContext = ct.HostRealTimeValue;
@@ -286,10 +286,6 @@ namespace AutoWeighingSystem
             this.LowMixer.SetBinding(ucHighLowMixer_L.xActTemp, new Binding("Temperature") { Source = ct.MixerRealTimeValueNotify.mixerLowRealTimeParameterNotify });
             this.LowMixer.SetBinding(ucHighLowMixer_L.xActTime, new Binding("Time") { Source = ct.MixerRealTimeValueNotify.mixerLowRealTimeParameterNotify });
             this.LowMixer.SetBinding(ucHighLowMixer_L.xActCurrent, new Binding("Current") { Source = ct.MixerRealTimeValueNotify.mixerLowRealTimeParameterNotify });
-
-            // The control is added to the grid beside the packing scale, so both share the cell
-            // under the scale area.
-            this.MasterScaleGrid.Children.Add(ct);
         }
 
         /// <summary>
@@ -483,7 +479,7 @@ namespace AutoWeighingSystem
                 if (ct != null)
                 {
                     //只有手动操作是才允许调出这个配方设定参数的操作
-                    if (ct.MState == SystemEnum.RunningState.ManualState)
+                    if (ct.MState == SystemEnum.RunningState.Manual)
                     {
                         this.manualWindow = new ManualWindowEx(strScaleNo, subSystemSetting, ct.HostRealTimeValue, ct.DeputyRealTimeValue, ct.LiquidRealTimeValue);
                         this.manualWindow.ShowDialog();
@@ -639,25 +635,25 @@ namespace AutoWeighingSystem
                 case "SystemConfig":
                     if (this.ct != null)
                     {
-                        this.ct.ShowDialogForm(SystemEnum.ShowDialogEnum.frm_SystemConfig);
+                        this.ct.ShowDialogForm(SystemEnum.ShowDialogEnum.SystemConfig);
                     }
                     break;
                 case "SystemConfig2":
                     if (this.ct != null)
                     {
-                        this.ct.ShowDialogForm(SystemEnum.ShowDialogEnum.frm_SystemConfig2);
+                        this.ct.ShowDialogForm(SystemEnum.ShowDialogEnum.SystemConfig2);
                     }
                     break;
                 case "ScaleCalibration":
                     if (this.ct != null)
                     {
-                        this.ct.ShowDialogForm(SystemEnum.ShowDialogEnum.frm_ScaleCalibration);
+                        this.ct.ShowDialogForm(SystemEnum.ShowDialogEnum.ScaleCalibration);
                     }
                     break;
                 case "FactoryConfig":
                     if (this.ct != null)
                     {
-                        this.ct.ShowDialogForm(SystemEnum.ShowDialogEnum.frm_FactoryConfig);
+                        this.ct.ShowDialogForm(SystemEnum.ShowDialogEnum.FacConfig);
                     }
                     break;
                 case "HelixFillRun":
@@ -681,8 +677,8 @@ namespace AutoWeighingSystem
             {
                 if (this.ct != null)
                 {
-                    if (ct.MState != SystemEnum.RunningState.MachineInitState &&
-                        ct.MState != SystemEnum.RunningState.ManualState)
+                    if (ct.MState != SystemEnum.RunningState.IDLE &&
+                        ct.MState != SystemEnum.RunningState.Manual)
                     {
                         MessageBox.Show(Application.Current.FindResource("A602").ToString());
                         return;

@@ -10,6 +10,7 @@ using System.Data.SqlClient;
 using AutoScale.BLL;
 using AutoScale.Model;
 using AutoWeighingSystem.Business.Common.SystemClass;
+using AutoWeighingSystem.Forms.Classes;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Data;
@@ -247,9 +248,8 @@ namespace AutoWeighingSystem
                 ct = new OPC.AutoWeighingSystem.Business.CustomMachine.LM_SSRMachineProcessControl(OpcSystemSetting);
             else
                 ct = new OPC.AutoWeighingSystem.Business.CustomMachine.HM_SSRMachineProcessControl(OpcSystemSetting);
-            ct.Margin = new Thickness(10);
-            // These handlers must be attached before the control is added to the grid, so that the
-            // first work order or licence event is not missed.
+            // These handlers are attached at once, so that the first work order or licence event
+            // is not missed.
             ct.WorkOrderChange += ct_WorkOrderChange;
             ct.LicenseEvent += ct_LicenseEvent;
             this.MasterScale.DataContext = ct.HostRealTimeValue;
@@ -319,9 +319,6 @@ namespace AutoWeighingSystem
             BindingOperations.SetBinding(this.LowMixer, UserControls.ucHighLowMixer_L.xActTime, new Binding("Time") { Source = ct.MixerRealTimeValueNotify.mixerLowRealTimeParameterNotify });
             BindingOperations.SetBinding(this.LowMixer, UserControls.ucHighLowMixer_L.xActCurrent, new Binding("Current") { Source = ct.MixerRealTimeValueNotify.mixerLowRealTimeParameterNotify });
             #endregion
-
-            // The control is added to the visual tree only after all bindings are set.
-            MasterScaleGrid.Children.Add(ct);
         }
 
         /// <summary>
@@ -348,7 +345,7 @@ namespace AutoWeighingSystem
         /// </summary>
         private void ct_WorkOrderChange(string strWorkOrderNo, int OrderState)
         {
-            if (OrderState == (int)Common.Mtd.WorkState.Running)
+            if (OrderState == (int)Business.CustomModel.WorkOrderStateEnum.RUNNING)
             {
                 Business.Common.SystemClass.RealTimeValue.currentProductionNotify.WorkOrderNo = strWorkOrderNo;
             }
@@ -931,7 +928,7 @@ namespace AutoWeighingSystem
                 if (ct != null)
                 {
 
-                    if (ct.MState != OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.Manual && ct.MState != OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.NotReady)
+                    if (ct.MState != OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.Manual && ct.MState != OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.IDLE)
                     {
                         MessageBox.Show(Application.Current.FindResource("A602").ToString());
                         return;

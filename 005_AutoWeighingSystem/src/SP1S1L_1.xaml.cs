@@ -171,7 +171,6 @@ namespace AutoWeighingSystem
             // CustomTemplateEx base type used by all the handlers.
             ct = new OPC.AutoWeighingSystem.Business.CustomMachine.SP_ML_Machine(OpcSystemSetting);
 
-            ct.Margin = new Thickness(10);
             // Work order changes reported by the machine update the current production order and
             // refresh the schedule.
             ct.WorkOrderChange += new OPC.AutoWeighingSystem.Business.CustomMachine.CustomTemplateEx.WorkOrderChangeEventArgs(ct_WorkOrderChange);
@@ -184,8 +183,6 @@ namespace AutoWeighingSystem
             AlarmMsg.DataContext = ct.AlarmNotify;
             FunBtn.DataContext = ct.MachineParametersNotify;
             LackMaterialList1.DataContext = ct.MaterialStockNotify;
-            // The machine control is placed in MasterScaleGrid, the left column of the window.
-            MasterScaleGrid.Children.Add(ct);
         }
 
         private void ct_WorkOrderChange(string strWorkOrderNo, int OrderState)
@@ -206,7 +203,7 @@ namespace AutoWeighingSystem
         /// <summary>
         /// 刷新生产工单
         /// </summary>
-        private void WorkOrderSechdule_Refresh()
+        private void WorkOrderSechdule_Refresh(object objs = null)
         {
             try
             {
@@ -272,7 +269,7 @@ namespace AutoWeighingSystem
                     {
                         if (ct != null)
                         {
-                            ct.GetMaterialStock();   //刷新物料和料桶信息
+                            ct.GetMaterialBucketsStock(false);   //刷新物料和料桶信息
                             
                         }
                         break;
@@ -331,7 +328,7 @@ namespace AutoWeighingSystem
                         // Calibration receives a paused flag, which is false when there is no
                         // machine, along with the three real-time value objects.
                         frm_CalibrationForMitsubishi = new OPC.AutoWeighingSystem.Business.SystemConfig.frm_CalibrationForMitsubishi(OpcSystemSetting,
-                                                        ct == null ? false : ct.MState == OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.PAUSE,
+                                                        ct == null ? false : ct.MState == OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.Pause,
                                                         ct.HostRealTimeValue,
                                                         ct.DeputyRealTimeValue,
                                                         ct.LiquidRealTimeValue);
@@ -517,7 +514,7 @@ namespace AutoWeighingSystem
                 {
                     // The manual dialog for a scale opens only while the machine is paused; clicks
                     // in any other state are ignored.
-                    if (ct.MState == OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.PAUSE)
+                    if (ct.MState == OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.Pause)
                     {
                         manualWindow = new OPC.AutoWeighingSystem.ManualWindowEx(strScaleNo, OpcSystemSetting, ct.HostRealTimeValue, ct.DeputyRealTimeValue, ct.LiquidRealTimeValue);
                         manualWindow.ShowDialog();
@@ -536,10 +533,10 @@ namespace AutoWeighingSystem
             {
                 if (ct != null)
                 {
-                    // Exit is allowed only in the ERROR or PAUSE state. The OPC server is
+                    // Exit is allowed only in the Error or Pause state. The OPC server is
                     // disconnected before shutdown, and nothing happens when ct is null.
-                    if (ct.MState != OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.ERROR &&
-                        ct.MState != OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.PAUSE)//不是处于 停机 和 异常 状态
+                    if (ct.MState != OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.Error &&
+                        ct.MState != OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.Pause)//不是处于 停机 和 异常 状态
                     {
                         MessageBox.Show(Application.Current.FindResource("A602").ToString());
                         return;

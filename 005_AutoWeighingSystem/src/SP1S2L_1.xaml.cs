@@ -6,7 +6,7 @@ using AutoWeighingSystem.Business.Common.SystemClass;
 using Common;
 using OPC.AutoWeighingSystem;
 using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
-using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
+using static OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using OPC.AutoWeighingSystem.Business.CustomMachine;
 using OPC.AutoWeighingSystem.Business.SystemConfig;
 using System;
@@ -203,9 +203,8 @@ namespace AutoWeighingSystem
                 UseAutomaticControl = false
             };
             //ct 天平模板
-            ct.Margin = new Thickness(10);
-            // The work order handler is attached and the panels are bound to ct's notify objects
-            // before ct is added to the grid.
+            ct = new SP_MLML_Machine(OpcSystemSetting);
+            // The work order handler is attached and the panels are bound to ct's notify objects.
             ct.WorkOrderChange += new CustomTemplateEx.WorkOrderChangeEventArgs(ct_WorkOrderChange);
             MasterScale.DataContext = ct.HostRealTimeValue;
             WorkingMaterial1.DataContext = ct.HostRealTimeValue;
@@ -214,8 +213,6 @@ namespace AutoWeighingSystem
             AlarmMsg.DataContext = ct.AlarmNotify;
             FunBtn.DataContext = ct.MachineParametersNotify;
             LackMaterialList1.DataContext = ct.MaterialStockNotify;
-
-            MasterScaleGrid.Children.Add(ct);
         }
 
         /// <summary>
@@ -243,7 +240,7 @@ namespace AutoWeighingSystem
         /// <summary>
         /// 工单列表刷新
         /// </summary>
-        private void WorkOrderSechdule_Refresh()
+        private void WorkOrderSechdule_Refresh(object objs = null)
         {
             try
             {
@@ -541,9 +538,9 @@ namespace AutoWeighingSystem
             {
                 if (ct != null)
                 {
-                    // Exit is allowed only from Stop or Running; any other state shows A602. When
+                    // Exit is allowed only from IDLE or Running; any other state shows A602. When
                     // ct is null, nothing happens.
-                    if (ct.MState != RunningState.Stop && ct.MState != RunningState.Running)
+                    if (ct.MState != RunningState.IDLE && ct.MState != RunningState.Running)
                     {
                         MessageBox.Show(App.Current.FindResource("A602").ToString());
                         return;

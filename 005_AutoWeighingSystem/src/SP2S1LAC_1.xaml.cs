@@ -7,13 +7,13 @@ using System.Windows.Controls;
 using System.Threading;
 
 using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
-using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
+using static OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using OPC.AutoWeighingSystem.Business.Common.SystemManage;
 using OPC.AutoWeighingSystem.Business.CustomMachine;
-using OPC.AutoWeighingSystem.Business.Common.Dllimport;
 using OPC.AutoWeighingSystem.Business.SystemConfig;
 using AutoWeighingSystem.Business.Common.SystemClass;
 using AutoWeighingSystem.Business.StationUI;
+using AutoWeighingSystem.Forms.Classes;
 using AutoWeighingSystem.Model;
 
 namespace AutoWeighingSystem
@@ -211,8 +211,7 @@ namespace AutoWeighingSystem
             };
 
             ct = new SP_ML_RMachineProcessControl(OpcSystemSetting);
-            ct.Margin = new Thickness(10);
-            // Subscribe before ct is added to the tree so that no order change is missed.
+            // Subscribe at once so that no order change is missed.
             ct.WorkOrderChange += ct_WorkOrderChange;
 
             //手动投料控制与OPC绑定
@@ -239,9 +238,6 @@ namespace AutoWeighingSystem
             BanburyState.DataContext = ct.MixerStateNotify;
             BanburyMonitor.DataContext = ct.MixerRealTimeValueNotify;
             BanburyControlState.DataContext = ct.MixerStateNotify;
-
-            // No Grid.Row or Grid.Column is set, so ct sits in row 0, column 0 of MasterScaleGrid.
-            MasterScaleGrid.Children.Add(ct);
         }
 
         /// <summary>
@@ -280,7 +276,7 @@ namespace AutoWeighingSystem
         /// rows, slots 1–6 show rows 0–5. With 3 rows, slots 4–6 stay blank. Errors are logged and
         /// not shown, because this can run on a worker thread.
         /// </summary>
-        private void WorkOrderSechdule_Refresh()
+        private void WorkOrderSechdule_Refresh(object objs = null)
         {
             try
             {
@@ -499,7 +495,7 @@ namespace AutoWeighingSystem
         }
 
         /// <summary>
-        /// Manual dosing opens only while ct is in AutoRuning. Otherwise the click is ignored
+        /// Manual dosing opens only while ct is Running. Otherwise the click is ignored
         /// without a message. ShowDialog blocks until the window closes.
         /// </summary>
         private void MasterScale_ScaleClick(string strScaleNo)
@@ -508,7 +504,7 @@ namespace AutoWeighingSystem
             {
                 if (ct != null)
                 {
-                    if (ct.MState == RunningState.AutoRuning)
+                    if (ct.MState == RunningState.Running)
                     {
                         manualWindow = new OPC.AutoWeighingSystem.ManualWindowEx(strScaleNo, OpcSystemSetting, ct.HostRealTimeValue, ct.DeputyRealTimeValue, ct.LiquidRealTimeValue);
                         manualWindow.ShowDialog();
@@ -519,7 +515,7 @@ namespace AutoWeighingSystem
         }
 
         /// <summary>
-        /// Exit is allowed only in the Invalid or AutoRuning state; every other state shows A602
+        /// Exit is allowed only in the Error or Running state; every other state shows A602
         /// and returns. The OPC server is disconnected before shutdown. With ct null, the menu item
         /// does nothing.
         /// </summary>
@@ -529,7 +525,7 @@ namespace AutoWeighingSystem
             {
                 if (ct != null)
                 {
-                    if (ct.MState != RunningState.Invalid && ct.MState != RunningState.AutoRuning)
+                    if (ct.MState != RunningState.Error && ct.MState != RunningState.Running)
                     {
 
                         MessageBox.Show(Application.Current.FindResource("A602").ToString()); return;
@@ -601,8 +597,8 @@ namespace AutoWeighingSystem
                     frm_SystemConfig2.ShowDialog();
                     break;
                 case "ScaleCalibration":
-                    // The second argument tells the calibration form whether ct is in AutoRuning.
-                    frm_CalibrationForMitsubishi = new frm_CalibrationForMitsubishi(OpcSystemSetting, ct == null ? false : ct.MState == RunningState.AutoRuning, ct.HostRealTimeValue, ct.DeputyRealTimeValue, ct.LiquidRealTimeValue);
+                    // The second argument tells the calibration form whether ct is Running.
+                    frm_CalibrationForMitsubishi = new frm_CalibrationForMitsubishi(OpcSystemSetting, ct == null ? false : ct.MState == RunningState.Running, ct.HostRealTimeValue, ct.DeputyRealTimeValue, ct.LiquidRealTimeValue);
                     frm_CalibrationForMitsubishi.ShowDialog();
                     break;
                 case "FactoryConfig":

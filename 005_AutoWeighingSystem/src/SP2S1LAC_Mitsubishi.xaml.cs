@@ -2,8 +2,8 @@ using Mitsubishi.AutoWeighingSystem;
 using Mitsubishi.AutoWeighingSystem.Business.Common;
 using Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
 using Mitsubishi.AutoWeighingSystem.Business.CustomMachine;
-using Mitsubishi.AutoWeighingSystem.Business.SystemConfig;
-using Mitsubishi.AutoWeighingSystem.Business.WebServiceAccess;
+using OPC.AutoWeighingSystem.Business.SystemConfig;
+using ManualWindowEx = OPC.AutoWeighingSystem.ManualWindowEx;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -202,7 +202,6 @@ namespace AutoWeighingSystem
 
             ct = new SP_ML_RMachineProcessControl(subSystemSetting);
 
-            ct.Margin = new Thickness(10);
             ct.WorkOrderChange += new CustomTemplateEx.WorkOrderChangeEventArgs(ct_WorkOrderChange);
             this.MasterScale.DataContext = ct.HostRealTimeValue;
             this.WorkingMaterial1.DataContext = ct.HostRealTimeValue;
@@ -223,8 +222,6 @@ namespace AutoWeighingSystem
             this.BanburyState.DataContext = ct.MixerStateNotify;
             this.BanburyMonitor.DataContext = ct.MixerRealTimeValueNotify;
             this.BanburyControlState.DataContext = ct.MixerStateNotify;
-            // ct is added to the grid last, after its event handler and all bindings are in place.
-            this.MasterScaleGrid.Children.Add(ct);
         }
 
         private void ct_WorkOrderChange(string strWorkOrderNo, int OrderState)
@@ -259,7 +256,7 @@ namespace AutoWeighingSystem
         /// <summary>
         /// 生产指令进度刷新
         /// </summary>
-        private void WorkOrderSechdule_Refresh()
+        private void WorkOrderSechdule_Refresh(object objs = null)
         {
             try
             {
@@ -371,10 +368,10 @@ namespace AutoWeighingSystem
                     frm_SystemConfig2.ShowDialog();
                     break;
                 case "ScaleCalibration":
-                    // Calibration is opened writable only when the machine is stopped; ct is
+                    // Calibration is opened writable only when the machine is stopped (IDLE); ct is
                     // dereferenced for the real-time values even when the first test treats it as
                     // possibly null.
-                    frm_CalibrationForMitsubishi = new frm_CalibrationForMitsubishi(subSystemSetting, (ct == null ? false : ct.MState == Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.STOP ? true : false), ct.HostRealTimeValue, ct.DeputyRealTimeValue, ct.LiquidRealTimeValue);
+                    frm_CalibrationForMitsubishi = new frm_CalibrationForMitsubishi(subSystemSetting, (ct == null ? false : ct.MState == Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.IDLE ? true : false), ct.HostRealTimeValue, ct.DeputyRealTimeValue, ct.LiquidRealTimeValue);
                     frm_CalibrationForMitsubishi.ShowDialog();
                     break;
                 case "FactoryConfig":
@@ -575,8 +572,8 @@ namespace AutoWeighingSystem
             {
                 if (ct != null)
                 {
-                    // Manual weighing opens only when the machine is stopped.
-                    if (ct.MState == Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.STOP)
+                    // Manual weighing opens only when the machine is stopped (IDLE).
+                    if (ct.MState == Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.IDLE)
                     {
                         manualWindow = new ManualWindowEx(strScaleNo, subSystemSetting, ct.HostRealTimeValue, ct.DeputyRealTimeValue, ct.LiquidRealTimeValue);
                         manualWindow.ShowDialog();
@@ -600,8 +597,8 @@ namespace AutoWeighingSystem
                 if (ct != null)
                 {
                     // Exit is refused while the machine is in any state other than uninitialised
-                    // or stopped.
-                    if (ct.MState != Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.UNINIT && ct.MState != Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.STOP)
+                    // or stopped (both IDLE in the engine).
+                    if (ct.MState != Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.IDLE)
                     {
                         MessageBox.Show(System.Windows.Application.Current.FindResource("A602").ToString());
                         return;

@@ -3,9 +3,11 @@ using AutoScale.Model;
 using AutoWeighingSystem.Business.Common.ModbusClass;
 using OPC.AutoWeighingSystem.Business.CustomMachine;
 using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
-using OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
+using static OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum;
 using AutoWeighingSystem.Business.StationUI;
 using OPC.AutoWeighingSystem.Business.SystemConfig;
+using Common;
+using AutoWeighingSystem.Forms.Classes;
 using AutoWeighingSystem.Model;
 using AutoWeighingSystem.UserControls;
 using static AutoWeighingSystem.UserControls.uc;
@@ -225,7 +227,6 @@ namespace AutoWeighingSystem
 
 
             ct = new SP_ML_RMachineProcessControl(OpcSystemSetting);
-            ct.Margin = new Thickness(10);
             // The work-order handler keeps the shared current order and the queue in step. The
             // license handler lets the control ask whether the dongle is valid.
             ct.WorkOrderChange += new OPC.AutoWeighingSystem.Business.CustomMachine.CustomTemplateEx.WorkOrderChangeEventArgs(ct_WorkOrderChange);
@@ -260,11 +261,6 @@ namespace AutoWeighingSystem
             BanburyMonitor.DataContext = ct.MixerRealTimeValueNotify;
 
             BanburyControlState.DataContext = ct.MixerStateNotify;
-
-
-            // The control is added after all DataContexts are set, so the panels are already bound
-            // to it when it appears.
-            MasterScaleGrid.Children.Add(ct);
         }
 
         /// <summary>
@@ -608,7 +604,7 @@ namespace AutoWeighingSystem
                 {
                     // Manual weighing opens only while a recipe is running. Clicks in any other
                     // state are ignored.
-                    if (ct.MState == RunningState.RecipeRuning)
+                    if (ct.MState == RunningState.Running)
                     {
                         manualWindow = new OPC.AutoWeighingSystem.ManualWindowEx(strScaleNo, OpcSystemSetting,
                             ct.HostRealTimeValue, ct.DeputyRealTimeValue, ct.LiquidRealTimeValue);
@@ -633,7 +629,7 @@ namespace AutoWeighingSystem
             {
                 if (ct != null)
                 {
-                    if (ct.MState != RunningState.NoMaterial && ct.MState != RunningState.RecipeRuning)
+                    if (ct.MState != RunningState.IDLE && ct.MState != RunningState.Running)
                     {
                         MessageBox.Show(Application.Current.FindResource("A602").ToString());
                         return;
@@ -873,7 +869,7 @@ namespace AutoWeighingSystem
                         // The calibration dialog is told whether a recipe is running. That flag is
                         // false when ct is null.
                         frm_CalibrationForMitsubishi = new frm_CalibrationForMitsubishi(OpcSystemSetting,
-                            ct == null ? false : ct.MState == RunningState.RecipeRuning ? true : false,
+                            ct == null ? false : ct.MState == RunningState.Running ? true : false,
                             ct.HostRealTimeValue, ct.DeputyRealTimeValue, ct.LiquidRealTimeValue);
                         frm_CalibrationForMitsubishi.ShowDialog();
                         break;

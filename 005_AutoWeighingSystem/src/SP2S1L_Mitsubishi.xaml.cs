@@ -1,13 +1,15 @@
 using Mitsubishi.AutoWeighingSystem;
 using Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage.SystemClass;
 using Mitsubishi.AutoWeighingSystem.Business.CustomMachine;
-using Mitsubishi.AutoWeighingSystem.Business.SystemConfig;
+using OPC.AutoWeighingSystem.Business.SystemConfig;
+using ManualWindowEx = OPC.AutoWeighingSystem.ManualWindowEx;
 using AutoWeighingSystem.UserControls;
 using static AutoWeighingSystem.UserControls.uc;
 
 using AutoWeighingSystem.Business.Common.SystemClass;
 using AutoWeighingSystem.Business.Common.ModbusClass;
 using AutoWeighingSystem.Business.StationUI;
+using AutoWeighingSystem.Forms.Classes;
 
 using AutoScale.BLL.AWS;
 using AutoScale.Model;
@@ -242,7 +244,6 @@ namespace AutoWeighingSystem
             {
                 ct = new SP_ML_Machine(subSystemSetting);
             }
-            ct.Margin = new Thickness(10);
             ct.WorkOrderChange += ct_WorkOrderChange;
             ct.LicenseEvent += ct_LicenseEvent;
 
@@ -272,10 +273,6 @@ namespace AutoWeighingSystem
             rubberGridCurrent.DataContext = ct.RubberMachineParameterNotify;
 
             LackMaterialList1.DataContext = ct.MaterialStockNotify;
-
-            // The machine control is added last, after every event and binding is in place, so it
-            // is never shown unbound.
-            MasterScaleGrid.Children.Add(ct);
             
         }
 
@@ -328,7 +325,7 @@ namespace AutoWeighingSystem
             WorkOrderSechdule_Refresh();
         }
 
-        private void WorkOrderSechdule_Refresh()
+        private void WorkOrderSechdule_Refresh(object objs = null)
         {
             try
             {
@@ -429,25 +426,25 @@ namespace AutoWeighingSystem
                 case "SystemConfig":
                     if (ct != null)
                     {
-                        ct.ShowDialogForm(Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.ShowDialogEnum.SysConfig1);
+                        ct.ShowDialogForm(Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.ShowDialogEnum.SystemConfig);
                     }
                     break;
                 case "SystemConfig2":
                     if (ct != null)
                     {
-                        ct.ShowDialogForm(Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.ShowDialogEnum.SysConfig2);
+                        ct.ShowDialogForm(Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.ShowDialogEnum.SystemConfig2);
                     }
                     break;
                 case "ScaleCalibration":
                     if (ct != null)
                     {
-                        ct.ShowDialogForm(Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.ShowDialogEnum.Calibration);
+                        ct.ShowDialogForm(Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.ShowDialogEnum.ScaleCalibration);
                     }
                     break;
                 case "FactoryConfig":
                     if (ct != null)
                     {
-                        ct.ShowDialogForm(Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.ShowDialogEnum.Factory);
+                        ct.ShowDialogForm(Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.ShowDialogEnum.FacConfig);
                     }
                     break;
             }
@@ -662,7 +659,7 @@ namespace AutoWeighingSystem
                 {
                     // Exit is allowed only when the machine is stopped or ready, so the process is
                     // never shut down mid-cycle; if ct is null the request does nothing.
-                    if (ct.MState != Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.Stop && ct.MState != Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.Ready)
+                    if (ct.MState != Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.IDLE && ct.MState != Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.Ready)
                     {
                         MessageBox.Show(Application.Current.FindResource("A602").ToString());
                         return;

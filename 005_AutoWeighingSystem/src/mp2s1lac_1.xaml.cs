@@ -3,7 +3,7 @@ using AutoScale.Model;
 using AutoWeighingSystem.Business.Common;
 using AutoWeighingSystem.Business.Common.ModbusClass;
 using AutoWeighingSystem.Business.Common.SystemClass;
-using AutoWeighingSystem.Forms;
+using AutoWeighingSystem.Forms.Classes;
 using AutoWeighingSystem.UserControls;
 using static AutoWeighingSystem.UserControls.uc;
 using Common;
@@ -226,7 +226,6 @@ namespace AutoWeighingSystem
                 // The control must exist before the DataContexts below, because each one binds to
                 // an object it exposes.
                 ct = new MSRMachineProcessControl(OpcSystemSetting);                // 人机界面初始化
-                ((FrameworkElement)ct).Margin = new Thickness(10);
                 ct.WorkOrderChange += ct_WorkOrderChange;
                 MasterScale.DataContext = ct.HostRealTimeValue;//主料称
                 WorkingMaterial1.DataContext = ct.HostRealTimeValue;//主料称
@@ -248,8 +247,6 @@ namespace AutoWeighingSystem
                 BanburyState.DataContext = ct.MixerStateNotify;
                 BanburyMonitor.DataContext = ct.MixerRealTimeValueNotify;
                 BanburyControlState.DataContext = ct.MixerStateNotify;   
-                // The control is added to the window grid only after every binding is set.
-                MasterScaleGrid.Children.Add(ct);
 
 
                 if (Common.Mtd.RubberScaleExist == true)
@@ -330,7 +327,7 @@ namespace AutoWeighingSystem
         /// <summary>
         /// 刷新工单的排程
         /// </summary>
-        private void WorkOrderSechdule_Refresh()
+        private void WorkOrderSechdule_Refresh(object objs = null)
         {
             try
             {

@@ -1,4 +1,7 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using DeviceService;
 using DeviceService.NetWork.ReceiveEvent;
@@ -110,6 +113,41 @@ namespace MitsubishiOPCEngine.Tests
 
                 // A node the server does not have: no reply.
                 Assert.Null(Wait(fp, false, () => fp.ReadSeriesData("127.0.0.1", server.Port, "1", CommandCode.ReadSeriesData, "R00999", 1)));
+            }
+            finally
+            {
+                FatekProtocolYH.Gateway = null;
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void OpcWindowExitClosesTheServerLink()
+        {
+            // An OPC server that answers one write, then waits to see the link closed.
+            TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+            server.Start();
+            string afterExit = "open";
+            Thread serve = new Thread(() =>
+            {
+                using (TcpClient link = server.AcceptTcpClient())
+                {
+                    StreamReader reader = new StreamReader(link.GetStream());
+                    StreamWriter writer = new StreamWriter(link.GetStream()) { NewLine = "\n", AutoFlush = true };
+                    reader.ReadLine();
+                    writer.WriteLine("OK");
+                    afterExit = reader.ReadLine() ?? "closed";
+                }
+            }) { IsBackground = true };
+            serve.Start();
+            try
+            {
+                new OPC.AutoWeighingSystem.Business.CustomMachine.OpcGateway().Join();
+                FatekProtocolYH fp = new FatekProtocolYH();
+                Assert.NotNull(Wait(fp, true, () => fp.WriteSeriesData("127.0.0.1", ((IPEndPoint)server.LocalEndpoint).Port, "1", CommandCode.WriteSeriesData, "M0100", new[] { "1" })));
+                OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemClass.OPCSystemSetting.DisConnectServer();
+                Assert.True(serve.Join(5000));
+                Assert.Equal("closed", afterExit);
             }
             finally
             {

@@ -11,15 +11,9 @@ namespace Mitsubishi.AutoWeighingSystem.Business.CustomMachine
         {
             ms.AutoManual(isAuto);
         }
-    }
-}
 
-namespace OPC.AutoWeighingSystem.Business.CustomMachine
-{
-    public partial class CustomTemplateEx
-    {
         /// <summary>
-        /// OPC线体的按钮每按一次切换一次：自动中切到手动，否则切到自动
+        /// 按钮每按一次切换一次（OPC线体，及三菱线体的 MP1S1LAC_Mitsubishi）：自动中切到手动，否则切到自动
         /// </summary>
         public void AutoManual()
         {

@@ -71,6 +71,25 @@ namespace Mitsubishi.AutoWeighingSystem.Business.CustomMachine
         #region 实时数据
 
         public WorkOrderModel CurrentWorkOrder { get { return ((IMachine)ms).Order; } }
+
+        /// <summary>
+        /// 机型的运行状态
+        /// </summary>
+        public SystemEnum.RunningState MState
+        {
+            get
+            {
+                switch (ms.MState)
+                {
+                    case RunningState.IDLE: return SystemEnum.RunningState.IDLE;
+                    case RunningState.Ready: return SystemEnum.RunningState.Ready;
+                    case RunningState.RUNNING: return SystemEnum.RunningState.Running;
+                    case RunningState.Pause: return SystemEnum.RunningState.Pause;
+                    case RunningState.MANUAL: return SystemEnum.RunningState.Manual;
+                    default: return SystemEnum.RunningState.Error;
+                }
+            }
+        }
         public ProcessNotify CurrentProcessWorkOrder { get { return RealTimeValue.processNotify; } }
         public ProcessNotify CurrentLowProcessWorkOrder { get { return RealTimeValue.processLowNotify; } }
         public ScaleRealTimeNotify HostRealTimeValue { get { return RealTimeValue.HostRealTimeValue; } }
@@ -237,6 +256,11 @@ namespace Mitsubishi.AutoWeighingSystem.Business.CustomMachine
         public SP_MSL_Machine(SystemSetting setting) : base(() => new Machines.SP_MSL_Machine(), setting) { }
     }
 
+    public class SP_ML_Machine : CustomTemplateEx
+    {
+        public SP_ML_Machine(SystemSetting setting) : base(() => new Machines.SP_ML_Machine(), setting) { }
+    }
+
     public class MSMachine : CustomTemplateEx
     {
         public MSMachine(SystemSetting setting) : base(() => new Machines.MSMachine(), setting) { }
@@ -279,6 +303,7 @@ namespace Mitsubishi.AutoWeighingSystem.Business.CustomMachine
 namespace Mitsubishi.AutoWeighingSystem.Business.CustomMachine.Machines
 {
     // 永宏机型本身，只多交出当前工单
+    internal class SP_ML_Machine : Fatek.SP_ML_Machine, CustomTemplateEx.IMachine { public WorkOrderModel Order { get { return CurrentWorkOrder; } } }
     internal class SP_MSL_Machine : Fatek.SP_MSL_Machine, CustomTemplateEx.IMachine { public WorkOrderModel Order { get { return CurrentWorkOrder; } } }
     internal class SP_MLML_Machine : Fatek.SP_MLML_Machine, CustomTemplateEx.IMachine { public WorkOrderModel Order { get { return CurrentWorkOrder; } } }
     internal class MSMachine : Fatek.MSMachine, CustomTemplateEx.IMachine { public WorkOrderModel Order { get { return CurrentWorkOrder; } } }

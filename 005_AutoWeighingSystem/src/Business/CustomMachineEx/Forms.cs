@@ -5,16 +5,21 @@ using OpcSetting = OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemCla
 
 namespace OPC.AutoWeighingSystem.Business.SystemConfig
 {
-    // OPC线体的配置窗体就是 Forms/ 里的那几个（它们读写的是同一份全局配置），只多一个带配置的构造函数
+    // OPC线体（三菱线体同样）的配置窗体就是 Forms/ 里的那几个（它们读写的是同一份全局配置），只多一个带配置的构造函数
 
     public class frm_SystemConfig : global::AutoWeighingSystem.Forms.frm_SystemConfig
     {
-        public frm_SystemConfig(OpcSetting setting) { }
+        public frm_SystemConfig(MitsubishiSetting setting) { }
+    }
+
+    public class frm_SystemConfig2 : global::AutoWeighingSystem.Forms.frm_SystemConfig2
+    {
+        public frm_SystemConfig2(MitsubishiSetting setting) { }
     }
 
     public class frm_FactoryConfig : global::AutoWeighingSystem.Forms.frm_FactoryConfig
     {
-        public frm_FactoryConfig(OpcSetting setting) { }
+        public frm_FactoryConfig(MitsubishiSetting setting) { }
     }
 
     public class frm_FactoryScrewConfig : global::AutoWeighingSystem.Forms.frm_FactoryScrewConfig

@@ -18,11 +18,11 @@ namespace Mitsubishi.AutoWeighingSystem.Business.CustomMachine
 namespace OPC.AutoWeighingSystem
 {
     /// <summary>
-    /// OPC线体的手动称量窗口：就是 ManualWindow2，它读的全局实时值与传进来的秤是同一批对象
+    /// OPC线体（三菱线体同样）的手动称量窗口：就是 ManualWindow2，它读的全局实时值与传进来的秤是同一批对象
     /// </summary>
     public class ManualWindowEx : global::AutoWeighingSystem.ManualWindow2
     {
-        public ManualWindowEx(string scaleNo, OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemClass.SystemSetting setting, ScaleRealTimeNotify host, ScaleRealTimeNotify deputy, ScaleRealTimeNotify liquid)
+        public ManualWindowEx(string scaleNo, Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage.SystemClass.SystemSetting setting, ScaleRealTimeNotify host, ScaleRealTimeNotify deputy, ScaleRealTimeNotify liquid)
         {
         }
     }

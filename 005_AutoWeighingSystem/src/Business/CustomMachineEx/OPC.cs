@@ -18,20 +18,12 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
         {
         }
 
-        public SystemEnum.RunningState MState
+        /// <summary>
+        /// 运行状态：两个 RunningState 的状态次序相同
+        /// </summary>
+        public new SystemEnum.RunningState MState
         {
-            get
-            {
-                switch (ms.MState)
-                {
-                    case RunningState.IDLE: return SystemEnum.RunningState.IDLE;
-                    case RunningState.Ready: return SystemEnum.RunningState.Ready;
-                    case RunningState.RUNNING: return SystemEnum.RunningState.Running;
-                    case RunningState.Pause: return SystemEnum.RunningState.Pause;
-                    case RunningState.MANUAL: return SystemEnum.RunningState.Manual;
-                    default: return SystemEnum.RunningState.Error;
-                }
-            }
+            get { return (SystemEnum.RunningState)base.MState; }
         }
 
         /// <summary>
@@ -49,6 +41,11 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
     public class SP_MSL_Machine : CustomTemplateEx
     {
         public SP_MSL_Machine(SystemSetting setting) : base(() => new Machines.SP_MSL_Machine(), setting) { }
+    }
+
+    public class SP_ML_Machine : CustomTemplateEx
+    {
+        public SP_ML_Machine(SystemSetting setting) : base(() => new Machines.SP_ML_Machine(), setting) { }
     }
 
     public class SP_MLML_Machine : CustomTemplateEx

@@ -214,15 +214,31 @@ namespace OPC.AutoWeighingSystem.Business.CustomMachine
     /// </summary>
     public class OpcGateway : Mitsubishi.AutoWeighingSystem.Business.CustomMachine.PlcGateway
     {
-        private readonly Dictionary<string, UaClient> servers = new Dictionary<string, UaClient>();
+        // 各OPC服务器一条连线，所有网关共用，退出时一起断开
+        private static readonly Dictionary<string, UaClient> servers = new Dictionary<string, UaClient>();
+
+        /// <summary>
+        /// 断开所有OPC服务器的连线；之后的请求会重新连上
+        /// </summary>
+        public static void Disconnect()
+        {
+            lock (servers)
+            {
+                foreach (UaClient client in servers.Values)
+                    client.Disconnect();
+            }
+        }
 
         private UaClient Server(string ip, int port)
         {
             UaClient client;
-            if (!servers.TryGetValue(ip + ":" + port, out client))
+            lock (servers)
             {
-                client = new UaClient();
-                servers.Add(ip + ":" + port, client);
+                if (!servers.TryGetValue(ip + ":" + port, out client))
+                {
+                    client = new UaClient();
+                    servers.Add(ip + ":" + port, client);
+                }
             }
             if (!client.Connected)
             {

@@ -79,6 +79,19 @@ namespace Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage
             FactoryScrewConfig,
             FoolProofing
         }
+
+        /// <summary>
+        /// 引擎运行状态（与 Business.PropertyUI.RunningState 对应，次序同 OPC 的 RunningState）
+        /// </summary>
+        public enum RunningState
+        {
+            IDLE,
+            Ready,
+            Running,
+            Pause,
+            Manual,
+            Error
+        }
     }
 }
 
@@ -89,6 +102,20 @@ namespace OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemClass
     /// </summary>
     public class SystemSetting : Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage.SystemClass.SystemSetting
     {
+    }
+
+    /// <summary>
+    /// OPC服务器的连线
+    /// </summary>
+    public static class OPCSystemSetting
+    {
+        /// <summary>
+        /// 主动断开与OPC服务器的连线（退出程序前）
+        /// </summary>
+        public static void DisConnectServer()
+        {
+            OPC.AutoWeighingSystem.Business.CustomMachine.OpcGateway.Disconnect();
+        }
     }
 }
 
