@@ -72,7 +72,7 @@ namespace DataBackupRestore
             this.pnlBottom.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.pnlBottom.Location = new System.Drawing.Point(0, 251);
             this.pnlBottom.Name = "pnlBottom";
-            this.pnlBottom.Size = new System.Drawing.Size(684, 110);
+            this.pnlBottom.Size = new System.Drawing.Size(684, 146);
             this.pnlBottom.TabIndex = 1;
             // 
             // lblBackupPath
@@ -139,16 +139,16 @@ namespace DataBackupRestore
             // 
             // lblMsg
             // 
-            this.lblMsg.Location = new System.Drawing.Point(218, 84);
+            this.lblMsg.Location = new System.Drawing.Point(12, 106);
             this.lblMsg.Name = "lblMsg";
-            this.lblMsg.Size = new System.Drawing.Size(454, 20);
+            this.lblMsg.Size = new System.Drawing.Size(660, 36);
             this.lblMsg.TabIndex = 8;
             // 
             // PCDataBackRestore
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(684, 361);
+            this.ClientSize = new System.Drawing.Size(684, 397);
             this.Controls.Add(this.dgvServers);
             this.Controls.Add(this.pnlBottom);
             this.Name = "PCDataBackRestore";

@@ -67,9 +67,9 @@ namespace DBDataClear.Tests
             foreach (string db in new[] { Main, Process })
                 foreach (ClearTableModel t in Tables(db))
                 {
-                    // 未完成的工单（OrderState 2）留下
-                    Assert.Equal(t.Condition == null ? "DAY,NEW" : "DAY,NEW,RUN", Exec($"SELECT GROUP_CONCAT(WorkOrderNo ORDER BY WorkOrderNo) FROM {db}.{t.TableName}"));
-                    deleted += t.Condition == null ? 3 : 2;
+                    // 未完成的工单（OrderState 2）及其各表的记录（过程库中的也是）留下
+                    Assert.Equal("DAY,NEW,RUN", Exec($"SELECT GROUP_CONCAT(WorkOrderNo ORDER BY WorkOrderNo) FROM {db}.{t.TableName}"));
+                    deleted += 2;
                 }
             Assert.Equal(deleted, report.Total);
         }

@@ -277,7 +277,7 @@ namespace AutoWeighingSystem.Forms
             try
             {
                 string sid = dgvBucket.SelectedRows[0].Cells["id"].Value.ToString();
-                string groupID = dgvBucket.SelectedRows[0].Cells["PartNo"].Value.ToString();
+                string groupID = dgvBucket.SelectedRows[0].Cells["BucketGroup"].Value.ToString();
                 frm_BucketGroupModify frm = new frm_BucketGroupModify(sid, groupID);
                 //修改料桶组号
                 frm.FinishModify += (s) =>

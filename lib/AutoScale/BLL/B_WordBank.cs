@@ -32,12 +32,13 @@ namespace AutoScale.BLL
         }
 
         /// <summary>
-        /// 当前语言下窗体 formName 的控件文字和公用词条（ControlName, ControlText）
+        /// 当前语言下窗体 formName 的控件文字和公用词条（FormName, ControlName, ControlText）；
+        /// FrmTemp1/FrmTemp2 的操作日志以第三列为字段名
         /// </summary>
         public DataTable GetMultiLanguageWords(string formName)
         {
             return DbHelperMySQL.QueryTable(
-                "SELECT ControlName, ControlText FROM MultiLanguage WHERE LanguageCode = @LanguageCode AND (FormName = @FormName OR FormName = '') ORDER BY FormName DESC, id",
+                "SELECT FormName, ControlName, ControlText FROM MultiLanguage WHERE LanguageCode = @LanguageCode AND (FormName = @FormName OR FormName = '') ORDER BY FormName DESC, id",
                 DbHelperMySQL.Param("@LanguageCode", Language), DbHelperMySQL.Param("@FormName", formName));
         }
 

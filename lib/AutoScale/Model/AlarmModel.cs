@@ -9,6 +9,10 @@ namespace AutoScale.Model
     {
         public string AlarmGroup { get; set; }
         public string AlarmCode { get; set; }
+        /// <summary>
+        /// 报警文字（当前语言）
+        /// </summary>
+        public string AlarmMsg { get; set; }
         public string WorkOrderNo { get; set; }
         public int Batch { get; set; }
     }

@@ -130,7 +130,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
         /// <summary>
         /// 获取料罐物料库存
         /// </summary>
-        private void GetMaterialStock()
+        internal void GetMaterialStock()
         {
             try
             {

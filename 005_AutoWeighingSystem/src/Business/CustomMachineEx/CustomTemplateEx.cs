@@ -150,10 +150,11 @@ namespace Mitsubishi.AutoWeighingSystem.Business.CustomMachine
         }
 
         /// <summary>
-        /// 料仓库存：永宏引擎在这个菜单上什么也不做
+        /// 料仓库存（物料入库、出库、料桶配置之后）：同永宏引擎，重读各料桶的库存到 MaterialStockNotify
         /// </summary>
         public void GetMaterialBucketsStock(bool isAll)
         {
+            ms.GetMaterialStock();
         }
 
         /// <summary>

@@ -186,13 +186,18 @@ namespace AutoScale.BLL.AWS
         /// </summary>
         public DataTable GetMenuLevels(bool isSub = false)
         {
-            return DbHelperMySQL.QueryTable("SELECT id, MenuName, MenuHeader, LevelID FROM MenuLevels WHERE IsSub = @IsSub ORDER BY id",
+            DataTable dt = DbHelperMySQL.QueryTable("SELECT id, MenuName, MenuHeader, LevelID FROM MenuLevels WHERE IsSub = @IsSub ORDER BY id",
                 DbHelperMySQL.Param("@IsSub", isSub));
+            dt.ExtendedProperties["IsSub"] = isSub;
+            return dt;
         }
 
+        /// <summary>
+        /// 新增的行记入读出该表时的那一组（GetMenuLevels 的 isSub）
+        /// </summary>
         public int SaveMenuLevels(DataTable dt, DataGridView dgv)
         {
-            return GridSaveHelper.Save("MenuLevels", "id", dt, dgv);
+            return GridSaveHelper.Save("MenuLevels", "id", dt, dgv, new Dictionary<string, object> { { "IsSub", dt.ExtendedProperties["IsSub"] } });
         }
         #endregion
 

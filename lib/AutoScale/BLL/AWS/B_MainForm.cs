@@ -156,12 +156,12 @@ namespace AutoScale.BLL.AWS
         }
 
         /// <summary>
-        /// 记录报警
+        /// 记录报警：报警号与其当前语言的文字
         /// </summary>
         public int AddAlarmMsg(AlarmModel alarm)
         {
-            return DbHelperMySQL.ExecuteSql("INSERT INTO AlarmLog (AlarmTime, AlarmGroup, AlarmCode, AlarmMsg, WorkOrderNo, Batch) VALUES (NOW(), @AlarmGroup, @AlarmCode, @AlarmCode, @WorkOrderNo, @Batch)",
-                DbHelperMySQL.Param("@AlarmGroup", alarm.AlarmGroup), DbHelperMySQL.Param("@AlarmCode", alarm.AlarmCode),
+            return DbHelperMySQL.ExecuteSql("INSERT INTO AlarmLog (AlarmTime, AlarmGroup, AlarmCode, AlarmMsg, WorkOrderNo, Batch) VALUES (NOW(), @AlarmGroup, @AlarmCode, @AlarmMsg, @WorkOrderNo, @Batch)",
+                DbHelperMySQL.Param("@AlarmGroup", alarm.AlarmGroup), DbHelperMySQL.Param("@AlarmCode", alarm.AlarmCode), DbHelperMySQL.Param("@AlarmMsg", alarm.AlarmMsg),
                 DbHelperMySQL.Param("@WorkOrderNo", alarm.WorkOrderNo), DbHelperMySQL.Param("@Batch", alarm.Batch));
         }
 

@@ -89,13 +89,14 @@ namespace AutoScale.BLL.AWS
         }
 
         /// <summary>
-        /// 料桶的库存：表 0 为 MaterialQty，表 1 为当前物料条码 Barcode
+        /// 料桶的库存：表 0 为 MaterialQty，表 1 为当前物料条码 Barcode；
+        /// 引擎传入的 AreaNo 是料桶的区号加 1（同称量记录的 AreaNo）
         /// </summary>
         public DataSet GetMaterialQty(BucketsModel bucketsModel)
         {
             return DbHelperMySQL.Query(
-                "SELECT MaterialQty FROM Buckets WHERE AreaNo = @AreaNo AND PlcBucketNo = @PlcBucketNo; " +
-                "SELECT Barcode FROM Buckets WHERE AreaNo = @AreaNo AND PlcBucketNo = @PlcBucketNo AND IFNULL(Barcode, '') <> ''",
+                "SELECT MaterialQty FROM Buckets WHERE AreaNo = @AreaNo - 1 AND PlcBucketNo = @PlcBucketNo; " +
+                "SELECT Barcode FROM Buckets WHERE AreaNo = @AreaNo - 1 AND PlcBucketNo = @PlcBucketNo AND IFNULL(Barcode, '') <> ''",
                 DbHelperMySQL.Param("@AreaNo", bucketsModel.AreaNo), DbHelperMySQL.Param("@PlcBucketNo", bucketsModel.PlcBucketNo));
         }
 

@@ -55,11 +55,14 @@ namespace AutoScale.BLL.AWS
         }
 
         /// <summary>
-        /// 每称完一个原料即写入的即时记录
+        /// 每称完一个原料即写入的即时记录，并从所出的料桶（区号为记录的 AreaNo 减 1，PLC 料桶号为 BucketNo）扣去称量值
         /// </summary>
         public int AddRealTimeWeighingRecord(WeighingRecordModel weighingRecordModel)
         {
-            return AddRealTime(weighingRecordModel, false);
+            int rows = AddRealTime(weighingRecordModel, false);
+            DbHelperMySQL.ExecuteSql("UPDATE Buckets SET MaterialQty = MaterialQty - @WeighingValue, UpdateTime = NOW() WHERE AreaNo = @AreaNo - 1 AND PlcBucketNo = @BucketNo",
+                P("@WeighingValue", weighingRecordModel.WeighingValue), P("@AreaNo", weighingRecordModel.AreaNo), P("@BucketNo", weighingRecordModel.BucketNo));
+            return rows;
         }
 
         /// <summary>

@@ -312,6 +312,7 @@ namespace AutoWeighingSystem.Business.Common.SystemClass
                 AlarmModel alarm =new AlarmModel();
                 alarm.AlarmGroup = ScaleType;
                 alarm.AlarmCode = AlarmMessage;
+                alarm.AlarmMsg = App.Current.FindResource(AlarmMessage).ToString();
                 alarm.WorkOrderNo = currentProductionNotify.WorkOrderNo;
                 alarm.Batch = currentProductionNotify.CurrentBatch;
                 // ScaleType picks where the work order and batch come from: "1", "2" and "3" use
