@@ -1,6 +1,9 @@
+using System;
 using System.Data;
 using System.Linq;
+using AutoScale.BLL;
 using AutoScale.BLL.AWS;
+using AutoScale.Model;
 using Xunit;
 
 namespace AutoScale.Tests
@@ -38,6 +41,21 @@ namespace AutoScale.Tests
                 Assert.Equal("4", row["BatchNum"].ToString());
             }
             finally { Db.Exec("DELETE FROM WorkOrder WHERE WorkOrderNo LIKE @0", prefix + "%"); }
+        }
+
+        [Fact]
+        public void AlarmRecordHoldsTheAlarmText()
+        {
+            string wo = Db.NewCode("A");
+            try
+            {
+                // RealTimeValue.MachineAlarm_AddMachineAlarm：报警号 A485 与其当前语言的文字（资源 A485）；报警报表（MI0403）读 AlarmMsg
+                new B_MainForm().AddAlarmMsg(new AlarmModel { AlarmGroup = "2", AlarmCode = "A485", AlarmMsg = "副称变频器通讯异常", WorkOrderNo = wo, Batch = 3 });
+                DataRow row = new B_WordBank().GetAlarmLog(DateTime.Today, DateTime.Now.AddMinutes(1), "2").Rows.Cast<DataRow>().Single(r => r["WorkOrderNo"].ToString() == wo);
+                Assert.Equal("A485", row["AlarmCode"]);
+                Assert.Equal("副称变频器通讯异常", row["AlarmMsg"]);
+            }
+            finally { Db.Exec("DELETE FROM AlarmLog WHERE WorkOrderNo = @0", wo); }
         }
 
         [Fact]

@@ -34,7 +34,7 @@ namespace AutoScaleProduction.Tests
 
         public static void Clean(string code)
         {
-            foreach (string table in new[] { "WorkOrder", "WeighingRecord", "WeighingRecheckRecord", "WorkOrderCompletion" })
+            foreach (string table in new[] { "WorkOrder", "WeighingRecord", "RealTimeWeighingRecord", "WeighingRecheckRecord", "WorkOrderCompletion" })
                 Exec("DELETE FROM " + table + " WHERE WorkOrderNo LIKE @0", code + "%");
             Exec("DELETE FROM FormulaEntry WHERE MFormulaGUID = @0", code);
             Exec("DELETE FROM FormulaProcess WHERE MFormulaGUID = @0", code);

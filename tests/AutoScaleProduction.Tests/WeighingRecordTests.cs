@@ -60,6 +60,50 @@ namespace AutoScaleProduction.Tests
             finally { Db.Clean(code); }
         }
 
+        /// <summary>
+        /// 引擎（CustomTemplate.8）为配方明细的原料建的料桶：区号为明细（料桶）的 AreaNo 加 1，料桶号为 PLC 料桶号。
+        /// 料桶以区号与 PLC 料桶号区分，测试的料桶放在一个别的测试不用的区
+        /// </summary>
+        private static BucketsModel EngineBucket(string code)
+        {
+            Db.Exec("UPDATE Buckets SET AreaNo = @1 WHERE PartNo = @0", code + "M1", new Random().Next(100, 1000000));
+            Db.Exec("INSERT INTO WorkOrder (WorkOrderNo, ProductNo, TargetBatchNum, OrderState) VALUES (@0, @1, 1, 1)", code + "A", code);
+            DataRow m1 = new B_WorkOrder().GetWorkOrderDetail(new[] { "1" }).Tables[0].Rows.Cast<DataRow>().Single(r => r["MaterialNo"].ToString() == code + "M1");
+            return new BucketsModel { AreaNo = Convert.ToInt32(m1["AreaNo"]) + 1, PlcBucketNo = Convert.ToInt32(m1["BarrelNo"]), MaterialNo = code + "M1" };
+        }
+
+        [Fact]
+        public void EngineReadsTheStockOfTheDetailsBucket()
+        {
+            string code = Db.NewCode("S");
+            Db.AddFormula(code);
+            try
+            {
+                DataSet ds = new B_MaterialAndTanks().GetMaterialQty(EngineBucket(code));
+                Assert.Equal(80m, ds.Tables[0].Rows.Cast<DataRow>().Single()["MaterialQty"]);
+            }
+            finally { Db.Clean(code); }
+        }
+
+        /// <summary>
+        /// 称完一料写即时记录（CustomTemplate.10.AddWeighingRealTimeValue）后，料桶库存（主界面库存、MI0203）扣去称量值
+        /// </summary>
+        [Fact]
+        public void SavedWeighingTakesItsWeightOffTheBucket()
+        {
+            string code = Db.NewCode("S");
+            Db.AddFormula(code);
+            try
+            {
+                BucketsModel b = EngineBucket(code);
+                new B_WeighingRecord().AddRealTimeWeighingRecord(new WeighingRecordModel { WorkOrderNo = code + "A", Batch = 1, ScaleNo = "1", AreaNo = b.AreaNo,
+                    BucketNo = b.PlcBucketNo, MaterialNo = b.MaterialNo, StepNo = 1, WeighingValue = 2.49m });
+                DataRow row = new B_BucketStockAdjust().GetBucketStock().Rows.Cast<DataRow>().Single(r => r["MaterialNo"].ToString() == b.MaterialNo);
+                Assert.Equal(77.51m, row["Qty2"]);
+            }
+            finally { Db.Clean(code); }
+        }
+
         private static decimal DayCrop()
         {
             string today = DateTime.Today.ToString("yyyy-MM-dd HH:mm:ss");

@@ -1,4 +1,6 @@
+using System;
 using System.Data;
+using System.Threading;
 using System.Windows.Forms;
 using AutoScale.BLL.AWS;
 using AutoWeighingSystem.Forms;
@@ -41,7 +43,7 @@ namespace Forms.Tests
         }
 
         [Fact]
-        public void GroupsSaveAnEditedName()
+        public void GroupsSaveAnEditedNameAndLogIt()
         {
             string g = Ui.NewCode("G");
             Ui.Exec("INSERT INTO `Groups` (GroupNo, GroupName) VALUES (@0, 'old')", g);
@@ -50,8 +52,30 @@ namespace Forms.Tests
                 foreach (DataRow dr in Ui.Get<DataTable>(frm, "dt").Rows)
                     if (dr["GroupNo"].ToString() == g) dr["GroupName"] = "甲班";
                 Ui.Click(frm, "tsmiSave_Click");
+                // FrmTemp1.AddtOperationLog（后台线程，窗体开着时）：关键列的字段名取词库第三列
+                for (int i = 0; i < 50 && Ui.Scalar("SELECT Field FROM OperationLog WHERE NewValue = @0", g) == null; i++) Thread.Sleep(100);
             }
             Assert.Equal("甲班", Ui.Scalar("SELECT GroupName FROM `Groups` WHERE GroupNo = @0", g));
+            Assert.Equal("班组编号", Ui.Scalar("SELECT Field FROM OperationLog WHERE NewValue = @0", g));
+            Assert.Equal(1L, Ui.Scalar("SELECT COUNT(*) FROM OperationLog WHERE OldValue = 'old' AND NewValue = '甲班' AND OperatingTime = (SELECT OperatingTime FROM OperationLog WHERE NewValue = @0)", g));
+        }
+
+        [Fact]
+        public void SubFormMenuLevelsStayInTheSubFormAfterASave()
+        {
+            string menu = Ui.NewCode("M");
+            try
+            {
+                using (frm_FactoryConfigSub frm = Ui.Open(new frm_FactoryConfigSub()))
+                {
+                    DataTable dt = Ui.Get<DataTable>(frm, "dtMenuLevels");
+                    dt.Rows.Add(null, menu, "子菜单", 2);
+                    Ui.Click(frm, "tsmiSave2_Click");
+                    Assert.Single(Ui.Get<DataTable>(frm, "dtMenuLevels").Select("MenuName = '" + menu + "'"));
+                }
+                Assert.Equal(1, Convert.ToInt32(Ui.Scalar("SELECT IsSub FROM MenuLevels WHERE MenuName = @0", menu)));
+            }
+            finally { Ui.Exec("DELETE FROM MenuLevels WHERE MenuName = @0", menu); }
         }
     }
 }
