@@ -272,6 +272,21 @@ INSERT IGNORE INTO WordCodeGroup (GroupName, Code, ControlName)
 INSERT IGNORE INTO MultiLanguage (FormName, ControlName, LanguageCode, ControlText)
   SELECT '', WordCode, 'zh-CN', ConfigName FROM ProcessConfig;
 
+-- 报表表格的列标题（FrmTemp2.SetLanguage 以 窗体名 + 列名 查找），及操作日志所记词条码的文字（B_OperationLog.GetOperationLog）
+INSERT IGNORE INTO MultiLanguage (FormName, ControlName, LanguageCode, ControlText) VALUES
+  ('frm_Rpt_ErrorLog', 'AlarmTime', 'zh-CN', '报警时间'), ('frm_Rpt_ErrorLog', 'AlarmGroup', 'zh-CN', '报警分组'),
+  ('frm_Rpt_ErrorLog', 'AlarmCode', 'zh-CN', '报警代码'), ('frm_Rpt_ErrorLog', 'AlarmMsg', 'zh-CN', '报警内容'),
+  ('frm_Rpt_ErrorLog', 'WorkOrderNo', 'zh-CN', '工单编号'), ('frm_Rpt_ErrorLog', 'Batch', 'zh-CN', '批次'),
+  ('frm_Rpt_WorkOrderBatch', 'CompletionTime', 'zh-CN', '完成时间'), ('frm_Rpt_WorkOrderBatch', 'WorkOrderNo', 'zh-CN', '工单编号'),
+  ('frm_Rpt_WorkOrderBatch', 'LineID', 'zh-CN', '产线'), ('frm_Rpt_WorkOrderBatch', 'FormulaCode', 'zh-CN', '配方编号'),
+  ('frm_Rpt_WorkOrderBatch', 'Batch', 'zh-CN', '批次'), ('frm_Rpt_WorkOrderBatch', 'BatchWeight', 'zh-CN', '批次重量'),
+  ('frm_Rpt_OperationLog', 'OperatingForm', 'zh-CN', '操作画面'), ('frm_Rpt_OperationLog', 'OperatingType', 'zh-CN', '操作类型'),
+  ('frm_Rpt_OperationLog', 'OperatingContent', 'zh-CN', '操作内容'), ('frm_Rpt_OperationLog', 'Field', 'zh-CN', '字段'),
+  ('frm_Rpt_OperationLog', 'OldValue', 'zh-CN', '旧值'), ('frm_Rpt_OperationLog', 'NewValue', 'zh-CN', '新值'),
+  ('frm_Rpt_OperationLog', 'Operator', 'zh-CN', '操作人'), ('frm_Rpt_OperationLog', 'OperatingTime', 'zh-CN', '操作时间'),
+  ('', 'W0202', 'zh-CN', '物料基本资料'), ('', 'W0003', 'zh-CN', '物料编号'),
+  ('', 'W1229', 'zh-CN', '新增'), ('', 'W1230', 'zh-CN', '删除'), ('', 'W1231', 'zh-CN', '修改');
+
 INSERT IGNORE INTO Shifts (ShiftName, StartTimeMinutes, EndTimeMinutes) VALUES ('早班', 480, 1200), ('晚班', 1200, 1920);
 
 INSERT IGNORE INTO DefaultParameter (ScaleNo) VALUES (1), (2), (3);

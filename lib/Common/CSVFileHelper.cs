@@ -12,7 +12,7 @@ namespace Common
     public class CSVFileHelper
     {
         /// <summary>
-        /// 把 DataTable 存成 CSV（系统默认编码），第一行为列名
+        /// 把 DataTable 存成 CSV（系统默认编码），第一行为列标题（Caption，报表导出时为画面上的列名）
         /// </summary>
         public void SaveCSV_EncodingDefault(DataTable dt, string fullPath)
         {
@@ -21,7 +21,7 @@ namespace Common
                 Directory.CreateDirectory(dir);
             using (StreamWriter sw = new StreamWriter(fullPath, false, Encoding.Default))
             {
-                sw.WriteLine(string.Join(",", dt.Columns.Cast<DataColumn>().Select(c => Quote(c.ColumnName))));
+                sw.WriteLine(string.Join(",", dt.Columns.Cast<DataColumn>().Select(c => Quote(c.Caption))));
                 foreach (DataRow dr in dt.Rows)
                     sw.WriteLine(string.Join(",", dr.ItemArray.Select(v => Quote(v.ToString()))));
             }

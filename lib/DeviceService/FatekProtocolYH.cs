@@ -86,6 +86,8 @@ namespace DeviceService
 
         /// <summary>
         /// 写不连续的多个点（命令49），每行是 { 地址, 值 }。
+        /// 完成事件给出每个地址 => 应答的错误码，调用方读第一项，"0" 为成功；
+        /// 错误码不是 "0" 的应答不触发事件（见类说明），所以给出的总是 "0"。
         /// </summary>
         public void WriteMixedData(string IP, int Port, string StationNo, CommandCode commandCode, string[,] IO_AddressValue)
         {
@@ -96,7 +98,7 @@ namespace DeviceService
             {
                 string address = FatekAddress.ForValue(IO_AddressValue[i, 0], IO_AddressValue[i, 1]);
                 data.Append(address + FatekAddress.Data(address, IO_AddressValue[i, 1]));
-                pointValue[IO_AddressValue[i, 0]] = IO_AddressValue[i, 1];
+                pointValue[IO_AddressValue[i, 0]] = "0";
             }
             Send(IP, Port, StationNo, "49", data.ToString(), () => WriteMixedDataComplete, reply => pointValue);
         }

@@ -43,13 +43,13 @@ namespace DeviceService.Tests
         }
 
         [Fact]
-        public void MixedWriteThenReadGivesBackTheValues()
+        public void MixedWriteAnswersErrorCodeZeroThenReadGivesBackTheValues()
         {
+            // the settings forms read the first entry as the PLC's error code, "0" meaning success
             Dictionary<string, string> written = Call((fp, h) => fp.WriteMixedDataComplete += h,
                 fp => fp.WriteMixedData("127.0.0.1", plc.Port, "1", CommandCode.WriteMutiPoint49, new string[,] {
                     { "M0100", "1" }, { "R00100", "04D2" }, { "R00200", "0001E240" } }));
-            Assert.NotNull(written);
-            Assert.Equal("04D2", written["R00100"]);
+            Assert.Equal(new[] { "0", "0", "0" }, written.Values);
 
             Dictionary<string, string> read = Call((fp, h) => fp.ReadMixedDataComplete += h,
                 fp => fp.ReadMixedData("127.0.0.1", plc.Port, "1", CommandCode.ReadMutiPoint48, new[] { "M0100", "M0101", "R00100", "DR00200" }));

@@ -100,7 +100,9 @@ namespace Reports.Tests
                 using (frm_Rpt_ErrorLog f = new frm_Rpt_ErrorLog())
                 {
                     Ui.Open(f);
-                    Assert.Equal(new[] { "超重" }, Ui.Rows(Ui.Get<DataGridView>(f, "dgvErrorLog")).Where(r => r["AlarmCode"] == code).Select(r => r["AlarmMsg"]));
+                    DataGridView dgv = Ui.Get<DataGridView>(f, "dgvErrorLog");
+                    Assert.Equal(new[] { "超重" }, Ui.Rows(dgv).Where(r => r["AlarmCode"] == code).Select(r => r["AlarmMsg"]));
+                    Assert.Equal("报警内容", dgv.Columns["AlarmMsg"].HeaderText);
                     Assert.Single(Print(f), r => r["AlarmCode"] == code);
                     Assert.Single(Ui.Export(f), l => l.Contains(code));
                 }
@@ -113,14 +115,18 @@ namespace Reports.Tests
         {
             string who = Ui.NewCode("R");
             Ui.Exec("INSERT INTO OperationLog (OperatingForm, OperatingType, Field, OldValue, NewValue, Operator, OperatingTime) VALUES " +
-                "('frm_Formula', '修改', 'Weight', '1', '2', @0, @1), ('frm_Formula', '修改', 'Weight', '0', '1', @0, @2)", who, Now, Old);
+                "('W0202', 'W1229', 'W0003', '1', '2', @0, @1), ('frm_Formula', '修改', 'Weight', '0', '1', @0, @2)", who, Now, Old);
             try
             {
                 Ui.EnsureDisplay();
                 using (frm_Rpt_OperationLog f = new frm_Rpt_OperationLog())
                 {
                     Ui.Open(f);
-                    Assert.Equal(new[] { "2" }, Ui.Rows(Ui.Get<DataGridView>(f, "dgvOperationLog")).Where(r => r["Operator"] == who).Select(r => r["NewValue"]));
+                    DataGridView dgv = Ui.Get<DataGridView>(f, "dgvOperationLog");
+                    // 词条码显示为其文字
+                    var row = Ui.Rows(dgv).Single(r => r["Operator"] == who);
+                    Assert.Equal(new[] { "物料基本资料", "新增", "物料编号", "2" }, new[] { row["OperatingForm"], row["OperatingType"], row["Field"], row["NewValue"] });
+                    Assert.Equal("操作类型", dgv.Columns["OperatingType"].HeaderText);
                     Assert.Single(Print(f), r => r["Operator"] == who);
                     Assert.Single(Ui.Export(f), l => l.Contains(who));
                 }
@@ -144,7 +150,10 @@ namespace Reports.Tests
                     var row = Ui.Rows(Ui.Get<DataGridView>(f, "dgvWorkOrderBatch")).Single();
                     Assert.Equal("F1", row["FormulaCode"]);
                     Assert.Equal(100.5m, decimal.Parse(row["BatchWeight"]));
-                    Assert.Equal(2, Ui.Export(f).Length);
+                    // 导出的 CSV 以画面上的列名为标题
+                    string[] csv = Ui.Export(f);
+                    Assert.Equal(2, csv.Length);
+                    Assert.Equal("完成时间,工单编号,产线,配方编号,批次,批次重量", csv[0]);
                 }
             }
             finally
@@ -177,27 +186,35 @@ namespace Reports.Tests
         }
 
         [Fact]
-        public void MaterialConsumptionSumsEachMaterialPerDay()
+        public void MaterialConsumptionSumsEachMaterialPerChosenPeriod()
         {
+            // 固定的过去两天，不与其他记录相混
+            DateTime day = new DateTime(2001, 3, 5);
             string m = Ui.NewCode("R");
-            Ui.Exec("INSERT INTO WeighingRecord (WorkOrderNo, Batch, MaterialNo, WeighingValue, WeighTime) VALUES ('W', 1, @0, 2.5, @1), ('W', 2, @0, 4, @1), ('W', 3, @0, 7, @2)", m, Now, Old);
+            Ui.Exec("INSERT INTO WeighingRecord (WorkOrderNo, Batch, MaterialNo, WeighingValue, WeighTime) VALUES ('W', 1, @0, 2.5, @1), ('W', 2, @0, 4, @2), ('W', 3, @0, 7, @3)",
+                m, day.AddHours(10), day.AddHours(11), day.AddDays(1).AddHours(9));
             try
             {
                 Ui.EnsureDisplay();
                 using (frm_Rpt_MaterialConsumption f = new frm_Rpt_MaterialConsumption())
                 {
                     SetText(f, "txtMaterialNo", m);
-                    Ui.Get<DateTimePicker>(f, "dtpFrom").Value = Now.Date;
-                    Ui.Get<DateTimePicker>(f, "dtpTo").Value = Now.Date.AddDays(1).AddSeconds(-1);
+                    Ui.Get<DateTimePicker>(f, "dtpFrom").Value = day;
+                    Ui.Get<DateTimePicker>(f, "dtpTo").Value = day.AddDays(2);
                     Ui.Open(f);
-                    // 选“天”：一天一行，最后一行为合计
-                    Ui.Get<ComboBox>(f, "cbType").SelectedIndex = 1;
+                    DataGridView dgv = Ui.Get<DataGridView>(f, "dgvMaterialConsumption");
+                    // 年、月、天；默认“天”：一天一行，最后一行为合计
+                    Assert.Equal(2, Ui.Get<ComboBox>(f, "cbType").SelectedIndex);
                     Ui.Click(f, "btnQuery_Click");
-                    var rows = Ui.Rows(Ui.Get<DataGridView>(f, "dgvMaterialConsumption"));
-                    Assert.Equal(2, rows.Count);
-                    Assert.Equal(6.5m, decimal.Parse(rows[0][m]));
+                    Assert.Equal(new[] { "2001-03-05", "2001-03-06" }, Ui.Rows(dgv).Take(2).Select(r => r.Values.First()));
+                    Assert.Equal(new[] { 6.5m, 7m, 13.5m }, Ui.Rows(dgv).Select(r => decimal.Parse(r[m])));
                     // 打印读取程序目录（Application.StartupPath，测试时为测试宿主的目录）下的 Forms/Reports/MaterialConsumption.rdlc，这里不测
-                    Assert.Equal(3, Ui.Export(f).Length);
+                    Assert.Equal(4, Ui.Export(f).Length);
+
+                    Ui.Get<ComboBox>(f, "cbType").SelectedIndex = 0;
+                    Ui.Click(f, "btnQuery_Click");
+                    Assert.Equal("2001", Ui.Rows(dgv)[0].Values.First());
+                    Assert.Equal(new[] { 13.5m, 13.5m }, Ui.Rows(dgv).Select(r => decimal.Parse(r[m])));
                 }
             }
             finally { Ui.Exec("DELETE FROM WeighingRecord WHERE MaterialNo = @0", m); }

@@ -274,12 +274,14 @@ namespace AutoWeighingSystem.Forms
         private System.Windows.Forms.Label lblType;
         private System.Windows.Forms.Label lblTime;
         private System.Windows.Forms.Button btnPrint;
+        private System.Windows.Forms.Button btnExport;
 
         private void InitializeComponent()
         {
             this.dgvMaterialConsumption = new System.Windows.Forms.DataGridView();
             this.panel1 = new System.Windows.Forms.Panel();
             this.btnPrint = new System.Windows.Forms.Button();
+            this.btnExport = new System.Windows.Forms.Button();
             this.txtMaterialNo = new System.Windows.Forms.TextBox();
             this.cbType = new System.Windows.Forms.ComboBox();
             this.btnQuery = new System.Windows.Forms.Button();
@@ -311,6 +313,7 @@ namespace AutoWeighingSystem.Forms
             // panel1
             // 
             this.panel1.Controls.Add(this.btnPrint);
+            this.panel1.Controls.Add(this.btnExport);
             this.panel1.Controls.Add(this.txtMaterialNo);
             this.panel1.Controls.Add(this.cbType);
             this.panel1.Controls.Add(this.btnQuery);
@@ -335,6 +338,16 @@ namespace AutoWeighingSystem.Forms
             this.btnPrint.Text = "打印";
             this.btnPrint.UseVisualStyleBackColor = true;
             this.btnPrint.Click += new System.EventHandler(this.btnPrint_Click);
+            // 
+            // btnExport
+            // 
+            this.btnExport.Location = new System.Drawing.Point(1044, 15);
+            this.btnExport.Name = "btnExport";
+            this.btnExport.Size = new System.Drawing.Size(75, 23);
+            this.btnExport.TabIndex = 14;
+            this.btnExport.Text = "导出";
+            this.btnExport.UseVisualStyleBackColor = true;
+            this.btnExport.Click += new System.EventHandler(this.btnExport_Click);
             // 
             // txtMaterialNo
             // 

@@ -214,6 +214,7 @@ namespace AutoWeighingSystem.Forms
         private DataGridViewCheckBoxColumn Feedin;
         private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.Button btnPrint;
+        private System.Windows.Forms.Button btnExport;
 
         private void InitializeComponent()
         {
@@ -230,6 +231,7 @@ namespace AutoWeighingSystem.Forms
             this.Feedin = new System.Windows.Forms.DataGridViewCheckBoxColumn();
             this.panel1 = new System.Windows.Forms.Panel();
             this.btnPrint = new System.Windows.Forms.Button();
+            this.btnExport = new System.Windows.Forms.Button();
             ((System.ComponentModel.ISupportInitialize)(this.dtLang)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.dgvMaterialStoring)).BeginInit();
             this.panel1.SuspendLayout();
@@ -321,6 +323,7 @@ namespace AutoWeighingSystem.Forms
             // panel1
             // 
             this.panel1.Controls.Add(this.btnPrint);
+            this.panel1.Controls.Add(this.btnExport);
             this.panel1.Dock = System.Windows.Forms.DockStyle.Top;
             this.panel1.Location = new System.Drawing.Point(0, 0);
             this.panel1.Name = "panel1";
@@ -336,6 +339,16 @@ namespace AutoWeighingSystem.Forms
             this.btnPrint.Text = "Print";
             this.btnPrint.UseVisualStyleBackColor = true;
             this.btnPrint.Click += new System.EventHandler(this.btnPrint_Click);
+            // 
+            // btnExport
+            // 
+            this.btnExport.Location = new System.Drawing.Point(93, 3);
+            this.btnExport.Name = "btnExport";
+            this.btnExport.Size = new System.Drawing.Size(75, 23);
+            this.btnExport.TabIndex = 7;
+            this.btnExport.Text = "Export";
+            this.btnExport.UseVisualStyleBackColor = true;
+            this.btnExport.Click += new System.EventHandler(this.btnExport_Click);
             // 
             // frm_Rpt_MaterialStoring
             // 

@@ -15,7 +15,7 @@ namespace AutoScale.DBUtility
         /// <summary>
         /// dt 中新增、修改、删除的行写回 tableName（以 keyColumn 为主键）。
         /// 写入的列为 dgv 中绑定了 DataPropertyName、不是只读、且表中存在的列；fixedValues 为新增行另外要写入的值，新增行中的空值取表的默认值。
-        /// 表中有 UpdateTime 或 EditTime 列时写入当前时间。返回影响的行数。
+        /// 表中有 UpdateTime 或 EditTime 列时写入当前时间，新增行还写入 CreateTime（表中有该列且未给值时）。返回影响的行数。
         /// </summary>
         public static int Save(string tableName, string keyColumn, DataTable dt, DataGridView dgv, IDictionary<string, object> fixedValues = null)
         {
@@ -78,6 +78,7 @@ namespace AutoScale.DBUtility
                             }
                         }
                         if (timeColumn != null) { names.Add(Quote(timeColumn)); values.Add("NOW()"); }
+                        if (tableColumns.Contains("CreateTime") && !names.Contains(Quote("CreateTime"), StringComparer.OrdinalIgnoreCase)) { names.Add(Quote("CreateTime")); values.Add("NOW()"); }
                         list.Add(new KeyValuePair<string, MySqlParameter[]>(
                             string.Format("INSERT INTO {0} ({1}) VALUES ({2})", Quote(tableName), string.Join(", ", names), string.Join(", ", values)), ps.ToArray()));
                         break;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using AutoScale.Common;
 using AutoScale.DBUtility;
 using AutoScale.Model;
 using MySqlConnector;
@@ -33,14 +34,17 @@ namespace AutoScale.BLL.AWS
         }
 
         /// <summary>
-        /// 时间段内的操作日志
+        /// 时间段内的操作日志；窗体、类型、内容和字段记的是词条码（如 W0202），给出其当前语言的文字（没有该词条时原样）
         /// </summary>
         public DataTable GetOperationLog(DateTime dtFrom, DateTime dtTo)
         {
+            Func<string, string> text = c => "IFNULL((SELECT m.ControlText FROM MultiLanguage m WHERE m.FormName = '' AND m.LanguageCode = @Language " +
+                "AND m.ControlName = o." + c + " LIMIT 1), o." + c + ") AS " + c;
             return DbHelperMySQL.QueryTable(
-                "SELECT OperatingForm, OperatingType, OperatingContent, Field, OldValue, NewValue, Operator, OperatingTime FROM OperationLog " +
-                "WHERE OperatingTime BETWEEN @From AND @To ORDER BY OperatingTime, id",
-                DbHelperMySQL.Param("@From", dtFrom), DbHelperMySQL.Param("@To", dtTo));
+                "SELECT " + text("OperatingForm") + ", " + text("OperatingType") + ", " + text("OperatingContent") + ", " + text("Field") +
+                ", OldValue, NewValue, Operator, OperatingTime FROM OperationLog o WHERE OperatingTime BETWEEN @From AND @To ORDER BY OperatingTime, id",
+                DbHelperMySQL.Param("@From", dtFrom), DbHelperMySQL.Param("@To", dtTo),
+                DbHelperMySQL.Param("@Language", global::Common.Mtd.Language ?? ConfigHelper.GetAppSetting("Language", "zh-CN")));
         }
     }
 }

@@ -123,11 +123,11 @@ namespace AutoScale.BLL.AWS
         }
 
         /// <summary>
-        /// 原料消耗：第一列 ConsumptionTime 为时段（type 0 时、1 日、2 月），其后每个原料一列，最后 Total
+        /// 原料消耗：第一列 ConsumptionTime 为时段（type 0 年、1 月、2 天），其后每个原料一列，最后 Total
         /// </summary>
         public DataTable GetMainMaterialRecord(DateTime dtFrom, DateTime dtTo, int type, string materialNo)
         {
-            string format = type == 0 ? "%Y-%m-%d %H:00" : type == 1 ? "%Y-%m-%d" : "%Y-%m";
+            string format = type == 0 ? "%Y" : type == 1 ? "%Y-%m" : "%Y-%m-%d";
             DataTable src = DbHelperMySQL.QueryTable(
                 "SELECT DATE_FORMAT(WeighTime, @Format) AS ConsumptionTime, MaterialNo, WeighingValue FROM WeighingRecord " +
                 "WHERE WeighTime BETWEEN @From AND @To AND MaterialNo LIKE @MaterialNo ORDER BY ConsumptionTime",
