@@ -71,6 +71,7 @@ namespace Forms.Tests
             DataTable entries = new B_Formula().GetFormulaEntryParam(new AutoScale.Model.AWS.FormulaEntryModel { MFormulaGUID = f });
             Assert.Equal(2, entries.Rows.Count);
             Assert.Equal(2.5m, entries.Rows[0]["MaterialWeight"]);
+            Assert.NotEqual(System.DBNull.Value, entries.Rows[0]["CreateTime"]);
         }
 
         [Fact]

@@ -32,6 +32,10 @@ namespace AutoWeighingSystem.Forms
             // 
             this.label2.Text = "异常时间";
             // 
+            // panel2
+            // 
+            this.panel2.Visible = false;
+            // 
             // frm_Rpt_ErrorLog
             // 
             this.Controls.Add(this.dgvErrorLog);

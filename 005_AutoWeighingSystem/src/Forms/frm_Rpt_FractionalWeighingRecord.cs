@@ -8,7 +8,7 @@ namespace AutoWeighingSystem.Forms
     /// <summary>
     /// 碎片化称重记录：每次计量一行（不按原料转列）
     /// </summary>
-    public partial class frm_Rpt_FractionalWeighingRecord : frm_Rpt_WorkOrderPeriodReport
+    public partial class frm_Rpt_FractionalWeighingRecord : frm_Rpt_PeriodReport
     {
         public frm_Rpt_FractionalWeighingRecord()
         {

@@ -32,6 +32,10 @@ namespace AutoWeighingSystem.Forms
             // 
             this.label2.Text = "操作时间";
             // 
+            // panel2
+            // 
+            this.panel2.Visible = false;
+            // 
             // frm_Rpt_OperationLog
             // 
             this.Controls.Add(this.dgvOperationLog);

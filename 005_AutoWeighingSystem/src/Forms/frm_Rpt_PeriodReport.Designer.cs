@@ -32,8 +32,14 @@ namespace AutoWeighingSystem.Forms
             this.dtpTo = new System.Windows.Forms.DateTimePicker();
             this.label2 = new System.Windows.Forms.Label();
             this.label3 = new System.Windows.Forms.Label();
+            this.panel2 = new System.Windows.Forms.Panel();
+            this.txtWorkOrderNo = new System.Windows.Forms.TextBox();
+            this.txtFormulaCode = new System.Windows.Forms.TextBox();
+            this.label1 = new System.Windows.Forms.Label();
+            this.label4 = new System.Windows.Forms.Label();
             ((System.ComponentModel.ISupportInitialize)(this.dtLang)).BeginInit();
             this.panel1.SuspendLayout();
+            this.panel2.SuspendLayout();
             this.SuspendLayout();
             // 
             // panel1
@@ -117,6 +123,52 @@ namespace AutoWeighingSystem.Forms
             this.btnPrint.Text = "打印";
             this.btnPrint.Click += new System.EventHandler(this.btnPrint_Click);
             // 
+            // panel2
+            // 
+            this.panel2.Controls.Add(this.txtWorkOrderNo);
+            this.panel2.Controls.Add(this.txtFormulaCode);
+            this.panel2.Controls.Add(this.label1);
+            this.panel2.Controls.Add(this.label4);
+            this.panel2.Dock = System.Windows.Forms.DockStyle.Top;
+            this.panel2.Location = new System.Drawing.Point(0, 0);
+            this.panel2.Name = "panel2";
+            this.panel2.Size = new System.Drawing.Size(1008, 30);
+            this.panel2.TabIndex = 1;
+            // 
+            // label1
+            // 
+            this.label1.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            this.label1.Location = new System.Drawing.Point(12, 8);
+            this.label1.Name = "label1";
+            this.label1.Size = new System.Drawing.Size(95, 20);
+            this.label1.TabIndex = 0;
+            this.label1.Text = "工单编号";
+            // 
+            // txtWorkOrderNo
+            // 
+            this.txtWorkOrderNo.MaxLength = 20;
+            this.txtWorkOrderNo.Location = new System.Drawing.Point(113, 9);
+            this.txtWorkOrderNo.Name = "txtWorkOrderNo";
+            this.txtWorkOrderNo.Size = new System.Drawing.Size(124, 21);
+            this.txtWorkOrderNo.TabIndex = 0;
+            // 
+            // label4
+            // 
+            this.label4.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            this.label4.Location = new System.Drawing.Point(243, 8);
+            this.label4.Name = "label4";
+            this.label4.Size = new System.Drawing.Size(95, 20);
+            this.label4.TabIndex = 0;
+            this.label4.Text = "配方编号";
+            // 
+            // txtFormulaCode
+            // 
+            this.txtFormulaCode.MaxLength = 50;
+            this.txtFormulaCode.Location = new System.Drawing.Point(344, 9);
+            this.txtFormulaCode.Name = "txtFormulaCode";
+            this.txtFormulaCode.Size = new System.Drawing.Size(124, 21);
+            this.txtFormulaCode.TabIndex = 1;
+            // 
             // frm_Rpt_PeriodReport
             // 
             this.AcceptButton = this.btnQuery;
@@ -124,6 +176,7 @@ namespace AutoWeighingSystem.Forms
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(1008, 654);
             this.Controls.Add(this.panel1);
+            this.Controls.Add(this.panel2);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.Sizable;
             this.MinimizeBox = false;
             this.Name = "frm_Rpt_PeriodReport";
@@ -132,6 +185,8 @@ namespace AutoWeighingSystem.Forms
             ((System.ComponentModel.ISupportInitialize)(this.dtLang)).EndInit();
             this.panel1.ResumeLayout(false);
             this.panel1.PerformLayout();
+            this.panel2.ResumeLayout(false);
+            this.panel2.PerformLayout();
             this.ResumeLayout(false);
         }
 
@@ -145,5 +200,10 @@ namespace AutoWeighingSystem.Forms
         protected System.Windows.Forms.DateTimePicker dtpTo;
         protected System.Windows.Forms.Label label2;
         private System.Windows.Forms.Label label3;
+        protected System.Windows.Forms.Panel panel2;
+        protected System.Windows.Forms.TextBox txtWorkOrderNo;
+        protected System.Windows.Forms.TextBox txtFormulaCode;
+        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label label4;
     }
 }

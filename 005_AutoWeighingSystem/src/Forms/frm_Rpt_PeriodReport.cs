@@ -8,8 +8,8 @@ using Common;
 namespace AutoWeighingSystem.Forms
 {
     /// <summary>
-    /// 按时间段查询的报表（异常记录、操作日志；frm_Rpt_WorkOrderPeriodReport 再加工单、配方条件）：
-    /// 打开时查询当天，可导出 CSV 与打印。各报表给出自己的表格、查询和打印用的报表窗体
+    /// 按时间段查询的报表：异常记录、操作日志，及另按工单编号、配方编号筛选的生产配料记录、碎片化称重记录
+    /// （前两者隐藏筛选栏 panel2）。打开时查询当天，可导出 CSV 与打印；各报表给出自己的表格、查询和打印用的报表窗体
     /// </summary>
     public partial class frm_Rpt_PeriodReport : frmTemplates.FrmTemp2
     {

@@ -7,7 +7,7 @@ namespace AutoWeighingSystem.Forms
     /// <summary>
     /// 生产配料记录：时间段内完成的工单批次（没有打印）
     /// </summary>
-    public partial class frm_Rpt_WorkOrderBatch : frm_Rpt_WorkOrderPeriodReport
+    public partial class frm_Rpt_WorkOrderBatch : frm_Rpt_PeriodReport
     {
         public frm_Rpt_WorkOrderBatch()
         {
