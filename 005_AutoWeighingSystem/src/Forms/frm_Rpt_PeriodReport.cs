@@ -13,8 +13,6 @@ namespace AutoWeighingSystem.Forms
     /// </summary>
     public partial class frm_Rpt_PeriodReport : frmTemplates.FrmTemp2
     {
-        private DataTable dtRpt = new DataTable();
-
         public frm_Rpt_PeriodReport()
         {
             InitializeComponent();
@@ -56,8 +54,7 @@ namespace AutoWeighingSystem.Forms
         {
             try
             {
-                dtRpt = Query();
-                Grid.DataSource = dtRpt;
+                Grid.DataSource = Query();
                 SetLanguage();
                 SetDecimalDigit(this);
             }
