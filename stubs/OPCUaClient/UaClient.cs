@@ -46,7 +46,7 @@ namespace OPCUaClient
             }
         }
 
-        private void Disconnect()
+        public void Disconnect()
         {
             lock (sync)
             {
