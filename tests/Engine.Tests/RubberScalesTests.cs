@@ -17,6 +17,7 @@ namespace Engine.Tests
     /// The rubber scale of the Fatek engine against the Fatek PLC stand-in, with the program's device file
     /// (DeviceSettings.xml, controller "Scale01", moved to the stand-in's port) and the PLC points MSRMachine gives it.
     /// </summary>
+    [Collection("Scale01")]
     public class RubberScalesTests : IDisposable
     {
         private readonly FatekPlcServer plc = new FatekPlcServer(0, 1);
@@ -136,6 +137,7 @@ namespace Engine.Tests
             scale.ManualBarcode_DataReceived(barcode);
             Assert.Equal(1, Convert.ToInt32(plc.Get("R00945"), 16));
             Assert.Equal(BarcodeScanStateEnum.NotScanning, material.BarcodeState);
+            Assert.True(WaitFor(() => plc.Get("M0861") == "1"));   // then the scan-start handshake (RubberScanBarcodeStart) asks the PLC
 
             DbHelperMySQL.ExecuteSql("INSERT INTO MaterialBarcode (Barcode, MaterialNo) VALUES (@Barcode, 'R-001')", DbHelperMySQL.Param("@Barcode", barcode));
             scale.ManualBarcode_DataReceived(barcode);

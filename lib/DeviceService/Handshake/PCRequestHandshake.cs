@@ -20,7 +20,6 @@ namespace DeviceService.Handshake
         private readonly Group NotifyGroup;
         private readonly PointIO io;
         private int cycle = 0;
-        private bool disposed = false;
 
         public PCRequestHandshake(Group NotifyGroup, string Name, string IP, int Port, string StationNo)
         {
@@ -45,7 +44,7 @@ namespace DeviceService.Handshake
         {
             try
             {
-                Func<bool> alive = () => !disposed && cycle == current;
+                Func<bool> alive = () => cycle == current;
                 string start = Address("Start"), request = Address("Request"), receive = Address("Receive"), complete = Address("Complete");
                 if (io.Write(start, "1", alive)
                     && io.Write(request, "1", alive)
@@ -80,12 +79,11 @@ namespace DeviceService.Handshake
         }
 
         /// <summary>
-        /// 停止正在进行的握手，之后不再触发事件
+        /// 结束正在进行的握手（它不再触发事件）；之后仍可再 DeviceAction
         /// </summary>
         public void Dispose()
         {
-            disposed = true;
-            io.Dispose();
+            Interlocked.Increment(ref cycle);
         }
     }
 }

@@ -17,7 +17,6 @@ namespace DeviceService.Handshake
         private readonly string PointValue;
         private readonly PointIO io;
         private int cycle = 0;
-        private bool disposed = false;
 
         public PLCMonitorDevice(PlcDevice device, string IP, int Port, string StationNo, string PointValue)
         {
@@ -33,7 +32,7 @@ namespace DeviceService.Handshake
             {
                 try
                 {
-                    if (io.WaitFor(device.IO_Address, PointValue, () => !disposed && cycle == current))
+                    if (io.WaitFor(device.IO_Address, PointValue, () => cycle == current))
                     {
                         DeviceActionEventArgs handler = DeviceActionComplete;
                         if (handler != null)
@@ -51,10 +50,12 @@ namespace DeviceService.Handshake
             worker.Start();
         }
 
+        /// <summary>
+        /// 结束正在进行的等待（它不再触发事件）；之后仍可再 DeviceAction
+        /// </summary>
         public void Dispose()
         {
-            disposed = true;
-            io.Dispose();
+            Interlocked.Increment(ref cycle);
         }
     }
 }

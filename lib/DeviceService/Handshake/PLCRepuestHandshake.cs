@@ -27,7 +27,7 @@ namespace DeviceService.Handshake
         private readonly object sync = new object();
         private bool start = false, request = false;
         private bool signalled = false, waitRequestOFF = false;
-        private bool disposed = false;
+        private int cycle = 0;
         private readonly Group NotifyGroup;
         private readonly PointIO io;
 
@@ -122,11 +122,12 @@ namespace DeviceService.Handshake
 
         private void WriteReceive(string value, Func<DeviceActionEventArgs> done)
         {
+            int current = cycle;
             Thread worker = new Thread(() =>
             {
                 try
                 {
-                    if (io.Write(Address("Receive"), value, () => !disposed))
+                    if (io.Write(Address("Receive"), value, () => cycle == current))
                     {
                         Raise(done(), value);
                     }
@@ -145,7 +146,7 @@ namespace DeviceService.Handshake
             try
             {
                 string startAddress = Address("Start"), requestAddress = Address("Request");
-                while (!disposed)
+                while (true)
                 {
                     string s = io.Read(startAddress);
                     string r = io.Read(requestAddress);
@@ -169,21 +170,25 @@ namespace DeviceService.Handshake
 
         private void Raise(DeviceActionEventArgs handler, string args)
         {
-            if (handler != null && !disposed)
+            if (handler != null)
             {
                 handler(args);
             }
         }
 
         /// <summary>
-        /// 停止轮询，之后不再触发事件
+        /// 结束这一轮：清掉 Start、Request 和等待中的 GetRequestOFF，未写完的 Receive 不再写；
+        /// 之后两者再次都为真时又触发 DeviceActionComplete
         /// </summary>
         public void Dispose()
         {
-            disposed = true;
-            if (io != null)
+            lock (sync)
             {
-                io.Dispose();
+                start = false;
+                request = false;
+                signalled = false;
+                waitRequestOFF = false;
+                cycle++;
             }
         }
     }

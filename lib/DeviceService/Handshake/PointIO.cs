@@ -109,10 +109,5 @@ namespace DeviceService.Handshake
             }
             return false;
         }
-
-        public void Dispose()
-        {
-            fp.Dispose();
-        }
     }
 }
