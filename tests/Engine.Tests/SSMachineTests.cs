@@ -64,14 +64,14 @@ namespace Engine.Tests
             CallA();
         }
 
-        // The auto/manual switch writes two points from PLCAuto (auto "1", manual "0"); CallingA, which the engine drives, is not one of them.
+        // The auto/manual switch writes two points from PLCAuto (to auto "1", "0"; to manual "0", "1"); CallingA, which the engine drives, is not one of them.
         [Fact]
         public void AutoManualLeavesCallingAAsItIs()
         {
             DeviceService.Device.Group other = LoadDeviceXml.listDeviceServices_1.First(d => d.Name == "Scale01").listGroups.First(g => g.Name == "OtherParameter");
             string plcAuto = other.listDevices.First(d => d.Title == "PLCAuto").IO_Address, callingA = other.listDevices.First(d => d.Title == "CallingA").IO_Address;
             plc.Set(callingA, "1");
-            engine.AutoManual(true);
+            engine.AutoManual(false);
             Assert.True(WaitFor(() => plc.Get(plcAuto) == "1"));
             Assert.Equal("1", plc.Get(callingA));
         }
