@@ -52,8 +52,8 @@ namespace Forms.Tests
                 foreach (DataRow dr in Ui.Get<DataTable>(frm, "dt").Rows)
                     if (dr["GroupNo"].ToString() == g) dr["GroupName"] = "甲班";
                 Ui.Click(frm, "tsmiSave_Click");
-                // FrmTemp1.AddtOperationLog（后台线程，窗体开着时）：关键列的字段名取词库第三列
-                for (int i = 0; i < 50 && Ui.Scalar("SELECT Field FROM OperationLog WHERE NewValue = @0", g) == null; i++) Thread.Sleep(100);
+                // FrmTemp1.AddtOperationLog（后台线程，窗体开着时，每行旧数据等 0.5 秒）：关键列的字段名取词库第三列
+                for (int i = 0; i < 600 && Ui.Scalar("SELECT Field FROM OperationLog WHERE NewValue = @0", g) == null; i++) Thread.Sleep(100);
             }
             Assert.Equal("甲班", Ui.Scalar("SELECT GroupName FROM `Groups` WHERE GroupNo = @0", g));
             Assert.Equal("班组编号", Ui.Scalar("SELECT Field FROM OperationLog WHERE NewValue = @0", g));
