@@ -1,13 +1,14 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.Data;
 using System.Linq;
-using AutoScale.BLL.AWS;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Threading;
 using AutoScale.DBUtility;
+using AutoWeighingSystem;
 using AutoWeighingSystem.Business.Common.SystemClass;
-using WorkOrderNotify = AutoWeighingSystem.WindowClass.WorkOrderNotify;
+using AutoWeighingSystem.UserControls2;
 using ICMQTT;
 using WoSchedule = MQTTJsonFormat.WoSchedule;
 using Newtonsoft.Json;
@@ -16,52 +17,57 @@ using Xunit;
 namespace Windows.Tests
 {
     /// <summary>
-    /// The MQTT work-order topic of AutoScaleNews: WorkOrderSechdule_Refresh lists GetWorkOrderListNew and keeps the first six in
-    /// RealTimeValue.listWinClassWorkOrderNotifys; SendWoSchedule publishes that list. The window is WPF and does not load under Mono:
-    /// these are the steps of the two methods that do, against the database and the broker.
+    /// The MQTT work-order topic of AutoScaleNews: its WorkOrderSechdule_Refresh lists the scheduled orders and keeps the first six
+    /// for SendWoSchedule, which publishes them. The window is made without its constructor (its XAML and devices don't load under
+    /// Mono), with the two grids whose dispatchers the refresh and its LoadWOFormulaData use, and the MQTT client as BaseWindow makes
+    /// it. Mtd.ShowFormulaName is left off (App_Startup sets it), so the formula sent is the order's ProductNo.
     /// </summary>
     public class WoScheduleTests
     {
+        static void SetField(object o, string name, object value)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
+                if (f != null) { f.SetValue(o, value); return; }
+            }
+        }
+
         [Fact]
-        public void TopicCarriesTheScheduledOrders()
+        public void TopicCarriesTheFirstSixScheduledOrders()
         {
             string prefix = "WS" + Guid.NewGuid().ToString("N").Substring(0, 8);
-            DbHelperMySQL.ExecuteSql("INSERT INTO WorkOrder (WorkOrderNo, ProductNo, TargetBatchNum, FinishBatchNum, OrderState, SortID) VALUES " +
-                "(@W1, 'P-100', 10, 4, 2, -2000000030), (@W2, 'P-200', 5, 0, 1, -2000000020)", DbHelperMySQL.Param("@W1", prefix + "1"), DbHelperMySQL.Param("@W2", prefix + "2"));
+            for (int n = 1; n <= 7; n++)
+                DbHelperMySQL.ExecuteSql("INSERT INTO WorkOrder (WorkOrderNo, ProductNo, TargetBatchNum, OrderState, SortID) VALUES (@W, @P, @B, @S, @Sort)",
+                    DbHelperMySQL.Param("@W", prefix + n), DbHelperMySQL.Param("@P", "P-" + n), DbHelperMySQL.Param("@B", 10 + n),
+                    DbHelperMySQL.Param("@S", n == 1 ? 2 : 1), DbHelperMySQL.Param("@Sort", -2000000000 + n));
             try
             {
-                // WorkOrderSechdule_Refresh
-                ObservableCollection<WorkOrderNotify> listW = new ObservableCollection<WorkOrderNotify>();
-                int i = 1;
-                foreach (DataRow dr in new B_MainForm().GetWorkOrderListNew().Rows)
-                {
-                    if (i <= 6) listW.Add(new WorkOrderNotify() { SerialNo = i.ToString(), WorkOrderNo = dr["WorkOrderNo"].ToString(), FormulaNo = dr["ProductNo"].ToString(), Batch = dr["TargetBatchNum"].ToString(), OrderState = dr["OrderState"].ToString() });
-                    i++;
-                }
-                RealTimeValue.listWinClassWorkOrderNotifys = listW;
+                AutoScaleNews window = (AutoScaleNews)FormatterServices.GetUninitializedObject(typeof(AutoScaleNews));
+                SetField(window, "dgWorkOrderlist", new ucWorkOrderList());
+                SetField(window, "dgRubberlist", new ucRubberList());
+                ClientOptions options = new ClientOptions() { clientId = Guid.NewGuid().ToString(), IP = MQTTSetting.IP, port = MQTTSetting.port, pwd = MQTTSetting.pwd, uid = MQTTSetting.uid };
+                SetField(window, "icmqttRealTime", new ICClient(options));
+                MethodInfo sendWoSchedule = typeof(AutoScaleNews).GetMethod("SendWoSchedule", BindingFlags.Instance | BindingFlags.NonPublic);
 
-                ICClient monitor = new ICClient(new ClientOptions() { clientId = Guid.NewGuid().ToString(), IP = MQTTSetting.IP, port = MQTTSetting.port, uid = MQTTSetting.uid, pwd = MQTTSetting.pwd });
-                ICClient icmqttRealTime = new ICClient(new ClientOptions() { clientId = Guid.NewGuid().ToString(), IP = MQTTSetting.IP, port = MQTTSetting.port, uid = MQTTSetting.uid, pwd = MQTTSetting.pwd });
+                ICClient monitor = new ICClient(new ClientOptions() { clientId = Guid.NewGuid().ToString(), IP = MQTTSetting.IP, port = MQTTSetting.port, pwd = MQTTSetting.pwd, uid = MQTTSetting.uid });
                 string topic = string.Format("monitor/json/M/{0}/WoSchedule", SystemSetting.MachineID);
                 var received = new BlockingCollection<string>();
                 monitor.MessageReceived += (t, payload) => { if (t == topic) received.Add(payload); };
                 monitor.Subscribe(topic);
 
-                string message = null;
-                for (int n = 0; n < 75 && message == null; n++)
+                window.WorkOrderSechdule_Refresh();
+                List<WoSchedule> rows = null;
+                for (DateTime end = DateTime.Now.AddSeconds(15); DateTime.Now < end && (rows == null || rows[0].WorkOrderNo != prefix + "1"); Thread.Sleep(100))
                 {
-                    // SendWoSchedule
-                    List<WoSchedule> list = RealTimeValue.listWinClassWorkOrderNotifys.Select(w => new WoSchedule() { SerialNo = w.SerialNo, WorkOrderNo = w.WorkOrderNo, Batch = w.Batch, FormulaName = w.FormulaNo, FormulaNo = w.FormulaNo, OrderState = int.Parse(w.OrderState) }).ToList();
-                    for (int k = list.Count; k < 6; k++) list.Add(new WoSchedule() { SerialNo = string.Empty, WorkOrderNo = string.Empty, FormulaName = string.Empty, FormulaNo = string.Empty, Batch = string.Empty, OrderState = 1 });
-                    icmqttRealTime.Publish(topic, JsonConvert.SerializeObject(list), global::MQTTnet.Protocol.MqttQualityOfServiceLevel.AtMostOnce);
-                    received.TryTake(out message, 200);
+                    sendWoSchedule.Invoke(window, null);
+                    string message;
+                    if (received.TryTake(out message, 200)) rows = JsonConvert.DeserializeObject<List<WoSchedule>>(message);
                 }
 
-                Assert.NotNull(message);
-                List<WoSchedule> rows = JsonConvert.DeserializeObject<List<WoSchedule>>(message);
-                Assert.Equal(6, rows.Count);
-                Assert.Equal(new[] { prefix + "1", prefix + "2" }, rows.Take(2).Select(r => r.WorkOrderNo));
-                Assert.Equal(new[] { "P-100", "10", "2" }, new[] { rows[0].FormulaNo, rows[0].Batch, rows[0].OrderState.ToString() });
+                Assert.NotNull(rows);
+                Assert.Equal(Enumerable.Range(1, 6).Select(n => string.Join("|", n, prefix + n, "P-" + n, 10 + n, n == 1 ? 2 : 1)),
+                    rows.Select(r => string.Join("|", r.SerialNo, r.WorkOrderNo, r.FormulaNo, r.Batch, r.OrderState)));
             }
             finally
             {

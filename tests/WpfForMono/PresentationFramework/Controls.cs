@@ -1,5 +1,6 @@
 // Test-only stand-in for WPF's element classes under Mono (PresentationFramework): enough of FrameworkElement, Control,
-// UserControl and Window for the program's engine (CustomTemplate) and its scales (AutomaticScales) to be made in a test.
+// UserControl and Window for the program's engine (CustomTemplate) and its scales (AutomaticScales) to be made in a test, and the
+// element types of AutoScaleNews' and its grids' named parts (Border, TabControl, TabItem, DataGrid), so that those types load.
 // No template is applied and no XAML is loaded: the named parts stay null, as before a window is shown.
 namespace System.Windows
 {
@@ -60,6 +61,22 @@ namespace System.Windows.Controls
     }
 
     public class TextBox : Control
+    {
+    }
+
+    public class Border : FrameworkElement
+    {
+    }
+
+    public class TabControl : Control
+    {
+    }
+
+    public class TabItem : ContentControl
+    {
+    }
+
+    public class DataGrid : Control
     {
     }
 

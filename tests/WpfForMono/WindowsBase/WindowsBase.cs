@@ -1,4 +1,4 @@
-// Test-only stand-in for WPF's WindowsBase under Mono, used by tests/Engine.Tests in place of Mono's own WindowsBase,
+// Test-only stand-in for WPF's WindowsBase under Mono, used by tests/Engine.Tests and tests/Windows.Tests in place of Mono's own WindowsBase,
 // which lacks Dispatcher.Invoke(Action): the engine (CustomTemplate) calls it in its state setter, so its reset and start
 // cannot run on Mono's. Dependency properties keep their values and call their changed callbacks; a dispatcher runs
 // what it is given at once on the calling thread (a test has no UI thread running a message loop).
