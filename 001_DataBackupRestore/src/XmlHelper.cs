@@ -45,7 +45,7 @@ namespace DataBackupRestore
             try
             {
                 XDocument xDoc = new XDocument();
-                // An empty table writes nothing, leaving any existing file at the path unchanged.
+                // An empty table writes only the root element, replacing any existing file at the path.
                 if (dtDBLinkServers.Rows.Count > 0)
                 {
                     XElement xbean = new XElement(RootElementName);
@@ -61,6 +61,10 @@ namespace DataBackupRestore
                         xbean.Add(xel);
                     }
                     xbean.Save(xmlFilePath);
+                }
+                else
+                {
+                    new XElement(RootElementName).Save(xmlFilePath);
                 }
             }
             catch

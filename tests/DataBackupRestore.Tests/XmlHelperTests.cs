@@ -28,13 +28,19 @@ namespace DataBackupRestore.Tests
         }
 
         [Fact]
-        public void EmptyTableWritesNoFile()
+        public void EmptyTableReplacesTheOldFile()
         {
             string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xml");
             var dt = new DataTable();
             dt.Columns.Add("ServerName");
-            new XmlHelper().WriteXmlFromDataTable(dt, path, "R", "Row");
-            Assert.False(File.Exists(path));
+            dt.Rows.Add("localhost");
+            var helper = new XmlHelper();
+            helper.WriteXmlFromDataTable(dt, path, "R", "Row");
+            dt.Rows.Clear();
+            helper.WriteXmlFromDataTable(dt, path, "R", "Row");
+            DataTable back = helper.ReadXmlToDataTable(path);
+            File.Delete(path);
+            Assert.True(back == null || back.Rows.Count == 0);
         }
     }
 }
