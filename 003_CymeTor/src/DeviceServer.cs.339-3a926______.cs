@@ -43,8 +43,9 @@ namespace CymeTor
                     // more than one driver.
                     if (item.Metadata.Symbol.Equals(Symbol))
                     {
-                        // The handler is added on each call, so switching to the same symbol twice
-                        // makes that driver's results reach callers twice.
+                        // The handler is removed before it is added, so switching to the same symbol
+                        // again keeps a single subscription on that driver.
+                        item.Value.OperationComplete -= new Action<bool, List<SubItem>>(Value_OperationComplete);
                         item.Value.OperationComplete += new Action<bool, List<SubItem>>(Value_OperationComplete);
                         item.Value.Connect(ServerItem);
                     }
