@@ -322,8 +322,9 @@ namespace AutoWeighingSystem
                     else     
                     {
                         MessageBox.Show("Database service does not exist. Please contact your system administrator.");       
-                        // Returning here skips window selection, the Modbus server, the database
+                        // Exiting here skips window selection, the Modbus server, the database
                         // test and the material config load.
+                        System.Environment.Exit(0);
                         return;     
                     }
                 }
@@ -371,6 +372,8 @@ namespace AutoWeighingSystem
                     {
                         application.StartupUri = new Uri("FatekPL.xaml", UriKind.RelativeOrAbsolute);
                     }
+                    // The Fatek line opens AutoScaleNews, whose run button handles this line's
+                    // states (CustomControl.StateRule); the Fatek windows above are not used.
                     application.StartupUri = new Uri("AutoScaleNews.xaml", UriKind.RelativeOrAbsolute);
                 }
                 else if (Mtd.CommType == "1")
