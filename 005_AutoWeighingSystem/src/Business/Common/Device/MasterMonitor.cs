@@ -65,8 +65,15 @@ namespace AutoWeighingSystem.Business.Common.Device
                     {
                         while (true)
                         {
-                            // An empty Port falls back to 500.
-                            fp.ReadSeriesData(listNodes[0].InnerText, listNodes[1].InnerText == "" ? 500 : int.Parse(listNodes[1].InnerText), listNodes[2].InnerText, CommandCode.MRMultiPoint, listNodes[3].InnerText, 1);
+                            try
+                            {
+                                // An empty Port falls back to 500.
+                                fp.ReadSeriesData(listNodes[0].InnerText, listNodes[1].InnerText == "" ? 500 : int.Parse(listNodes[1].InnerText), listNodes[2].InnerText, CommandCode.MRMultiPoint, listNodes[3].InnerText, 1);
+                            }
+                            catch (Exception ex)
+                            {
+                                Log.GetIns().WriteErrorLog(ex, Log.LogType.SYSTEM);
+                            }
                             Thread.Sleep(500);//给数据解析一点时间
                         }
 
@@ -190,7 +197,14 @@ namespace AutoWeighingSystem.Business.Common.Device
                     {
                         while (true)
                         {
-                            fp.ReadMixedData(listNodes[0].InnerText, listNodes[1].InnerText == "" ? 500 : int.Parse(listNodes[1].InnerText), listNodes[2].InnerText, CommandCode.MixedRead, strMonitorPoint);
+                            try
+                            {
+                                fp.ReadMixedData(listNodes[0].InnerText, listNodes[1].InnerText == "" ? 500 : int.Parse(listNodes[1].InnerText), listNodes[2].InnerText, CommandCode.MixedRead, strMonitorPoint);
+                            }
+                            catch (Exception ex)
+                            {
+                                Log.GetIns().WriteErrorLog(ex, Log.LogType.SYSTEM);
+                            }
                             Thread.Sleep(700);
                         }
                     });
