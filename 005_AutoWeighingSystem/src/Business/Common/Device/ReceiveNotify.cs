@@ -107,6 +107,10 @@ namespace AutoWeighingSystem.Business.Common.Device
                       };
                     work.RunWorkerCompleted += (send, args) =>
                        {
+                           if (args.Error != null)
+                           {
+                               Log.GetIns().WriteErrorLog(args.Error, Log.LogType.DEVICE);
+                           }
                            work.Dispose();
                        };
                     work.RunWorkerAsync();
