@@ -134,9 +134,9 @@ namespace AutoWeighingSystem.Business.Common.GroupDevice
                                     // Points are joined in key order, so the text follows
                                     // ascending addresses whatever order the reply arrived in.
                                     stringValue = string.Join("", pointValue.OrderBy(o => o.Key).ToDictionary(o => o.Key, p => p.Value).Values);
-                                    // i advances by Step, so only every Step-th slot of Value is
-                                    // filled; the others stay null.
-                                    for (int i = 0; i < deviceValue.Value.Length; i += deviceValue.Step)
+                                    // i advances by one, so every slot of Value is filled from its
+                                    // own Step-wide slice of the text.
+                                    for (int i = 0; i < deviceValue.Value.Length; i++)
                                     {
                                         // When the text is too short, Value[i] stays null and the
                                         // ToString below throws; the inner catch logs it and the
@@ -186,11 +186,10 @@ namespace AutoWeighingSystem.Business.Common.GroupDevice
                                         dic[i] = new Dictionary<string, string>();
                                         for (int j = 0; j < deviceValue.Step; j++)
                                         {
-                                            // Points are taken two per value here, independent of
-                                            // Step.
-                                            if ((i * 2 + j) < pointValue.Count)
+                                            // Points are taken Step per value here.
+                                            if ((i * deviceValue.Step + j) < pointValue.Count)
                                             {
-                                                dic[i].Add(pointValue.Keys.ElementAt(i * 2 + j), pointValue.Values.ElementAt(i * 2 + j));
+                                                dic[i].Add(pointValue.Keys.ElementAt(i * deviceValue.Step + j), pointValue.Values.ElementAt(i * deviceValue.Step + j));
                                             }
                                         }
                                         stringValue = string.Join("", dic[i].OrderBy(o => o.Key).ToDictionary(o => o.Key, p => p.Value).Values);
