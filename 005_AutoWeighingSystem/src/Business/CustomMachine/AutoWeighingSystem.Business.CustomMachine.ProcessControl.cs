@@ -2313,7 +2313,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 if (sectionFormulaModel != null)
                 {
                     //当前胶料已下料完成则清除
-                    CurrentRubberWorkOrder.listRubberSectionFormulas.RemoveAt(0);
+                    CurrentRubberWorkOrder.listRubberSectionFormulas.Remove(sectionFormulaModel);
 
                     // In remote mode the discharge end time is written and the mixer process
                     // advances; in local mode the process is not advanced here.
