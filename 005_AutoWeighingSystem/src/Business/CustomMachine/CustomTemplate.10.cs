@@ -575,7 +575,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                             formulaDetailModel.AreaNo = fdm.AreaNo;
                                             formulaDetailModel.BarrelNo = fdm.BarrelNo;
                                             formulaDetailModel.Batch = fdm.Batch;
-                                            formulaDetailModel.CurrentBatch = this.CurrentWorkOrder.CurrentBatch;
+                                            formulaDetailModel.CurrentBatch = sectionFormulaModel.CurrentBatch;
                                             formulaDetailModel.FormulaType = fdm.FormulaType;
                                             formulaDetailModel.LineNo = fdm.LineNo;
                                             formulaDetailModel.MaterialNo = fdm.MaterialNo;
