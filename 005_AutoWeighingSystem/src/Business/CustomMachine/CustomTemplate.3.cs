@@ -234,14 +234,20 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 gValveAndBlowerState = deviceService.listGroups.Where(g => g.Name == "ValveAndBlowerState").ToList().FirstOrDefault();
 
                 // Polls once a second for the life of the process. An exception inside the loop
-                // ends the polling and is not caught by the try block here, which covers only the
-                // setup.
+                // is logged and polling continues; the try block here covers only the setup.
                 Task task = new Task(() =>
                 {
                     while (true)
                     {
-                        RealTimeReadValue.Dispose();
-                        RealTimeReadValue.GetMoreDeviceValue();
+                        try
+                        {
+                            RealTimeReadValue.Dispose();
+                            RealTimeReadValue.GetMoreDeviceValue();
+                        }
+                        catch (Exception loopEx)
+                        {
+                            Log.GetIns().WriteErrorLog(loopEx, Log.LogType.ALARM);
+                        }
                         Thread.Sleep(1000);
                     }
                 });
