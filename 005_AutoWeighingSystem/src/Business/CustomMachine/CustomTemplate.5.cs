@@ -26,7 +26,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
         private void TestPLCState()
         {
             // This handler covers only creating and starting the task. Anything thrown inside the
-            // loop is not logged here.
+            // loop is logged inside the loop.
             try
             {
                 // The loop never exits, so this task keeps one thread pool thread for the life of
@@ -35,6 +35,8 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 {
                     while (true)
                     {
+                        try
+                        {
                         // The first pass waits for the initial sleepTime. Every later pass waits
                         // 5000 ms (set below), so a cycle is a 5 s pause plus up to 5 s waiting
                         // for the reply.
@@ -79,6 +81,11 @@ namespace AutoWeighingSystem.Business.CustomMachine
                             // isPLCStateChange only changes the UI on the first failure, because
                             // it skips when runningState is already Error.
                             isPLCStateChange(false);
+                        }
+                        }
+                        catch (Exception ex)
+                        {
+                            Log.GetIns().WriteErrorLog(ex, Log.LogType.ERROR);
                         }
                     }
                 });
