@@ -130,6 +130,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
             Log.GetIns().WriteReadmeLog(bhg, Log.LogType.SpectatorsScreen);
         }
 
+        // Changed by each BMeteringOFF call so a pending BMeteringON retry can tell it is outdated.
+        private volatile int bMeteringSeq;
+
         /// <summary>
         /// 计量中开始B
         /// </summary>
@@ -141,6 +144,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
             {
                 // Cleared before the write so a fast confirmation is not lost.
                 isBMeteringON = false;
+                int seq = bMeteringSeq;
 
                 // ON and OFF use the same MeteringB point and differ only in the value written.
                 Device device = deviceService.listGroups.Where(g => g.Name == "OtherParameter").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "MeteringB").FirstOrDefault();
@@ -164,13 +168,16 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     task.Dispose();
                 }
                 // Unconfirmed after 5 s: retry on a background thread, with no limit.
-                if (!isBMeteringON)
+                if (!isBMeteringON && seq == bMeteringSeq)
                 {
                     using (BackgroundWorker worker = new BackgroundWorker())
                     {
                         worker.DoWork += (send, args) =>
                         {
-                            BMeteringON();
+                            if (seq == bMeteringSeq)
+                            {
+                                BMeteringON();
+                            }
                         };
                         worker.RunWorkerCompleted += (send, args) =>
                         {
@@ -210,6 +217,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
             {
                 // Cleared before the write so a fast confirmation is not lost.
                 isBMeteringOFF = false;
+                bMeteringSeq++;
 
                 Device device = deviceService.listGroups.Where(g => g.Name == "OtherParameter").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "MeteringB").FirstOrDefault();
                 ((FatekProtocolYH)FpBMeteringOFF).WriteSeriesData(deviceService.IP, deviceService.Port, deviceService.StationNo, CommandCode.ForceDown, device.IO_Address, new string[] { "0" });
