@@ -145,7 +145,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
 
                         // The event is raised for every scale number, with the current batch taken
                         // from the production notify rather than from CurrentWorkOrder.
-                        if (null != HostMaterialChange)
+                        if (null != HostMaterialChange && null != _currentformuladetail)
                         {
                             HostMaterialChange(_currentformuladetail.MaterialNo, _currentformuladetail.SetValue, RealTimeValue.currentProductionNotify.CurrentBatch);
                         }
