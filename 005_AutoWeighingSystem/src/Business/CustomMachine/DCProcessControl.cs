@@ -85,7 +85,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
             // fires first. The batch is then handed to the cooler while the open-mill stage is
             // still being recorded. Example: MixingSliceTime 60 and MixingCollectionTime 90 give
             // 60000 ms.
-            mixingSliceTimer.Interval = SystemClass.SystemSetting.MixingSliceTime < SystemClass.SystemSetting.MixingCollectionTime ? SystemClass.SystemSetting.MixingSliceTime * 1000 : SystemClass.SystemSetting.MixingSliceTime - SystemClass.SystemSetting.DataCollectionIntervalTime * 1000;
+            mixingSliceTimer.Interval = SystemClass.SystemSetting.MixingSliceTime < SystemClass.SystemSetting.MixingCollectionTime ? SystemClass.SystemSetting.MixingSliceTime * 1000 : (SystemClass.SystemSetting.MixingSliceTime - SystemClass.SystemSetting.DataCollectionIntervalTime) * 1000;
             mixingSliceTimer.Elapsed += new ElapsedEventHandler(mixingSliceTimer_Elapsed);
 
             coolongTimer = new System.Timers.Timer();
