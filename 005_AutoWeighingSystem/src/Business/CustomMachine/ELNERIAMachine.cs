@@ -67,7 +67,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
             mixingSliceTimer.Enabled = false;            //取消对象响应计数器的时间间隔而引发的 Elapsed 事件  
             // When the slice time is shorter than the mill collection time, it is taken in
             // seconds. For example, 120 s gives 120000 ms.
-            mixingSliceTimer.Interval = SystemClass.SystemSetting.MixingSliceTime < SystemClass.SystemSetting.MixingCollectionTime ? SystemClass.SystemSetting.MixingSliceTime * 1000 : (SystemClass.SystemSetting.MixingSliceTime - SystemClass.SystemSetting.DataCollectionIntervalTime * 1000);        //发生 Elapsed 事件的间隔（以毫秒为单位  
+            mixingSliceTimer.Interval = SystemClass.SystemSetting.MixingSliceTime < SystemClass.SystemSetting.MixingCollectionTime ? SystemClass.SystemSetting.MixingSliceTime * 1000 : (SystemClass.SystemSetting.MixingSliceTime - SystemClass.SystemSetting.DataCollectionIntervalTime) * 1000;        //发生 Elapsed 事件的间隔（以毫秒为单位  
             mixingSliceTimer.Elapsed += new System.Timers.ElapsedEventHandler(mixingSliceTimer_Elapsed);
 
 
