@@ -579,6 +579,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         bgwHost.RunWorkerCompleted += new RunWorkerCompletedEventHandler(
                                             delegate(object send, RunWorkerCompletedEventArgs args)
                                             {
+                                                if (args.Error != null)
+                                                {
+                                                    Log.GetIns().WriteErrorLog(args.Error, Log.LogType.COMMON);
+                                                }
                                                 bgwHost.Dispose();
                                             }
                                             );
@@ -607,6 +611,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         bgwDeputy.RunWorkerCompleted += new RunWorkerCompletedEventHandler(
                                             delegate(object send, RunWorkerCompletedEventArgs args)
                                             {
+                                                if (args.Error != null)
+                                                {
+                                                    Log.GetIns().WriteErrorLog(args.Error, Log.LogType.COMMON);
+                                                }
                                                 bgwDeputy.Dispose();
                                             }
                                             );
@@ -635,6 +643,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         bgwLiquid.RunWorkerCompleted += new RunWorkerCompletedEventHandler(
                                             delegate(object send, RunWorkerCompletedEventArgs args)
                                             {
+                                                if (args.Error != null)
+                                                {
+                                                    Log.GetIns().WriteErrorLog(args.Error, Log.LogType.COMMON);
+                                                }
                                                 bgwLiquid.Dispose();
                                             }
                                             );
