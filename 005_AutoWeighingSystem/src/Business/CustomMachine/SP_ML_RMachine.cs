@@ -714,7 +714,11 @@ namespace AutoWeighingSystem.Business.CustomMachine
                             .Where(meterState => meterState.meteringState == MeteringStateEnum.MiddleDischarge).FirstOrDefault();
                         if (sectionFormulaModel != null)
                         {
-                            if (SystemClass.RealTimeValue.systemParametersNotify.MainLocal)
+                            if (SystemClass.RealTimeValue.systemParametersNotify.MainLocal
+                                || (SystemClass.RealTimeValue.systemParametersNotify.MainRemote
+                                    && SystemClass.RealTimeValue.processNotify.CurrentProcess.Type == 1
+                                    && SystemClass.RealTimeValue.processNotify.CurrentBatch == sectionFormulaModel.CurrentBatch
+                                    && SystemClass.RealTimeValue.processNotify.CurrentProcess.StepNo == sectionFormulaModel.Section))
                             {
                                 //给换料桶发排料讯号
                                 ArrayList message = new ArrayList();
