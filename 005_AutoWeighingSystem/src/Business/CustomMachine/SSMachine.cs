@@ -133,9 +133,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     {
                         if (listWorkOrders.Count > 0)
                         {
-                            // Only the first table is read, and all of its rows become the steps
-                            // of the first order, although the query covers every listed order.
-                            listWorkOrders[0].listMixerProcessModels = chMixerProcessModel.ConvertToList(ds.Tables[0]);
+                            // Only the first table is read, and only its rows that belong to the
+                            // first order become that order's steps.
+                            listWorkOrders[0].listMixerProcessModels = chMixerProcessModel.ConvertToList(ds.Tables[0]).Where(mp => mp.WorkOrderNo == listWorkOrders[0].WorkOrderNo).ToList();
                             UpdateWorkProcessDetail();
                         }
                     }
