@@ -461,11 +461,11 @@ namespace AutoWeighingSystem.Business.CustomMachine
         {
             try
             {
-                // The scale discharges into the buffer bin only when at least RubberSNum sections
+                // The scale discharges into the buffer bin only when fewer than RubberSNum sections
                 // are in MiddleDischarge and at least one is in Discharge. With RubberSNum 2 and
-                // one section in MiddleDischarge, this returns without discharging. The held load
+                // two sections in MiddleDischarge, this returns without discharging. The held load
                 // is discharged later by OnRubberMiddleDischargeComplete.
-                if (CurrentRubberWorkOrder.listRubberSectionFormulas.Where(sms => sms.meteringState == MeteringStateEnum.MiddleDischarge).Count() < SystemClass.SystemSetting.RubberSNum)//有空间需要排料 
+                if (CurrentRubberWorkOrder.listRubberSectionFormulas.Where(sms => sms.meteringState == MeteringStateEnum.MiddleDischarge).Count() >= SystemClass.SystemSetting.RubberSNum)//有空间需要排料 
                 {
                     return;
                 }
