@@ -737,6 +737,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                 WorkOrderCompletionModel workOrderCompletionModel = new WorkOrderCompletionModel();
                                 workOrderCompletionModel.WorkOrderNo = CurrentWorkOrder.WorkOrderNo;
                                 workOrderCompletionModel.Batch = CurrentWorkOrder.CurrentBatch;
+                                workOrderCompletionModel.BatchWeight = CollectOuput;
                                 AddWorkOrderCompletion(workOrderCompletionModel);
                                 bool result = b_WorkOrder.UpdateWorkOrderFinishBatch(new WorkOrderModel { FinishBatchNum = CurrentWorkOrder.CurrentBatch, WorkOrderNo = CurrentWorkOrder.WorkOrderNo });
                             }
