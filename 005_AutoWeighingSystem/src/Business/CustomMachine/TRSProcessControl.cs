@@ -2078,9 +2078,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
         {
             try
             {
-                // The scale discharges into the bin only when at least RubberSNum sections are in
+                // The scale discharges into the bin only when fewer than RubberSNum sections are in
                 // the bin state and a metered section is waiting on the scale.
-                if (CurrentRubberWorkOrder.listRubberSectionFormulas.Where(sms => sms.meteringState == MeteringStateEnum.MiddleDischarge).Count() >= SystemClass.SystemSetting.RubberSNum &&
+                if (CurrentRubberWorkOrder.listRubberSectionFormulas.Where(sms => sms.meteringState == MeteringStateEnum.MiddleDischarge).Count() < SystemClass.SystemSetting.RubberSNum &&
                     CurrentRubberWorkOrder.listRubberSectionFormulas.Where(sms => sms.meteringState == MeteringStateEnum.Discharge).Count() > 0)
                 {
                     rubberScale.DischargeRun();
@@ -2885,10 +2885,8 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     // This is a one-shot rearm: the timer is due after Intervals seconds and has
                     // no period. Each sample therefore waits until the previous speed write has
                     // completed, and samples follow one another instead of overlapping. Intervals
-                    // 2 becomes "2000" and parses. The product keeps the decimal's scale, however,
-                    // so a value read as 2.0 becomes "2000.0". int.Parse then throws, and the
-                    // catch reports it with the timer left disarmed.
-                    TRSTimer.Change(int.Parse((Intervals * 1000).ToString()), -1);
+                    // 2 gives 2000 ms, and a value such as 0.5 gives 500 ms.
+                    TRSTimer.Change((int)(Intervals * 1000), -1);
                 }
             }
             catch (Exception ex)
