@@ -410,7 +410,7 @@ namespace AutoWeighingSystem.Business.CustomScale
         /// <summary>
         /// Scale factor for PLC integer registers; the constructor sets it from the formula group's
         /// decimal digits. The conduit readback in FpConduitWeighingValue_ReadSeriesDataComplete
-        /// divides by a fixed 100 instead of this value.
+        /// divides by this value as well.
         /// </summary>
         int multiple = 100;
 
@@ -3059,13 +3059,13 @@ namespace AutoWeighingSystem.Business.CustomScale
                     if (listWeighingRecordModels.Count > 0)
                     {
                         WeighingRecordModel weighingRecordModel = listWeighingRecordModels.LastOrDefault();
-                        // This readback is divided by a fixed 100, not by multiple: a raw 1234
+                        // This readback is divided by multiple: with multiple 100, a raw 1234
                         // gives 12.34. It updates the newest queued record, while
                         // updateScaleActualValue consumes the oldest.
-                        weighingRecordModel.WeighingValue = decimal.Parse(global::Common.Function.GetIns().Convert16To10(pointValue[pointValue.Keys.FirstOrDefault()]).ToString()) / 100;
+                        weighingRecordModel.WeighingValue = decimal.Parse(global::Common.Function.GetIns().Convert16To10(pointValue[pointValue.Keys.FirstOrDefault()]).ToString()) / multiple;
 
                         arrLog = new ArrayList();
-                        arrLog.Add("管道获取值:" + (decimal.Parse(global::Common.Function.GetIns().Convert16To10(pointValue[pointValue.Keys.FirstOrDefault()]).ToString()) / 100));
+                        arrLog.Add("管道获取值:" + (decimal.Parse(global::Common.Function.GetIns().Convert16To10(pointValue[pointValue.Keys.FirstOrDefault()]).ToString()) / multiple));
                         global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.接受, scaleGroupParamModel.ScaleType);
 
                         if (UpdateWeighing != null)
