@@ -58,12 +58,12 @@ namespace AutoWeighingSystem.Business.PropertyUI
                     else
                     {
                         // A clear with no stored entry leaves the scale alarm state untouched. A
-                        // clear that removes an entry sets it to false, whatever other entries for
-                        // the same scale remain in the table.
+                        // clear that removes an entry sets it to false only when no other entry for
+                        // the same scale remains in the table.
                         if (RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("TheMainFanMotorOverload_02"))
                         {
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("TheMainFanMotorOverload_02");
-                            RealTimeValue.HostRealTimeValue.ScaleAlarm = false;
+                            RealTimeValue.HostRealTimeValue.ScaleAlarm = MainScaleHasAlarm();
                         }
                     }
                     // This runs on every real change, raise or clear, so it always names the last
@@ -109,7 +109,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("TheMainFanMotorOverload_03"))
                         {
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("TheMainFanMotorOverload_03");
-                            RealTimeValue.HostRealTimeValue.ScaleAlarm = false;
+                            RealTimeValue.HostRealTimeValue.ScaleAlarm = MainScaleHasAlarm();
                         }
                     }
                     RealTimeValue.MachineAlarm.ImportantMassage = "TheMainFanMotorOverload_03";
@@ -152,7 +152,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("TheDeputyFanMotorOverload_01");
                             // A clear resets only the deputy scale state, and only when this key
                             // was present.
-                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = false;
+                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = DeputyScaleHasAlarm();
                         }
                     }
                     RealTimeValue.MachineAlarm.ImportantMassage = "TheDeputyFanMotorOverload_01";
@@ -190,7 +190,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("TheDeputyFanMotorOverload_02"))
                         {
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("TheDeputyFanMotorOverload_02");
-                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = false;
+                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = DeputyScaleHasAlarm();
                         }
                     }
                     RealTimeValue.MachineAlarm.ImportantMassage = "TheDeputyFanMotorOverload_02";
@@ -228,7 +228,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("TheDeputyFanMotorOverload_03"))
                         {
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("TheDeputyFanMotorOverload_03");
-                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = false;
+                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = DeputyScaleHasAlarm();
                         }
                     }
                     RealTimeValue.MachineAlarm.ImportantMassage = "TheDeputyFanMotorOverload_03";
@@ -243,7 +243,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
         public bool TheMainFanPressureOverload_01
         {
             // Pressure limit flags follow the overload rules: the main scale state is set on raise
-            // and reset on clear.
+            // and reset on clear once no other main-scale alarm remains.
             get { return _TheMainFanPressureOverload_01; }
             set
             {
@@ -268,7 +268,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("TheMainFanPressureOverload_01"))
                         {
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("TheMainFanPressureOverload_01");
-                            RealTimeValue.HostRealTimeValue.ScaleAlarm = false;
+                            RealTimeValue.HostRealTimeValue.ScaleAlarm = MainScaleHasAlarm();
                         }
                     }
                     // This is written even when the dictionary was not changed, because the outer
@@ -306,7 +306,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("TheMainFanPressureOverload_02"))
                         {
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("TheMainFanPressureOverload_02");
-                            RealTimeValue.HostRealTimeValue.ScaleAlarm = false;
+                            RealTimeValue.HostRealTimeValue.ScaleAlarm = MainScaleHasAlarm();
                         }
                     }
                     RealTimeValue.MachineAlarm.ImportantMassage = "TheMainFanPressureOverload_02";
@@ -342,7 +342,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("TheMainFanPressureOverload_03"))
                         {
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("TheMainFanPressureOverload_03");
-                            RealTimeValue.HostRealTimeValue.ScaleAlarm = false;
+                            RealTimeValue.HostRealTimeValue.ScaleAlarm = MainScaleHasAlarm();
                         }
                     }
                     RealTimeValue.MachineAlarm.ImportantMassage = "TheMainFanPressureOverload_03";
@@ -379,7 +379,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("TheDeputyFanPressureOverload_01"))
                         {
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("TheDeputyFanPressureOverload_01");
-                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = false;
+                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = DeputyScaleHasAlarm();
                         }
                     }
                     RealTimeValue.MachineAlarm.ImportantMassage = "TheDeputyFanPressureOverload_01";
@@ -417,7 +417,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("TheDeputyFanPressureOverload_02"))
                         {
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("TheDeputyFanPressureOverload_02");
-                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = false;
+                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = DeputyScaleHasAlarm();
                         }
                     }
                     RealTimeValue.MachineAlarm.ImportantMassage = "TheDeputyFanPressureOverload_02";
@@ -453,7 +453,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("TheDeputyFanPressureOverload_03"))
                         {
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("TheDeputyFanPressureOverload_03");
-                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = false;
+                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = DeputyScaleHasAlarm();
                         }
                     }
                     RealTimeValue.MachineAlarm.ImportantMassage = "TheDeputyFanPressureOverload_03";
@@ -492,7 +492,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("TheMainSpiralMotorOverload"))
                         {
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("TheMainSpiralMotorOverload");
-                            RealTimeValue.HostRealTimeValue.ScaleAlarm = false;
+                            RealTimeValue.HostRealTimeValue.ScaleAlarm = MainScaleHasAlarm();
                         }
                     }
                     RealTimeValue.MachineAlarm.ImportantMassage = "TheMainSpiralMotorOverload";
@@ -529,7 +529,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("TheMainStirMotorOverload"))
                         {
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("TheMainStirMotorOverload");
-                            RealTimeValue.HostRealTimeValue.ScaleAlarm = false;
+                            RealTimeValue.HostRealTimeValue.ScaleAlarm = MainScaleHasAlarm();
                         }
                     }
                     RealTimeValue.MachineAlarm.ImportantMassage = "TheMainStirMotorOverload";
@@ -567,7 +567,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("TheDeputySpiralMotorOverload"))
                         {
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("TheDeputySpiralMotorOverload");
-                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = false;
+                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = DeputyScaleHasAlarm();
                         }
                     }
                     RealTimeValue.MachineAlarm.ImportantMassage = "TheDeputySpiralMotorOverload";
@@ -604,7 +604,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("TheDeputyStirMotorOverload"))
                         {
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("TheDeputyStirMotorOverload");
-                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = false;
+                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = DeputyScaleHasAlarm();
                         }
                     }
                     RealTimeValue.MachineAlarm.ImportantMassage = "TheDeputyStirMotorOverload";
@@ -796,6 +796,46 @@ namespace AutoWeighingSystem.Business.PropertyUI
                     _TheMainHelixHighLevel_05 = value;
                 }
             }
+        }
+
+        private bool AnyImportantAlarm(params string[] keys)
+        {
+            foreach (string key in keys)
+            {
+                if (RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey(key))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        private bool AnyMeteringOverproof(string prefix)
+        {
+            for (int i = 1; i <= 12; i++)
+            {
+                if (RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey(prefix + i))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        // Every alarm that raises HostRealTimeValue.ScaleAlarm, in all parts of this class.
+        private bool MainScaleHasAlarm()
+        {
+            return AnyMeteringOverproof("HostMeteringOverproof_NO_") || AnyImportantAlarm("TheMainFanMotorOverload_01", "TheMainFanMotorOverload_02", "TheMainFanMotorOverload_03",
+                "TheMainFanPressureOverload_01", "TheMainFanPressureOverload_02", "TheMainFanPressureOverload_03",
+                "TheMainSpiralMotorOverload", "TheMainStirMotorOverload", "TheMainInverterOverload");
+        }
+
+        // Every alarm that raises DeputyRealTimeValue.ScaleAlarm, in all parts of this class.
+        private bool DeputyScaleHasAlarm()
+        {
+            return AnyMeteringOverproof("DeputyMeteringOverproof_NO_") || AnyImportantAlarm("TheDeputyFanMotorOverload_01", "TheDeputyFanMotorOverload_02", "TheDeputyFanMotorOverload_03",
+                "TheDeputyFanPressureOverload_01", "TheDeputyFanPressureOverload_02", "TheDeputyFanPressureOverload_03",
+                "TheDeputySpiralMotorOverload", "TheDeputyStirMotorOverload", "TheDeputyInverterOverload", "AbsorptionSystemAbnormal");
         }
     }
 }
