@@ -272,7 +272,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                             SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.Remove("HostMeteringOverproof_NO_1");
                             // The flag is lowered only when this setter actually removed its own
                             // entry. A clear that finds no entry leaves the flag as it was.
-                            SystemClass.RealTimeValue.HostRealTimeValue.ScaleAlarm = false;
+                            SystemClass.RealTimeValue.HostRealTimeValue.ScaleAlarm = MainScaleHasAlarm();
                         }
                     }
                     SystemClass.RealTimeValue.MachineAlarm.ImportantMassage = "HostMeteringOverproof_NO_1";
@@ -307,8 +307,8 @@ namespace AutoWeighingSystem.Business.PropertyUI
                             if (AddMachineAlarm != null)
                                 AddMachineAlarm("1", "A096");
                             // HostRealTimeValue.ScaleAlarm is one flag written by all twelve host
-                            // overweight properties. It therefore reflects whichever of them last
-                            // added or removed its own entry.
+                            // overweight properties. It stays true while any of them still has
+                            // its own entry listed.
                             SystemClass.RealTimeValue.HostRealTimeValue.ScaleAlarm = true;
                         }
                     }
@@ -317,7 +317,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("HostMeteringOverproof_NO_2"))
                         {
                             SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.Remove("HostMeteringOverproof_NO_2");
-                            SystemClass.RealTimeValue.HostRealTimeValue.ScaleAlarm = false;
+                            SystemClass.RealTimeValue.HostRealTimeValue.ScaleAlarm = MainScaleHasAlarm();
                         }
                     }
                     SystemClass.RealTimeValue.MachineAlarm.ImportantMassage = "HostMeteringOverproof_NO_2";
@@ -352,7 +352,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("HostMeteringOverproof_NO_3"))
                         {
                             SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.Remove("HostMeteringOverproof_NO_3");
-                            SystemClass.RealTimeValue.HostRealTimeValue.ScaleAlarm = false;
+                            SystemClass.RealTimeValue.HostRealTimeValue.ScaleAlarm = MainScaleHasAlarm();
                         }
                     }
                     SystemClass.RealTimeValue.MachineAlarm.ImportantMassage = "HostMeteringOverproof_NO_3";
@@ -387,7 +387,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("HostMeteringOverproof_NO_4"))
                         {
                             SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.Remove("HostMeteringOverproof_NO_4");
-                            SystemClass.RealTimeValue.HostRealTimeValue.ScaleAlarm = false;
+                            SystemClass.RealTimeValue.HostRealTimeValue.ScaleAlarm = MainScaleHasAlarm();
                         }
                     }
                     SystemClass.RealTimeValue.MachineAlarm.ImportantMassage = "HostMeteringOverproof_NO_4";
@@ -422,7 +422,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("HostMeteringOverproof_NO_5"))
                         {
                             SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.Remove("HostMeteringOverproof_NO_5");
-                            SystemClass.RealTimeValue.HostRealTimeValue.ScaleAlarm = false;
+                            SystemClass.RealTimeValue.HostRealTimeValue.ScaleAlarm = MainScaleHasAlarm();
                         }
                     }
                     SystemClass.RealTimeValue.MachineAlarm.ImportantMassage = "HostMeteringOverproof_NO_5";
@@ -457,7 +457,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("HostMeteringOverproof_NO_6"))
                         {
                             SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.Remove("HostMeteringOverproof_NO_6");
-                            SystemClass.RealTimeValue.HostRealTimeValue.ScaleAlarm = false;
+                            SystemClass.RealTimeValue.HostRealTimeValue.ScaleAlarm = MainScaleHasAlarm();
                         }
                     }
                     SystemClass.RealTimeValue.MachineAlarm.ImportantMassage = "HostMeteringOverproof_NO_6";
@@ -492,7 +492,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("HostMeteringOverproof_NO_7"))
                         {
                             SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.Remove("HostMeteringOverproof_NO_7");
-                            SystemClass.RealTimeValue.HostRealTimeValue.ScaleAlarm = false;
+                            SystemClass.RealTimeValue.HostRealTimeValue.ScaleAlarm = MainScaleHasAlarm();
                         }
                     }
                     SystemClass.RealTimeValue.MachineAlarm.ImportantMassage = "HostMeteringOverproof_NO_7";
@@ -527,7 +527,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("HostMeteringOverproof_NO_8"))
                         {
                             SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.Remove("HostMeteringOverproof_NO_8");
-                            SystemClass.RealTimeValue.HostRealTimeValue.ScaleAlarm = false;
+                            SystemClass.RealTimeValue.HostRealTimeValue.ScaleAlarm = MainScaleHasAlarm();
                         }
                     }
                     SystemClass.RealTimeValue.MachineAlarm.ImportantMassage = "HostMeteringOverproof_NO_8";
@@ -562,7 +562,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("HostMeteringOverproof_NO_9"))
                         {
                             SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.Remove("HostMeteringOverproof_NO_9");
-                            SystemClass.RealTimeValue.HostRealTimeValue.ScaleAlarm = false;
+                            SystemClass.RealTimeValue.HostRealTimeValue.ScaleAlarm = MainScaleHasAlarm();
                         }
                     }
                     SystemClass.RealTimeValue.MachineAlarm.ImportantMassage = "HostMeteringOverproof_NO_9";
@@ -597,7 +597,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("HostMeteringOverproof_NO_10"))
                         {
                             SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.Remove("HostMeteringOverproof_NO_10");
-                            SystemClass.RealTimeValue.HostRealTimeValue.ScaleAlarm = false;
+                            SystemClass.RealTimeValue.HostRealTimeValue.ScaleAlarm = MainScaleHasAlarm();
                         }
                     }
                     SystemClass.RealTimeValue.MachineAlarm.ImportantMassage = "HostMeteringOverproof_NO_10";
@@ -632,7 +632,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("HostMeteringOverproof_NO_11"))
                         {
                             SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.Remove("HostMeteringOverproof_NO_11");
-                            SystemClass.RealTimeValue.HostRealTimeValue.ScaleAlarm = false;
+                            SystemClass.RealTimeValue.HostRealTimeValue.ScaleAlarm = MainScaleHasAlarm();
                         }
                     }
                     SystemClass.RealTimeValue.MachineAlarm.ImportantMassage = "HostMeteringOverproof_NO_11";
@@ -667,7 +667,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("HostMeteringOverproof_NO_12"))
                         {
                             SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.Remove("HostMeteringOverproof_NO_12");
-                            SystemClass.RealTimeValue.HostRealTimeValue.ScaleAlarm = false;
+                            SystemClass.RealTimeValue.HostRealTimeValue.ScaleAlarm = MainScaleHasAlarm();
                         }
                     }
                     SystemClass.RealTimeValue.MachineAlarm.ImportantMassage = "HostMeteringOverproof_NO_12";
@@ -712,7 +712,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                             SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.Remove("DeputyMeteringOverproof_NO_1");
                             // As on the host side, the flag is lowered only when this setter
                             // removed its own entry.
-                            SystemClass.RealTimeValue.DeputyRealTimeValue.ScaleAlarm = false;
+                            SystemClass.RealTimeValue.DeputyRealTimeValue.ScaleAlarm = DeputyScaleHasAlarm();
                         }
                     }
                     // Written on both raise and clear, like every other alarm, so auxiliary and
@@ -749,7 +749,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("DeputyMeteringOverproof_NO_2"))
                         {
                             SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.Remove("DeputyMeteringOverproof_NO_2");
-                            SystemClass.RealTimeValue.DeputyRealTimeValue.ScaleAlarm = false;
+                            SystemClass.RealTimeValue.DeputyRealTimeValue.ScaleAlarm = DeputyScaleHasAlarm();
                         }
                     }
                     SystemClass.RealTimeValue.MachineAlarm.ImportantMassage = "DeputyMeteringOverproof_NO_2";
