@@ -14,8 +14,8 @@ namespace AutoWeighingSystem.Business.PropertyUI
         /// <summary>
         /// This is the overload alarm of feeder scale 3. Feeder resource keys follow A(128 + n):
         /// NO_3 uses A131, NO_7 uses A135 and NO_12 uses A140. All feeder properties write the same
-        /// DeputyRealTimeValue.ScaleAlarm, so that flag shows whichever feeder setter touched it
-        /// last.
+        /// DeputyRealTimeValue.ScaleAlarm, so that flag stays true while any feeder overload is
+        /// still listed.
         /// </summary>
         public bool DeputyMeteringOverproof_NO_3
         {
@@ -65,10 +65,11 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("DeputyMeteringOverproof_NO_3"))
                         {
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("DeputyMeteringOverproof_NO_3");
-                            // The feeder flag is cleared only when this setter actually removes
-                            // its own entry. If the key was already absent,
+                            // The feeder flag is updated only when this setter actually removes
+                            // its own entry, and stays true while another feeder overload is
+                            // still listed. If the key was already absent,
                             // DeputyRealTimeValue.ScaleAlarm keeps its current value.
-                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = false;
+                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = DeputyScaleHasAlarm();
                         }
                     }
 
@@ -116,7 +117,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("DeputyMeteringOverproof_NO_4"))
                         {
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("DeputyMeteringOverproof_NO_4");
-                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = false;
+                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = DeputyScaleHasAlarm();
                         }
                     }
 
@@ -157,7 +158,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("DeputyMeteringOverproof_NO_5"))
                         {
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("DeputyMeteringOverproof_NO_5");
-                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = false;
+                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = DeputyScaleHasAlarm();
                         }
                     }
 
@@ -198,7 +199,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("DeputyMeteringOverproof_NO_6"))
                         {
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("DeputyMeteringOverproof_NO_6");
-                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = false;
+                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = DeputyScaleHasAlarm();
                         }
                     }
 
@@ -239,7 +240,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("DeputyMeteringOverproof_NO_7"))
                         {
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("DeputyMeteringOverproof_NO_7");
-                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = false;
+                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = DeputyScaleHasAlarm();
                         }
                     }
 
@@ -280,7 +281,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("DeputyMeteringOverproof_NO_8"))
                         {
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("DeputyMeteringOverproof_NO_8");
-                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = false;
+                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = DeputyScaleHasAlarm();
                         }
                     }
 
@@ -321,7 +322,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("DeputyMeteringOverproof_NO_9"))
                         {
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("DeputyMeteringOverproof_NO_9");
-                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = false;
+                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = DeputyScaleHasAlarm();
                         }
                     }
 
@@ -362,7 +363,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("DeputyMeteringOverproof_NO_10"))
                         {
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("DeputyMeteringOverproof_NO_10");
-                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = false;
+                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = DeputyScaleHasAlarm();
                         }
                     }
 
@@ -403,7 +404,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("DeputyMeteringOverproof_NO_11"))
                         {
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("DeputyMeteringOverproof_NO_11");
-                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = false;
+                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = DeputyScaleHasAlarm();
                         }
                     }
 
@@ -445,7 +446,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("DeputyMeteringOverproof_NO_12"))
                         {
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("DeputyMeteringOverproof_NO_12");
-                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = false;
+                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = DeputyScaleHasAlarm();
                         }
                     }
 
@@ -495,7 +496,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                     else
                     {
                         // Clearing an absent key leaves the list unchanged. The flag below is
-                        // still set to false.
+                        // still updated.
                         if (RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("LiquidMeteringOverproof_NO_1"))
                         {
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("LiquidMeteringOverproof_NO_1");
@@ -504,9 +505,10 @@ namespace AutoWeighingSystem.Business.PropertyUI
 
                     // The liquid flag works differently from the feeder flag. It follows every
                     // change of this property directly, whether or not this setter added or
-                    // removed a list entry. A write of false therefore always sets
-                    // LiquidRealTimeValue.ScaleAlarm to false, even when the key was never listed.
-                    RealTimeValue.LiquidRealTimeValue.ScaleAlarm = value;
+                    // removed a list entry. A write of false therefore sets
+                    // LiquidRealTimeValue.ScaleAlarm to false unless another liquid overload is
+                    // still listed, even when this key was never listed.
+                    RealTimeValue.LiquidRealTimeValue.ScaleAlarm = value || AnyMeteringOverproof("LiquidMeteringOverproof_NO_");
                     // This is written after both the list and the liquid flag have been updated.
                     RealTimeValue.MachineAlarm.ImportantMassage = "LiquidMeteringOverproof_NO_1";
                     // The field is stored last here too. A failed resource lookup leaves it false,
@@ -548,7 +550,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         }
                     }
 
-                    RealTimeValue.LiquidRealTimeValue.ScaleAlarm = value;
+                    RealTimeValue.LiquidRealTimeValue.ScaleAlarm = value || AnyMeteringOverproof("LiquidMeteringOverproof_NO_");
                     RealTimeValue.MachineAlarm.ImportantMassage = "LiquidMeteringOverproof_NO_2";
                     _LiquidMeteringOverproof_NO_2 = value;
                 }
@@ -587,7 +589,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         }
                     }
 
-                    RealTimeValue.LiquidRealTimeValue.ScaleAlarm = value;
+                    RealTimeValue.LiquidRealTimeValue.ScaleAlarm = value || AnyMeteringOverproof("LiquidMeteringOverproof_NO_");
                     RealTimeValue.MachineAlarm.ImportantMassage = "LiquidMeteringOverproof_NO_3";
                     _LiquidMeteringOverproof_NO_3 = value;
                 }
@@ -626,7 +628,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         }
                     }
 
-                    RealTimeValue.LiquidRealTimeValue.ScaleAlarm = value;
+                    RealTimeValue.LiquidRealTimeValue.ScaleAlarm = value || AnyMeteringOverproof("LiquidMeteringOverproof_NO_");
                     RealTimeValue.MachineAlarm.ImportantMassage = "LiquidMeteringOverproof_NO_4";
                     _LiquidMeteringOverproof_NO_4 = value;
                 }
@@ -665,7 +667,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         }
                     }
 
-                    RealTimeValue.LiquidRealTimeValue.ScaleAlarm = value;
+                    RealTimeValue.LiquidRealTimeValue.ScaleAlarm = value || AnyMeteringOverproof("LiquidMeteringOverproof_NO_");
                     RealTimeValue.MachineAlarm.ImportantMassage = "LiquidMeteringOverproof_NO_5";
                     _LiquidMeteringOverproof_NO_5 = value;
                 }
@@ -704,7 +706,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         }
                     }
 
-                    RealTimeValue.LiquidRealTimeValue.ScaleAlarm = value;
+                    RealTimeValue.LiquidRealTimeValue.ScaleAlarm = value || AnyMeteringOverproof("LiquidMeteringOverproof_NO_");
                     RealTimeValue.MachineAlarm.ImportantMassage = "LiquidMeteringOverproof_NO_6";
                     _LiquidMeteringOverproof_NO_6 = value;
                 }
@@ -743,7 +745,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         }
                     }
 
-                    RealTimeValue.LiquidRealTimeValue.ScaleAlarm = value;
+                    RealTimeValue.LiquidRealTimeValue.ScaleAlarm = value || AnyMeteringOverproof("LiquidMeteringOverproof_NO_");
                     RealTimeValue.MachineAlarm.ImportantMassage = "LiquidMeteringOverproof_NO_7";
                     _LiquidMeteringOverproof_NO_7 = value;
                 }
@@ -782,7 +784,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         }
                     }
 
-                    RealTimeValue.LiquidRealTimeValue.ScaleAlarm = value;
+                    RealTimeValue.LiquidRealTimeValue.ScaleAlarm = value || AnyMeteringOverproof("LiquidMeteringOverproof_NO_");
                     RealTimeValue.MachineAlarm.ImportantMassage = "LiquidMeteringOverproof_NO_8";
                     _LiquidMeteringOverproof_NO_8 = value;
                 }
@@ -822,7 +824,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         }
                     }
 
-                    RealTimeValue.LiquidRealTimeValue.ScaleAlarm = value;
+                    RealTimeValue.LiquidRealTimeValue.ScaleAlarm = value || AnyMeteringOverproof("LiquidMeteringOverproof_NO_");
                     RealTimeValue.MachineAlarm.ImportantMassage = "LiquidMeteringOverproof_NO_9";
                     _LiquidMeteringOverproof_NO_9 = value;
                 }
