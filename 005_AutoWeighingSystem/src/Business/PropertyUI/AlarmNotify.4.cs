@@ -55,11 +55,10 @@ namespace AutoWeighingSystem.Business.PropertyUI
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("LiquidMeteringOverproof_NO_10");
                         }
                     }
-                    // ScaleAlarm is one flag shared by NO_10, NO_11 and NO_12, and each of them
-                    // writes its own value here. The flag therefore holds whichever of the three
-                    // changed last. For example, if NO_10 rises and then NO_11 clears, ScaleAlarm
-                    // ends up false while NO_10 is still in ImportantAlarm.
-                    RealTimeValue.LiquidRealTimeValue.ScaleAlarm = value;
+                    // ScaleAlarm is one flag shared by every liquid scale, NO_1 to NO_12, and each
+                    // of them writes it here from its own new value and the entries still listed.
+                    // The flag is therefore true while any of them is still over tolerance.
+                    RealTimeValue.LiquidRealTimeValue.ScaleAlarm = value || AnyMeteringOverproof("LiquidMeteringOverproof_NO_");
                     // ImportantMassage is written on both raise and clear, so it names the signal
                     // that changed last, not one that is still active. After a clear it holds the
                     // key that was just removed from ImportantAlarm.
@@ -99,9 +98,9 @@ namespace AutoWeighingSystem.Business.PropertyUI
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("LiquidMeteringOverproof_NO_11");
                         }
                     }
-                    // This writes the same shared ScaleAlarm as NO_10 and NO_12, so a clear here
-                    // sets it false whatever the other two hold.
-                    RealTimeValue.LiquidRealTimeValue.ScaleAlarm = value;
+                    // This writes the same shared ScaleAlarm as NO_10, so a clear here sets it
+                    // false only when no other liquid entry is listed.
+                    RealTimeValue.LiquidRealTimeValue.ScaleAlarm = value || AnyMeteringOverproof("LiquidMeteringOverproof_NO_");
                     RealTimeValue.MachineAlarm.ImportantMassage = "LiquidMeteringOverproof_NO_11";
                     _LiquidMeteringOverproof_NO_11 = value;
                 }
@@ -134,9 +133,9 @@ namespace AutoWeighingSystem.Business.PropertyUI
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("LiquidMeteringOverproof_NO_12");
                         }
                     }
-                    // This writes the same shared ScaleAlarm as NO_10 and NO_11. The last of the
-                    // three to change decides its value.
-                    RealTimeValue.LiquidRealTimeValue.ScaleAlarm = value;
+                    // This writes the same shared ScaleAlarm as NO_10. It stays true while any
+                    // liquid entry is listed.
+                    RealTimeValue.LiquidRealTimeValue.ScaleAlarm = value || AnyMeteringOverproof("LiquidMeteringOverproof_NO_");
                     RealTimeValue.MachineAlarm.ImportantMassage = "LiquidMeteringOverproof_NO_12";
                     _LiquidMeteringOverproof_NO_12 = value;
                 }
