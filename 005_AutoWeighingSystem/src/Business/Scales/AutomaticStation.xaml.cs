@@ -313,6 +313,14 @@ namespace AutoWeighingSystem.Business.Scales
                     listFormulaDetail = listEmptyFormulaDetails.OrderBy(Seq => Seq.Sequence).ToList();
                 }
 
+                // Every field to be written is recorded before any write is sent, so each
+                // completion finds its entry and none is declared before all fields are written.
+                string[] formulaTitles = { "ConduitNo", "SetValue", "Speed1", "Drop", "StopValue", "OverproofUp", "OverproofDown", "AreaNo", "BarrelNo" };
+                foreach (var device in Fromula.listDevices.Where(d => formulaTitles.Contains(d.Title)))
+                {
+                    listFormula.Add(new FormulaSetComplete { IO_Address = device.IO_Address, isSetComplete = false });
+                }
+
                 foreach (var device in Fromula.listDevices)
                 {
                     switch (device.Title)
@@ -325,10 +333,9 @@ namespace AutoWeighingSystem.Business.Scales
                             arrLog = new ArrayList();
                             arrLog.Add(string.Format("磅秤:{0},配方属性:{1},点位:{2}，长度:{3},值:{4}，工单:{5},批次:{6} send", scaleGroupParam.ScaleType, device.Title, device.IO_Address, device.Length, string.Join(",", ConduitNol), CurrentWorkOrder.WorkOrderNo, CurrentWorkOrder.CurrentBatch));
                             Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.实时数据, scaleGroupParam.ScaleType);
-                            // Records the write under its start address.
+                            // The write was recorded under its start address before the loop.
                             // FpDownload_WriteSeriesDataComplete marks it done when a completion's
                             // first key equals this address.
-                            listFormula.Add(new FormulaSetComplete { IO_Address = device.IO_Address, isSetComplete = false });
                             break;
                         case "SetValue":
                             // The weight is sent in hundredths, cut down by Math.Floor: 12.345 and
@@ -340,7 +347,6 @@ namespace AutoWeighingSystem.Business.Scales
                             arrLog = new ArrayList();
                             arrLog.Add(string.Format("磅秤:{0},配方属性:{1},点位:{2}，长度:{3},值:{4}，工单:{5},批次:{6} send", scaleGroupParam.ScaleType, device.Title, device.IO_Address, device.Length, string.Join(",", SetValues), CurrentWorkOrder.WorkOrderNo, CurrentWorkOrder.CurrentBatch));
                             Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.实时数据, scaleGroupParam.ScaleType);
-                            listFormula.Add(new FormulaSetComplete { IO_Address = device.IO_Address, isSetComplete = false });
                             break;
                         case "Speed1":
                             // Speed, Drop, StopValue, OverproofUp and OverproofDown use the same
@@ -350,7 +356,6 @@ namespace AutoWeighingSystem.Business.Scales
                             arrLog = new ArrayList();
                             arrLog.Add(string.Format("磅秤:{0},配方属性:{1},点位:{2}，长度:{3},值:{4}，工单:{5},批次:{6} send", scaleGroupParam.ScaleType, device.Title, device.IO_Address, device.Length, string.Join(",", Speed1s), CurrentWorkOrder.WorkOrderNo, CurrentWorkOrder.CurrentBatch));
                             Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.实时数据, scaleGroupParam.ScaleType);
-                            listFormula.Add(new FormulaSetComplete { IO_Address = device.IO_Address, isSetComplete = false });
                             break;
                         case "Drop":
                             string[] Drops = listFormulaDetail.Select(scaleSet => Math.Floor(scaleSet.Drop * 100).ToString()).ToArray();
@@ -358,7 +363,6 @@ namespace AutoWeighingSystem.Business.Scales
                             arrLog = new ArrayList();
                             arrLog.Add(string.Format("磅秤:{0},配方属性:{1},点位:{2}，长度:{3},值:{4}，工单:{5},批次:{6} send", scaleGroupParam.ScaleType, device.Title, device.IO_Address, device.Length, string.Join(",", Drops), CurrentWorkOrder.WorkOrderNo, CurrentWorkOrder.CurrentBatch));
                             Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.实时数据, scaleGroupParam.ScaleType);
-                            listFormula.Add(new FormulaSetComplete { IO_Address = device.IO_Address, isSetComplete = false });
                             break;
                         case "StopValue":
                             string[] StopValues = listFormulaDetail.Select(scaleSet => Math.Floor(scaleSet.StopValue * 100).ToString()).ToArray();
@@ -366,7 +370,6 @@ namespace AutoWeighingSystem.Business.Scales
                             arrLog = new ArrayList();
                             arrLog.Add(string.Format("磅秤:{0},配方属性:{1},点位:{2}，长度:{3},值:{4}，工单:{5},批次:{6} send", scaleGroupParam.ScaleType, device.Title, device.IO_Address, device.Length, string.Join(",", StopValues), CurrentWorkOrder.WorkOrderNo, CurrentWorkOrder.CurrentBatch));
                             Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.实时数据, scaleGroupParam.ScaleType);
-                            listFormula.Add(new FormulaSetComplete { IO_Address = device.IO_Address, isSetComplete = false });
                             break;
                         case "OverproofUp":
                             string[] OverproofUps = listFormulaDetail.Select(scaleSet => Math.Floor(scaleSet.OverproofUp * 100).ToString()).ToArray();
@@ -374,7 +377,6 @@ namespace AutoWeighingSystem.Business.Scales
                             arrLog = new ArrayList();
                             arrLog.Add(string.Format("磅秤:{0},配方属性:{1},点位:{2}，长度:{3},值:{4}，工单:{5},批次:{6} send", scaleGroupParam.ScaleType, device.Title, device.IO_Address, device.Length, string.Join(",", OverproofUps), CurrentWorkOrder.WorkOrderNo, CurrentWorkOrder.CurrentBatch));
                             Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.实时数据, scaleGroupParam.ScaleType);
-                            listFormula.Add(new FormulaSetComplete { IO_Address = device.IO_Address, isSetComplete = false });
                             break;
                         case "OverproofDown":
                             string[] OverproofDowns = listFormulaDetail.Select(scaleSet => Math.Floor(scaleSet.OverproofDown * 100).ToString()).ToArray();
@@ -382,7 +384,6 @@ namespace AutoWeighingSystem.Business.Scales
                             arrLog = new ArrayList();
                             arrLog.Add(string.Format("磅秤:{0},配方属性:{1},点位:{2}，长度:{3},值:{4}，工单:{5},批次:{6} send", scaleGroupParam.ScaleType, device.Title, device.IO_Address, device.Length, string.Join(",", OverproofDowns), CurrentWorkOrder.WorkOrderNo, CurrentWorkOrder.CurrentBatch));
                             Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.实时数据, scaleGroupParam.ScaleType);
-                            listFormula.Add(new FormulaSetComplete { IO_Address = device.IO_Address, isSetComplete = false });
                             break;
                         case "AreaNo":
                             string[] AreaNos = listFormulaDetail.Select(scaleSet => scaleSet.AreaNo.ToString()).ToArray();
@@ -390,7 +391,6 @@ namespace AutoWeighingSystem.Business.Scales
                             arrLog = new ArrayList();
                             arrLog.Add(string.Format("磅秤:{0},配方属性:{1},点位:{2}，长度:{3},值:{4}，工单:{5},批次:{6} send", scaleGroupParam.ScaleType, device.Title, device.IO_Address, device.Length, string.Join(",", AreaNos), CurrentWorkOrder.WorkOrderNo, CurrentWorkOrder.CurrentBatch));
                             Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.实时数据, scaleGroupParam.ScaleType);
-                            listFormula.Add(new FormulaSetComplete { IO_Address = device.IO_Address, isSetComplete = false });
                             break;
                         case "BarrelNo":
                             string[] BarrelNos = listFormulaDetail.Select(scaleSet => scaleSet.BarrelNo.ToString()).ToArray();
@@ -398,7 +398,6 @@ namespace AutoWeighingSystem.Business.Scales
                             arrLog = new ArrayList();
                             arrLog.Add(string.Format("磅秤:{0},配方属性:{1},点位:{2}，长度:{3},值:{4}，工单:{5},批次:{6} send", scaleGroupParam.ScaleType, device.Title, device.IO_Address, device.Length, string.Join(",", BarrelNos), CurrentWorkOrder.WorkOrderNo, CurrentWorkOrder.CurrentBatch));
                             Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.实时数据, scaleGroupParam.ScaleType);
-                            listFormula.Add(new FormulaSetComplete { IO_Address = device.IO_Address, isSetComplete = false });
                             break;
                         // Titles other than these nine are skipped and not added to listFormula,
                         // so they never hold up completion. If the group holds none of them,
