@@ -653,6 +653,8 @@ namespace AutoWeighingSystem.Business.Scales
                 var group = deviceService.listGroups.Where(n => n.Name == HighLowMixerGroupParamModel.MixerProcessParameterGroupName).FirstOrDefault();
                 // Entries from an earlier attempt are dropped so confirmations from a previous
                 // cycle cannot count toward this one.
+                lock (listFormula)
+                {
                 listFormula.Clear();
                 //发写入下载
                 foreach (DeviceService.Device.Device dv in group.listDevices)
@@ -806,6 +808,7 @@ namespace AutoWeighingSystem.Business.Scales
                     }
 
                 }
+                }
                 //循环返回的点位，全数写入，返回工艺值就启动工艺启动交握
 
                 //开始计时
@@ -871,16 +874,21 @@ namespace AutoWeighingSystem.Business.Scales
                 // Only the first key of the reply is matched. Each parameter is written through
                 // its own FatekProtocol instance with a one-element value array, so each reply is
                 // expected to carry the single address that was written.
+                bool allComplete;
+                lock (listFormula)
+                {
                 FormulaSetComplete formualSetComplete = listFormula.Where(ia => ia.IO_Address == pointValue.Keys.First()).FirstOrDefault();
                 if (formualSetComplete != null)
                 {
                     formualSetComplete.isSetComplete = true;
                 }
+                allComplete = listFormula.Where(isc => isc.isSetComplete == false).Count() == 0;
+                }
 
                 // The start condition is that every address queued in WriteProcess is confirmed.
                 // If no title in the group matched, listFormula is empty. In that case the first
                 // reply to arrive, if any, counts as complete.
-                if (listFormula.Where(isc => isc.isSetComplete == false).Count() == 0)
+                if (allComplete)
                 {
                     // Setting this lets the 10-second wait in WriteProcess end. It is set before
                     // ProcessWriteComplete so a subscriber that starts another write sees a
