@@ -618,6 +618,8 @@ namespace AutoWeighingSystem.Business.Scales
 
                 // The list is rebuilt on every attempt, so a retry resends every parameter and
                 // waits for all of them again.
+                lock (this.listFormula)
+                {
                 this.listFormula.Clear();
                 foreach (Device d in gMixerProcessParameter.listDevices)
                 {
@@ -711,6 +713,7 @@ namespace AutoWeighingSystem.Business.Scales
                             break;
                     }
                 }
+                }
 
                 // This blocks the calling thread for up to 10 s, polling isDownload every 100 ms.
                 // Success is reported only through ProcessWriteComplete, not by this method
@@ -781,14 +784,20 @@ namespace AutoWeighingSystem.Business.Scales
                 Log.GetIns().WriteReadmeLog(this.arrLog, Log.LogType.DeviceCommand, "process");
                 
                 // 成功写入
-                var succeedSCI = this.listFormula.Where(ia => ia.IO_Address == pointValue.Keys.First()).FirstOrDefault();
-                if (succeedSCI != null)
+                bool allSet;
+                lock (this.listFormula)
                 {
-                    succeedSCI.isSetComplete = true;
+                    var succeedSCI = this.listFormula.Where(ia => ia.IO_Address == pointValue.Keys.First()).FirstOrDefault();
+                    if (succeedSCI != null)
+                    {
+                        succeedSCI.isSetComplete = true;
+                    }
+
+                    allSet = this.listFormula.Where(isc => isc.isSetComplete == false).Count() == 0;
                 }
 
                 // 所有数据都已写入
-                if (this.listFormula.Where(isc => isc.isSetComplete == false).Count() == 0)
+                if (allSet)
                 {
                     // The flag is set before logging and raising the event. This lets the wait
                     // loop in WriteProcess exit even if a subscriber throws.
