@@ -90,6 +90,9 @@ namespace AutoWeighingSystem.Business.StationUI
 			isCall_BOFF = true;
 		}
 
+		// Bumped by every ACallON so that an older ACallOFF retry chain stops rewriting 0.
+		private int aCallSequence;
+
 		/// <summary>
 		/// Sets line A's calling bit ("CallingA" in "OtherParameter") to 1. It uses the same reset,
 		/// write, 5 s wait and background retry as Call_BOFF.
@@ -98,6 +101,7 @@ namespace AutoWeighingSystem.Business.StationUI
 		{
 			try
 			{
+				Interlocked.Increment(ref aCallSequence);
 				isACallON = false;
 				DeviceService.Device.Device device = (from g in deviceService.listGroups
 				where g.Name == "OtherParameter"
@@ -154,6 +158,7 @@ namespace AutoWeighingSystem.Business.StationUI
 		{
 			try
 			{
+				int aCallSeq = aCallSequence;
 				isACallOFF = false;
 				DeviceService.Device.Device device = (from g in deviceService.listGroups
 				where g.Name == "OtherParameter"
@@ -181,7 +186,10 @@ namespace AutoWeighingSystem.Business.StationUI
 					{
 						backgroundWorker.DoWork += delegate
 						{
-							ACallOFF();
+							if (aCallSeq == aCallSequence)
+							{
+								ACallOFF();
+							}
 						};
 						backgroundWorker.RunWorkerCompleted += delegate
 						{
