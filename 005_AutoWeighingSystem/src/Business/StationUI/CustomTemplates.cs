@@ -72,8 +72,15 @@ namespace AutoWeighingSystem.Business.StationUI
                 {
                     while (true)
                     {
-                        RealTimeReadValue.Dispose();
-                        RealTimeReadValue.GetMoreDeviceValue();
+                        try
+                        {
+                            RealTimeReadValue.Dispose();
+                            RealTimeReadValue.GetMoreDeviceValue();
+                        }
+                        catch (Exception loopEx)
+                        {
+                            global::Common.Log.GetIns().WriteErrorLog(loopEx, global::Common.Log.LogType.Error);
+                        }
                         System.Threading.Thread.Sleep(1000);
                     }
                 });
