@@ -398,6 +398,7 @@ namespace AutoWeighingSystem.Business.StationUI
         {
             try
             {
+                mixingSliceTimer.Stop();
                 SystemClass.RealTimeValue.processNotify.isSectionMixingSliceProcesRun = false;
                 // The flag is cleared before the handover. ProcessMixingChange passes the previous
                 // mixing batch to cooling only while this flag is set, so clearing it here keeps
@@ -515,6 +516,7 @@ namespace AutoWeighingSystem.Business.StationUI
                         #endregion
                     }
                 }));
+                tkResultCollection.Start();
             }
             catch (Exception ex)
             {
