@@ -531,6 +531,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                         // unlike UpdateCurrentBatchFormula, which sets it from the
                                         // current order.
                                         formulaDetails.MaterialNo = details.MaterialNo;
+                                        formulaDetails.MaterialType = details.MaterialType;
                                         formulaDetails.Weight = details.Weight;
                                         formulaDetails.AreaNo = details.AreaNo;
                                         formulaDetails.BarrelNo = details.BarrelNo;
