@@ -343,7 +343,11 @@ namespace AutoWeighingSystem.Business.StationUI
                         // loop.
                         while (i * 100 < RealTimeValue.processNotify.LastProcess.MixingTime * 1000)
                         {
-                            if (RealTimeValue.processNotify.isProcessEnd || RealTimeValue.processNotify.isDischargeProcessEnd)
+                            if (RealTimeValue.processNotify.isDischargeProcessEnd)
+                            {
+                                break;
+                            }
+                            if (RealTimeValue.processNotify.isProcessEnd)
                             {
                                 // An early return leaves isSectionProcesRun set, so the next first
                                 // confirmation does not restart the mixer read.
@@ -353,7 +357,7 @@ namespace AutoWeighingSystem.Business.StationUI
                             i++;
                         }
 
-                        // Reached when the full mixing time has elapsed. Clearing the section flag
+                        // Reached when the full mixing time has elapsed or discharge has completed. Clearing the section flag
                         // lets the next first confirmation start the mixer read again.
                         if (i * 100 >= RealTimeValue.processNotify.LastProcess.MixingTime * 1000 || RealTimeValue.processNotify.isDischargeProcessEnd)
                         {
