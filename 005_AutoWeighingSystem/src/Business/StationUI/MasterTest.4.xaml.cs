@@ -686,9 +686,9 @@ namespace AutoWeighingSystem.Business.StationUI
 
                                 break;
                             }
-                            // Unlike call A in mode "0", line B is queued without an
+                            // As with call A in mode "0", line B is queued only after an
                             // ISSectionFeedingSelect check.
-                            if (!FeedingSelectQueue.Select(ln => ln.LineNo).Contains(strLineNo[1]))
+                            if (ISSectionFeedingSelect() && !FeedingSelectQueue.Select(ln => ln.LineNo).Contains(strLineNo[1]))
                             {
                                 FeedingSelectQueue.Add(new CallSelect
                                 {
