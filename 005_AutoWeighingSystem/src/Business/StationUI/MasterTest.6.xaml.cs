@@ -16,11 +16,15 @@ namespace AutoWeighingSystem.Business.StationUI
     {
         #region 投料准备ON/OFF
 
+        // Raised by every DischargeReadyON/OFF call; a pending ON retry stops once a newer call exists.
+        private int dischargeReadyCommandId;
+
         private void DischargeReadyON()
         {
             try
             {
                 isDischargeReadyON = false;
+                int commandId = System.Threading.Interlocked.Increment(ref dischargeReadyCommandId);
 
                 // The flag is reset before the write, so a true left over from an earlier call
                 // cannot end the wait below at once. Only
@@ -50,10 +54,10 @@ namespace AutoWeighingSystem.Business.StationUI
                     VARIABLE.Dispose();
                 }
                 // If there is no confirmation within the wait, the method runs itself again on a
-                // BackgroundWorker thread. No attempts are counted, so writing "1" and waiting
-                // repeats until the controller confirms. The first caller returns without learning
+                // BackgroundWorker thread. Writing "1" and waiting repeats until the controller
+                // confirms or a newer ON/OFF call is made. The first caller returns without learning
                 // the outcome.
-                if (isDischargeReadyON == false)
+                if (isDischargeReadyON == false && commandId == System.Threading.Volatile.Read(ref dischargeReadyCommandId))
                 {
                     using (var bgRead = new System.ComponentModel.BackgroundWorker())
                     {
@@ -89,6 +93,7 @@ namespace AutoWeighingSystem.Business.StationUI
             try
             {
                 isDischargeReadyOFF = false;
+                System.Threading.Interlocked.Increment(ref dischargeReadyCommandId);
 
                 // This mirrors DischargeReadyON but writes "0" to the same DischargeReady point.
                 // It uses its own flag, so the ON and OFF confirmations never satisfy each other.
