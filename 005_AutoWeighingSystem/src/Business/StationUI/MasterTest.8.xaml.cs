@@ -172,7 +172,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                                     // side, so delays overlap: with 2 and 5, the last
                                                     // flag goes out after about 5 s, not 7.
                                                     System.Threading.Thread.Sleep(dicDischarge[itemSacleDischarge] * 1000);
-                                                    arrLog = new System.Collections.ArrayList();
+                                                    var arrLog = new System.Collections.ArrayList();
                                                     arrLog.Add("主磅中间桶排料启动");
                                                     global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.ManualAutomatic);
                                                     this.HostScale.DischargeFlag("1");
@@ -190,7 +190,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                                 bw.DoWork += (send, args) =>
                                                 {
                                                     System.Threading.Thread.Sleep(dicDischarge[itemSacleDischarge] * 1000);
-                                                    arrLog = new System.Collections.ArrayList();
+                                                    var arrLog = new System.Collections.ArrayList();
                                                     arrLog.Add("副磅中间桶排料启动");
                                                     global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.ManualAutomatic);
                                                     this.DeputyScale.DischargeFlag("1");
@@ -208,7 +208,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                                 bw.DoWork += (send, args) =>
                                                 {
                                                     System.Threading.Thread.Sleep(dicDischarge[itemSacleDischarge] * 1000);
-                                                    arrLog = new System.Collections.ArrayList();
+                                                    var arrLog = new System.Collections.ArrayList();
                                                     arrLog.Add("液磅中间桶排料启动");
                                                     global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.ManualAutomatic);
                                                     this.LiquidScale.DischargeFlag("1");
@@ -245,7 +245,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                                 bw.DoWork += (send, args) =>
                                                 {
                                                     System.Threading.Thread.Sleep(dicDischarge[itemSacleDischarge] * 1000);
-                                                    arrLog = new System.Collections.ArrayList();
+                                                    var arrLog = new System.Collections.ArrayList();
                                                     arrLog.Add("主磅排料启动");
                                                     global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.ManualAutomatic);
                                                     this.HostScale.DischargeFlag("2");
@@ -263,7 +263,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                                 bw.DoWork += (send, args) =>
                                                 {
                                                     System.Threading.Thread.Sleep(dicDischarge[itemSacleDischarge] * 1000);
-                                                    arrLog = new System.Collections.ArrayList();
+                                                    var arrLog = new System.Collections.ArrayList();
                                                     arrLog.Add("副磅排料启动");
                                                     global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.ManualAutomatic);
                                                     this.DeputyScale.DischargeFlag("2");
@@ -281,7 +281,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                                 bw.DoWork += (send, args) =>
                                                 {
                                                     System.Threading.Thread.Sleep(dicDischarge[itemSacleDischarge] * 1000);
-                                                    arrLog = new System.Collections.ArrayList();
+                                                    var arrLog = new System.Collections.ArrayList();
                                                     arrLog.Add("液磅排料启动");
                                                     global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.ManualAutomatic);
                                                     this.LiquidScale.DischargeFlag("2");
@@ -782,7 +782,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                                     // 4 gives a 4000 ms wait before that scale's
                                                     // intermediate bin is emptied.
                                                     System.Threading.Thread.Sleep(itemSf.Interval * 1000);
-                                                    arrLog = new System.Collections.ArrayList();
+                                                    var arrLog = new System.Collections.ArrayList();
                                                     arrLog.Add("主磅中间桶排料启动");
                                                     global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.ManualAutomatic);
                                                     this.HostScale.MiddleDischargeRun();
@@ -801,7 +801,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                                 bw.DoWork += (send, args) =>
                                                 {
                                                     System.Threading.Thread.Sleep(itemSf.Interval * 1000);
-                                                    arrLog = new System.Collections.ArrayList();
+                                                    var arrLog = new System.Collections.ArrayList();
                                                     arrLog.Add("副磅中间桶排料启动");
                                                     global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.ManualAutomatic);
                                                     this.DeputyScale.MiddleDischargeRun();
@@ -819,7 +819,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                                 bw.DoWork += (send, args) =>
                                                 {
                                                     System.Threading.Thread.Sleep(itemSf.Interval * 1000);
-                                                    arrLog = new System.Collections.ArrayList();
+                                                    var arrLog = new System.Collections.ArrayList();
                                                     arrLog.Add("液磅中间桶排料启动");
                                                     global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.ManualAutomatic);
                                                     this.LiquidScale.MiddleDischargeRun();
