@@ -310,6 +310,7 @@ namespace AutoWeighingSystem.Business.StationUI
                 if (SystemSetting.WaitFeeding)
                 {
                     MinSection = 0;
+                    bool isFirstSection = true;
                     foreach (ScaleFormulaType sft in CurrentWorkOrder.listScaleFormulas.Where(ft => ft.FormulaTypeSelection == FormulaTypes.AutoDischarge))
                     {
                         foreach (SectionFormula sft1 in sft.listSectionFormulas)
@@ -325,9 +326,10 @@ namespace AutoWeighingSystem.Business.StationUI
                         // MiddleDischargeComplete, or that has no sections, therefore lands in the
                         // catch and the method returns false.
                         int msection = sft.listSectionFormulas.Where(sms => sms.meteringState != MeteringState.MiddleDischargeComplete).Min(s => s.Section);
-                        if (msection < MinSection)
+                        if (isFirstSection || msection < MinSection)
                         {
                             MinSection = msection;
+                            isFirstSection = false;
                         }
                     }
                     if (isFeedingSelect)
