@@ -171,7 +171,7 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                 FpDownloadON = new DeviceService.FatekProtocol();
                 FpDownloadON.WriteMixedDataComplete += FpDownloadON_WriteMixedDataComplete;
                 FpDownloadOFF = new DeviceService.FatekProtocol();
-                FpDownloadOFF.WriteSeriesDataComplete += FpDownloadOFF_WriteSeriesDataComplete;
+                FpDownloadOFF.WriteMixedDataComplete += FpDownloadOFF_WriteSeriesDataComplete;
 
                 // The first-pass writers share one completion handler that ends in
                 // MNMeteringStartRun. They are used when DownloadFormula runs with isRunOrEnd
