@@ -427,6 +427,14 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.NORMAL, deviceParam.ScaleType);
                 #endregion
                 #region 循环下载配方
+                // Each address to be sent gets an unconfirmed entry before any write goes out. The
+                // completion handlers mark entries by address and set isDownload once none is
+                // left. If the group holds none of the five titles, listFormula stays empty, no
+                // write can confirm, and the download is resent every 10 s.
+                foreach (SystemClass.Device dt in group.listDevices.Where(dv => new string[] { "SetValue", "Drop", "OverproofUp", "OverproofDown", "RubberMeteringFlag" }.Contains(dv.Title)))
+                {
+                    listFormula.Add(new FormulaSetComplete() { IO_Address = dt.IO_Address, isSetComplete = false });
+                }
                 foreach (SystemClass.Device di in group.listDevices)
                 {
                     strValue = new string[1];
@@ -506,11 +514,6 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                     arrLog = new ArrayList();
                     arrLog.Add(deviceParam.StationName + "  " + di.IO_Address + " 长度" + di.Length + "    " + strValue.Length + "  值" + logValue + "   Send");
                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.DEBUG);
-                    // Each address that was sent gets an unconfirmed entry. The completion
-                    // handlers mark entries by address and set isDownload once none is left. If
-                    // the group holds none of the five titles, listFormula stays empty, no write
-                    // can confirm, and the download is resent every 10 s.
-                    listFormula.Add(new FormulaSetComplete() { IO_Address = di.IO_Address, isSetComplete = false });
                 }
                 #endregion
 
