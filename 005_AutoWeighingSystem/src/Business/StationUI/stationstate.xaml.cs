@@ -85,12 +85,19 @@ namespace AutoWeighingSystem.Business.StationUI
                 {
                     while (true)
                     {
+                        try
+                        {
                         //读取当前密炼机状态
                         FpmixerRealTimeValue.ReadSeriesData(deviceService.IP, Int32.Parse(deviceService.Port), deviceService.StationNo, (CommandCode)0x2C, mixerRealTimeDevice.IO_Address, 1);
 
                         FpmixingRealTimeValue.ReadSeriesData(deviceService.IP, Int32.Parse(deviceService.Port), deviceService.StationNo, (CommandCode)0x2C, mixingRealTimeDevice.IO_Address, 1);
 
                         FpCoolingRealTimeValue.ReadSeriesData(deviceService.IP, Int32.Parse(deviceService.Port), deviceService.StationNo, (CommandCode)0x2C, coolingRealTimeDevice.IO_Address, 1);
+                        }
+                        catch (Exception ex)
+                        {
+                            Log.GetIns().WriteErrorLog(ex, Log.LogType.实时数据过程);
+                        }
 
                         // One pass reads all three machines, then waits 10 s.
                         System.Threading.Thread.Sleep(10000);
@@ -235,7 +242,14 @@ namespace AutoWeighingSystem.Business.StationUI
                         // Cleared before sending so a reply from an earlier round is not counted.
                         isState = false;
 
-                        FpPackingConnectionStatus.LoopBack(deviceService.IP, Int32.Parse(deviceService.Port), deviceService.StationNo, (CommandCode)0x32, "ABC");
+                        try
+                        {
+                            FpPackingConnectionStatus.LoopBack(deviceService.IP, Int32.Parse(deviceService.Port), deviceService.StationNo, (CommandCode)0x32, "ABC");
+                        }
+                        catch (Exception ex)
+                        {
+                            Log.GetIns().WriteErrorLog(ex, Log.LogType.实时数据过程);
+                        }
 
                         sleepTime = 10000;
                         // 100 checks of 100 ms cover the 10 s wait; a reply ends it early.
