@@ -192,8 +192,8 @@ namespace AutoWeighingSystem.Business.WindowsForm
                         this.pXMax.Collection.Clear();
                         this.pX2Max.Collection.Clear();
 
-                        this.pXMax.AppendAsync(this.Dispatcher, new MixerRealTimeParameterNotify { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, SystemClass.SystemSetting.ChartXYMaximum.Count() > 0 ? SystemClass.SystemSetting.ChartXYMaximum[0] : 300) });
-                        this.pX2Max.AppendAsync(this.Dispatcher, new MixerRealTimeParameterNotify { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, SystemClass.SystemSetting.ChartXYMaximum.Count() > 0 ? SystemClass.SystemSetting.ChartXYMaximum[0] : 300) });
+                        this.pXMax.Collection.Add(new MixerRealTimeParameterNotify { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, SystemClass.SystemSetting.ChartXYMaximum.Count() > 0 ? SystemClass.SystemSetting.ChartXYMaximum[0] : 300) });
+                        this.pX2Max.Collection.Add(new MixerRealTimeParameterNotify { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, SystemClass.SystemSetting.ChartXYMaximum.Count() > 0 ? SystemClass.SystemSetting.ChartXYMaximum[0] : 300) });
 
                         listmixerParams.Clear();
                         // Maps 0 to the batch start and 1 to the configured span, so a new batch
@@ -281,8 +281,8 @@ namespace AutoWeighingSystem.Business.WindowsForm
 
                         // Puts the span bounds back so the empty chart shows the full configured
                         // width.
-                        this.pXMax.AppendAsync(this.Dispatcher, new MixerRealTimeParameterNotify { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, SystemClass.SystemSetting.ChartXYMaximum.Count() > 0 ? SystemClass.SystemSetting.ChartXYMaximum[0] : 300) });
-                        this.pX2Max.AppendAsync(this.Dispatcher, new MixerRealTimeParameterNotify { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, SystemClass.SystemSetting.ChartXYMaximum.Count() > 0 ? SystemClass.SystemSetting.ChartXYMaximum[0] : 300) });
+                        this.pXMax.Collection.Add(new MixerRealTimeParameterNotify { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, SystemClass.SystemSetting.ChartXYMaximum.Count() > 0 ? SystemClass.SystemSetting.ChartXYMaximum[0] : 300) });
+                        this.pX2Max.Collection.Add(new MixerRealTimeParameterNotify { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, SystemClass.SystemSetting.ChartXYMaximum.Count() > 0 ? SystemClass.SystemSetting.ChartXYMaximum[0] : 300) });
 
                         TimeSpanAxis.SetConversion(0, new TimeSpan(0), 1, pX2Max.Collection.LastOrDefault().OrderRankTimeSpan);
                         TimeSpanAxis1.SetConversion(0, new TimeSpan(0), 1, pXMax.Collection.LastOrDefault().OrderRankTimeSpan);
