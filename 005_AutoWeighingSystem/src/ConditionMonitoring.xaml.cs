@@ -21,6 +21,7 @@ namespace AutoWeighingSystem
 
         private Business.Common.SystemClass.DeviceService ds = LoadDeviceXml.listDeviceServices.Where(g => g.Name == "DataCollection01").FirstOrDefault();
         private bool isRead = false;
+        private volatile int readGeneration = 0;
 
         public ConditionMonitoring()
         {
@@ -64,11 +65,12 @@ namespace AutoWeighingSystem
                 // until polling is restarted.
                 string sIP = IP.Text.Trim();
                 string sSN = StationNo.Text.Trim();
+                int generation = ++readGeneration;
                 // The loop checks isRead only between reads. Clearing it stops polling after the
                 // current read and the one-second sleep.
                 Task task = new Task(() =>
                 {
-                    while (isRead)
+                    while (isRead && generation == readGeneration)
                     {
                         // ds.Port is parsed on every pass, so a non-numeric port faults the task
                         // rather than reaching the catch below.
