@@ -818,16 +818,16 @@ namespace AutoWeighingSystem
                     {
                         case SRunEnum.Ready:
                             // rEnable acts as a one-shot guard against double clicks. It is
-                            // cleared before the run request. It is set back to true here only
-                            // when OnSystemRun returns false, and otherwise when the run-state
-                            // change event fires.
+                            // cleared before the run request. It is set back to true here when
+                            // the liquid pressure alarm drops the request or OnSystemRun returns
+                            // false, and otherwise when the run-state change event fires.
                             if (RealTimeValue.systemParametersNotify.rEnable)
                             {
                                 RealTimeValue.systemParametersNotify.rEnable = false;
 
                                 // A liquid pressure shortage alarm stops the run request before
                                 // the license dongle is checked.
-                                if (RealTimeValue.MachineAlarm.LiquidStressShortage) return;
+                                if (RealTimeValue.MachineAlarm.LiquidStressShortage) { RealTimeValue.systemParametersNotify.rEnable = true; return; }
                                 //以下进行加密狗运行检查
                                 EncryptDogMtd dogMd = new EncryptDogMtd();
                                 dogMd.WORunEncryptDogCheck();
