@@ -33,7 +33,7 @@ namespace AutoWeighingSystem.Forms.ReportsForms
 
         private void frm_Rpt_RdlcMaterialStoring_Load(object sender, EventArgs e)
         {
-            // Every non-null cell whose text passes IsNumber is rounded in place to two places,
+            // Every non-null cell of a non-text column whose text passes IsNumber is rounded in place to two places,
             // halves to even, so 0.125 becomes 0.12. The caller's table is changed.
             for (int i = 0; i < dtMStoring.Rows.Count; i++)
             {
@@ -43,7 +43,7 @@ namespace AutoWeighingSystem.Forms.ReportsForms
                     {
                         continue;
                     }
-                    if (reportViewCommon.IsNumber(dtMStoring.Rows[i][j].ToString()))
+                    if (dtMStoring.Columns[j].DataType != typeof(string) && reportViewCommon.IsNumber(dtMStoring.Rows[i][j].ToString()))
                     {
                         dtMStoring.Rows[i][j] = Math.Round(Convert.ToDecimal(dtMStoring.Rows[i][j]), 2);
                     }
