@@ -170,7 +170,7 @@ namespace AutoWeighingSystem.Forms.frmTemplates
                 {
                     case "ContextMenuStrip":
                         ContextMenuStrip _cm = (ContextMenuStrip)fiArr[i].GetValue(this);
-                        foreach (ToolStripMenuItem _ctm in _cm.Items)
+                        foreach (ToolStripMenuItem _ctm in _cm.Items.OfType<ToolStripMenuItem>())
                         {
                             DataRow[] rows = dt.Select("ControlName='" + _ctm.Name + "'");
                             if (rows.Length != 0)
@@ -341,7 +341,7 @@ namespace AutoWeighingSystem.Forms.frmTemplates
                     {
                         case "ContextMenuStrip":
                             ContextMenuStrip _cms = (ContextMenuStrip)fiArr[i].GetValue(this);
-                            foreach (ToolStripMenuItem item in _cms.Items)
+                            foreach (ToolStripMenuItem item in _cms.Items.OfType<ToolStripMenuItem>())
                             {
                                 if (item.Tag != null && item.Tag.ToString().Trim() != "")
                                 {
