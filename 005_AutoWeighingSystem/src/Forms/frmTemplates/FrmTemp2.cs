@@ -84,7 +84,7 @@ namespace AutoWeighingSystem.Forms.frmTemplates
             str = ctl.Name;
 
             DataRow[] rows = dt.Select("ControlName='" + str + "'");
-            if (rows.Length != 0)
+            if (rows.Length != 0 && ctl.GetType() != typeof(Label) && ctl.GetType() != typeof(Button) && ctl.GetType() != typeof(CheckBox))
                 ctl.Text = rows[0]["ControlText"].ToString();
 
             foreach (var _ct in ctl.Controls)
@@ -166,7 +166,7 @@ namespace AutoWeighingSystem.Forms.frmTemplates
                 {
                     case "ContextMenuStrip":
                         ContextMenuStrip _cm = (ContextMenuStrip)fiArr[i].GetValue(this);
-                        foreach (ToolStripMenuItem _ctm in _cm.Items)
+                        foreach (ToolStripItem _ctm in _cm.Items)
                         {
                             DataRow[] rows = dt.Select("ControlName='" + _ctm.Name + "'");
                             if (rows.Length != 0)
@@ -326,7 +326,7 @@ namespace AutoWeighingSystem.Forms.frmTemplates
                             // Only top-level context menu items with a non-blank Tag are affected.
                             // They become visible exactly when a trimmed AuthNo equals the trimmed
                             // Tag, case-sensitively.
-                            foreach (ToolStripMenuItem item in _cms.Items)
+                            foreach (ToolStripItem item in _cms.Items)
                             {
                                 if (item.Tag != null && item.Tag.ToString().Trim() != "")
                                 {
@@ -422,8 +422,8 @@ namespace AutoWeighingSystem.Forms.frmTemplates
                                                         ol = new OperationLog();
                                                         DataRow[] dataRows1 = dtLang.Select(string.Format("ControlName = '{0}'", dt.Columns[OpObjiect].ColumnName));
                                                         // Uses the third column of the key's word-bank row.
-                                                        // A missing row throws here and ends the loop.
-                                                        ol.Field = dataRows1[0][2].ToString();
+                                                        // A missing row falls back to the key column name.
+                                                        ol.Field = dataRows1.Length > 0 ? dataRows1[0][2].ToString() : dt.Columns[OpObjiect].ColumnName;
                                                         ol.NewValue = dataRow[OpObjiect].ToString();
                                                         listOper.Add(ol);
                                                         iFlag = false;
@@ -470,7 +470,7 @@ namespace AutoWeighingSystem.Forms.frmTemplates
                                     OperationLog ol = new OperationLog();
                                     // With no match in dt, only the key value is recorded.
                                     DataRow[] dataRows1 = dtLang.Select(string.Format("ControlName = '{0}'", dt.Columns[OpObjiect].ColumnName));
-                                    ol.Field = dataRows1[0][2].ToString();
+                                    ol.Field = dataRows1.Length > 0 ? dataRows1[0][2].ToString() : dt.Columns[OpObjiect].ColumnName;
                                     ol.NewValue = dataRow[OpObjiect].ToString();
                                     listOper.Add(ol);
                                     operationLog.OperatingType = "W1230";
