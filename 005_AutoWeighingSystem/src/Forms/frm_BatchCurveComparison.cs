@@ -276,8 +276,8 @@ namespace AutoWeighingSystem.Forms
                     string sWhere2 = "XValues>" + iCursorX.ToString();
                     DataRow[] drsValue1 = dtMaxData.Select(sWhere1, "XValues desc");
                     DataRow[] drsValue2 = dtMaxData.Select(sWhere2);
-                    int data1 = int.Parse(drsValue1[0]["XValues"].ToString());
                     int data2 = int.Parse(drsValue2[0]["XValues"].ToString());
+                    int data1 = drsValue1.Length > 0 ? int.Parse(drsValue1[0]["XValues"].ToString()) : data2;
                     if (Math.Abs(iCursorX - data1) < Math.Abs(iCursorX - data2))
                     {
                         iCursorX = data1;
