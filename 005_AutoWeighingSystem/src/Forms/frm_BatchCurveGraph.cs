@@ -640,13 +640,13 @@ namespace AutoWeighingSystem.Forms
                     int iInterval = 0;
                     if (!Common.Mtd.UseHighMixerControl)
                     {
-                        for (int i = 0; i < iCount - 1; i++)
+                        for (int i = 0; i < dtPressure.Rows.Count - 1; i++)
                         {
                             // A phase marker goes at the last reading of each ProcessName run. The
-                            // i == iCount - 2 test also marks the second-to-last reading. Example:
+                            // i == dtPressure.Rows.Count - 2 test also marks the second-to-last reading. Example:
                             // names A, A, B, B give markers at the X of rows 1 and 2. Keys are
                             // XValues, and Dictionary.Add throws on a key it already holds.
-                            if (dtPressure.Rows[i]["ProcessName"].ToString() != dtPressure.Rows[i + 1]["ProcessName"].ToString() || i == iCount - 2)
+                            if (dtPressure.Rows[i]["ProcessName"].ToString() != dtPressure.Rows[i + 1]["ProcessName"].ToString() || i == dtPressure.Rows.Count - 2)
                             {
                                 DicStripLine.Add(int.Parse(dtPressure.Rows[i]["XValues"].ToString()), dtPressure.Rows[i]["ProcessName"].ToString());
                             }
@@ -669,9 +669,9 @@ namespace AutoWeighingSystem.Forms
                     }
                     else
                     {
-                        for (int i = 0; i < iCount - 1; i++)
+                        for (int i = 0; i < dtTemperature.Rows.Count - 1; i++)
                         {
-                            if (dtTemperature.Rows[i]["ProcessName"].ToString() != dtTemperature.Rows[i + 1]["ProcessName"].ToString() || i == iCount - 2)
+                            if (dtTemperature.Rows[i]["ProcessName"].ToString() != dtTemperature.Rows[i + 1]["ProcessName"].ToString() || i == dtTemperature.Rows.Count - 2)
                             {
                                 DicStripLine.Add(int.Parse(dtTemperature.Rows[i]["XValues"].ToString()), dtTemperature.Rows[i]["ProcessName"].ToString());
                             }
