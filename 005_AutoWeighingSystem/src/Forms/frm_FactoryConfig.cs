@@ -118,8 +118,8 @@ namespace AutoWeighingSystem.Forms
             }
             else
             {
-                // Setting Parent to null takes the page out of tabControl1. Its grid is still
-                // bound, but fpLoad2 and fpWrite2 stay null and nothing reads or writes that
+                // Setting Parent to null takes the page out of tabControl1. Its grid is bound
+                // only if the device was found, but fpLoad2 and fpWrite2 stay null and nothing reads or writes that
                 // controller.
                 this.tabPage5.Parent = null;
             }
@@ -155,6 +155,8 @@ namespace AutoWeighingSystem.Forms
                 this.dgvConfig.DataSource = listC.ToArray();
 
                 //密炼机
+                if (ds2 != null)
+                {
                 listC = new List<IOConfig>();
                 ioc = null;
                 this.gg = ds2.listGroups.Where((AutoWeighingSystem.Business.Common.SystemClass.Group d) => d.Name == "IOConfig_BanburyFactory").FirstOrDefault<AutoWeighingSystem.Business.Common.SystemClass.Group>();
@@ -167,6 +169,7 @@ namespace AutoWeighingSystem.Forms
                 }
                 this.dgvAC.AutoGenerateColumns = false;
                 this.dgvAC.DataSource = listC.ToArray();
+                }
 
                 //高低炭密炼机
                 listC = new List<IOConfig>();
