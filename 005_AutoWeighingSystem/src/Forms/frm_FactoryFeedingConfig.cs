@@ -285,9 +285,9 @@ namespace AutoWeighingSystem.Forms
                 {
                     arrIOAddress[i, 0] = lt[i].IOAddress;
                     // This is the inverse of the read scaling: 12.34 with 2 decimal digits becomes
-                    // 1234. The fractional part is truncated by the int cast, then the number is
+                    // 1234. The product is rounded to the nearest integer, then the number is
                     // encoded at the point's Byte length.
-                    arrIOAddress[i, 1] = fc.Convert10To16((int)((double)lt[i].IOValue * Math.Pow(10, lt[i].DecimalDigit)), lt[i].Byte);
+                    arrIOAddress[i, 1] = fc.Convert10To16((int)Math.Round((double)lt[i].IOValue * Math.Pow(10, lt[i].DecimalDigit)), lt[i].Byte);
                 }
 
                 ((DeviceService.FatekProtocolYH)fpWrite).WriteMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, DeviceService.CommandCode.a2, arrIOAddress);
