@@ -67,14 +67,14 @@ namespace AutoWeighingSystem.Forms
         {
             btnQuery.Enabled = false;
             // The query runs on a worker task so the form stays responsive; the input values are
-            // read at the start of the task.
+            // read on the UI thread before the task starts.
+            string sWo = txtWorkOrderNo.Text.Trim();
+            DateTime? sDtf = dtpFrom.Value;
+            DateTime? sDtt = dtpTo.Value;
+            string sFc = txtFormulaCode.Text.Trim();
+            bool nsr = cbNotShowRubber.Checked;
             Task execTask = new Task(() =>
             {
-                string sWo = txtWorkOrderNo.Text.Trim();
-                DateTime? sDtf = dtpFrom.Value;
-                DateTime? sDtt = dtpTo.Value;
-                string sFc = txtFormulaCode.Text.Trim();
-                bool nsr = cbNotShowRubber.Checked;
                 try
                 {
                     B_Reports br = new B_Reports();
@@ -91,14 +91,14 @@ namespace AutoWeighingSystem.Forms
                         dgvWeighing.DataSource = null;
                         dgvWeighing.DataSource = dtRpt;
                         SetLanguage();
-                        // The button is enabled again only here. If the query throws, the catch
-                        // below does not enable it, so the button stays disabled.
+                        // The button is enabled again here, or in the catch below if the query throws.
                         btnQuery.Enabled = true;
                         SetDecimalDigit(this);
                     }));
                 }
                 catch (Exception ex)
                 {
+                    btnQuery.Invoke(new Action(() => btnQuery.Enabled = true));
                     MessageBox.Show(ex.Message);
                     Log.GetIns().WriteErrorLog(ex, Log.LogType.业务层);
                 }
