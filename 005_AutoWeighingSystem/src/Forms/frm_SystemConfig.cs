@@ -629,11 +629,11 @@ namespace AutoWeighingSystem.Forms
         {
             try
             {
-                // Checks the high/low mixer tab's handle rather than tabControl1's, since this
-                // callback invokes on that tab.
-                if (tabHLMixer.IsHandleCreated)
+                // Checks tabControl1's handle, since the high/low mixer tab has no handle until
+                // it is selected.
+                if (tabControl1.IsHandleCreated)
                 {
-                    tabHLMixer.Invoke(new Action(() =>
+                    tabControl1.Invoke(new Action(() =>
                     {
                         foreach (DataGridViewRow row in dgvHLM.Rows)
                         {
