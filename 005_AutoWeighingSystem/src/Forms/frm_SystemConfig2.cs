@@ -1231,8 +1231,8 @@ namespace AutoWeighingSystem.Forms
                         // Clearing IsScaleChecking here also ends the one-second polling loop
                         // started in ScaleCheckRealTimeValue.
                         IsScaleChecking = false;
-                        while (!tabPage4.IsHandleCreated) { }
-                        tabPage4.Invoke(new Action(() =>
+                        while (!tabPage4.IsHandleCreated && readFlag) { }
+                        if (tabPage4.IsHandleCreated) tabPage4.Invoke(new Action(() =>
                         {
                             btnAutoCalibrate1.Enabled = true;
                             btnCheckScale.Enabled = true;
@@ -1268,11 +1268,11 @@ namespace AutoWeighingSystem.Forms
                 Device ddStart = ggAutoCalibrateHandshake.listDevices.Where(t => t.Title == "AutoCalibrateUploadStart").FirstOrDefault();
                 Device ddRequest = ggAutoCalibrateHandshake.listDevices.Where(t => t.Title == "AutoCalibrateUploadRequest").FirstOrDefault();
                 // Polls the PLC start and request bits once a second for as long as
-                // IsScaleChecking is true. The replies are the only values this form passes into
-                // H_AutoCalibrateUpload.
+                // IsScaleChecking is true and the form is open. The replies are the only values this
+                // form passes into H_AutoCalibrateUpload.
                 Task t = new Task(() =>
                 {
-                    while (IsScaleChecking)
+                    while (IsScaleChecking && readFlag)
                     {
                         FpScaleCheckRealTimeValue.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.ReadDiscrete, new string[] { ddStart.IO_Address, ddRequest.IO_Address });
                         Thread.Sleep(1000);
@@ -1354,7 +1354,7 @@ namespace AutoWeighingSystem.Forms
                     // retry has no limit.
                     for (int i = 0; i < 3000 / 100; i++)
                     {
-                        if (isScaleCheckON || readFlag)
+                        if (isScaleCheckON || !readFlag)
                         {
                             return;
                         }
@@ -1366,7 +1366,7 @@ namespace AutoWeighingSystem.Forms
                 t.Wait();
                 // When the wait ends without a reply, the write is sent again on a new worker.
                 // This thread then returns.
-                if (!isScaleCheckON)
+                if (!isScaleCheckON && readFlag)
                 {
                     using (BackgroundWorker b = new BackgroundWorker())
                     {
@@ -1442,7 +1442,7 @@ namespace AutoWeighingSystem.Forms
                 // Same 3 s wait and unlimited re-send as the ON and OFF writes.
                 for (int i = 0; i < 3000 / 100; i++)
                 {
-                    if (isBucketWeight || readFlag)
+                    if (isBucketWeight || !readFlag)
                     {
                         return;
                     }
@@ -1452,7 +1452,7 @@ namespace AutoWeighingSystem.Forms
             });
             t.Start();
             t.Wait();
-            if (!isBucketWeight)
+            if (!isBucketWeight && readFlag)
             {
                 using (BackgroundWorker b = new BackgroundWorker())
                 {
@@ -1474,14 +1474,25 @@ namespace AutoWeighingSystem.Forms
         {
             try
             {
-                // A first reply value of "0" is taken as success. On any other value the chain
-                // stops here and the scale stays in the running state.
+                // A first reply value of "0" is taken as success. On any other value the scale is
+                // marked done with an error and the queue moves on.
                 if (pointValue[pointValue.Keys.First()] == "0")
                 {
                     isBucketWeight = true;
                     arrLog.Add("校称桶重量参数写入成功");
                     Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.校称记, AutoCalibrateLogName);
                     WriteFpScaleCheckON();
+                }
+                else
+                {
+                    isBucketWeight = true;
+                    AutoCalibrateScaleModel acsm = RealTimeValue.listAutoCalibrateScaleModel.Where(w => w.CalibrateState == CalibrateStateEnum.正在校准).FirstOrDefault();
+                    if (acsm != null)
+                    {
+                        acsm.IsError = true;
+                        acsm.CalibrateState = CalibrateStateEnum.校称完成;
+                    }
+                    NextAutoCalibrateJudge();
                 }
             }
             catch (Exception ex)
@@ -1520,7 +1531,7 @@ namespace AutoWeighingSystem.Forms
                 {
                     for (int i = 0; i < 3000 / 100; i++)
                     {
-                        if (isScaleCheckOFF || readFlag)
+                        if (isScaleCheckOFF || !readFlag)
                         {
                             return;
                         }
@@ -1530,7 +1541,7 @@ namespace AutoWeighingSystem.Forms
                 });
                 t.Start();
                 t.Wait();
-                if (!isScaleCheckOFF)
+                if (!isScaleCheckOFF && readFlag)
                 {
                     using (BackgroundWorker b = new BackgroundWorker())
                     {
