@@ -29,7 +29,7 @@ namespace AutoWeighingSystem.Forms
                     tabLProcess.Parent = null;
                 }
                 AutoScale.BLL.AWS.B_Formula Balance = new AutoScale.BLL.AWS.B_Formula();
-                if (!Common.Mtd.UseHighMixerControl)
+                if (Common.Mtd.UseAutomaticControl || !Common.Mtd.UseHighMixerControl)
                 {
                     // An empty type argument loads the general steps, while "HM" and "LM" load the
                     // high- and low-mixer steps.
