@@ -88,6 +88,7 @@ namespace AutoWeighingSystem.Forms
                     // Commits the cell still being edited so its value is included before modified
                     // rows are collected.
                     this.Validate();
+                    this.BindingContext[dtWorkingParameter].EndCurrentEdit();
                     var listModel = new List<FormulaEntryModel>();
                     var dv = new DataView(dtWorkingParameter);
                     // Only rows edited since the last load are collected. The table is reloaded
