@@ -110,9 +110,9 @@ namespace AutoWeighingSystem
         {
             try
             {
-                // The same list is reused for title and content writes. Clearing it keeps entries
-                // from an earlier write out of this one.
-                LEDContentModelList.Clear();
+                // Starts a new list so entries from an earlier write are left out, and a write
+                // still sending the old list is not disturbed.
+                LEDContentModelList = new List<LEDContentModel>();
 
                 //LED屏标题
                 ledContentModel = new LEDContentModel();
@@ -173,6 +173,7 @@ namespace AutoWeighingSystem
                 // The board write runs on a pool thread so the window stays responsive. Nothing in
                 // this task catches exceptions, so a failure inside it never reaches the catch
                 // below.
+                List<LEDContentModel> titleList = LEDContentModelList;
                 Task taskWriteTitleLEDBoard = new Task(() =>
                 {
                     // The protocol objects exist only when Mtd.LEDboard was set at construction.
@@ -182,7 +183,7 @@ namespace AutoWeighingSystem
                         // Resets the start position so every write begins at the first entry of
                         // the list.
                         this.ledProtocolTitle.WriteStartIndex = 0;
-                        this.ledProtocolTitle.WriteLEDContent(Mtd.LEDboardIP, LEDContentModelList, true);
+                        this.ledProtocolTitle.WriteLEDContent(Mtd.LEDboardIP, titleList, true);
                     }
                 });
                 taskWriteTitleLEDBoard.Start();
@@ -222,9 +223,10 @@ namespace AutoWeighingSystem
                 // Looked up before the switch, so it runs for every state, including Finish and
                 // unknown states.
                 string currShiftName = b_Shifts.GetShiftNameByCurTime();
-                // Clears entries left by the title write or an earlier content write. Only the
+                // Starts a new list so entries from the title write or an earlier content write are
+                // left out, and a write still sending the old list is not disturbed. Only the
                 // four value areas built below are sent.
-                LEDContentModelList.Clear();
+                LEDContentModelList = new List<LEDContentModel>();
                 switch (ledBoardModel.ProductionState)
                 {
                     case ProductionState.LEDWriteAuto://LED赋值
@@ -364,6 +366,7 @@ namespace AutoWeighingSystem
                 }
 
                 //异步写LED
+                List<LEDContentModel> contentList = LEDContentModelList;
                 Task taskWriteContentLEDBoard = new Task(() =>
                 {
                     try
@@ -374,7 +377,7 @@ namespace AutoWeighingSystem
                             // Content writes use the content protocol object. Its completion goes
                             // to ledProtocolContent_WriteLEDDataComplete, which only logs and
                             // shows no message box.
-                            this.ledProtocolContent.WriteLEDContent(Mtd.LEDboardIP, LEDContentModelList, false);
+                            this.ledProtocolContent.WriteLEDContent(Mtd.LEDboardIP, contentList, false);
                         }
                     }
                     catch (Exception ex)
