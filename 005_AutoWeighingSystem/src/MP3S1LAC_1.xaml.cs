@@ -304,6 +304,7 @@ namespace AutoWeighingSystem
                             newWindow2.Width = ss.WorkingArea.Width;
                             newWindow2.Height = ss.WorkingArea.Height;
                         }
+                        newWindow2.Show();
                     }
 
                     
