@@ -330,25 +330,38 @@ namespace AutoWeighingSystem
             // checked after it.
             try
             {
+                foreach (var p in MainGrid.Children.OfType<UserControls.ucManualInterfaceP1>().Where(x => x != MIP1).ToList()) { p.OffButtonStatus(); p.Dispose(); }
                 if (MIP1 != null)
                 {
                     MIP1.OffButtonStatus();
                     MIP1.Dispose();
                 }
+                foreach (var p in MainGrid.Children.OfType<UserControls.ucManualInterfaceP2>().Where(x => x != MIP2).ToList()) { p.OffButtonStatus(); p.Dispose(); }
                 if (MIP2 != null)
                 {
                     MIP2.OffButtonStatus();
                     MIP2.Dispose();
                 }
+                foreach (var p in MainGrid.Children.OfType<UserControls.ucManualInterfaceP3>().Where(x => x != MIP3).ToList()) { p.OffButtonStatus(); p.Dispose(); }
                 if (MIP3 != null)
                 {
                     MIP3.OffButtonStatus();
                     MIP3.Dispose();
                 }
+                foreach (var p in MainGrid.Children.OfType<UserControls.ucManualInterfaceL1>().Where(x => x != MIL1).ToList())
+                {
+                    p.OffButtonStatus();
+                    p.Dispose();
+                }
                 if (MIL1 != null)
                 {
                     MIL1.OffButtonStatus();
                     MIL1.Dispose();
+                }
+                foreach (var p in MainGrid.Children.OfType<UserControls.ucManualInterfaceL2>().Where(x => x != MIL2 && x != MILY2).ToList())
+                {
+                    p.OffButtonStatus();
+                    p.Dispose();
                 }
                 if (MIL2 != null)
                 {
@@ -360,14 +373,18 @@ namespace AutoWeighingSystem
                     MILY2.OffButtonStatus();
                     MILY2.Dispose();
                 }
+                foreach (var p in MainGrid.Children.OfType<UserControls.ucManualInterfaceL3>().Where(x => x != MIL3).ToList()) { p.OffButtonStatus(); p.Dispose(); }
                 if (MIL3 != null)
                 {
                     MIL3.OffButtonStatus();
                     MIL3.Dispose();
                 }
 
+                foreach (var p in MainGrid.Children.OfType<ucManualInterfaceP4Ex>().Where(x => x != P4).ToList()) { p.OffButtonStatus(); p.Dispose(); }
                 if (P4 != null) { P4.OffButtonStatus(); P4.Dispose(); }
+                foreach (var p in MainGrid.Children.OfType<ucManualInterfaceP4MEx>().Where(x => x != PM4).ToList()) { p.OffButtonStatus(); p.Dispose(); }
                 if (PM4 != null) { PM4.OffButtonStatus(); PM4.Dispose(); }
+                foreach (var p in MainGrid.Children.OfType<ucManualInterfaceP5Ex>().Where(x => x != P5).ToList()) { p.OffButtonStatus(); p.Dispose(); }
                 if (P5 != null) { P5.OffButtonStatus(); P5.Dispose(); }
             }
             catch (Exception ex)
