@@ -459,9 +459,9 @@ namespace AutoWeighingSystem
                 case Business.Common.SystemClass.MenuEnum.WoBatchChanged:
                     WorkOrderModel workOrderModel = (WorkOrderModel)obj;
                     int batch = 0;
-                    // obj must be a WorkOrderModel with a TargetBatchNum value. A null
-                    // TargetBatchNum throws at .Value, and this method has no catch around it.
-                    if (ct.UpdateWorkOrderBatch(workOrderModel.WorkOrderNo, workOrderModel.TargetBatchNum.Value, out batch, true))
+                    // obj must be a WorkOrderModel with a TargetBatchNum value. Without ct, an
+                    // order or a TargetBatchNum value, no batch is updated.
+                    if (ct != null && workOrderModel != null && workOrderModel.TargetBatchNum.HasValue && ct.UpdateWorkOrderBatch(workOrderModel.WorkOrderNo, workOrderModel.TargetBatchNum.Value, out batch, true))
                     {
                     }
                     break;
