@@ -641,11 +641,12 @@ namespace AutoWeighingSystem
                             // again on its own once the connection comes back.
                             ct.AlarmNotify.DataBaseError = !Mtd.DatabaseConnectionOK;
                         }
-                        Thread.Sleep(10000);
                     }
-                    catch
+                    catch (Exception ex)
                     {
+                        Log.GetIns().WriteErrorLog(ex, Log.LogType.system);
                     }
+                    Thread.Sleep(10000);
                 }
             });
             task.Start();
