@@ -278,7 +278,7 @@ namespace AutoWeighingSystem
                     {
                         AutoScale.Model.WorkOrderModel wo = (AutoScale.Model.WorkOrderModel)obj;
                         int CalculateWeight=0;
-                        if(ct.UpdateWorkOrderBatch(wo.WorkOrderNo, wo.TargetBatchNum.Value,out CalculateWeight,true)) 
+                        if(ct != null && ct.UpdateWorkOrderBatch(wo.WorkOrderNo, wo.TargetBatchNum.Value,out CalculateWeight,true)) 
                         {
                            
                         }
@@ -329,9 +329,9 @@ namespace AutoWeighingSystem
                         // machine, along with the three real-time value objects.
                         frm_CalibrationForMitsubishi = new OPC.AutoWeighingSystem.Business.SystemConfig.frm_CalibrationForMitsubishi(OpcSystemSetting,
                                                         ct == null ? false : ct.MState == OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.Pause,
-                                                        ct.HostRealTimeValue,
-                                                        ct.DeputyRealTimeValue,
-                                                        ct.LiquidRealTimeValue);
+                                                        ct == null ? null : ct.HostRealTimeValue,
+                                                        ct == null ? null : ct.DeputyRealTimeValue,
+                                                        ct == null ? null : ct.LiquidRealTimeValue);
                         frm_CalibrationForMitsubishi.ShowDialog();
                         break;
                     }
