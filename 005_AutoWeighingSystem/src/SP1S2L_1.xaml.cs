@@ -345,7 +345,7 @@ namespace AutoWeighingSystem
                     break;
                 case "ScaleCalibration":
                     // The running flag is false when ct is null.
-                    this.frm_CalibrationForMitsubishi = new frm_CalibrationForMitsubishi(this.OpcSystemSetting, ct == null ? false : ct.MState == RunningState.Running, ct.HostRealTimeValue, ct.DeputyRealTimeValue, ct.LiquidRealTimeValue);
+                    this.frm_CalibrationForMitsubishi = new frm_CalibrationForMitsubishi(this.OpcSystemSetting, ct == null ? false : ct.MState == RunningState.Running, ct?.HostRealTimeValue, ct?.DeputyRealTimeValue, ct?.LiquidRealTimeValue);
                     this.frm_CalibrationForMitsubishi.ShowDialog();
                     break;
                 case "FactoryConfig":
