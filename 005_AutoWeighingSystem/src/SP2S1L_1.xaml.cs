@@ -322,7 +322,10 @@ namespace AutoWeighingSystem
                 case "WoBatchChanged":
                     WorkOrderModel workOrder = (WorkOrderModel)obj;
                     // TargetBatchNum is nullable, and .Value throws when it has no value.
-                    this.ms.UpdateWorkOrderBatch(workOrder.WorkOrderNo, workOrder.TargetBatchNum.Value, true);
+                    if (this.ms != null && workOrder.TargetBatchNum.HasValue)
+                    {
+                        this.ms.UpdateWorkOrderBatch(workOrder.WorkOrderNo, workOrder.TargetBatchNum.Value, true);
+                    }
                     break;
                 case "TankNoChanged":
                     string workOrderNo = string.Empty;
