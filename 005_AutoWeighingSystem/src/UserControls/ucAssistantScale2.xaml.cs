@@ -250,8 +250,8 @@ namespace AutoWeighingSystem.UserControls
             try
             {              
                 // Loaded can run again each time the control re-enters the visual tree. Each run
-                // resets both tank images to the non-alarm pictures, even while an alarm value is
-                // still true.
+                // resets both tank images to the non-alarm pictures, then re-applies any alarm
+                // value that is still true.
                 if (Mtd.AssistantScaleType == "L")
                 {
                     BitmapImage bi = new BitmapImage(new Uri("../Images/WeighingTank_L.png", UriKind.Relative));
@@ -277,6 +277,9 @@ namespace AutoWeighingSystem.UserControls
                     imgArrowToMiddleBucket.Margin = new Thickness(35, 5, -35, 5);
                     imgArrowToMixer.Margin = new Thickness(35, 5, -35, 5);
                 }
+
+                if (WeighingBucketAlarm) WeighingBucketAlarm = true;
+                if (MiddleBucketAlarm) MiddleBucketAlarm = true;
 
             }
             catch (Exception ex)
