@@ -332,7 +332,7 @@ namespace AutoWeighingSystem.UserControls
                 else
                 {
                     // At or above the required level, both value blocks are switched on.
-                    vbv1.Visibility = Visibility.Collapsed;
+                    vbv1.Visibility = Visibility.Visible;
                     bd1v1.Visibility = Visibility.Visible;
                     bd2v1.Visibility = Visibility.Visible;
                     tbv1.Visibility = Visibility.Visible;
