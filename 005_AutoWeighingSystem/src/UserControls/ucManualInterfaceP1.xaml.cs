@@ -94,11 +94,17 @@ namespace AutoWeighingSystem.UserControls
                 {
                     try
                     {
-                        // Polls once a second until Dispose clears isRead. Any exception ends the
-                        // loop without a message, and polling stops for good.
+                        // Polls once a second until Dispose clears isRead. A failed read is skipped
+                        // and polling goes on with the next cycle.
                         while (isRead)
                         {
-                            ((FatekProtocolYH)fpReadButtonStatus).ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.READ_D, strArr);
+                            try
+                            {
+                                ((FatekProtocolYH)fpReadButtonStatus).ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.READ_D, strArr);
+                            }
+                            catch (Exception)
+                            {
+                            }
                             System.Threading.Thread.Sleep(1000);
                         }
                     }
