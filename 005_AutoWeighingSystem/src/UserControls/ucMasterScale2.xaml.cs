@@ -323,7 +323,7 @@ namespace AutoWeighingSystem.UserControls
 
         /// <summary>
         /// The tank images have no Source in the XAML, so they stay empty until this runs. The
-        /// images set here are the non-alarm ones and replace whatever an earlier alarm change set.
+        /// images set here are the non-alarm ones, and an alarm already raised is then shown again.
         /// </summary>
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
@@ -364,6 +364,8 @@ namespace AutoWeighingSystem.UserControls
                     this.imgArrowToMixer.Margin = new Thickness(40, 5, -40, 5);
 
                 }
+                if (this.WeighingBucketAlarm) this.WeighingBucketAlarm = true;
+                if (this.MiddleBucketAlarm) this.MiddleBucketAlarm = true;
             }
             catch (Exception ex)
             {
