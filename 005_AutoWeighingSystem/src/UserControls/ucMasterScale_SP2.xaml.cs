@@ -160,6 +160,8 @@ namespace AutoWeighingSystem.UserControls
                     imgWeighingBucket.Source = bi;
                     imgArrowToMixer.Margin = new Thickness(45, 0, -45, 0);
                 }
+                if (WeighingBucketAlarm)
+                    WeighingBucketAlarm = true;
             }
             catch (Exception ex)
             {
