@@ -34,7 +34,7 @@ namespace AutoWeighingSystem.UserControls
         /// handler, so a reply reaches the handler of the step that sent it. fpWriteWO has no
         /// handler, so its writes are never confirmed.
         /// </summary>
-        FatekProtocolYH fpMonitor, fpReadWorkOrderCompleteStatus, fpWritePackingData, fpWritePackingData2, fpWritePackingOddData, fpWritePackingOddData2, fpWriteReprint, fpWriteReprint2, fpWritePackingComplete, fpWritePackingComplete2, fpWriteWO;
+        FatekProtocol fpMonitor, fpReadWorkOrderCompleteStatus, fpWritePackingData, fpWritePackingData2, fpWritePackingOddData, fpWritePackingOddData2, fpWriteReprint, fpWriteReprint2, fpWritePackingComplete, fpWritePackingComplete2, fpWriteWO;
         #region 包装数据确认交握
         /// <summary>
         /// 包装数据确认交握
@@ -952,7 +952,6 @@ namespace AutoWeighingSystem.UserControls
                     // it checks completion again.
                     if (Common.Mtd.MESExist) bp.UploadPackingList();
                     UpdatePackingWorkOrder(string.Empty, true);
-                    UpdatePackingCompleteStatus();
                 }
                 else
                 {
@@ -1097,6 +1096,7 @@ namespace AutoWeighingSystem.UserControls
             bw.RunWorkerCompleted += new RunWorkerCompletedEventHandler((send, args) =>
             {
                 bw.Dispose();
+                if (isWorkOrderComplete) UpdatePackingCompleteStatus();
             });
             bw.RunWorkerAsync();
         }
