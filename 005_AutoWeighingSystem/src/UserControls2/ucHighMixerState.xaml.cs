@@ -23,15 +23,15 @@ namespace AutoWeighingSystem.UserControls2
         //包装器
         public static readonly DependencyProperty xShangDingShuanBot = DependencyProperty.Register("ShangDingShuanBot", typeof(Boolean), typeof(ucHighMixerState), new PropertyMetadata(false, ShangDingShuanBotValueChanged));
         /// <summary>
-        /// The CLR wrapper writes Grade5, while ShangDingShuanBotValueChanged listens on the
-        /// ShangDingShuanBot property. Setting the wrapper in code therefore runs no callback, and
-        /// only bindings or styles on ShangDingShuanBot reach this setter.
+        /// The CLR wrapper writes Grade5 and also the current value of the ShangDingShuanBot
+        /// property, keeping any binding on it, so later bindings or styles see the change.
         /// </summary>
         public bool ShangDingShuanBot
         {
             set
             {
                 SetValue(GradeProperty5, value);
+                SetCurrentValue(xShangDingShuanBot, value);
                 // Any exception from assigning the image is swallowed, so a missing image leaves
                 // the lamp unchanged with no error.
                 try
