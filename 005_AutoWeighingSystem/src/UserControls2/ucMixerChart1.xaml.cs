@@ -43,6 +43,11 @@ namespace AutoWeighingSystem.UserControls2
 		/// </summary>
 		private int CurrentBatch = 0;
 
+		/// <summary>
+		/// Set after the first load so the axes, sources and tick handler are set up once.
+		/// </summary>
+		private bool isInitialized = false;
+
 		public ucMixerChart1()
 		{
 			InitializeComponent();
@@ -55,6 +60,11 @@ namespace AutoWeighingSystem.UserControls2
 		{
 			try
 			{
+				if (isInitialized)
+				{
+					return;
+				}
+				isInitialized = true;
 				TimeSpanAxis1.FixedStep = SystemSetting.ChartXYMaximum.Count() > 3 ? SystemSetting.ChartXYMaximum[3] : 1;
 				VerticalTimeSpanAxis1.FixedStep = SystemSetting.ChartXYMaximum.Count() > 4 ? SystemSetting.ChartXYMaximum[4] : 20;
 
