@@ -80,6 +80,7 @@ namespace AutoWeighingSystem.UserControls2
                 // One tick per second, so each sample sits one second after the previous one on
                 // the X axis.
                 timer.Interval = TimeSpan.FromSeconds(1);
+                timer.Tick -= AnimatedPlotTest;
                 timer.Tick += AnimatedPlotTest;
             }
             catch (Exception ex)
