@@ -36,6 +36,10 @@ namespace AutoWeighingSystem.UserControls3
         private DeviceService.FatekProtocol fpReadHelixFillRun;
         private DeviceService.FatekProtocol fpReadHelixFillRunState;
         private bool isRead = false;
+        /// <summary>
+        /// Raised by Loaded before it starts the loops again, so loops of an earlier start end.
+        /// </summary>
+        private int readGeneration = 0;
         private int[] MSuctionBucketNo = new int[3];
         private int[] ASuctionBucketNo = new int[3];
         private ArrTankNotify ArrTankNotify = new ArrTankNotify();
@@ -407,11 +411,12 @@ namespace AutoWeighingSystem.UserControls3
                 // Both polling loops share isRead, and Unloaded clears it to stop them. A read
                 // that is already in flight may still raise its completion after unload.
                 isRead = true;
+                int generation = readGeneration;
                 System.Threading.Tasks.Task task = new Task(() =>
                 {
                     try
                     {
-                        while (isRead)
+                        while (isRead && generation == readGeneration)
                         {
                             fpReadHelixFillRun.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, DeviceService.CommandCode.Block_Read, strArr);
                             // One read per second per loop. An exception ends the loop silently
@@ -503,11 +508,12 @@ namespace AutoWeighingSystem.UserControls3
             try
             {
                 isRead = true;
+                int generation = readGeneration;
                 System.Threading.Tasks.Task task = new Task(() =>
                 {
                     try
                     {
-                        while (isRead)
+                        while (isRead && generation == readGeneration)
                         {
                             fpReadHelixFillRunState.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, DeviceService.CommandCode.Block_Read, strArr);
                             Thread.Sleep(1000);
@@ -1103,9 +1109,9 @@ namespace AutoWeighingSystem.UserControls3
                             {
                                 if (bsn.BucketNo == Index)
                                 {
-                                    // Unlike the M line, area and bucket numbers are sent here as
-                                    // decimal text with no padding.
-                                    string[,] dicWrite = new string[3, 2] { { buttonStr, bsn.BucketSetting ? "0" : "1" }, { areaNoStr, bsn.AreaNo.ToString() }, { bucketNoStr, bsn.PLCBucketNo.ToString() } };
+                                    // As on the M line, area and bucket numbers are sent here as
+                                    // 4-digit hexadecimal text.
+                                    string[,] dicWrite = new string[3, 2] { { buttonStr, bsn.BucketSetting ? "0" : "1" }, { areaNoStr, new Common.Function().Convert10To16(bsn.AreaNo, 4) }, { bucketNoStr, new Common.Function().Convert10To16(bsn.PLCBucketNo, 4) } };
                                     fpASBucketWrite.WriteMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, DeviceService.CommandCode.Block_Write, dicWrite);
                                     break;
                                 }
@@ -1190,12 +1196,25 @@ namespace AutoWeighingSystem.UserControls3
 
         private void HelixFillRun_Loaded(object sender, RoutedEventArgs e)
         {
+            if (isRead)
+                return;
+            readGeneration++;
+            try
+            {
+                string[] strArrR = gHelixFillRun.listDevices.Where(d => d.IO_Address.StartsWith("M")).Select(d => d.IO_Address).ToArray();
+                string[] strArrS = gHelixFillRunState.listDevices.Select(d => d.IO_Address).ToArray();
+                ReadHelixFillRunStatus(strArrR);
+                ReadHelixFillRunStateStatus(strArrS);
+            }
+            catch (Exception ex)
+            {
+                Common.Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.DEBUG);
+            }
         }
 
         private void HelixFillRun_Unloaded(object sender, RoutedEventArgs e)
         {
-            // Stops both polling loops; they do not restart if the control is loaded again,
-            // because InitLoaded runs only from the constructor.
+            // Stops both polling loops; Loaded starts them again if the control is loaded again.
             isRead = false;
         }
 	}
