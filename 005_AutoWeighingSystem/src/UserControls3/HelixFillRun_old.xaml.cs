@@ -242,9 +242,15 @@ namespace AutoWeighingSystem.UserControls3
                     {
                         while (isRead)
                         {
-                            // Any exception ends the loop silently, and polling stays off until
-                            // the control is loaded again.
-                            fpReadHelixFillRun.ReadMixedData(this.ds.IP, Int32.Parse(this.ds.Port), this.ds.StationNo, DeviceService.CommandCode.Others, strArr);
+                            // A failed read is logged and polling carries on with the next cycle.
+                            try
+                            {
+                                fpReadHelixFillRun.ReadMixedData(this.ds.IP, Int32.Parse(this.ds.Port), this.ds.StationNo, DeviceService.CommandCode.Others, strArr);
+                            }
+                            catch (Exception ex)
+                            {
+                                Log.GetIns().WriteErrorLog(ex, Log.LogType.E抽粉風扇控制);
+                            }
                             System.Threading.Thread.Sleep(1000);
                         }
                     }
