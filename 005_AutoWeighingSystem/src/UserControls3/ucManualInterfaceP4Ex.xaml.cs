@@ -128,6 +128,11 @@ namespace AutoWeighingSystem.UserControls3
         /// </summary>
         bool isRead = false;
 
+        /// <summary>
+        /// 轮询代次，重新启动轮询时递增，使旧的轮询退出
+        /// </summary>
+        int readGeneration = 0;
+
         private B_TanksConfig btc = new B_TanksConfig();
 
         /// <summary>
@@ -179,6 +184,7 @@ namespace AutoWeighingSystem.UserControls3
             // UpdateAreaNoAndPLCBucketNo reads it there.
             this.dsTanksConfig = btc.GetMachineChannels(int.Parse(Common.Mtd.MachineID));
             this.InitLoad();
+            this.Loaded += ucManualInterfaceP4Ex_Loaded;
         }
 
         #region 界面初始加载
@@ -260,16 +266,23 @@ namespace AutoWeighingSystem.UserControls3
                 // Unloaded and Dispose clear this flag. Each loop then exits after its current
                 // read and at most one more one-second sleep.
                 this.isRead = true;
+                int generation = this.readGeneration;
                 // Runs on a thread-pool task so the one-second sleep never blocks the UI thread.
                 Task task = new Task(() =>
                 {
                     try
                     {
-                        // Any exception ends the loop for good and is dropped silently. Button
-                        // states then stop refreshing until the control is rebuilt.
-                        while (this.isRead)
+                        // A failed read is logged and the loop keeps polling.
+                        while (this.isRead && generation == this.readGeneration)
                         {
-                            fpReadButtonStatus.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.ReadMixedData, strArr);
+                            try
+                            {
+                                fpReadButtonStatus.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.ReadMixedData, strArr);
+                            }
+                            catch (Exception ex)
+                            {
+                                Log.GetIns().WriteErrorLog(ex, Log.LogType.MainWindow);
+                            }
                             // Sets the one-second refresh period. Every UI toggle decision is
                             // based on a state that can be up to this old.
                             Thread.Sleep(1000);
@@ -478,14 +491,22 @@ namespace AutoWeighingSystem.UserControls3
             {
                 // Sets the same flag as ReadButtonStatus, so both polls share one lifetime.
                 this.isRead = true;
+                int generation = this.readGeneration;
                 Task task = new Task(() =>
                 {
                     try
                     {
-                        // As with the button poll, the first exception ends this loop silently.
-                        while (this.isRead)
+                        // A failed read is logged and the loop keeps polling.
+                        while (this.isRead && generation == this.readGeneration)
                         {
-                            fpReadHelixSuctionSetting.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.ReadMixedData, DeviceArrs);
+                            try
+                            {
+                                fpReadHelixSuctionSetting.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.ReadMixedData, DeviceArrs);
+                            }
+                            catch (Exception ex)
+                            {
+                                Log.GetIns().WriteErrorLog(ex, Log.LogType.MainWindow);
+                            }
                             Thread.Sleep(1000);
                         }
                     }
@@ -1465,6 +1486,26 @@ namespace AutoWeighingSystem.UserControls3
         #endregion
 
         #region 卸载读
+        /// <summary>
+        /// 重新显示时重新启动轮询
+        /// </summary>
+        private void ucManualInterfaceP4Ex_Loaded(object sender, RoutedEventArgs e)
+        {
+            if (this.isRead)
+            {
+                return;
+            }
+            this.readGeneration++;
+            if (gg != null)
+            {
+                this.ReadButtonStatus(gg.listDevices.Select(d => d.IO_Address).ToArray());
+            }
+            if (gHelixSuctionSetting != null)
+            {
+                this.ReadHelixSuctionSetting(gHelixSuctionSetting.listDevices.Select(d => d.IO_Address).ToArray());
+            }
+        }
+
         /// <summary>
         /// Stops both polling loops. The protocol objects and their handlers stay attached.
         /// </summary>
