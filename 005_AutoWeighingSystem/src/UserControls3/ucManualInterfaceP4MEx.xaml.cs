@@ -231,13 +231,20 @@ namespace AutoWeighingSystem.UserControls3
                     try
                     {
                         // The flag is checked once per pass, so a loop ends within about a second
-                        // of the flag being cleared. Any exception inside the loop ends it with no
-                        // log and no restart, and the screen then stops updating.
+                        // of the flag being cleared. An exception from a single read is logged and
+                        // the read is retried on the next pass.
                         while (isRead)
                         {
                             // The port is parsed on every pass, so a non-numeric port throws here
-                            // and ends the loop.
-                            fpReadButtonStatus.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.P4_Read, strArr);
+                            // and is logged on each pass.
+                            try
+                            {
+                                fpReadButtonStatus.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.P4_Read, strArr);
+                            }
+                            catch (Exception ex)
+                            {
+                                Common.Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.SYS);
+                            }
                             System.Threading.Thread.Sleep(1000);
                         }
                     }
@@ -440,7 +447,14 @@ namespace AutoWeighingSystem.UserControls3
                     {
                         while (isRead)
                         {
-                            fpReadHelixSuctionSetting.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.P4_Read, DeviceArrs);
+                            try
+                            {
+                                fpReadHelixSuctionSetting.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.P4_Read, DeviceArrs);
+                            }
+                            catch (Exception ex)
+                            {
+                                Common.Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.SYS);
+                            }
                             System.Threading.Thread.Sleep(1000);
                         }
                     }
