@@ -232,9 +232,16 @@ namespace AutoWeighingSystem.UserControls3
                     {
                         while (isRead)
                         {
-                            // Port must parse as an integer; otherwise the exception ends the loop
-                            // silently through the catch below.
-                            fpReadButtonStatus.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, DeviceService.CommandCode.CommandType1, strArr);
+                            // Port must parse as an integer; otherwise the exception is logged
+                            // and the loop tries again on the next cycle.
+                            try
+                            {
+                                fpReadButtonStatus.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, DeviceService.CommandCode.CommandType1, strArr);
+                            }
+                            catch (Exception ex)
+                            {
+                                Log.GetIns().WriteErrorLog(ex, Log.LogType.WPF);
+                            }
                             System.Threading.Thread.Sleep(1000);
                         }
                     }
@@ -484,7 +491,14 @@ namespace AutoWeighingSystem.UserControls3
                     {
                         while (isRead)
                         {
-                            fpReadHelixSuctionSetting.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, DeviceService.CommandCode.CommandType1, DeviceArrs);
+                            try
+                            {
+                                fpReadHelixSuctionSetting.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, DeviceService.CommandCode.CommandType1, DeviceArrs);
+                            }
+                            catch (Exception ex)
+                            {
+                                Log.GetIns().WriteErrorLog(ex, Log.LogType.WPF);
+                            }
                             System.Threading.Thread.Sleep(1000);
                         }
                     }
