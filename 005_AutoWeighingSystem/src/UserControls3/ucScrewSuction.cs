@@ -115,6 +115,10 @@ namespace AutoWeighingSystem.UserControls3
             }
             else
             {
+                img02.Visibility = Visibility.Visible; img03.Visibility = Visibility.Visible; img04.Visibility = Visibility.Visible; img05.Visibility = Visibility.Visible; img06.Visibility = Visibility.Visible;
+                SelectRun.Visibility = Visibility.Visible;
+                tbScrewNo01.Visibility = Visibility.Visible; tbScrewNo02.Visibility = Visibility.Visible; tbScrewNo03.Visibility = Visibility.Visible; tbScrewNo04.Visibility = Visibility.Visible;
+                tbBlowerNo01.Visibility = Visibility.Visible;
                 if (SelectScaleType == ScaleType.DeputyScale) StartHeader = "D_S_";//副秤 螺旋
 
                 if (ScrewCollection.Count > 0)
