@@ -789,7 +789,14 @@ namespace AutoWeighingSystem.UserControls3
                         // completion event.
                         while (isRead)
                         {
-                            fpReadButtonStatus.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.RR, strArr);
+                            try
+                            {
+                                fpReadButtonStatus.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.RR, strArr);
+                            }
+                            catch (Exception ex)
+                            {
+                                Common.Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.ERROR);
+                            }
                             // The period is one second plus however long the read itself takes.
                             System.Threading.Thread.Sleep(1000);
                         }
