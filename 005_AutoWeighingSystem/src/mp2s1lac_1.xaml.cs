@@ -274,6 +274,7 @@ namespace AutoWeighingSystem
                             rs.Width = screen.WorkingArea.Width;    // soc屏幕工作区域的宽度 = 1920，
                             rs.Height = screen.WorkingArea.Height;  // soc屏幕工作区域的高度 = 1020
                         }
+                        rs.Show();
                     }
 
                 }
