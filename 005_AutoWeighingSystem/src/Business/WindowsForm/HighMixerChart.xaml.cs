@@ -161,7 +161,7 @@ namespace AutoWeighingSystem.Business.WindowsForm
                 {
                     this.sort = 0;
                     pXMax.Collection.Clear();
-                    pXMax.AppendAsync(Dispatcher, new MixerRealTimeParameterNotify { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, AutoWeighingSystem.Business.Common.SystemClass.SystemSetting.ChartXYMaximum.Count() > 0 ? AutoWeighingSystem.Business.Common.SystemClass.SystemSetting.ChartXYMaximum[0] : 300) });
+                    pXMax.Collection.Add(new MixerRealTimeParameterNotify { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, AutoWeighingSystem.Business.Common.SystemClass.SystemSetting.ChartXYMaximum.Count() > 0 ? AutoWeighingSystem.Business.Common.SystemClass.SystemSetting.ChartXYMaximum[0] : 300) });
                     listmixerParams.Clear();
                     // Each new batch maps 0 s to 0 and the span end to 1, so every batch starts
                     // plotting from the left edge.
@@ -222,7 +222,7 @@ namespace AutoWeighingSystem.Business.WindowsForm
                     pHTemperature.AppendMany(listmixerParams);
                     pHCurrent.AppendMany(listmixerParams);
                     pXMax.Collection.Clear();
-                    pXMax.AppendAsync(Dispatcher, new MixerRealTimeParameterNotify { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, AutoWeighingSystem.Business.Common.SystemClass.SystemSetting.ChartXYMaximum.Count() > 0 ? AutoWeighingSystem.Business.Common.SystemClass.SystemSetting.ChartXYMaximum[0] : 300) });
+                    pXMax.Collection.Add(new MixerRealTimeParameterNotify { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, AutoWeighingSystem.Business.Common.SystemClass.SystemSetting.ChartXYMaximum.Count() > 0 ? AutoWeighingSystem.Business.Common.SystemClass.SystemSetting.ChartXYMaximum[0] : 300) });
                     TimeSpanAxis1.SetConversion(0, new TimeSpan(0), 1, pXMax.Collection.LastOrDefault().OrderRankTimeSpan);
                     this.plotter.Viewport.FitToView();
                 }
@@ -241,7 +241,7 @@ namespace AutoWeighingSystem.Business.WindowsForm
                 {
                     this.sort = 0;
                     pXMax.Collection.Clear();
-                    pXMax.AppendAsync(Dispatcher, new MixerRealTimeParameterNotify { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, AutoWeighingSystem.Business.Common.SystemClass.SystemSetting.ChartXYMaximum.Count() > 0 ? AutoWeighingSystem.Business.Common.SystemClass.SystemSetting.ChartXYMaximum[0] : 300) });
+                    pXMax.Collection.Add(new MixerRealTimeParameterNotify { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, AutoWeighingSystem.Business.Common.SystemClass.SystemSetting.ChartXYMaximum.Count() > 0 ? AutoWeighingSystem.Business.Common.SystemClass.SystemSetting.ChartXYMaximum[0] : 300) });
                     listmixerParams.Clear();
                     TimeSpanAxis1.SetConversion(0, new TimeSpan(0), 1, pXMax.Collection.LastOrDefault().OrderRankTimeSpan);
                     // CurrentBatch is shared with the high-speed path, and each window uses only
@@ -288,7 +288,7 @@ namespace AutoWeighingSystem.Business.WindowsForm
                     pHTemperature.AppendMany(listmixerParams);
                     pHCurrent.AppendMany(listmixerParams);
                     pXMax.Collection.Clear();
-                    pXMax.AppendAsync(Dispatcher, new MixerRealTimeParameterNotify { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, AutoWeighingSystem.Business.Common.SystemClass.SystemSetting.ChartXYMaximum.Count() > 0 ? AutoWeighingSystem.Business.Common.SystemClass.SystemSetting.ChartXYMaximum[0] : 300) });
+                    pXMax.Collection.Add(new MixerRealTimeParameterNotify { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, AutoWeighingSystem.Business.Common.SystemClass.SystemSetting.ChartXYMaximum.Count() > 0 ? AutoWeighingSystem.Business.Common.SystemClass.SystemSetting.ChartXYMaximum[0] : 300) });
                     TimeSpanAxis1.SetConversion(0, new TimeSpan(0), 1, pXMax.Collection.LastOrDefault().OrderRankTimeSpan);
                     this.plotter.Viewport.FitToView();
                 }
