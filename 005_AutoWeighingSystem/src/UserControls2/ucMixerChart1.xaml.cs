@@ -151,7 +151,7 @@ namespace AutoWeighingSystem.UserControls2
 					{
 						sort = 0;
 						pXMax.Collection.Clear();
-						pXMax.AppendAsync(Dispatcher, new MixerRealTimeParameterNotify { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, SystemSetting.ChartXYMaximum.Count() > 0 ? SystemSetting.ChartXYMaximum[0] : 300) });
+						pXMax.Collection.Add(new MixerRealTimeParameterNotify { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, SystemSetting.ChartXYMaximum.Count() > 0 ? SystemSetting.ChartXYMaximum[0] : 300) });
 						listmixerParams.Clear();
 						TimeSpanAxis1.SetConversion(0d,new TimeSpan(0), 1d, pXMax.Collection.LastOrDefault().OrderRankTimeSpan);
 						CurrentBatch = (int)RealTimeValue.processNotify.CurrentBatch;
@@ -213,7 +213,7 @@ namespace AutoWeighingSystem.UserControls2
 						pSpeed.AppendMany(listmixerParams);
 						pTemperature.AppendMany(listmixerParams);
 						pXMax.Collection.Clear();
-						pXMax.AppendAsync(Dispatcher, new MixerRealTimeParameterNotify { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, SystemSetting.ChartXYMaximum.Count() > 0 ? SystemSetting.ChartXYMaximum[0] : 300) });
+						pXMax.Collection.Add(new MixerRealTimeParameterNotify { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, SystemSetting.ChartXYMaximum.Count() > 0 ? SystemSetting.ChartXYMaximum[0] : 300) });
 						TimeSpanAxis1.SetConversion(0d, new TimeSpan(0), 1d, pXMax.Collection.LastOrDefault().OrderRankTimeSpan);
 						plotter.Viewport.FitToView();
 					}
