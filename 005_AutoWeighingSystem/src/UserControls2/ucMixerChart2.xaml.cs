@@ -130,7 +130,7 @@ namespace AutoWeighingSystem.UserControls2
                     {
                         sort = 0;
                         pX2Max.Collection.Clear();
-                        pX2Max.AppendAsync(Dispatcher, new MixerRealTimeParameterNotify() { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, SystemSetting.ChartXYMaximum.Count() > 0 ? SystemSetting.ChartXYMaximum[0] : 300) });
+                        pX2Max.Collection.Add(new MixerRealTimeParameterNotify() { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, SystemSetting.ChartXYMaximum.Count() > 0 ? SystemSetting.ChartXYMaximum[0] : 300) });
                         listmixerParams.Clear();
                         TimeSpanAxis.SetConversion(0, new TimeSpan(0), 1, pX2Max.Collection.LastOrDefault().OrderRankTimeSpan);
                         CurrentBatch = RealTimeValue.processNotify.CurrentBatch;
@@ -185,7 +185,7 @@ namespace AutoWeighingSystem.UserControls2
                     pCurrent.AppendMany(listmixerParams);
                     pPower.AppendMany(listmixerParams);
                     pX2Max.Collection.Clear();
-                    pX2Max.AppendAsync(Dispatcher, new MixerRealTimeParameterNotify() { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, SystemSetting.ChartXYMaximum.Count() > 0 ? SystemSetting.ChartXYMaximum[0] : 300) });
+                    pX2Max.Collection.Add(new MixerRealTimeParameterNotify() { OrderRank = 0, OrderRankTimeSpan = new TimeSpan(0, 0, SystemSetting.ChartXYMaximum.Count() > 0 ? SystemSetting.ChartXYMaximum[0] : 300) });
                     TimeSpanAxis.SetConversion(0, new TimeSpan(0), 1, pX2Max.Collection.LastOrDefault().OrderRankTimeSpan);
                     plotter2.Viewport.FitToView();
                 }
