@@ -25,8 +25,34 @@ namespace CymeTor.Tests
     {
     }
 
+    [Export(typeof(IOperation))]
+    [ExportMetadata("Symbol", "AGAIN")]
+    public class AgainOperation : IOperation
+    {
+        public event Action<bool, List<SubItem>> OperationComplete;
+        public void Connect(Device<Group<Item>> ServerItem) { }
+        public void ReadRun(string DeviceName, List<SubItem> ItemValues) { OperationComplete?.Invoke(true, ItemValues); }
+        public void WriteRun(string DeviceName, List<SubItem> ItemValues) { }
+    }
+
     public class SubDeviceTests
     {
+        [Fact]
+        public void Switching_to_the_same_driver_again_delivers_each_result_once()
+        {
+            var container = new CompositionContainer(new AggregateCatalog(
+                new AssemblyCatalog(typeof(ServiceEnum).Assembly), new AssemblyCatalog(typeof(AgainOperation).Assembly)));
+            IController controller = container.GetExportedValue<IController>();
+            int results = 0;
+            controller.OperationComplete += (rw, items) => results++;
+
+            controller.DeviceSwitch("AGAIN", new Device<Group<Item>> { Name = "PLC1" });
+            controller.DeviceSwitch("AGAIN", new Device<Group<Item>> { Name = "PLC1" });
+            controller.ReadRun("AGAIN", "PLC1", new List<SubItem> { new SubItem() });
+
+            Assert.Equal(1, results);
+        }
+
         [Fact]
         public void Calls_reach_only_the_driver_with_that_Symbol()
         {
