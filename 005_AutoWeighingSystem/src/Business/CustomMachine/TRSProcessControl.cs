@@ -2152,12 +2152,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 // The call and the flag are cleared whether or not a bin section is found.
                 SystemClass.RealTimeValue.currentRubberNotify.isMiddleDischarge = false;
                 SectionFormulaModel smr = CurrentRubberWorkOrder.listRubberSectionFormulas.Where(meterState => meterState.meteringState == MeteringStateEnum.MiddleDischarge).FirstOrDefault();
-                // RemoveAt(0) below removes the first entry of the list, not smr. It relies on the
-                // section in MiddleDischarge being first in the list.
                 if (smr != null)
                 {
                     //清除中间桶数据
-                    CurrentRubberWorkOrder.listRubberSectionFormulas.RemoveAt(0);
+                    CurrentRubberWorkOrder.listRubberSectionFormulas.Remove(smr);
                     // In remote mode the mixer program advances. In local mode the order is
                     // checked for completion instead.
                     if (SystemClass.RealTimeValue.systemParametersNotify.MainRemote)
