@@ -913,9 +913,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 SectionFormulaModel sfm = CurrentRubberWorkOrder.listRubberSectionFormulas.Where(meterState => meterState.meteringState == MeteringStateEnum.MiddleDischarge).FirstOrDefault();
                 if (sfm != null)
                 {
-                    // This removes index 0, not the section found above. It assumes the
-                    // MiddleDischarge section is always first in the list.
-                    CurrentRubberWorkOrder.listRubberSectionFormulas.RemoveAt(0);
+                    CurrentRubberWorkOrder.listRubberSectionFormulas.Remove(sfm);
                     if (AutoWeighingSystem.Business.Common.SystemClass.RealTimeValue.systemParametersNotify.MainRemote)
                     {
                         Log.GetIns().WriteReadmeLog(new ArrayList() { $"中间桶排料完成，主磅当前为远端叫料，执行下一工艺步序" }, Log.LogType.FileAndUpload, "0");
