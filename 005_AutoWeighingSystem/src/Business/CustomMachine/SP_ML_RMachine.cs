@@ -774,10 +774,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
 
                 if (sectionFormulaModel != null)
                 {
-                    // Removes the list head rather than the match found above, so this relies on
-                    // the section waiting in the intermediate bucket always being the first entry
-                    // in listRubberSectionFormulas.
-                    CurrentRubberWorkOrder.listRubberSectionFormulas.RemoveAt(0);
+                    CurrentRubberWorkOrder.listRubberSectionFormulas.Remove(sectionFormulaModel);
                     if (SystemClass.RealTimeValue.systemParametersNotify.MainLocal)
                     {
                         ArrayList message = new ArrayList();
