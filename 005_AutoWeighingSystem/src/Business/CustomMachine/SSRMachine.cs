@@ -705,7 +705,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 SectionFormulaModel currentRecord = CurrentRubberWorkOrder.listRubberSectionFormulas.Where(meterState => meterState.meteringState == MeteringStateEnum.MiddleDischarge).FirstOrDefault();
                 if (currentRecord != null)
                 {
-                    CurrentRubberWorkOrder.listRubberSectionFormulas.RemoveAt(0);
+                    CurrentRubberWorkOrder.listRubberSectionFormulas.Remove(currentRecord);
                     if (SystemClass.RealTimeValue.systemParametersNotify.MainLocal)
                     {
                         bhg = new ArrayList();
