@@ -1204,7 +1204,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 var sectionRubberFormulaModel = CurrentRubberWorkOrder.listRubberSectionFormulas.Where(meterState => meterState.meteringState == MeteringStateEnum.MiddleDischarge).FirstOrDefault();
                 if (sectionRubberFormulaModel != null)
                 {
-                    CurrentRubberWorkOrder.listRubberSectionFormulas.RemoveAt(0);
+                    CurrentRubberWorkOrder.listRubberSectionFormulas.Remove(sectionRubberFormulaModel);
 
                     if (SystemClass.RealTimeValue.systemParametersNotify.MainRemote)
                     {
