@@ -825,9 +825,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 SectionFormulaModel sectionFormula = CurrentRubberWorkOrder.listRubberSectionFormulas.Where(meterState => meterState.meteringState == MeteringStateEnum.MiddleDischarge).FirstOrDefault();
                 if (sectionFormula != null)
                 {
-                    // Removes index 0, not the section found above. This relies on the
-                    // MiddleDischarge section being first in the list.
-                    CurrentRubberWorkOrder.listRubberSectionFormulas.RemoveAt(0);
+                    CurrentRubberWorkOrder.listRubberSectionFormulas.Remove(sectionFormula);
                     if (SystemClass.RealTimeValue.systemParametersNotify.MainLocal)
                     {
                         loggingMessages = new ArrayList();
