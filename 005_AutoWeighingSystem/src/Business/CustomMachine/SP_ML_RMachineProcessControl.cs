@@ -1021,9 +1021,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 SectionFormulaModel sectionFormula = CurrentRubberWorkOrder.listRubberSectionFormulas.Where(meterState => meterState.meteringState == MeteringStateEnum.MiddleDischarge).FirstOrDefault();
                 if (sectionFormula != null)
                 {
-                    // Removes the head of the list, which assumes sections leave in list order and
-                    // the discharged one is first.
-                    CurrentRubberWorkOrder.listRubberSectionFormulas.RemoveAt(0);
+                    CurrentRubberWorkOrder.listRubberSectionFormulas.Remove(sectionFormula);
                     if (SystemClass.RealTimeValue.systemParametersNotify.MainRemote)
                     {
                         bhg = new ArrayList();
@@ -1182,7 +1180,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 SectionFormulaModel sectionFormula = CurrentRubberWorkOrder.listRubberSectionFormulas.Where(meterState => meterState.meteringState == MeteringStateEnum.MiddleDischarge).FirstOrDefault();
                 if (sectionFormula != null)
                 {
-                    CurrentRubberWorkOrder.listRubberSectionFormulas.RemoveAt(0);
+                    CurrentRubberWorkOrder.listRubberSectionFormulas.Remove(sectionFormula);
                     if (SystemClass.RealTimeValue.systemParametersNotify.MainRemote)
                     {
                         bhg = new ArrayList();
