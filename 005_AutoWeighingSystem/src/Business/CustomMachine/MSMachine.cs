@@ -1223,7 +1223,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     {
                         if (listWorkOrders.Count > 0)
                         {
-                            listWorkOrders[0].listMixerProcessModels = chMixerProcessModel.ConvertToList(dt.Tables[0]);
+                            listWorkOrders[0].listMixerProcessModels = chMixerProcessModel.ConvertToList(dt.Tables[0]).Where(mp => mp.WorkOrderNo == listWorkOrders[0].WorkOrderNo).ToList();
 
                             #region 转换工艺信息
                             if (listWorkOrders[0].listMixerProcessModels != null)
