@@ -497,7 +497,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                         //存在工艺数据
                         if (listWorkOrders.Count > 0)
                         {
-                            listWorkOrders[0].listMixerProcessModels = chMixerProcessModel.ConvertToList(ds.Tables[0]);
+                            listWorkOrders[0].listMixerProcessModels = chMixerProcessModel.ConvertToList(ds.Tables[0]).Where(mp => mp.WorkOrderNo == listWorkOrders[0].WorkOrderNo).ToList();
                             UpdateWorkProcessDetail();
                         }
                     }
