@@ -941,7 +941,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                         {
                             // Only the first result table is converted, and it is attached to the
                             // first work order.
-                            listWorkOrders[0].listMixerProcessModels = chMixerProcessModel.ConvertToList(dsWorkOrderProcess.Tables[0]);
+                            listWorkOrders[0].listMixerProcessModels = chMixerProcessModel.ConvertToList(dsWorkOrderProcess.Tables[0]).Where(mp => mp.WorkOrderNo == listWorkOrders[0].WorkOrderNo).ToList();
                             if (listWorkOrders[0].listMixerProcessModels != null)
                             {
                                 var wcgm = SystemClass.LoadDeviceXml.listWordCodeGroupModels.Where(gName => gName.GroupName == "ProcessConfigTable").FirstOrDefault();
