@@ -172,7 +172,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                         {
                             // Process steps are queried for every listed order number, but only
                             // the first order receives the converted list.
-                            listWorkOrders[0].listMixerProcessModels = chMixerProcessModel.ConvertToList(dsProcess.Tables[0]);
+                            listWorkOrders[0].listMixerProcessModels = chMixerProcessModel.ConvertToList(dsProcess.Tables[0]).Where(mp => mp.WorkOrderNo == listWorkOrders[0].WorkOrderNo).ToList();
 
                             UpdateWorkProcessDetail();
                         }
