@@ -548,7 +548,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     if (ds.Tables.Count > 0)
                     {
                         if (listWorkOrders.Count > 0)
-                            listWorkOrders[0].listMixerProcessModels = chMixerProcessModel.ConvertToList(ds.Tables[0]);
+                            listWorkOrders[0].listMixerProcessModels = chMixerProcessModel.ConvertToList(ds.Tables[0]).Where(mp => mp.WorkOrderNo == listWorkOrders[0].WorkOrderNo).ToList();
                     }
                 }
             }
