@@ -2167,7 +2167,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                             // all listed orders. When low control is on, a type -1 marker row
                             // tagged W1028 is appended, and it is never claimed as a step.
                             listWorkOrders[0].listMixerProcessModels = new System.Collections.Generic.List<Business.CustomModel.MixerProcessModel>();
-                            listWorkOrders[0].listMixerProcessModels = chMixerProcessModel.ConvertToList(ds.Tables[0]);
+                            listWorkOrders[0].listMixerProcessModels = chMixerProcessModel.ConvertToList(ds.Tables[0]).Where(mp => mp.WorkOrderNo == listWorkOrders[0].WorkOrderNo).ToList();
 
                             if (global::Common.Mtd.UseLowMixerControl == true)
                             {
