@@ -1479,7 +1479,7 @@ namespace AutoWeighingSystem.Business.StationUI
                             // becomes the process's Batch limit.
                             SystemClass.RealTimeValue.processNotify.CurrentBatch = listWorkOrders[0].StartBatch;
                             SystemClass.RealTimeValue.processNotify.Batch = listWorkOrders[0].FinishBatch;
-                            SystemClass.RealTimeValue.processNotify.listWorkOrderProcessDetails = chWorkOrderProcessNotify.ConvertToList(dsWorkOrderProcessDetail.Tables[0]);
+                            SystemClass.RealTimeValue.processNotify.listWorkOrderProcessDetails = chWorkOrderProcessNotify.ConvertToList(dsWorkOrderProcessDetail.Tables[0]).Where(p => p.WorkOrderNo == listWorkOrders[0].WorkOrderNo).ToList();
 
                         }
                     }
