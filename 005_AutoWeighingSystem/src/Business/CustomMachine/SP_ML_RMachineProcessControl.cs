@@ -603,6 +603,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                 WorkOrderCompletionModel workOrderCompletionModel = new WorkOrderCompletionModel();
                                 workOrderCompletionModel.WorkOrderNo = CurrentWorkOrder.WorkOrderNo;
                                 workOrderCompletionModel.Batch = CurrentWorkOrder.CurrentBatch;
+                                workOrderCompletionModel.BatchWeight = ActualValue;
                                 AddWorkOrderCompletion(workOrderCompletionModel);
                                 bool resultUpt = b_WorkOrder.UpdateWorkOrderFinishBatch(new AutoScale.Model.WorkOrderModel
                                 {
