@@ -588,9 +588,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
         }
 
         /// <summary>
-        /// With a conveyor, the weighed rubber is discharged from the scale only when the
-        /// MiddleDischarge sections number at least RubberSNum. For example, with RubberSNum 1, one
-        /// section must already be in that state. Without a conveyor it goes straight to the mixer.
+        /// With a conveyor, the weighed rubber is discharged from the scale only while the
+        /// MiddleDischarge sections number fewer than RubberSNum. For example, with RubberSNum 1, no
+        /// section may be in that state. Without a conveyor it goes straight to the mixer.
         /// </summary>
         private void rubberScale_MeteringComplete(string ScaleType)
         {
@@ -598,7 +598,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
             {
                 if (SystemClass.SystemSetting.RubberConveyorExist)
                 {
-                    if (CurrentRubberWorkOrder.listRubberSectionFormulas.Where(sms => sms.meteringState == MeteringStateEnum.MiddleDischarge).Count() >= SystemClass.SystemSetting.RubberSNum)
+                    if (CurrentRubberWorkOrder.listRubberSectionFormulas.Where(sms => sms.meteringState == MeteringStateEnum.MiddleDischarge).Count() < SystemClass.SystemSetting.RubberSNum)
                     {
                         if (CurrentRubberWorkOrder.listRubberSectionFormulas.Where(sms => sms.meteringState == MeteringStateEnum.Discharge).Count() > 0)
                         {
