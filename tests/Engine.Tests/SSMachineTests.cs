@@ -97,5 +97,39 @@ namespace Engine.Tests
                 DbHelperMySQL.ExecuteSql("DELETE FROM Formula WHERE GUID = @Code", DbHelperMySQL.Param("@Code", code));
             }
         }
+
+        // The start loads the process steps of every waiting order in one query; the order it produces gets only its own steps.
+        [Fact]
+        public void StartGivesTheOrderItProducesOnlyItsOwnProcessSteps()
+        {
+            string first = "ENGA" + DateTime.Now.Ticks, second = "ENGB" + DateTime.Now.Ticks;
+            int sort = -3;
+            DbHelperMySQL.ExecuteSql("INSERT INTO ProcessConfig (id, ConfigGroup, ConfigName, WordCode) VALUES (9901, 'T', 'engine test', 'W9901')");
+            foreach (string code in new[] { first, second })
+            {
+                DbHelperMySQL.ExecuteSql("INSERT INTO Formula (GUID, FormulaCode, FormulaName) VALUES (@Code, @Code, 'engine test')", DbHelperMySQL.Param("@Code", code));
+                DbHelperMySQL.ExecuteSql("INSERT INTO FormulaEntry (MFormulaGUID, ScaleNo, StepNo, MaterialNo, MaterialWeight) VALUES (@Code, 1, 1, 'P-1', 5)", DbHelperMySQL.Param("@Code", code));
+                DbHelperMySQL.ExecuteSql("INSERT INTO FormulaProcess (MFormulaGUID, SN, StepNo, ActionID) VALUES (@Code, 1, 1, 9901), (@Code, 2, 2, 9901)", DbHelperMySQL.Param("@Code", code));
+                DbHelperMySQL.ExecuteSql("INSERT INTO WorkOrder (WorkOrderNo, LineID, ProductNo, OrderBatchNum, TargetBatchNum, OrderState, SortID) VALUES (@Code, 1, @Code, 2, 2, 1, @Sort)",
+                    DbHelperMySQL.Param("@Code", code), DbHelperMySQL.Param("@Sort", sort++));
+            }
+            try
+            {
+                Assert.True(engine.OnSystemRun());
+                Assert.Equal(first, RealTimeValue.processNotify.WorkOrderNo);
+                Assert.Equal(new[] { first, first }, RealTimeValue.processNotify.listWorkOrderProcessDetails.Select(p => p.WorkOrderNo));
+            }
+            finally
+            {
+                foreach (string code in new[] { first, second })
+                {
+                    DbHelperMySQL.ExecuteSql("DELETE FROM WorkOrder WHERE WorkOrderNo = @Code", DbHelperMySQL.Param("@Code", code));
+                    DbHelperMySQL.ExecuteSql("DELETE FROM FormulaProcess WHERE MFormulaGUID = @Code", DbHelperMySQL.Param("@Code", code));
+                    DbHelperMySQL.ExecuteSql("DELETE FROM FormulaEntry WHERE MFormulaGUID = @Code", DbHelperMySQL.Param("@Code", code));
+                    DbHelperMySQL.ExecuteSql("DELETE FROM Formula WHERE GUID = @Code", DbHelperMySQL.Param("@Code", code));
+                }
+                DbHelperMySQL.ExecuteSql("DELETE FROM ProcessConfig WHERE id = 9901");
+            }
+        }
     }
 }
