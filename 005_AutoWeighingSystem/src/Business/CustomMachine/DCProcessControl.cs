@@ -189,14 +189,20 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 // matches every read against them.
                 gByteCollection = DataCollectiondeviceService.listGroups.Where(g => g.Name == "ByteCollection").ToList().FirstOrDefault();
                 gDataCollection = DataCollectiondeviceService.listGroups.Where(g => g.Name == "DataCollection").ToList().FirstOrDefault();
-                // Polls the PLC once a second for the life of the process. The try/catch around it
-                // only covers creating and starting the task. An exception thrown inside the loop
-                // ends the polling and is not logged by that catch.
+                // Polls the PLC once a second for the life of the process. An exception inside the
+                // loop is logged and polling continues; the try/catch around it covers only the setup.
                 Task task = new Task((() => {
                     while (true)
                     {
-                        RealTimeReadValue.Dispose();
-                        RealTimeReadValue.GetMoreDeviceValue();
+                        try
+                        {
+                            RealTimeReadValue.Dispose();
+                            RealTimeReadValue.GetMoreDeviceValue();
+                        }
+                        catch (Exception loopEx)
+                        {
+                            Log.GetIns().WriteErrorLog(loopEx, LogType.DBLog);
+                        }
                         Thread.Sleep(1000);
                     }
                 }));
