@@ -170,8 +170,15 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     // process runs.
                     while (true)
                     {
-                        RealTimeReadValue.Dispose();
-                        RealTimeReadValue.GetMoreDeviceValue();
+                        try
+                        {
+                            RealTimeReadValue.Dispose();
+                            RealTimeReadValue.GetMoreDeviceValue();
+                        }
+                        catch (Exception loopEx)
+                        {
+                            Log.GetIns().WriteErrorLog(loopEx, Log.LogType.PLCLog);
+                        }
                         Thread.Sleep(1000);
                     }
                 };
