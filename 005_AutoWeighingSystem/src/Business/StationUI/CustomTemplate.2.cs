@@ -612,6 +612,8 @@ namespace AutoWeighingSystem.Business.StationUI
                 {
                     while (true)
                     {
+                        try
+                        {
                         System.Threading.Thread.Sleep(this.sleepTime);
                         // Cleared before each probe so that only a reply arriving after this point
                         // marks the controller as answering in this round. This flag is written
@@ -646,6 +648,11 @@ namespace AutoWeighingSystem.Business.StationUI
                         {
                             isPLCStateChange(false);
                         }
+                        }
+                        catch (Exception loopEx)
+                        {
+                            global::Common.Log.GetIns().WriteErrorLog(loopEx, global::Common.Log.LogType.PLC);
+                        }
                     }
                 });
                 t.Start();
@@ -653,7 +660,7 @@ namespace AutoWeighingSystem.Business.StationUI
             catch (Exception ex)
             {
                 // Only creating and starting the task is inside this try; the probe loop itself
-                // runs on the task.
+                // runs on the task and logs its own errors.
                 global::Common.Log.GetIns().WriteErrorLog(ex, global::Common.Log.LogType.PLC);
             }
         }
