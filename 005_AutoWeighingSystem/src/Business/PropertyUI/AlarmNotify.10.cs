@@ -878,10 +878,10 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("TheMainFanMotorOverload_01"))
                         {
                             SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.Remove("TheMainFanMotorOverload_01");
-                            // ScaleAlarm follows this one entry. It goes false as soon as this key
-                            // is removed, and stays as it was if the key was already absent when
-                            // the flag cleared.
-                            SystemClass.RealTimeValue.HostRealTimeValue.ScaleAlarm = false;
+                            // ScaleAlarm goes false when this key is removed and no other main-scale
+                            // alarm is listed, and stays as it was if the key was already absent
+                            // when the flag cleared.
+                            SystemClass.RealTimeValue.HostRealTimeValue.ScaleAlarm = MainScaleHasAlarm();
                         }
                     }
                     SystemClass.RealTimeValue.MachineAlarm.ImportantMassage = "TheMainFanMotorOverload_01";
