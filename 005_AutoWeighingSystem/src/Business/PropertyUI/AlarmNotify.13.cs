@@ -755,10 +755,10 @@ namespace AutoWeighingSystem.Business.PropertyUI
                             .ContainsKey("TheMainInverterOverload"))
                         {
                             SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.Remove("TheMainInverterOverload");
-                            // ScaleAlarm is set to false whenever this entry is removed, without
-                            // checking any other alarm that may also have set it. It is not
-                            // written at all if the entry was already gone.
-                            SystemClass.RealTimeValue.HostRealTimeValue.ScaleAlarm = false;
+                            // ScaleAlarm is set to false when this entry is removed, unless another
+                            // main-scale alarm is still listed. It is not written at all if the
+                            // entry was already gone.
+                            SystemClass.RealTimeValue.HostRealTimeValue.ScaleAlarm = MainScaleHasAlarm();
                         }
                     }
 
@@ -802,8 +802,8 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         {
                             SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.Remove("TheDeputyInverterOverload");
                             // Mirrors the raise: the auxiliary ScaleAlarm goes false only when an
-                            // existing entry is removed.
-                            SystemClass.RealTimeValue.DeputyRealTimeValue.ScaleAlarm = false;
+                            // existing entry is removed and no other auxiliary alarm is listed.
+                            SystemClass.RealTimeValue.DeputyRealTimeValue.ScaleAlarm = DeputyScaleHasAlarm();
                         }
                     }
 
