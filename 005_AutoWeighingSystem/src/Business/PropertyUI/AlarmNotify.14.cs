@@ -48,9 +48,9 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("AbsorptionSystemAbnormal"))
                         {
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("AbsorptionSystemAbnormal");
-                            // The scale alarm flag is cleared whenever this one entry goes. Other
-                            // entries still in ImportantAlarm do not keep it set.
-                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = false;
+                            // The scale alarm flag is cleared when this entry goes, unless another
+                            // auxiliary scale alarm is still listed.
+                            RealTimeValue.DeputyRealTimeValue.ScaleAlarm = DeputyScaleHasAlarm();
                         }
                     }
                     // This records the key of the most recent change in either direction, so a
