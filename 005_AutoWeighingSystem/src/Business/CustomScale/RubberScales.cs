@@ -461,6 +461,8 @@ namespace AutoWeighingSystem.Business.CustomScale
 
                 // listFormula is cleared on every pass. A retry therefore re-sends every register
                 // and waits for every reply again, not only the missing ones.
+                lock (listFormula)
+                {
                 listFormula.Clear();
                 FormulaDetailModel formulaDetail;
 
@@ -584,6 +586,7 @@ namespace AutoWeighingSystem.Business.CustomScale
                     }
 
                 }
+                }
                 //用任务实现超时机制（timeoutFlag）
                 using (Task task = new Task(() =>
                 {
@@ -653,14 +656,19 @@ namespace AutoWeighingSystem.Business.CustomScale
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.MachineAction);
                 // Each write covers a single register, so the first key is taken as the written
                 // address. A reply whose address is not in listFormula marks nothing.
-                FormulaSetCompleteModel fsc = listFormula.Where(ia => ia.IO_Address == pointValue.Keys.First())?.FirstOrDefault();
-                if (fsc != null)
+                bool allSet;
+                lock (listFormula)
                 {
-                    fsc.isSetComplete = true;
+                    FormulaSetCompleteModel fsc = listFormula.Where(ia => ia.IO_Address == pointValue.Keys.First())?.FirstOrDefault();
+                    if (fsc != null)
+                    {
+                        fsc.isSetComplete = true;
+                    }
+                    allSet = listFormula.Where(isc => isc.isSetComplete == false).Count() == 0;
                 }
                 // The set counts as written only when no recorded address is unmarked. Setting
                 // isDownload then ends the polling task in DownloadFormula without a retry.
-                if (listFormula.Where(isc => isc.isSetComplete == false).Count() == 0)
+                if (allSet)
                 {
                     isDownload = true;
                     try
@@ -697,12 +705,17 @@ namespace AutoWeighingSystem.Business.CustomScale
                     arrLog.Add(deviceService.LineNo + " 下载配方  " + key + " " + pointValue[key]);
                 }
                 Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.MachineAction);
-                FormulaSetCompleteModel fsc = listFormula.Where(ia => ia.IO_Address == pointValue.Keys.First())?.FirstOrDefault();
-                if (fsc != null)
+                bool allSet;
+                lock (listFormula)
                 {
-                    fsc.isSetComplete = true;
+                    FormulaSetCompleteModel fsc = listFormula.Where(ia => ia.IO_Address == pointValue.Keys.First())?.FirstOrDefault();
+                    if (fsc != null)
+                    {
+                        fsc.isSetComplete = true;
+                    }
+                    allSet = listFormula.Where(isc => isc.isSetComplete == false).Count() == 0;
                 }
-                if (listFormula.Where(isc => isc.isSetComplete == false).Count() == 0)
+                if (allSet)
                 {
                     isDownload = true;
                     try
