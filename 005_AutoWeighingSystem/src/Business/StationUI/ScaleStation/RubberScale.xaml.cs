@@ -620,6 +620,8 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                 // Cleared before any write is issued, so a reply that arrives quickly is not lost.
                 isDownload = false;
                 Group group = deviceService.listGroups.Where(n => n.Name == deviceParam.Formula_Type).FirstOrDefault();
+                lock (listFormula)
+                {
                 listFormula.Clear();
                 FormulaDetail formulaDetail;
                 // If no section or material is in Metering, a new FormulaDetail with its default
@@ -753,6 +755,7 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                             break;
                     }
                 }
+                }
 
                 // Waits up to 10 s (100 polls, 100 ms apart) for the completion handlers to set
                 // isDownload. The calling thread is blocked during the wait.
@@ -820,14 +823,19 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                 }
                 global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.WritePlc);
 
-                FormulaSetComplete fc = listFormula.Where(ia => ia.IO_Address == pointValue.Keys.First()).FirstOrDefault();
-                if (fc != null)
+                bool allSet;
+                lock (listFormula)
                 {
-                    fc.isSetComplete = true;
+                    FormulaSetComplete fc = listFormula.Where(ia => ia.IO_Address == pointValue.Keys.First()).FirstOrDefault();
+                    if (fc != null)
+                    {
+                        fc.isSetComplete = true;
+                    }
+                    allSet = listFormula.Where(isc => isc.isSetComplete == false).Count() == 0;
                 }
                 // When no entry is open, the download counts as done and the metering start is
                 // sent to the scale.
-                if (listFormula.Where(isc => isc.isSetComplete == false).Count() == 0)
+                if (allSet)
                 {
                     isDownload = true;
                     try
@@ -998,12 +1006,17 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                 }
                 global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.WritePlc);
 
-                FormulaSetComplete fc = listFormula.Where(ia => ia.IO_Address == pointValue.Keys.First()).FirstOrDefault();
-                if (fc != null)
+                bool allSet;
+                lock (listFormula)
                 {
-                    fc.isSetComplete = true;
+                    FormulaSetComplete fc = listFormula.Where(ia => ia.IO_Address == pointValue.Keys.First()).FirstOrDefault();
+                    if (fc != null)
+                    {
+                        fc.isSetComplete = true;
+                    }
+                    allSet = listFormula.Where(isc => isc.isSetComplete == false).Count() == 0;
                 }
-                if (listFormula.Where(isc => isc.isSetComplete == false).Count() == 0)
+                if (allSet)
                 {
                     isDownload = true;
                     try
