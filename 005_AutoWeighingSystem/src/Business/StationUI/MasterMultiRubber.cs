@@ -467,7 +467,7 @@ namespace AutoWeighingSystem.Business.StationUI
 
                                                 #region Function
 
-                                                arrLog = new ArrayList();
+                                                var arrLog = new ArrayList();
                                                 arrLog.Add("主磅中间桶排料启动");
                                                 Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.ReadmeLog);
 
@@ -504,7 +504,7 @@ namespace AutoWeighingSystem.Business.StationUI
 
                                                 #region Function
 
-                                                arrLog = new ArrayList();
+                                                var arrLog = new ArrayList();
                                                 arrLog.Add("副磅中间桶排料启动");
                                                 Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.ReadmeLog);
 
@@ -540,7 +540,7 @@ namespace AutoWeighingSystem.Business.StationUI
 
                                                 #region Function
 
-                                                arrLog = new ArrayList();
+                                                var arrLog = new ArrayList();
                                                 arrLog.Add("液磅中间桶排料启动");
                                                 Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.ReadmeLog);
 
