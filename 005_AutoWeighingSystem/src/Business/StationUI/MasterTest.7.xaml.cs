@@ -489,7 +489,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                                 // delay from the same start.
                                                 System.Threading.Thread.Sleep(dicDischarge[itemSacleDischarge] * 1000);
 
-                                                arrLog = new ArrayList();
+                                                var arrLog = new ArrayList();
                                                 arrLog.Add("主磅中间桶排料启动");
                                                 Log.GetIns().WriteReadmeLog(arrLog);
 
@@ -510,7 +510,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                             {
                                                 System.Threading.Thread.Sleep(dicDischarge[itemSacleDischarge] * 1000);
 
-                                                arrLog = new ArrayList();
+                                                var arrLog = new ArrayList();
                                                 arrLog.Add("副磅中间桶排料启动");
                                                 Log.GetIns().WriteReadmeLog(arrLog);
 
@@ -531,7 +531,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                             {
                                                 System.Threading.Thread.Sleep(dicDischarge[itemSacleDischarge] * 1000);
 
-                                                arrLog = new ArrayList();
+                                                var arrLog = new ArrayList();
                                                 arrLog.Add("液磅中间桶排料启动");
                                                 Log.GetIns().WriteReadmeLog(arrLog);
 
