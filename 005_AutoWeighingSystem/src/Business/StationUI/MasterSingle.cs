@@ -503,7 +503,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                             {
                                                 //中间桶排料延时
                                                 Thread.Sleep(dicDischarge[itemSacleDischarge] * 1000);
-                                                arrLog = new ArrayList();
+                                                var arrLog = new ArrayList();
                                                 arrLog.Add("主磅中间桶排料启动");
                                                 global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.WriteTestDataLog);
                                                 //排料旗标写0
@@ -530,7 +530,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                             {
                                                 //中间桶排料延时
                                                 Thread.Sleep(dicDischarge[itemSacleDischarge] * 1000);
-                                                arrLog = new ArrayList();
+                                                var arrLog = new ArrayList();
                                                 arrLog.Add("副磅中间桶排料启动");
                                                 global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.WriteTestDataLog);
                                                 //排料旗标写0
@@ -557,7 +557,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                             {
                                                 //中间桶排料延时
                                                 Thread.Sleep(dicDischarge[itemSacleDischarge] * 1000);
-                                                arrLog = new ArrayList();
+                                                var arrLog = new ArrayList();
                                                 arrLog.Add("液磅中间桶排料启动");
                                                 global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.WriteTestDataLog);
                                                 //排料旗标写0
