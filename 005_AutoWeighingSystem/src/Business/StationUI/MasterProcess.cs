@@ -1075,7 +1075,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                             // discharge already running on that scale is not
                                             // started again.
                                             Thread.Sleep(itemSf.Interval * 1000);
-                                            arrLog = new ArrayList();
+                                            var arrLog = new ArrayList();
                                             arrLog.Add("主磅中间桶排料启动");
                                             Log.GetIns().WriteReadmeLog(arrLog, LogType.下料LogType);
                                             if (!SystemClass.RealTimeValue.HostRealTimeValue.isMiddleDischarge)
@@ -1100,7 +1100,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                         delegate(object send, DoWorkEventArgs args)
                                         {
                                             Thread.Sleep(itemSf.Interval * 1000);
-                                            arrLog = new ArrayList();
+                                            var arrLog = new ArrayList();
                                             arrLog.Add("副磅中间桶排料启动");
                                             Log.GetIns().WriteReadmeLog(arrLog, LogType.下料LogType);
                                             if (!SystemClass.RealTimeValue.DeputyRealTimeValue.isMiddleDischarge)
@@ -1124,7 +1124,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                         delegate(object send, DoWorkEventArgs args)
                                         {
                                             Thread.Sleep(itemSf.Interval * 1000);
-                                            arrLog = new ArrayList();
+                                            var arrLog = new ArrayList();
                                             arrLog.Add("液磅中间桶排料启动");
                                             Log.GetIns().WriteReadmeLog(arrLog, LogType.下料LogType);
                                             if (!SystemClass.RealTimeValue.LiquidRealTimeValue.isMiddleDischarge)
