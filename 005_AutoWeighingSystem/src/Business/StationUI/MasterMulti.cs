@@ -518,7 +518,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                         {
                                             Thread.Sleep(itemSf.Interval * 1000);
 
-                                            arrLog = new ArrayList();
+                                            var arrLog = new ArrayList();
                                             arrLog.Add("主磅中间桶排料启动");
                                             Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.FeedingLog);
 
@@ -543,7 +543,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                         {
                                             Thread.Sleep(itemSf.Interval * 1000);
 
-                                            arrLog = new ArrayList();
+                                            var arrLog = new ArrayList();
                                             arrLog.Add("副磅中间桶排料启动");
                                             Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.FeedingLog);
 
@@ -567,7 +567,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                         {
                                             Thread.Sleep(itemSf.Interval * 1000);
 
-                                            arrLog = new ArrayList();
+                                            var arrLog = new ArrayList();
                                             arrLog.Add("液磅中间桶排料启动");
                                             Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.FeedingLog);
 
