@@ -1255,7 +1255,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                                             {
                                                                 Thread.Sleep(itemSf.Interval * 1000);
 
-                                                                arrLog = new ArrayList();
+                                                                var arrLog = new ArrayList();
                                                                 arrLog.Add("主磅中间桶排料启动");
                                                                 global::Common.Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.配方讯息表);
 
@@ -1282,7 +1282,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                                             {
                                                                 Thread.Sleep(itemSf.Interval * 1000);
 
-                                                                arrLog = new ArrayList();
+                                                                var arrLog = new ArrayList();
                                                                 arrLog.Add("副磅中间桶排料启动");
                                                                 global::Common.Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.配方讯息表);
 
@@ -1308,7 +1308,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                                             {
                                                                 Thread.Sleep(itemSf.Interval * 1000);
 
-                                                                arrLog = new ArrayList();
+                                                                var arrLog = new ArrayList();
                                                                 arrLog.Add("液磅中间桶排料启动");
                                                                 global::Common.Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.配方讯息表);
 
@@ -1381,7 +1381,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                                         {
                                                             Thread.Sleep(itemSf.Interval * 1000);
 
-                                                            arrLog = new ArrayList();
+                                                            var arrLog = new ArrayList();
                                                             arrLog.Add("主磅中间桶排料启动");
                                                             global::Common.Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.配方讯息表);
 
@@ -1408,7 +1408,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                                         {
                                                             Thread.Sleep(itemSf.Interval * 1000);
 
-                                                            arrLog = new ArrayList();
+                                                            var arrLog = new ArrayList();
                                                             arrLog.Add("副磅中间桶排料启动");
                                                             global::Common.Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.配方讯息表);
 
@@ -1434,7 +1434,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                                         {
                                                             Thread.Sleep(itemSf.Interval * 1000);
 
-                                                            arrLog = new ArrayList();
+                                                            var arrLog = new ArrayList();
                                                             arrLog.Add("液磅中间桶排料启动");
                                                             global::Common.Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.配方讯息表);
 
