@@ -1100,6 +1100,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                     {
                                         FormulaDetail itemdbFormulaDetail = new FormulaDetail();
                                         itemdbFormulaDetail.MaterialNo = itemFormulaDetail.MaterialNo;                                      
+                                        itemdbFormulaDetail.MaterialType = itemFormulaDetail.MaterialType;
                                         itemdbFormulaDetail.Weight = itemFormulaDetail.Weight;                                        
                                         itemdbFormulaDetail.AreaNo = itemFormulaDetail.AreaNo;
                                         itemdbFormulaDetail.BarrelNo = itemFormulaDetail.BarrelNo;
