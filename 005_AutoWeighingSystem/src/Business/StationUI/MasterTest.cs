@@ -706,6 +706,9 @@ namespace AutoWeighingSystem.Business.StationUI
 
         #region 工艺配方相应等待流程
         #region 叫料讯号A
+        // Bumped by every ACallON so that an older ACallOFF retry chain stops rewriting 0.
+        private int aCallSequence;
+
         /// <summary>
         /// 叫料讯号A PLC 交握 ON
         /// </summary>
@@ -716,6 +719,7 @@ namespace AutoWeighingSystem.Business.StationUI
                 // This is the same handshake as Call_BOFF. It writes 1 to CallingA, waits up to 5
                 // seconds for FpACallON_WriteSeriesDataComplete, and retries on a background
                 // thread without limit if no completion comes.
+                System.Threading.Interlocked.Increment(ref aCallSequence);
                 isACallON = false;
                 var CallingDevice = deviceService.listGroups.Where(g => g.Name == "Interaction").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "CallingA").FirstOrDefault();
                 ((DeviceService.FatekProtocolYH)FpACallON).WriteSeriesData(deviceService.IP, Int32.Parse(deviceService.Port), deviceService.StationNo, CommandCode.频率5, CallingDevice.IO_Address, new string[] { "1" });
@@ -778,6 +782,7 @@ namespace AutoWeighingSystem.Business.StationUI
             {
                 // Same as ACallON but writes 0. The flag is cleared first so an old completion
                 // cannot end the wait.
+                int aCallSeq = aCallSequence;
                 isACallOFF = false;
                 var CallingDevice = deviceService.listGroups.Where(g => g.Name == "Interaction").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "CallingA").FirstOrDefault();
                 ((DeviceService.FatekProtocolYH)FpACallOFF).WriteSeriesData(deviceService.IP, Int32.Parse(deviceService.Port), deviceService.StationNo, CommandCode.频率5, CallingDevice.IO_Address, new string[] { "0" });
@@ -806,7 +811,10 @@ namespace AutoWeighingSystem.Business.StationUI
                     {
                         backgroundWorker.DoWork += delegate (object send, DoWorkEventArgs args)
                         {
-                            ACallOFF();
+                            if (aCallSeq == aCallSequence)
+                            {
+                                ACallOFF();
+                            }
                         };
                         backgroundWorker.RunWorkerCompleted += delegate (object send, RunWorkerCompletedEventArgs args)
                         {
