@@ -117,6 +117,9 @@ namespace AutoWeighingSystem.Business.StationUI
             // updated first, so it already reads false when the wait ends.
             isBDischargeOFF = true;
         }
+        // Raised by every ADischargeReadyON/OFF call; a pending ON retry stops once a newer call exists.
+        private int dischargeReadyCommandId;
+
        /// <summary>
         /// 启动　A物料备妥中ON
         /// </summary>
@@ -128,6 +131,7 @@ namespace AutoWeighingSystem.Business.StationUI
                 // "DischargeAReady" point. The flag is reset first, so an earlier confirmation
                 // cannot end this wait.
                 isDischargeReadyON = false;
+                int commandId = System.Threading.Interlocked.Increment(ref dischargeReadyCommandId);
                 //LED等（启动　A物料备妥中）
                 Device ledDevice = deviceService.listGroups.Where(g => g.Name == "OtherParameter").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "DischargeAReady").FirstOrDefault();
                 ((FatekProtocolYH)FpDischargeReadyON).WriteSeriesData(
@@ -158,8 +162,8 @@ namespace AutoWeighingSystem.Business.StationUI
                 }
 
                 // Unconfirmed after about 5 s: the write is re-sent from a BackgroundWorker, with
-                // no limit on the number of attempts.
-                if (!isDischargeReadyON)
+                // no limit on the number of attempts, until a newer ON/OFF call is made.
+                if (!isDischargeReadyON && commandId == System.Threading.Volatile.Read(ref dischargeReadyCommandId))
                 {
                     using (BackgroundWorker worker = new BackgroundWorker())
                     {
@@ -213,6 +217,7 @@ namespace AutoWeighingSystem.Business.StationUI
                 // Same confirm-and-retry pattern, writing "0" to the same "DischargeAReady" point
                 // that ADischargeReadyON sets to "1". Each direction has its own flag.
                 isDischargeReadyOFF = false;
+                System.Threading.Interlocked.Increment(ref dischargeReadyCommandId);
                 //LED等（关闭启动　A物料备妥中）
                 Device ledDevice = deviceService.listGroups.Where(g => g.Name == "OtherParameter").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "DischargeAReady").FirstOrDefault();
                 ((FatekProtocolYH)FpDischargeReadyOFF).WriteSeriesData(
