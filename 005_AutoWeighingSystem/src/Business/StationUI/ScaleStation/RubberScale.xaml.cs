@@ -645,6 +645,10 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                 // addresses must be unique, because replies are matched by address to the first
                 // entry. A duplicate address would never be marked, and the download would repeat
                 // every 10 s.
+                foreach (Device device in group.listDevices.Where(dv => new string[] { "SetValue", "Drop", "OverproofUp", "OverproofDown", "RubberMeteringFlag" }.Contains(dv.Title)))
+                {
+                    listFormula.Add(new FormulaSetComplete() { IO_Address = device.IO_Address, isSetComplete = false });
+                }
                 foreach (Device device in group.listDevices)
                 {
                     string[] strValue = new string[1];
@@ -666,11 +670,6 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                             arrLog = new ArrayList();
                             arrLog.Add(deviceParam.StationName + "  " + device.IO_Address + " 长度" + device.Length + "    " + strValue.Length + "  值" + formulaDetail.Weight + "   Send");
                             global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.WritePlc);
-                            listFormula.Add(new FormulaSetComplete()
-                            {
-                                IO_Address = device.IO_Address,
-                                isSetComplete = false
-                            });
                             break;
                         case "Drop":
 
@@ -686,11 +685,6 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                             arrLog = new ArrayList();
                             arrLog.Add(deviceParam.StationName + "  " + device.IO_Address + " 长度" + device.Length + "    " + strValue.Length + "  值" + formulaDetail.Drop + "   Send");
                             global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.WritePlc);
-                            listFormula.Add(new FormulaSetComplete()
-                            {
-                                IO_Address = device.IO_Address,
-                                isSetComplete = false
-                            });
 
                             break;
                         case "OverproofUp":
@@ -705,11 +699,6 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                             arrLog = new ArrayList();
                             arrLog.Add(deviceParam.StationName + "  " + device.IO_Address + " 长度" + device.Length + "    " + strValue.Length + "  值" + formulaDetail.OverproofUp + "   Send");
                             global::Common.Log.GetIns().WriteReadmeLog( arrLog, global::Common.Log.LogType.WritePlc);
-                            listFormula.Add(new FormulaSetComplete()
-                            {
-                                IO_Address = device.IO_Address,
-                                isSetComplete = false
-                            });
 
                             break;
                         case "OverproofDown":
@@ -725,11 +714,6 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                             arrLog = new ArrayList();
                             arrLog.Add(deviceParam.StationName + "  " + device.IO_Address + " 长度" + device.Length + "    " + strValue.Length + "  值" + formulaDetail.OverproofDown + "   Send");
                             global::Common.Log.GetIns().WriteReadmeLog( arrLog, global::Common.Log.LogType.WritePlc);
-                            listFormula.Add(new FormulaSetComplete()
-                            {
-                                IO_Address = device.IO_Address,
-                                isSetComplete = false
-                            });
 
                             break;
                         case "RubberMeteringFlag":
@@ -746,11 +730,6 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                             arrLog = new ArrayList();
                             arrLog.Add(deviceParam.StationName + "  " + device.IO_Address + " 长度" + device.Length + "    " + strValue.Length + "  值" + formulaDetail.OverproofDown + "   Send");
                             global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.WritePlc);
-                            listFormula.Add(new FormulaSetComplete()
-                            {
-                                IO_Address = device.IO_Address,
-                                isSetComplete = false
-                            });
 
                             break;
                     }
