@@ -792,6 +792,14 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                 // Devices whose Title matches no case are ignored and get no listFormula entry. If
                 // the group named by Formula_Type is missing, this throws and the error is logged
                 // with no retry.
+                // Each column's start address is registered as pending before any write goes out.
+                // The shared completion handler marks it done, and the download counts as
+                // finished only when no entry is left pending.
+                foreach (Device dev in downloadFormula.listDevices.Where(d => new string[] { "ConduitNo", "SetValue", "Speed1", "Drop", "StopValue", "OverproofUp", "OverproofDown", "AreaNo", "BarrelNo" }.Contains(d.Title)))
+                {
+                    this.listFormula.Add(new FormulaSetComplete() { IO_Address = dev.IO_Address, isSetComplete = false });
+                }
+
                 foreach (Device dev in downloadFormula.listDevices)
                 {
                     switch (dev.Title)
@@ -809,14 +817,6 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
 
                             global::Common.Log.GetIns().WriteReadmeLog(this.arrLog, Log.LogType.DetaiFileReadme, this.deviceParam.ScaleType);
 
-                            // Each write registers its start address as pending. The shared
-                            // completion handler marks it done, and the download counts as
-                            // finished only when no entry is left pending.
-                            this.listFormula.Add(new FormulaSetComplete()
-                            {
-                                IO_Address = dev.IO_Address,
-                                isSetComplete = false
-                            });
                             break;
 
                         case "SetValue":
@@ -836,12 +836,6 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
 
                             global::Common.Log.GetIns().WriteReadmeLog(this.arrLog, Log.LogType.DetaiFileReadme, this.deviceParam.ScaleType);
 
-                            this.listFormula.Add(new FormulaSetComplete()
-                            {
-                                IO_Address = dev.IO_Address,
-                                isSetComplete = false
-                            });
-
                             break;
 
                         case "Speed1":
@@ -857,11 +851,6 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
 
                             global::Common.Log.GetIns().WriteReadmeLog(this.arrLog, Log.LogType.DetaiFileReadme, this.deviceParam.ScaleType);
 
-                            this.listFormula.Add(new FormulaSetComplete()
-                            {
-                                IO_Address = dev.IO_Address,
-                                isSetComplete = false
-                            });
                             break;
 
                         case "Drop":
@@ -877,11 +866,6 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
 
                             global::Common.Log.GetIns().WriteReadmeLog(this.arrLog, Log.LogType.DetaiFileReadme, this.deviceParam.ScaleType);
 
-                            this.listFormula.Add(new FormulaSetComplete()
-                            {
-                                IO_Address = dev.IO_Address,
-                                isSetComplete = false
-                            });
                             break;
 
                         case "StopValue":
@@ -897,12 +881,6 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
 
                             global::Common.Log.GetIns().WriteReadmeLog(this.arrLog, Log.LogType.DetaiFileReadme, this.deviceParam.ScaleType);
 
-                            this.listFormula.Add(new FormulaSetComplete()
-                            {
-                                IO_Address = dev.IO_Address,
-                                isSetComplete = false
-                            });
-
                             break;
 
                         case "OverproofUp":
@@ -917,12 +895,6 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                             this.arrLog.Add(deviceParam.StationName + "  " + dev.IO_Address + " 长度" + dev.Length + "    " + Target_Value_Threshold_c.Length + "  值" + string.Join(",", Target_Value_Threshold_c) + "   Send");
 
                             global::Common.Log.GetIns().WriteReadmeLog(this.arrLog, Log.LogType.DetaiFileReadme, this.deviceParam.ScaleType);
-
-                            this.listFormula.Add(new FormulaSetComplete()
-                            {
-                                IO_Address = dev.IO_Address,
-                                isSetComplete = false
-                            });
 
                             break;
 
@@ -940,12 +912,6 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
 
                             global::Common.Log.GetIns().WriteReadmeLog(this.arrLog, Log.LogType.DetaiFileReadme, this.deviceParam.ScaleType);
 
-                            this.listFormula.Add(new FormulaSetComplete()
-                            {
-                                IO_Address = dev.IO_Address,
-                                isSetComplete = false
-                            });
-
                             break;
 
                         case "AreaNo":
@@ -962,12 +928,6 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
 
                             global::Common.Log.GetIns().WriteReadmeLog(this.arrLog, Log.LogType.DetaiFileReadme, this.deviceParam.ScaleType);
 
-                            this.listFormula.Add(new FormulaSetComplete()
-                            {
-                                IO_Address = dev.IO_Address,
-                                isSetComplete = false
-                            });
-
                             break;
 
                         case "BarrelNo":
@@ -983,12 +943,6 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                             this.arrLog.Add(deviceParam.StationName + "  " + dev.IO_Address + " 长度" + dev.Length + "    " + Auto_Adjust_Value_c.Length + "  值" + string.Join(",", Auto_Adjust_Value_c) + "   Send");
 
                             global::Common.Log.GetIns().WriteReadmeLog(this.arrLog, Log.LogType.DetaiFileReadme, this.deviceParam.ScaleType);
-
-                            this.listFormula.Add(new FormulaSetComplete()
-                            {
-                                IO_Address = dev.IO_Address,
-                                isSetComplete = false
-                            });
 
                             break;
                     }
