@@ -520,7 +520,7 @@ namespace AutoWeighingSystem
                             {
                                 RealTimeValue.systemParametersNotify.rEnable = false;
 
-                                if (RealTimeValue.MachineAlarm.LiquidStressShortage) return;
+                                if (RealTimeValue.MachineAlarm.LiquidStressShortage) { RealTimeValue.systemParametersNotify.rEnable = true; return; }
 
                                 EncryptDogMtd emtd = new EncryptDogMtd();
                                 emtd.WORunEncryptDogCheck();
