@@ -528,11 +528,9 @@ namespace AutoWeighingSystem
                         {
                             Mtd.TestDBConn();
                             SystemClass.RealTimeValue.MachineAlarm.DataBaseError = !Mtd.DatabaseConnectionOK;
-                            // The sleep is inside the try block, so an exception from the test
-                            // skips the ten-second wait and the test runs again at once.
-                            Thread.Sleep(10000);
                         }
-                        catch { }
+                        catch (Exception ex) { Log.GetIns().WriteErrorLog(ex, Log.LogType.DataBase); }
+                        Thread.Sleep(10000);
                     }
                 });
             task.Start();
