@@ -588,14 +588,12 @@ namespace AutoWeighingSystem
                         {
                             ct.AlarmNotify.DataBaseError = !Common.Mtd.DatabaseConnectionOK;
                         }
-                        // The sleep sits inside the try. If TestDBConn throws, the catch swallows
-                        // the error and the loop retries at once with no delay.
-                        System.Threading.Thread.Sleep(10000);
                     }
-                    catch
+                    catch (Exception ex)
                     {
-
+                        Common.Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.DataBase);
                     }
+                    System.Threading.Thread.Sleep(10000);
                 }
 
             });
