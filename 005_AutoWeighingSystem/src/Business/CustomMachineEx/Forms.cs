@@ -50,7 +50,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
             timer.Tick += (s, e) =>
             {
                 for (int i = 0; i < values.Length; i++)
-                    if (values[i] != null)
+                    if (values[i] != null && scales[i] != null)
                         values[i].Text = scales[i].ScaleValue.ToString();
             };
             timer.Start();
