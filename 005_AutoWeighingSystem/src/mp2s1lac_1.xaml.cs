@@ -449,7 +449,7 @@ namespace AutoWeighingSystem
 
                     // The running flag is false when there is no control, and true only in the
                     // Running state.
-                    frm_CalibrationForMitsubishi = new OPC.AutoWeighingSystem.Business.SystemConfig.frm_CalibrationForMitsubishi(OpcSystemSetting, ct == null ? false : ct.MState == OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.Running ? true : false, ct.HostRealTimeValue, ct.DeputyRealTimeValue, ct.LiquidRealTimeValue);
+                    frm_CalibrationForMitsubishi = new OPC.AutoWeighingSystem.Business.SystemConfig.frm_CalibrationForMitsubishi(OpcSystemSetting, ct == null ? false : ct.MState == OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.Running ? true : false, ct?.HostRealTimeValue, ct?.DeputyRealTimeValue, ct?.LiquidRealTimeValue);
                     frm_CalibrationForMitsubishi.ShowDialog();
                     break;
                 case "FactoryConfig":
