@@ -501,9 +501,9 @@ namespace AutoWeighingSystem
                     frm_SystemConfig2.ShowDialog();
                     break;
                 case "ScaleCalibration":
-                    // Calibration is told whether the machine is in manual mode. The ct null check
-                    // covers only that flag, and the following arguments still dereference ct.
-                    frm_CalibrationForMitsubishi = new frm_CalibrationForMitsubishi(OpcSystemSetting, ct == null ? false : ct.MState == OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.Manual, ct.HostRealTimeValue, ct.DeputyRealTimeValue, ct.LiquidRealTimeValue);
+                    // Calibration is told whether the machine is in manual mode. Without ct the
+                    // flag is false and no real-time values are passed.
+                    frm_CalibrationForMitsubishi = new frm_CalibrationForMitsubishi(OpcSystemSetting, ct == null ? false : ct.MState == OPC.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.Manual, ct?.HostRealTimeValue, ct?.DeputyRealTimeValue, ct?.LiquidRealTimeValue);
                     frm_CalibrationForMitsubishi.ShowDialog();
                     break;
                 case "FactoryConfig":
