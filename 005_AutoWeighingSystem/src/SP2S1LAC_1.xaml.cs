@@ -598,7 +598,7 @@ namespace AutoWeighingSystem
                     break;
                 case "ScaleCalibration":
                     // The second argument tells the calibration form whether ct is Running.
-                    frm_CalibrationForMitsubishi = new frm_CalibrationForMitsubishi(OpcSystemSetting, ct == null ? false : ct.MState == RunningState.Running, ct.HostRealTimeValue, ct.DeputyRealTimeValue, ct.LiquidRealTimeValue);
+                    frm_CalibrationForMitsubishi = new frm_CalibrationForMitsubishi(OpcSystemSetting, ct == null ? false : ct.MState == RunningState.Running, ct?.HostRealTimeValue, ct?.DeputyRealTimeValue, ct?.LiquidRealTimeValue);
                     frm_CalibrationForMitsubishi.ShowDialog();
                     break;
                 case "FactoryConfig":
