@@ -368,10 +368,9 @@ namespace AutoWeighingSystem
                     frm_SystemConfig2.ShowDialog();
                     break;
                 case "ScaleCalibration":
-                    // Calibration is opened writable only when the machine is stopped (IDLE); ct is
-                    // dereferenced for the real-time values even when the first test treats it as
-                    // possibly null.
-                    frm_CalibrationForMitsubishi = new frm_CalibrationForMitsubishi(subSystemSetting, (ct == null ? false : ct.MState == Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.IDLE ? true : false), ct.HostRealTimeValue, ct.DeputyRealTimeValue, ct.LiquidRealTimeValue);
+                    // Calibration is opened writable only when the machine is stopped (IDLE); without
+                    // ct no real-time values are passed.
+                    frm_CalibrationForMitsubishi = new frm_CalibrationForMitsubishi(subSystemSetting, (ct == null ? false : ct.MState == Mitsubishi.AutoWeighingSystem.Business.Common.SystemManage.SystemEnum.RunningState.IDLE ? true : false), ct?.HostRealTimeValue, ct?.DeputyRealTimeValue, ct?.LiquidRealTimeValue);
                     frm_CalibrationForMitsubishi.ShowDialog();
                     break;
                 case "FactoryConfig":
