@@ -1,3 +1,8 @@
+using System;
+using System.Reflection;
+using System.Runtime.Serialization;
+using AutoWeighingSystem;
+using AutoWeighingSystem.Business.Common.SystemClass;
 using AutoWeighingSystem.Business.PropertyUI;
 using CustomControl;
 using Xunit;
@@ -70,6 +75,32 @@ namespace Windows.Tests
                     };
                     if (p.PLCError || p.PCError) Assert.Equal(SRunEnum.Fault, StateOf(commType, p));
                 }
+            }
+        }
+
+        // A run click while the liquid pressure shortage alarm is on is dropped before the dongle check. The run button is enabled
+        // by rEnable, and no state change follows, so rEnable must be back on for a run once the alarm clears.
+        [Fact]
+        public void ARunDroppedForLiquidPressureLeavesTheButtonEnabled()
+        {
+            FieldInfo alarm = RealTimeValue.MachineAlarm.GetType().GetField("_LiquidStressShortage", BindingFlags.Instance | BindingFlags.NonPublic);
+            alarm.SetValue(RealTimeValue.MachineAlarm, true);
+            try
+            {
+                foreach (Type window in new[] { typeof(AutoScaleNews), typeof(FatekWindow) })
+                {
+                    object w = FormatterServices.GetUninitializedObject(window);
+                    window.GetField("ms", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                        .SetValue(w, FormatterServices.GetUninitializedObject(typeof(AutoWeighingSystem.Business.CustomMachine.CustomTemplate)));
+                    RealTimeValue.systemParametersNotify.rEnable = true;
+                    MethodInfo click = window.GetMethod(window == typeof(AutoScaleNews) ? "PccSRun_ccClick" : "pccSRun_ccClick", BindingFlags.Instance | BindingFlags.NonPublic);
+                    click.Invoke(w, new object[] { window == typeof(AutoScaleNews) ? SRunEnum.ON : SRunEnum.Ready });
+                    Assert.True(RealTimeValue.systemParametersNotify.rEnable, window.Name);
+                }
+            }
+            finally
+            {
+                alarm.SetValue(RealTimeValue.MachineAlarm, false);
             }
         }
     }
