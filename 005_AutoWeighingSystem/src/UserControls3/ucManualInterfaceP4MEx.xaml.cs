@@ -47,6 +47,10 @@ namespace AutoWeighingSystem.UserControls3
         /// while it is true.
         /// </summary>
         private bool isRead = false;
+        /// <summary>
+        /// Raised by Loaded before it starts the loops again, so loops of an earlier start end.
+        /// </summary>
+        private int readGeneration = 0;
         B_TanksConfig btc = new B_TanksConfig();
         /// <summary>
         /// Machine channel rows. Each row gives ChannelType, ChannelNo, AreaNo and PLCBucketNo for
@@ -224,6 +228,7 @@ namespace AutoWeighingSystem.UserControls3
             try
             {
                 isRead = true;
+                int generation = readGeneration;
                 // Both polling loops share this one flag, so clearing it stops both. Starting one
                 // loop sets it back to true for the other.
                 Task task = new Task(() =>
@@ -233,7 +238,7 @@ namespace AutoWeighingSystem.UserControls3
                         // The flag is checked once per pass, so a loop ends within about a second
                         // of the flag being cleared. An exception from a single read is logged and
                         // the read is retried on the next pass.
-                        while (isRead)
+                        while (isRead && generation == readGeneration)
                         {
                             // The port is parsed on every pass, so a non-numeric port throws here
                             // and is logged on each pass.
@@ -441,11 +446,12 @@ namespace AutoWeighingSystem.UserControls3
             try
             {
                 isRead = true;
+                int generation = readGeneration;
                 Task task = new Task(() =>
                 {
                     try
                     {
-                        while (isRead)
+                        while (isRead && generation == readGeneration)
                         {
                             try
                             {
@@ -1369,10 +1375,19 @@ namespace AutoWeighingSystem.UserControls3
         }
         #endregion
 
+        private void UserControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            // Back in the visual tree after Unloaded: both polling loops start again.
+            if (isRead) return;
+            readGeneration++;
+            if (gg != null) ReadButtonStatus(gg.listDevices.Select(d => d.IO_Address).ToArray());
+            if (gHelixSuctionSetting != null) ReadHelixSuctionSetting(gHelixSuctionSetting.listDevices.Select(d => d.IO_Address).ToArray());
+        }
+
         private void UserControl_Unloaded(object sender, RoutedEventArgs e)
         {
-            // Leaving the visual tree stops both polling loops the same way Dispose does. Nothing
-            // restarts them if the control is loaded again.
+            // Leaving the visual tree stops both polling loops the same way Dispose does. Loaded
+            // starts them again if the control is loaded again.
             isRead = false;
         }
 
