@@ -68,6 +68,10 @@ namespace AutoWeighingSystem.UserControls3
         /// 长时间离开此界面应该取消读取PLC线程，要不会导致程序错误
         /// </summary>
         bool isRead = false;
+        /// <summary>
+        /// Raised by Loaded before it starts the loops again, so loops of an earlier start end.
+        /// </summary>
+        int readGeneration = 0;
 
         /// <summary>
         /// Machine channel table; UpdateAreaNoAndPLCBucketNo reads ChannelType, ChannelNo, AreaNo
@@ -223,6 +227,7 @@ namespace AutoWeighingSystem.UserControls3
             try
             {
                 isRead = true;
+                int generation = readGeneration;
                 // The loop repeats until isRead goes false, roughly once a second, with the wait
                 // counted after each read. ReadHelixSuctionSetting uses the same flag, so clearing
                 // it stops both loops.
@@ -230,7 +235,7 @@ namespace AutoWeighingSystem.UserControls3
                 {
                     try
                     {
-                        while (isRead)
+                        while (isRead && generation == readGeneration)
                         {
                             // Port must parse as an integer; otherwise the exception is logged
                             // and the loop tries again on the next cycle.
@@ -485,11 +490,12 @@ namespace AutoWeighingSystem.UserControls3
                 // Shares isRead with ReadButtonStatus, so Unloaded and Dispose stop both polling
                 // loops together.
                 isRead = true;
+                int generation = readGeneration;
                 Task task = new Task(() =>
                 {
                     try
                     {
-                        while (isRead)
+                        while (isRead && generation == readGeneration)
                         {
                             try
                             {
@@ -1434,10 +1440,19 @@ namespace AutoWeighingSystem.UserControls3
         {
         }
 
+        private void UserControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            // Back in the visual tree after Unloaded: both polling loops start again.
+            if (isRead) return;
+            readGeneration++;
+            if (gg != null) ReadButtonStatus(gg.listDevices.Select(d => d.IO_Address).ToArray());
+            if (gHelixSuctionSetting != null) ReadHelixSuctionSetting(gHelixSuctionSetting.listDevices.Select(d => d.IO_Address).ToArray());
+        }
+
         private void UserControl_Unloaded(object sender, RoutedEventArgs e)
         {
-            // Only stops polling. Outputs are not reset here; OffButtonStatus has to be called for
-            // that.
+            // Only stops polling, until Loaded starts it again. Outputs are not reset here;
+            // OffButtonStatus has to be called for that.
             isRead = false;
         }
 
