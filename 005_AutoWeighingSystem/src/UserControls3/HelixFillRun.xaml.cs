@@ -418,9 +418,16 @@ namespace AutoWeighingSystem.UserControls3
                     {
                         while (isRead && generation == readGeneration)
                         {
-                            fpReadHelixFillRun.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, DeviceService.CommandCode.Block_Read, strArr);
-                            // One read per second per loop. An exception ends the loop silently
-                            // and polling stops until the control is recreated.
+                            try
+                            {
+                                fpReadHelixFillRun.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, DeviceService.CommandCode.Block_Read, strArr);
+                            }
+                            catch (Exception ex)
+                            {
+                                Common.Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.DEBUG);
+                            }
+                            // One read per second per loop. A failed read is logged and polling
+                            // goes on.
                             Thread.Sleep(1000);
                         }
                     }
@@ -515,7 +522,14 @@ namespace AutoWeighingSystem.UserControls3
                     {
                         while (isRead && generation == readGeneration)
                         {
-                            fpReadHelixFillRunState.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, DeviceService.CommandCode.Block_Read, strArr);
+                            try
+                            {
+                                fpReadHelixFillRunState.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, DeviceService.CommandCode.Block_Read, strArr);
+                            }
+                            catch (Exception ex)
+                            {
+                                Common.Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.DEBUG);
+                            }
                             Thread.Sleep(1000);
                         }
                     }
