@@ -423,7 +423,8 @@ namespace AutoWeighingSystem.UserControls3
         }
         /// <summary>
         /// Starting or stopping a bucket writes three points in one frame: the run bit (inverted
-        /// from the polled BucketSetting), the area number and the PLC bucket number. MS, MSA and
+        /// from the polled BucketSetting), the area number and the PLC bucket number, both as
+        /// 4-digit hexadecimal text. MS, MSA and
         /// MSB items must all exist for the given Title.
         /// </summary>
         private void fs_z_01_ccSTClick(int ScaleNo, int BucketNo)
@@ -454,8 +455,8 @@ namespace AutoWeighingSystem.UserControls3
                                     fpMSBucketWrite.WriteMixedData(ds.IP, Int32.Parse(ds.Port), ds.StationNo, DeviceService.CommandCode.Write, new string[,] 
                                         { 
                                             { iAddress1, (element.BucketSetting ? "0" : "1") }, 
-                                            { iAddress2, element.AreaNo.ToString() }, 
-                                            { iAddress3, element.PLCBucketNo.ToString() } 
+                                            { iAddress2, new Common.Function().Convert10To16(element.AreaNo, 4) }, 
+                                            { iAddress3, new Common.Function().Convert10To16(element.PLCBucketNo, 4) } 
                                         });
                                     break;
                                 }
@@ -542,8 +543,8 @@ namespace AutoWeighingSystem.UserControls3
                                     fpASBucketWrite.WriteMixedData(ds.IP, Int32.Parse(ds.Port), ds.StationNo, DeviceService.CommandCode.Write, new string[,] 
                                         { 
                                             { iAddress1, (element.BucketSetting ? "0" : "1") }, 
-                                            { iAddress2, element.AreaNo.ToString() }, 
-                                            { iAddress3, element.PLCBucketNo.ToString() } 
+                                            { iAddress2, new Common.Function().Convert10To16(element.AreaNo, 4) }, 
+                                            { iAddress3, new Common.Function().Convert10To16(element.PLCBucketNo, 4) } 
                                         });
                                     break;
                                 }
