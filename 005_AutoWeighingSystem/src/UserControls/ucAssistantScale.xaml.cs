@@ -362,6 +362,8 @@ namespace AutoWeighingSystem.UserControls
                     // margins.
                     imgArrowToMiddleBucket.Margin = new Thickness(35, 0, -35, 0);
                 }
+                if (WeighingBucketAlarm) WeighingBucketAlarm = true;
+                if (MiddleBucketAlarm) MiddleBucketAlarm = true;
 
             }
             catch (Exception ex)
