@@ -364,6 +364,8 @@ namespace AutoWeighingSystem.UserControls{
                         bd2v1.Visibility = Visibility.Hidden;
                     }                
                 }
+                if (WeighingBucketAlarm) WeighingBucketAlarm = true;
+                if (MiddleBucketAlarm) MiddleBucketAlarm = true;
                 // Without an "L" in ScaleType, or without liquidMSection, rows 7 to 11 (relay
                 // tank, both readout rows, mixer arrow) get zero height. Row 5 becomes 3*, so the
                 // remaining rows total 9 stars. The weighing tank spans rows 3 to 5 and so takes 5
