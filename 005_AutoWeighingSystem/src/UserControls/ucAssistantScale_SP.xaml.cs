@@ -197,6 +197,7 @@ namespace AutoWeighingSystem.UserControls{
 
                     imgArrowToMixer.Margin = new Thickness(20, 0, -20, 0);
                 }
+                if (WeighingBucketAlarm) WeighingBucketAlarm = true;
             }
             catch (System.Exception ee)
             {
