@@ -185,6 +185,7 @@ DependencyProperty.RegisterAttached("Grade4", typeof(bool), typeof(UserControls.
                     // changing its width. The L tank uses no offset.
                     imgArrowToMixer.Margin = new Thickness(45, 0, 45 * -1, 0);
                 }
+                if (WeighingBucketAlarm) WeighingBucketAlarm = true;
             }
             catch (Exception ex)
             {
