@@ -236,8 +236,8 @@ namespace AutoWeighingSystem.UserControls
             }
         }
         /// <summary>
-        /// The XAML leaves both tank images empty, so they first appear here. After that, only an
-        /// alarm change replaces them.
+        /// The XAML leaves both tank images empty, so they first appear here, and an alarm already
+        /// raised is shown again. After that, only an alarm change replaces them.
         /// </summary>
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
@@ -264,6 +264,8 @@ namespace AutoWeighingSystem.UserControls
                     // Here the arrow moves 35 units right, to line up with the P tank image.
                     imgArrowToMiddleBucket.Margin = new System.Windows.Thickness(35, 0, -35, 0);
                 }
+                if (this.WeighingBucketAlarm) this.WeighingBucketAlarm = true;
+                if (this.MiddleBucketAlarm) this.MiddleBucketAlarm = true;
             }
             catch (Exception ex)
             {
