@@ -328,6 +328,8 @@ namespace AutoWeighingSystem.UserControls
                         vbv2.Visibility = System.Windows.Visibility.Hidden;
                     }
                 }
+                if (WeighingBucketAlarm) WeighingBucketAlarm = true;
+                if (MiddleBucketAlarm) MiddleBucketAlarm = true;
                 // Not a liquid scale, or no liquid middle section: the weighing tank row gets
                 // weight 3 and rows 7–11 (relay tank, values, mixer arrow) get 0, so they take no
                 // height. A null ScaleType throws here and is shown in the message box.
