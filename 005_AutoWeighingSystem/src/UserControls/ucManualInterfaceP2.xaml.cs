@@ -81,9 +81,8 @@ namespace AutoWeighingSystem.UserControls
             }
         }
         /// <summary>
-        /// Polls every address in the group once per second until Dispose clears isRead. Any
-        /// exception, including a non-numeric port, ends the loop silently and the panel stops
-        /// updating.
+        /// Polls every address in the group once per second until Dispose clears isRead. A failed
+        /// read, including one on a non-numeric port, is skipped and polling goes on.
         /// </summary>
         private void ReadButtonStatus(string[] strArr)
         {
@@ -96,7 +95,13 @@ namespace AutoWeighingSystem.UserControls
                     {
                         while (isRead)
                         {
-                            fpReadButtonStatus.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.ReadBit, strArr);
+                            try
+                            {
+                                fpReadButtonStatus.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.ReadBit, strArr);
+                            }
+                            catch (Exception)
+                            {
+                            }
                             System.Threading.Thread.Sleep(1000);
                         }
                     }
