@@ -104,11 +104,17 @@ namespace AutoWeighingSystem.UserControls
                 {
                     try
                     {
-                        // Polls once per second until Dispose clears isRead. The first exception
-                        // silently ends the loop, and polling is not restarted.
+                        // Polls once per second until Dispose clears isRead. A failed read is
+                        // skipped and polling goes on with the next cycle.
                         while (isRead)
                         {
-                            fpReadButtonStatus.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.SingleBitsRead, strArr);
+                            try
+                            {
+                                fpReadButtonStatus.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.SingleBitsRead, strArr);
+                            }
+                            catch (Exception)
+                            {
+                            }
                             Thread.Sleep(1000);
                         }
                     }
