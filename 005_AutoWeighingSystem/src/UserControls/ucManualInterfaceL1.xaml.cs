@@ -105,9 +105,15 @@ namespace AutoWeighingSystem.UserControls
                     {
                         while (isRead)
                         {
-                            // This polls once a second until Dispose clears isRead. Any exception
-                            // leaves the loop, and polling then stays stopped.
-                            fpReadButtonStatus.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.读多组非连续M, strArr);
+                            // This polls once a second until Dispose clears isRead. A failed read
+                            // is skipped and polling goes on with the next cycle.
+                            try
+                            {
+                                fpReadButtonStatus.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.读多组非连续M, strArr);
+                            }
+                            catch (Exception)
+                            {
+                            }
                             System.Threading.Thread.Sleep(1000);
                         }
                     }
