@@ -126,9 +126,15 @@ namespace AutoWeighingSystem.UserControls
                     {
                         while (isRead)
                         {
-                            // The controller is polled once per second until isRead is false. Any
-                            // exception ends the loop silently, and polling does not restart.
-                            fpReadButtonStatus.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.Read_00, strArr);
+                            // The controller is polled once per second until isRead is false. A
+                            // failed read is skipped and polling goes on with the next cycle.
+                            try
+                            {
+                                fpReadButtonStatus.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.Read_00, strArr);
+                            }
+                            catch (Exception)
+                            {
+                            }
                             Thread.Sleep(1000);
                         }
                     }
