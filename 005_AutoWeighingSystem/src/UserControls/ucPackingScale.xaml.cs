@@ -214,7 +214,14 @@ namespace AutoWeighingSystem.UserControls
                 {
                     while (isReading)
                     {
-                        fpMonitor.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, DeviceService.CommandCode.BR, strArr);
+                        try
+                        {
+                            fpMonitor.ReadMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, DeviceService.CommandCode.BR, strArr);
+                        }
+                        catch (Exception ex)
+                        {
+                            Common.Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.顯示);
+                        }
                         System.Threading.Thread.Sleep(1000);
                     }
                 });
