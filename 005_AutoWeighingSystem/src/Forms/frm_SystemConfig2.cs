@@ -1433,7 +1433,7 @@ namespace AutoWeighingSystem.Forms
             // wide. For example, 20 with DecimalDigit 2 is sent as 2000. The cast drops any extra
             // fraction. The flag carries CalibrateType: 0 for 校磅, 1 for 校准.
             fpBucketWeightWrite.WriteMixedData(ds.IP, int.Parse(ds.Port), ds.StationNo, CommandCode.WriteDiscrete, new string[,] {
-                                { dd.IO_Address, new Function().Convert10To16((int)((double)acsm.SetValue * Math.Pow(10, dd.DecimalDigit)), dd.Byte) },
+                                { dd.IO_Address, new Function().Convert10To16((int)(acsm.SetValue * (decimal)Math.Pow(10, dd.DecimalDigit)), dd.Byte) },
                                 { ddFlag.IO_Address, new Function().Convert10To16(acsm.CalibrateType, ddFlag.Byte) }
                 });
 
