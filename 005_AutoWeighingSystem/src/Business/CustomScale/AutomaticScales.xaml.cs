@@ -1089,23 +1089,23 @@ namespace AutoWeighingSystem.Business.CustomScale
                             // to int, which truncates toward zero. For example, P = 1.25 with
                             // DecimalDigit 1 gives 12. Titles other than the five handled leave
                             // their row of strValue null.
-                            strValue[i, 1] = global::Common.Function.GetIns().Convert10To16((int)((double)paramP * Math.Pow(10, device.DecimalDigit)), device.Byte);
+                            strValue[i, 1] = global::Common.Function.GetIns().Convert10To16((int)(paramP * (decimal)Math.Pow(10, device.DecimalDigit)), device.Byte);
                             break;
                         case "I":
                             strValue[i, 0] = device.IO_Address;
-                            strValue[i, 1] = global::Common.Function.GetIns().Convert10To16((int)((double)paramI * Math.Pow(10, device.DecimalDigit)), device.Byte);
+                            strValue[i, 1] = global::Common.Function.GetIns().Convert10To16((int)(paramI * (decimal)Math.Pow(10, device.DecimalDigit)), device.Byte);
                             break;
                         case "D":
                             strValue[i, 0] = device.IO_Address;
-                            strValue[i, 1] = global::Common.Function.GetIns().Convert10To16((int)((double)paramD * Math.Pow(10, device.DecimalDigit)), device.Byte);
+                            strValue[i, 1] = global::Common.Function.GetIns().Convert10To16((int)(paramD * (decimal)Math.Pow(10, device.DecimalDigit)), device.Byte);
                             break;
                         case "MinRotatingSpeed":
                             strValue[i, 0] = device.IO_Address;
-                            strValue[i, 1] = global::Common.Function.GetIns().Convert10To16((int)((double)minRotatingSpeed * Math.Pow(10, device.DecimalDigit)), device.Byte);
+                            strValue[i, 1] = global::Common.Function.GetIns().Convert10To16((int)(minRotatingSpeed * (decimal)Math.Pow(10, device.DecimalDigit)), device.Byte);
                             break;
                         case "MaxRotatingSpeed":
                             strValue[i, 0] = device.IO_Address;
-                            strValue[i, 1] = global::Common.Function.GetIns().Convert10To16((int)((double)maxRotatingSpeed * Math.Pow(10, device.DecimalDigit)), device.Byte);
+                            strValue[i, 1] = global::Common.Function.GetIns().Convert10To16((int)(maxRotatingSpeed * (decimal)Math.Pow(10, device.DecimalDigit)), device.Byte);
                             break;
                     }
 
