@@ -86,7 +86,7 @@ namespace AutoWeighingSystem.Forms.frmTemplates
             str = ctl.Name;
 
             DataRow[] rows = dt.Select("ControlName='" + str + "'");
-            if (rows.Length != 0)
+            if (rows.Length != 0 && ctl.GetType() != typeof(Label) && ctl.GetType() != typeof(Button) && ctl.GetType() != typeof(CheckBox))
                 ctl.Text = rows[0]["ControlText"].ToString();
 
             foreach (var _ct in ctl.Controls)
