@@ -440,9 +440,8 @@ namespace AutoWeighingSystem.Forms.frmTemplates
                                                          DataRow[] dataRows1 = dtLang.Select(string.Format("ControlName = '{0}'", dt.Columns[OpObjiect].ColumnName));
                                                          // The label comes from the third column of the
                                                          // word-bank row for the key column. With no such row
-                                                         // this throws, and the remaining rows are not
-                                                         // logged.
-                                                         ol.Field = dataRows1[0][2].ToString();
+                                                         // the key column name is used.
+                                                         ol.Field = dataRows1.Length > 0 ? dataRows1[0][2].ToString() : dt.Columns[OpObjiect].ColumnName;
                                                          ol.NewValue = dataRow[OpObjiect].ToString();
                                                          listOper.Add(ol);
                                                          iFlag = false;
@@ -491,7 +490,7 @@ namespace AutoWeighingSystem.Forms.frmTemplates
                                      // The old row has no counterpart in dt, so only its key value
                                      // is recorded.
                                      DataRow[] dataRows1 = dtLang.Select(string.Format("ControlName = '{0}'", dt.Columns[OpObjiect].ColumnName));
-                                     ol.Field = dataRows1[0][2].ToString();
+                                     ol.Field = dataRows1.Length > 0 ? dataRows1[0][2].ToString() : dt.Columns[OpObjiect].ColumnName;
                                      ol.NewValue = dataRow[OpObjiect].ToString();
                                      listOper.Add(ol);
                                      operationLog.OperatingType = "W1230";
