@@ -56,14 +56,15 @@ namespace AutoWeighingSystem.Forms
             // The button stays disabled until the query finishes, so queries cannot overlap. Both
             // the success path and the failure path turn it back on.
             btnQuery.Enabled = false;
+            // The input values are read on the UI thread before the task starts.
+            string sWo = txtWorkOrderNo.Text.Trim();
+            DateTime sDtf = dtpFrom.Value;
+            DateTime sDtt = dtpTo.Value;
+            string sFc = txtFormulaCode.Text.Trim();
             Task t = new Task(() =>
             {
                 try
                 {
-                    string sWo = txtWorkOrderNo.Text.Trim();
-                    DateTime sDtf = dtpFrom.Value;
-                    DateTime sDtt = dtpTo.Value;
-                    string sFc = txtFormulaCode.Text.Trim();
                     AutoScale.BLL.AWS.B_Reports br = new AutoScale.BLL.AWS.B_Reports();
                     frmWaitingBox fw = new frmWaitingBox((obj, args) =>
                     {
