@@ -79,12 +79,12 @@ namespace AutoWeighingSystem.Forms
         private void btnQuery_Click(object sender, EventArgs e)
         {
             btnQuery.Enabled = false;
+            string sWo = this.txtWorkOrderNo.Text.Trim();
+            DateTime sDtf = dtpFrom.Value;
+            DateTime sDtt = dtpTo.Value;
+            string sFc = this.txtFormulaCode.Text.Trim();
             Task tk = new Task(() =>
             {
-                string sWo = this.txtWorkOrderNo.Text.Trim();
-                DateTime sDtf = dtpFrom.Value;
-                DateTime sDtt = dtpTo.Value;
-                string sFc = this.txtFormulaCode.Text.Trim();
                 try
                 {
                     // Query runs inside the waiting box and fills dtRpt before the grid is rebound
@@ -106,13 +106,13 @@ namespace AutoWeighingSystem.Forms
                         // Rebinding can reset column headers, so captions are reapplied after each
                         // query.
                         SetLanguage();
-                        // Query button is enabled again only on success; if the query throws, it
-                        // stays disabled.
+                        // Query button is enabled again here, or in the catch below if the query throws.
                         btnQuery.Enabled = true;
                     }));
                 }
                 catch (Exception ex)
                 {
+                    btnQuery.Invoke(new Action(() => btnQuery.Enabled = true));
                     MessageBox.Show(ex.Message);
                     Common.Log.GetIns().WriteErrorLog(ex, Common.Log.LogType.DataBaseOperation);
                 }
