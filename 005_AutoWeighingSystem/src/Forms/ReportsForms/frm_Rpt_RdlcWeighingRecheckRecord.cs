@@ -35,7 +35,7 @@ namespace AutoWeighingSystem.Forms.ReportsForms
         {
             // Any cell whose text passes IsNumber is rounded to two places, halves to even, so
             // 1.005 becomes 1.00. This applies to numeric-looking batch or step values as well as
-            // weights. DBNull cells are skipped.
+            // weights. DBNull cells and codes with a leading zero, such as 007, are skipped.
             for (int i = 0; i < dtWeighing.Rows.Count; i++)
             {
                 for (int j = 0; j < dtWeighing.Columns.Count; j++)
@@ -44,7 +44,7 @@ namespace AutoWeighingSystem.Forms.ReportsForms
                     {
                         continue;
                     }
-                    if (reportViewCommon.IsNumber(dtWeighing.Rows[i][j].ToString()))
+                    if (reportViewCommon.IsNumber(dtWeighing.Rows[i][j].ToString()) && !System.Text.RegularExpressions.Regex.IsMatch(dtWeighing.Rows[i][j].ToString(), "^0[0-9]"))
                     {
                         dtWeighing.Rows[i][j] = Math.Round(Convert.ToDecimal(dtWeighing.Rows[i][j]), 2);
                     }
