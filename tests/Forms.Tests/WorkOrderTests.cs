@@ -91,6 +91,25 @@ namespace Forms.Tests
         }
 
         [Fact]
+        public void WorkingParameterSavesAnEditStillOpenInItsRow()
+        {
+            string f = Ui.NewCode("F"), wo = Ui.NewCode("W");
+            Ui.Exec("INSERT INTO Formula (GUID, FormulaCode) VALUES (@0, @0)", f);
+            Ui.Exec("INSERT INTO FormulaEntry (MFormulaGUID, MaterialNo, ScaleNo, StepNo, MaterialWeight, Tolerance) VALUES (@0, 'M', 1, 1, 2, 0.1)", f);
+            Ui.Exec("INSERT INTO WorkOrder (WorkOrderNo, ProductNo) VALUES (@0, @1)", wo, f);
+            // 不显示：Load 读 SystemSetting，它在 Mono 上要 WPF
+            using (frm_WorkingParameterModify frm = new frm_WorkingParameterModify(new AutoWeighingSystem.Model.WinLoadParamter { WorkOrderNo = wo }))
+            {
+                // 格中改过公差、还停在这一行时（行仍在编辑中）就存
+                DataRowView drv = (DataRowView)Ui.Get<DataGridView>(frm, "dgvWorkingParameter").Rows[0].DataBoundItem;
+                drv.BeginEdit();
+                drv["Tolerance"] = 0.5m;
+                Ui.Click(frm, "tsmiSave_Click");
+            }
+            Assert.Equal(0.5m, Ui.Scalar("SELECT Tolerance FROM FormulaEntry WHERE MFormulaGUID = @0", f));
+        }
+
+        [Fact]
         public void MultiTankChoiceMakesTheOrderUseTheChosenTankGroup()
         {
             string f = Ui.NewCode("F"), m = Ui.NewCode("M"), wo = Ui.NewCode("W"), ga = Ui.NewCode("A"), gb = Ui.NewCode("B");
