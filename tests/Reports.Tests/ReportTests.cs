@@ -247,6 +247,28 @@ namespace Reports.Tests
         }
 
         [Fact]
+        public void MaterialStoringPrintKeepsTheLeadingZerosOfACode()
+        {
+            string part = "00" + (DateTime.Now.Ticks % 100000000);
+            Ui.Exec("INSERT INTO Parts (PartNo, PartName) VALUES (@0, '炭黑')", part);
+            Ui.Exec("INSERT INTO Buckets (BucketNo, PartNo, MaterialQty) VALUES (7, @0, 120.5)", part);
+            try
+            {
+                Ui.EnsureDisplay();
+                using (frm_Rpt_MaterialStoring f = new frm_Rpt_MaterialStoring())
+                {
+                    Ui.Open(f);
+                    Assert.Single(Print(f), r => r["MaterialNo"] == part);
+                }
+            }
+            finally
+            {
+                Ui.Exec("DELETE FROM Buckets WHERE PartNo = @0", part);
+                Ui.Exec("DELETE FROM Parts WHERE PartNo = @0", part);
+            }
+        }
+
+        [Fact]
         public void DataAnalyseSumsTheBatchWeightsPerHour()
         {
             // 固定的过去某天，不与其他记录相混
