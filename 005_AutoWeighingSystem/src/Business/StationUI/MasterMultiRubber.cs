@@ -807,7 +807,7 @@ namespace AutoWeighingSystem.Business.StationUI
                         RealTimeValue.processNotify.WorkOrderNo = CurrentWorkOrder.WorkOrderNo;
                         RealTimeValue.processNotify.CurrentBatch = CurrentWorkOrder.CurrentBatch;
                         RealTimeValue.processNotify.Batch = CurrentWorkOrder.FinishBatch;
-                        RealTimeValue.processNotify.listWorkOrderProcessDetails = chWorkOrderProcessNotify.ConvertToList(dt.Tables[0]);
+                        RealTimeValue.processNotify.listWorkOrderProcessDetails = chWorkOrderProcessNotify.ConvertToList(dt.Tables[0]).Where(p => p.WorkOrderNo == CurrentWorkOrder.WorkOrderNo).ToList();
                     }
                 }
 
