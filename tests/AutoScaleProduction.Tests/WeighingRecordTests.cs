@@ -61,7 +61,7 @@ namespace AutoScaleProduction.Tests
         }
 
         /// <summary>
-        /// 引擎（CustomTemplate.8）为配方明细的原料建的料桶：区号为明细（料桶）的 AreaNo 加 1，料桶号为 PLC 料桶号。
+        /// 引擎（CustomTemplate.MeasurementAndHooks.cs 的 MeasurementON）为配方明细的原料建的料桶：区号为明细（料桶）的 AreaNo 加 1，料桶号为 PLC 料桶号。
         /// 料桶以区号与 PLC 料桶号区分，测试的料桶放在一个别的测试不用的区
         /// </summary>
         private static BucketsModel EngineBucket(string code)
@@ -86,7 +86,7 @@ namespace AutoScaleProduction.Tests
         }
 
         /// <summary>
-        /// 称完一料写即时记录（CustomTemplate.10.AddWeighingRealTimeValue）后，料桶库存（主界面库存、MI0203）扣去称量值
+        /// 称完一料写即时记录（CustomTemplate.Records.cs 的 AddWeighingRealTimeValue）后，料桶库存（主界面库存、MI0203）扣去称量值
         /// </summary>
         [Fact]
         public void SavedWeighingTakesItsWeightOffTheBucket()
