@@ -6,7 +6,7 @@ using AutoScale.Model;
 namespace AutoWeighingSystem.Business.StationUI
 {
     /// <summary>
-    /// MasterTest 的字段:与 CustomTemplate(CustomTemplate.2.cs)同名同义的那些照搬过来,
+    /// MasterTest 的字段:与 CustomTemplate(CustomTemplate.Constructor.cs)同名同义的那些照搬过来,
     /// 其余是 MasterTest 自己的(代码建的画面 mastertest.11、复位确认、最小段号)
     /// </summary>
     public partial class MasterTest
