@@ -7,11 +7,11 @@ namespace AutoWeighingSystem.Business.StationUI
 {
     /// <summary>
     /// MasterTest 的字段:与 CustomTemplate(CustomTemplate.Constructor.cs)同名同义的那些照搬过来,
-    /// 其余是 MasterTest 自己的(代码建的画面 mastertest.11、复位确认、最小段号)
+    /// 其余是 MasterTest 自己的(代码建的画面 MasterTest.Component.cs、复位确认、最小段号)
     /// </summary>
     public partial class MasterTest
     {
-        #region 画面(mastertest.11 的 InitializeComponent 建立)
+        #region 画面(MasterTest.Component.cs 的 InitializeComponent 建立)
         private bool _contentLoaded;
         private Grid LayoutBody;
         private Button btnStart;
