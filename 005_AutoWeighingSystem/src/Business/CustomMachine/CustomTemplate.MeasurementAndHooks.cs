@@ -6,6 +6,7 @@ using AutoWeighingSystem.Business.CustomScale;
 using AutoWeighingSystem.Business.PropertyUI;
 using Common;
 using DeviceService.Handshake;
+using ELBELOR.Model;
 using System;
 using System.Collections;
 using System.ComponentModel;
@@ -821,7 +822,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
         private bool UpdateCurrentProcessComplete()
         {
             if (RealTimeValue.processNotify.listWorkOrderProcessDetails == null || RealTimeValue.processNotify.listWorkOrderProcessDetails.Count == 0) return false;
-            RealTimeValue.processNotify.listWorkOrderProcessDetails.Where(ps => ps.ProcessState == 10).ToList().ForEach(pss => pss.ProcessState = 20);
+            RealTimeValue.processNotify.listWorkOrderProcessDetails.Where(ps => ps.ProcessState == ProcessState.Working).ToList().ForEach(pss => pss.ProcessState = 20);
             UpdatelistWorkOrderProcessNotifys(RealTimeValue.processNotify.listWorkOrderProcessDetails);
             RealTimeValue.processNotify.UpdateShowProcess();
             return true;
@@ -833,9 +834,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
         private bool UpdateCurrentProcessStep()
         {
             if (RealTimeValue.processNotify.listWorkOrderProcessDetails == null || RealTimeValue.processNotify.listWorkOrderProcessDetails.Count == 0) return false;
-            WorkOrderProcessNotify process = RealTimeValue.processNotify.listWorkOrderProcessDetails.Where(ps => ps.ProcessState == 0).FirstOrDefault();
+            WorkOrderProcessNotify process = RealTimeValue.processNotify.listWorkOrderProcessDetails.Where(ps => ps.ProcessState == ProcessState.Waiting).FirstOrDefault();
             if (process == null) return false;
-            process.ProcessState = 10;
+            process.ProcessState = ProcessState.Working;
             // 当前工艺对象不替换（界面绑定它），逐项复制
             WorkOrderProcessNotify current = RealTimeValue.processNotify.CurrentProcess;
             current.Condition = process.Condition;
@@ -866,7 +867,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
         protected bool CurrentProcessIsEnd()
         {
             if (RealTimeValue.processNotify.listWorkOrderProcessDetails == null || RealTimeValue.processNotify.listWorkOrderProcessDetails.Count == 0) return false;
-            return RealTimeValue.processNotify.listWorkOrderProcessDetails.Where(ps => ps.ProcessState == 0 || ps.ProcessState == 10).Count() == 0;
+            return RealTimeValue.processNotify.listWorkOrderProcessDetails.Where(ps => ps.ProcessState == ProcessState.Waiting || ps.ProcessState == ProcessState.Working).Count() == 0;
         }
 
         /// <summary>
