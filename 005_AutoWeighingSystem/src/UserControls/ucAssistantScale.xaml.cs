@@ -227,7 +227,7 @@ namespace AutoWeighingSystem.UserControls
                     if (value == true)
                     {
                         BitmapImage imageBitmapImage;
-                        if (Veltevex.AssistantScaleType == "P")
+                        if (Mtd.AssistantScaleType == "P")
                         {
                             imageBitmapImage = new BitmapImage(new Uri("../Images/WeighingTank_P_Error.png", UriKind.Relative));
                         }
@@ -240,7 +240,7 @@ namespace AutoWeighingSystem.UserControls
                     else if (value == false)
                     {
                         BitmapImage imageBitmapImage;
-                        if (Veltevex.AssistantScaleType == "P")
+                        if (Mtd.AssistantScaleType == "P")
                         {
                             imageBitmapImage = new BitmapImage(new Uri("../Images/WeighingTank_P.png", UriKind.Relative));
                         }
@@ -291,7 +291,7 @@ namespace AutoWeighingSystem.UserControls
                     if (value == true)
                     {
                         BitmapImage imageBitmapImage;
-                        if (Veltevex.AssistantScaleType == "P")
+                        if (Mtd.AssistantScaleType == "P")
                         {
                             imageBitmapImage = new BitmapImage(new Uri("../Images/RelayTank_P_Error.png", UriKind.Relative));
                         }
@@ -304,7 +304,7 @@ namespace AutoWeighingSystem.UserControls
                     else
                     {
                         BitmapImage imageBitmapImage;
-                        if (Veltevex.AssistantScaleType == "P")
+                        if (Mtd.AssistantScaleType == "P")
                         {
                             imageBitmapImage = new BitmapImage(new Uri("../Images/RelayTank_P.png", UriKind.Relative));
                         }
@@ -339,7 +339,7 @@ namespace AutoWeighingSystem.UserControls
                 // Only "L" selects the L layout here, so any other value, including null, gets the
                 // P images. The alarm setters test for "P" instead, so an unexpected value gives P
                 // images here but L images once an alarm toggles.
-                if (Veltevex.AssistantScaleType == "L")
+                if (Mtd.AssistantScaleType == "L")
                 {
                     BitmapImage imageBitmapImage = new BitmapImage(new Uri("../Images/WeighingTank_L.png", UriKind.Relative));
                     imgWeighingBucket.Source = imageBitmapImage;

@@ -291,7 +291,7 @@ namespace AutoWeighingSystem.UserControls
         {
             // CommType "0" opens the local manual window, and CommType "1" hands the click to the
             // host through ScaleClick. Any other value makes the click do nothing.
-            if (Veltevex.CommType == "0")
+            if (Mtd.CommType == "0")
             {
                 // Manual control opens only while the plant is in MANUAL state. Clicks in any
                 // other state are ignored.
@@ -302,7 +302,7 @@ namespace AutoWeighingSystem.UserControls
                 ManualWindow2 wd = new ManualWindow2();
                 wd.ShowDialog();
             }
-            else if (Veltevex.CommType == "1")
+            else if (Mtd.CommType == "1")
             {
                 // If nothing has subscribed to ScaleClick, the click is dropped without error.
                 ScaleClick?.Invoke("3");
@@ -316,7 +316,7 @@ namespace AutoWeighingSystem.UserControls
                 // Users below LevelOfRelayTankValue lose the relay tank value but keep the other
                 // value block. Hidden keeps the layout space, so nothing shifts when the level
                 // changes.
-                if (Veltevex.UserLevel < Veltevex.LevelOfRelayTankValue)
+                if (Mtd.UserLevel < Mtd.LevelOfRelayTankValue)
                 {
                     // bd1v2, bd2v2 and tbv2 sit inside vbv1, so the Visible settings below take
                     // effect only where vbv1 is shown.
@@ -356,7 +356,7 @@ namespace AutoWeighingSystem.UserControls
                 // On machine type 0 the relay value area is hidden when the control loads. vbv2
                 // stays hidden here, and ShowRelayTankValue never sets it again, so tbv1 inside it
                 // stays out of view even if bd1v1 is made visible later.
-                if (Veltevex.MachineType == 0)
+                if (Mtd.MachineType == 0)
                 {
                     vbv1.Visibility = Visibility.Hidden;
                     bd1v1.Visibility = Visibility.Hidden;

@@ -247,13 +247,13 @@ namespace AutoWeighingSystem.UserControls
                     {
                         // Only a MasterScaleType of "P" picks the P images. Any other value,
                         // including null, gets the L set.
-                        uriImageClose = Common.Veltevex.MasterScaleType=="P"? new Uri("../Images/WeighingTank_P_Error.png", urikind): new Uri("../Images/WeighingTank_L_Error.png", urikind);
+                        uriImageClose = Common.Mtd.MasterScaleType=="P"? new Uri("../Images/WeighingTank_P_Error.png", urikind): new Uri("../Images/WeighingTank_L_Error.png", urikind);
                         myBitmapImage = new System.Windows.Media.Imaging.BitmapImage(uriImageClose);
                         this.imgWeighingBucket.Source = myBitmapImage;
                     }
                     else
                     {
-                        uriImageClose = Common.Veltevex.MasterScaleType == "P" ? new Uri("../Images/WeighingTank_P.png", urikind) : new Uri("../Images/WeighingTank_L.png", urikind);
+                        uriImageClose = Common.Mtd.MasterScaleType == "P" ? new Uri("../Images/WeighingTank_P.png", urikind) : new Uri("../Images/WeighingTank_L.png", urikind);
                         myBitmapImage = new System.Windows.Media.Imaging.BitmapImage(uriImageClose);
                         this.imgWeighingBucket.Source = myBitmapImage;
 
@@ -299,13 +299,13 @@ namespace AutoWeighingSystem.UserControls
                     if (value)
                     {
                         // Only "P" picks the P images, as for the weighing tank.
-                        uriImageClose = Common.Veltevex.MasterScaleType == "P" ? new Uri("../Images/RelayTank_P_Error.png", urikind) : new Uri("../Images/RelayTank_L_Error.png", urikind);
+                        uriImageClose = Common.Mtd.MasterScaleType == "P" ? new Uri("../Images/RelayTank_P_Error.png", urikind) : new Uri("../Images/RelayTank_L_Error.png", urikind);
                         myBitmapImage = new System.Windows.Media.Imaging.BitmapImage(uriImageClose);
                         this.imgMiddlebucket.Source = myBitmapImage;
                     }
                     else
                     {
-                        uriImageClose = Common.Veltevex.MasterScaleType == "P" ? new Uri("../Images/RelayTank_P.png", urikind) : new Uri("../Images/RelayTank_L.png", urikind);
+                        uriImageClose = Common.Mtd.MasterScaleType == "P" ? new Uri("../Images/RelayTank_P.png", urikind) : new Uri("../Images/RelayTank_L.png", urikind);
                         myBitmapImage = new System.Windows.Media.Imaging.BitmapImage(uriImageClose);
                         this.imgMiddlebucket.Source = myBitmapImage;
 
@@ -333,7 +333,7 @@ namespace AutoWeighingSystem.UserControls
                 Uri uriImageClose = null;
                 System.Windows.Media.Imaging.BitmapImage myBitmapImage;
                 // Here only "L" picks the L set, and any other value falls to the P images.
-                if (Common.Veltevex.MasterScaleType == "L")
+                if (Common.Mtd.MasterScaleType == "L")
                 {
                     uriImageClose = new Uri("../Images/WeighingTank_L.png", urikind);
                     myBitmapImage = new System.Windows.Media.Imaging.BitmapImage(uriImageClose);
@@ -394,7 +394,7 @@ namespace AutoWeighingSystem.UserControls
         {
             try
             {
-                if (Common.Veltevex.UserLevel < Common.Veltevex.LevelOfRelayTankValue)
+                if (Common.Mtd.UserLevel < Common.Mtd.LevelOfRelayTankValue)
                 {
                     // vbv1 is collapsed in both branches, so tbv2 and its borders never show and
                     // only tbv1 decides what the user sees.
