@@ -31,13 +31,13 @@ namespace AutoWeighingSystem.Business.CustomMachine
         {
             try
             {
-                // bhg is a shared field. Each log block assigns a new list to it before adding
+                // arrLog is a shared field. Each log block assigns a new list to it before adding
                 // lines and writing them.
-                bhg = new System.Collections.ArrayList();
-                bhg.Add("计量开始");
-                bhg.Add("磅秤：" + strScale);
-                bhg.Add("计量顺序：" + MeasurementIndex);
-                Log.GetIns().WriteReadmeLog(bhg, LogType.Recordings_argumentation, strScale);
+                arrLog = new System.Collections.ArrayList();
+                arrLog.Add("计量开始");
+                arrLog.Add("磅秤：" + strScale);
+                arrLog.Add("计量顺序：" + MeasurementIndex);
+                Log.GetIns().WriteReadmeLog(arrLog, LogType.Recordings_argumentation, strScale);
 
                 BackgroundWorker bgWorkerMeasurementON = new BackgroundWorker();
                 // All of the work below runs on a BackgroundWorker thread, so this method returns
@@ -83,10 +83,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                     // This quantity lookup happens after the detail has been
                                     // marked as Metering and given its start time.
                                     this.GetMaterialQty(strScale, bucketmodel); //查询物料容量
-                                    bhg = new System.Collections.ArrayList();
-                                    bhg.Add(string.Format("原料计量启动，料号：{0}开始时间：{1}", _currentformuladetail.MaterialNo, _currentformuladetail.StartTime));
-                                    bhg.Add(string.Format("AreaNo：{0}，MaterialNo：{1}，PlcBucketNo：{2}，BucketGroup：{3}，料号：{0}开始时间：{1}", bucketmodel.AreaNo, bucketmodel.MaterialNo, bucketmodel.PlcBucketNo, bucketmodel.BucketGroup));
-                                    Log.GetIns().WriteReadmeLog(bhg, LogType.Recordings_argumentation, strScale);
+                                    arrLog = new System.Collections.ArrayList();
+                                    arrLog.Add(string.Format("原料计量启动，料号：{0}开始时间：{1}", _currentformuladetail.MaterialNo, _currentformuladetail.StartTime));
+                                    arrLog.Add(string.Format("AreaNo：{0}，MaterialNo：{1}，PlcBucketNo：{2}，BucketGroup：{3}，料号：{0}开始时间：{1}", bucketmodel.AreaNo, bucketmodel.MaterialNo, bucketmodel.PlcBucketNo, bucketmodel.BucketGroup));
+                                    Log.GetIns().WriteReadmeLog(arrLog, LogType.Recordings_argumentation, strScale);
                                 }
                             }
                             else
@@ -113,9 +113,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                 RealTimeValue.HostRealTimeValue.BucketNo = _currentformuladetail == null ? "" : _currentformuladetail.BucketNo;
                                 RealTimeValue.HostRealTimeValue.MaterialNo = _currentformuladetail == null ? "" : _currentformuladetail.MaterialNo;
                                 RealTimeValue.HostRealTimeValue.MaterialName = _currentformuladetail == null ? "" : _currentformuladetail.MaterialName;
-                                bhg = new System.Collections.ArrayList();
-                                bhg.Add(string.Format("原料计量启动，SetValue：{0}，BucketNo：{1}，BucketNo：{2}", RealTimeValue.HostRealTimeValue.SetValue, RealTimeValue.HostRealTimeValue.BucketNo, RealTimeValue.HostRealTimeValue.MaterialNo));
-                                Log.GetIns().WriteReadmeLog(bhg, LogType.Recordings_argumentation, strScale);
+                                arrLog = new System.Collections.ArrayList();
+                                arrLog.Add(string.Format("原料计量启动，SetValue：{0}，BucketNo：{1}，BucketNo：{2}", RealTimeValue.HostRealTimeValue.SetValue, RealTimeValue.HostRealTimeValue.BucketNo, RealTimeValue.HostRealTimeValue.MaterialNo));
+                                Log.GetIns().WriteReadmeLog(arrLog, LogType.Recordings_argumentation, strScale);
                                 break;
                             case "2":
                                 // 辅磅秤.计量界面显示
@@ -123,9 +123,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                 RealTimeValue.DeputyRealTimeValue.BucketNo = _currentformuladetail == null ? "" : _currentformuladetail.BucketNo;
                                 RealTimeValue.DeputyRealTimeValue.MaterialNo = _currentformuladetail == null ? "" : _currentformuladetail.MaterialNo;
                                 RealTimeValue.DeputyRealTimeValue.MaterialName = _currentformuladetail == null ? "" : _currentformuladetail.MaterialName;
-                                bhg = new System.Collections.ArrayList();
-                                bhg.Add(string.Format("原料计量启动，SetValue：{0}，BucketNo：{1}，BucketNo：{2}", RealTimeValue.DeputyRealTimeValue.SetValue, RealTimeValue.DeputyRealTimeValue.BucketNo, RealTimeValue.DeputyRealTimeValue.MaterialNo));
-                                Log.GetIns().WriteReadmeLog(bhg, LogType.Recordings_argumentation, strScale);
+                                arrLog = new System.Collections.ArrayList();
+                                arrLog.Add(string.Format("原料计量启动，SetValue：{0}，BucketNo：{1}，BucketNo：{2}", RealTimeValue.DeputyRealTimeValue.SetValue, RealTimeValue.DeputyRealTimeValue.BucketNo, RealTimeValue.DeputyRealTimeValue.MaterialNo));
+                                Log.GetIns().WriteReadmeLog(arrLog, LogType.Recordings_argumentation, strScale);
                                 break;
                             case "3":
                                 // 液体称.计量界面显示
@@ -133,9 +133,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                 RealTimeValue.LiquidRealTimeValue.BucketNo = _currentformuladetail == null ? "" : _currentformuladetail.BucketNo;
                                 RealTimeValue.LiquidRealTimeValue.MaterialNo = _currentformuladetail == null ? "" : _currentformuladetail.MaterialNo;
                                 RealTimeValue.LiquidRealTimeValue.MaterialName = _currentformuladetail == null ? "" : _currentformuladetail.MaterialName;
-                                bhg = new System.Collections.ArrayList();
-                                bhg.Add(string.Format("原料计量启动，SetValue：{0}，BucketNo：{1}，BucketNo：{2}", RealTimeValue.LiquidRealTimeValue.SetValue, RealTimeValue.LiquidRealTimeValue.BucketNo, RealTimeValue.LiquidRealTimeValue.MaterialNo));
-                                Log.GetIns().WriteReadmeLog(bhg, LogType.Recordings_argumentation, strScale);
+                                arrLog = new System.Collections.ArrayList();
+                                arrLog.Add(string.Format("原料计量启动，SetValue：{0}，BucketNo：{1}，BucketNo：{2}", RealTimeValue.LiquidRealTimeValue.SetValue, RealTimeValue.LiquidRealTimeValue.BucketNo, RealTimeValue.LiquidRealTimeValue.MaterialNo));
+                                Log.GetIns().WriteReadmeLog(arrLog, LogType.Recordings_argumentation, strScale);
                                 break;
                             default:
                                 // 产品称上料调用界面显示[暂不需要]
@@ -429,9 +429,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 if (!RealTimeValue.lightsNotify.AMetering)
                 {
                     AMeteringON();
-                    bhg = new System.Collections.ArrayList();
-                    bhg.Add("A线计量中灯号ON");
-                    Log.GetIns().WriteReadmeLog(bhg, LogType.Recordings_argumentation);
+                    arrLog = new System.Collections.ArrayList();
+                    arrLog.Add("A线计量中灯号ON");
+                    Log.GetIns().WriteReadmeLog(arrLog, LogType.Recordings_argumentation);
                 }
             }
             else
@@ -443,9 +443,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     if (RealTimeValue.lightsNotify.AMetering)
                     {
                         AMeteringOFF();
-                        bhg = new System.Collections.ArrayList();
-                        bhg.Add("A线计量中灯号OFF");
-                        Log.GetIns().WriteReadmeLog(bhg, LogType.Recordings_argumentation);
+                        arrLog = new System.Collections.ArrayList();
+                        arrLog.Add("A线计量中灯号OFF");
+                        Log.GetIns().WriteReadmeLog(arrLog, LogType.Recordings_argumentation);
                     }
                 }
             }
@@ -466,9 +466,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     if (!RealTimeValue.lightsNotify.BMetering)
                     {
                         BMeteringON();
-                        bhg = new System.Collections.ArrayList();
-                        bhg.Add("B线计量中灯号ON");
-                        Log.GetIns().WriteReadmeLog(bhg, LogType.Recordings_argumentation);
+                        arrLog = new System.Collections.ArrayList();
+                        arrLog.Add("B线计量中灯号ON");
+                        Log.GetIns().WriteReadmeLog(arrLog, LogType.Recordings_argumentation);
                     }
                 }
                 else
@@ -480,9 +480,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                         if (RealTimeValue.lightsNotify.BMetering)
                         {
                             BMeteringOFF();
-                            bhg = new System.Collections.ArrayList();
-                            bhg.Add("B线计量中灯号OFF");
-                            Log.GetIns().WriteReadmeLog(bhg, LogType.Recordings_argumentation);
+                            arrLog = new System.Collections.ArrayList();
+                            arrLog.Add("B线计量中灯号OFF");
+                            Log.GetIns().WriteReadmeLog(arrLog, LogType.Recordings_argumentation);
                         }
                     }
                 }
@@ -517,9 +517,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
         {
             try
             {
-                bhg = new System.Collections.ArrayList();
-                bhg.Add("执行排料启动交握");
-                Log.GetIns().WriteReadmeLog(bhg, LogType.Recordings_argumentation, ScaleType);
+                arrLog = new System.Collections.ArrayList();
+                arrLog.Add("执行排料启动交握");
+                Log.GetIns().WriteReadmeLog(arrLog, LogType.Recordings_argumentation, ScaleType);
                 // For a scale number other than "1", "2" or "3", the handshake line is logged but
                 // no discharge is started.
                 switch (ScaleType)
@@ -560,9 +560,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     if (_currentFormulaMaterial != null)
                     {
                         _currentFormulaMaterial.meteringState = MeteringStateEnum.MiddleDischargeComplete;
-                        bhg = new System.Collections.ArrayList();
-                        bhg.Add("中间桶排料完成");
-                        Log.GetIns().WriteReadmeLog(bhg, LogType.Recordings_argumentation, ScaleType);
+                        arrLog = new System.Collections.ArrayList();
+                        arrLog.Add("中间桶排料完成");
+                        Log.GetIns().WriteReadmeLog(arrLog, LogType.Recordings_argumentation, ScaleType);
                     }
                 }
             }

@@ -30,11 +30,11 @@ namespace AutoWeighingSystem.Business.CustomMachine
             isAMeteringON = true;
 
             //记录日志
-            bhg = new ArrayList();
+            arrLog = new ArrayList();
             // A new list is built for each entry rather than clearing the old one, so a list
             // already passed to the logger is not changed.
-            bhg.Add("A计量中");
-            Log.GetIns().WriteReadmeLog(bhg, Log.LogType.SpectatorsScreen);
+            arrLog.Add("A计量中");
+            Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SpectatorsScreen);
 
             
         }
@@ -125,9 +125,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
             isAMeteringOFF = true;
 
             //记录日志
-            bhg = new ArrayList();
-            bhg.Add("A计量结束");
-            Log.GetIns().WriteReadmeLog(bhg, Log.LogType.SpectatorsScreen);
+            arrLog = new ArrayList();
+            arrLog.Add("A计量结束");
+            Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SpectatorsScreen);
         }
 
         // Changed by each BMeteringOFF call so a pending BMeteringON retry can tell it is outdated.
@@ -346,10 +346,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
             isADischargeON = true;
 
             //记录日志
-            bhg = new ArrayList();
+            arrLog = new ArrayList();
             // Fresh list per entry, as in the other screen log calls.
-            bhg.Add("A排料中");
-            Log.GetIns().WriteReadmeLog(bhg, Log.LogType.SpectatorsScreen);
+            arrLog.Add("A排料中");
+            Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SpectatorsScreen);
         }
         /// <summary>
         /// A放料中结束OFF
@@ -421,9 +421,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
             isADischargeOFF = true;
 
             //记录日志
-            bhg = new ArrayList();
-            bhg.Add("A排料结束");
-            Log.GetIns().WriteReadmeLog(bhg, Log.LogType.SpectatorsScreen);
+            arrLog = new ArrayList();
+            arrLog.Add("A排料结束");
+            Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SpectatorsScreen);
         }
 
         /// <summary>
@@ -633,9 +633,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
 
             isDischargeReadyON = true;
             //记录日志
-            bhg = new ArrayList();
-            bhg.Add("A备妥中");
-            Log.GetIns().WriteReadmeLog(bhg, Log.LogType.SpectatorsScreen);
+            arrLog = new ArrayList();
+            arrLog.Add("A备妥中");
+            Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SpectatorsScreen);
         }
         /// <summary>
         /// A放料备妥中结束OFF
@@ -706,9 +706,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
 
             isDischargeReadyOFF = true;
             //记录日志
-            bhg = new ArrayList();
-            bhg.Add("A备妥结束");
-            Log.GetIns().WriteReadmeLog(bhg, Log.LogType.SpectatorsScreen);
+            arrLog = new ArrayList();
+            arrLog.Add("A备妥结束");
+            Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SpectatorsScreen);
         }
 
         /// <summary>

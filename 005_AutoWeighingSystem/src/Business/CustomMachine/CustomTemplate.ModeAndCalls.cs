@@ -198,9 +198,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 // unchanged.
                 if (ActionEventArgs.ToString() == "1")
                 {
-                    bhg = new ArrayList();
-                    bhg.Add("自动信号 ON");
-                    Log.GetIns().WriteReadmeLog(bhg, Log.LogType.SYSTEM);
+                    arrLog = new ArrayList();
+                    arrLog.Add("自动信号 ON");
+                    Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SYSTEM);
 
                     // Auto overrides whatever state the control was in, Error included, and MState
                     // is then set from runningState.
@@ -226,9 +226,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
             {
                 if (ActionEventArgs.ToString() == "1")
                 {
-                    bhg = new ArrayList();
-                    bhg.Add("手动信号 ON");
-                    Log.GetIns().WriteReadmeLog(bhg, Log.LogType.SYSTEM);
+                    arrLog = new ArrayList();
+                    arrLog.Add("手动信号 ON");
+                    Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SYSTEM);
 
                     // Manual overrides any state, Error included, just as auto does.
                     runningState = RunningState.MANUAL;
@@ -326,9 +326,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 // Any completion callback counts as confirmation. The contents of pointValue are
                 // not checked.
                 isAutoManual = true;
-                bhg = new ArrayList();
-                bhg.Add("手自动切换完成");
-                Log.GetIns().WriteReadmeLog(bhg, Log.LogType.SYSTEM);
+                arrLog = new ArrayList();
+                arrLog.Add("手自动切换完成");
+                Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SYSTEM);
             }
             catch (Exception ex)
             {

@@ -35,9 +35,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 // Only "1" counts as running. Any other value sets the state to IDLE.
                 if (ActionEventArgs.ToString() == "1")
                 {
-                    bhg = new ArrayList();
-                    bhg.Add("PLC Running ON,PLC 启动");
-                    Log.GetIns().WriteReadmeLog(bhg, Log.LogType.OPERATE);
+                    arrLog = new ArrayList();
+                    arrLog.Add("PLC Running ON,PLC 启动");
+                    Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.OPERATE);
 
                     OnPLCRunning();
                 }
@@ -45,9 +45,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 {
                     //注：原OFF只做复归处理，改为OFF视为机器停止时间
                     MState = RunningState.IDLE;
-                    bhg = new ArrayList();
-                    bhg.Add("PLC Running OFF,PLC 复归");
-                    Log.GetIns().WriteReadmeLog(bhg, Log.LogType.OPERATE);
+                    arrLog = new ArrayList();
+                    arrLog.Add("PLC Running OFF,PLC 复归");
+                    Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.OPERATE);
                 }
             }
             catch (Exception ex)
@@ -128,9 +128,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 // Ends the wait loop in PauseON and stops further retries.
                 isPauseON = true;
                 MState = RunningState.Pause;
-                bhg = new ArrayList();
-                bhg.Add("PC 暂停 讯号 ON");
-                Log.GetIns().WriteReadmeLog(bhg, Log.LogType.OPERATE);
+                arrLog = new ArrayList();
+                arrLog.Add("PC 暂停 讯号 ON");
+                Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.OPERATE);
             }
             catch (Exception ex)
             {
@@ -202,9 +202,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 // Ends the wait loop in PauseOFF and stops further retries.
                 isPauseOFF = true;
                 MState = RunningState.RUNNING;
-                bhg = new ArrayList();
-                bhg.Add("PC 暂停 讯号 OFF");
-                Log.GetIns().WriteReadmeLog(bhg, Log.LogType.OPERATE);
+                arrLog = new ArrayList();
+                arrLog.Add("PC 暂停 讯号 OFF");
+                Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.OPERATE);
             }
             catch (Exception ex)
             {

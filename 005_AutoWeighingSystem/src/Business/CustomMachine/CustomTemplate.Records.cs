@@ -643,9 +643,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     if (this.UpdateWorkBatch != null)
                     {
                         this.UpdateWorkBatch();
-                        bhg = new System.Collections.ArrayList();
-                        bhg.Add("（启动或换批时）更新要生产批次的配方明细，刷新包装秤人机上的密炼机排程");
-                        Log.GetIns().WriteReadmeLog(bhg, Log.LogType.Normal);
+                        arrLog = new System.Collections.ArrayList();
+                        arrLog.Add("（启动或换批时）更新要生产批次的配方明细，刷新包装秤人机上的密炼机排程");
+                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Normal);
                     }
                     #endregion
 

@@ -128,9 +128,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 // 系統狀態
                 MState = RunningState.Ready;
 
-                bhg = new ArrayList();
-                bhg.Add("PC Ready 讯号 ON 成功");
-                Log.GetIns().WriteReadmeLog(bhg, LogType.Event);
+                arrLog = new ArrayList();
+                arrLog.Add("PC Ready 讯号 ON 成功");
+                Log.GetIns().WriteReadmeLog(arrLog, LogType.Event);
             }
             catch (Exception ex)
             {
@@ -230,9 +230,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 // if either of them throws.
                 isReadyOFF = true;
 
-                bhg = new ArrayList();
-                bhg.Add("PC Ready 讯号 OFF 成功");
-                Log.GetIns().WriteReadmeLog(bhg, LogType.Event);
+                arrLog = new ArrayList();
+                arrLog.Add("PC Ready 讯号 OFF 成功");
+                Log.GetIns().WriteReadmeLog(arrLog, LogType.Event);
 
                 // 計量終止交握
                 MeteringStopRun();
@@ -259,9 +259,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     MState = MState;
 
                     // 初始化
-                    bhg = new ArrayList();
-                    bhg.Add("计量终止交握讯号启动");
-                    Log.GetIns().WriteReadmeLog(bhg, LogType.Event);
+                    arrLog = new ArrayList();
+                    arrLog.Add("计量终止交握讯号启动");
+                    Log.GetIns().WriteReadmeLog(arrLog, LogType.Event);
 
                     // The display cleanup happens in H_MeteringStop_DeviceActionComplete once the
                     // PLC answers, not here.
@@ -285,9 +285,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
             // skipped and only the error is logged.
             try
             {
-                bhg = new ArrayList();
-                bhg.Add("计量终止交握讯号完成");
-                Log.GetIns().WriteReadmeLog(bhg, LogType.Event);
+                arrLog = new ArrayList();
+                arrLog.Add("计量终止交握讯号完成");
+                Log.GetIns().WriteReadmeLog(arrLog, LogType.Event);
 
                 // 物料重量
                 RealTimeValue.currentRubberNotify.Dispose();
@@ -319,9 +319,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
             // SystemResetValue_DeviceActionComplete, they land in that method's catch.
             if (H_Restart != null)
             {
-                bhg = new ArrayList();
-                bhg.Add("复归交握讯号启动");
-                Log.GetIns().WriteReadmeLog(bhg, LogType.Event);
+                arrLog = new ArrayList();
+                arrLog.Add("复归交握讯号启动");
+                Log.GetIns().WriteReadmeLog(arrLog, LogType.Event);
 
                 H_Restart.DeviceAction();
             }
@@ -335,9 +335,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
         {
             try
             {
-                bhg = new ArrayList();
-                bhg.Add("复归交握讯号完成");
-                Log.GetIns().WriteReadmeLog(bhg, LogType.Event);
+                arrLog = new ArrayList();
+                arrLog.Add("复归交握讯号完成");
+                Log.GetIns().WriteReadmeLog(arrLog, LogType.Event);
             }
             catch (Exception ex)
             {
@@ -395,9 +395,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
             {
                 if (H_DischargeComplete != null)
                 {
-                    bhg = new ArrayList();
-                    bhg.Add("本地排料完成交握讯号启动");
-                    Log.GetIns().WriteReadmeLog(bhg, LogType.Event);
+                    arrLog = new ArrayList();
+                    arrLog.Add("本地排料完成交握讯号启动");
+                    Log.GetIns().WriteReadmeLog(arrLog, LogType.Event);
 
                     H_DischargeComplete.DeviceAction();
                 }
@@ -426,9 +426,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
             // and not passed on.
             try
             {
-                bhg = new ArrayList();
-                bhg.Add("本地排料完成交握讯号完成");
-                Log.GetIns().WriteReadmeLog(bhg, LogType.Event);
+                arrLog = new ArrayList();
+                arrLog.Add("本地排料完成交握讯号完成");
+                Log.GetIns().WriteReadmeLog(arrLog, LogType.Event);
 
                 // 異動料斗狀態
                 OnDischargeComplete();
@@ -452,9 +452,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
             {
                 if (H_RemoteDischargeComplete != null)
                 {
-                    bhg = new ArrayList();
-                    bhg.Add("远端排料完成交握讯号启动");
-                    Log.GetIns().WriteReadmeLog(bhg, LogType.Event);
+                    arrLog = new ArrayList();
+                    arrLog.Add("远端排料完成交握讯号启动");
+                    Log.GetIns().WriteReadmeLog(arrLog, LogType.Event);
 
                     H_RemoteDischargeComplete.DeviceAction();
                 }
@@ -483,9 +483,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
             // and not passed on.
             try
             {
-                bhg = new ArrayList();
-                bhg.Add("远端排料完成交握讯号完成");
-                Log.GetIns().WriteReadmeLog(bhg, LogType.Event);
+                arrLog = new ArrayList();
+                arrLog.Add("远端排料完成交握讯号完成");
+                Log.GetIns().WriteReadmeLog(arrLog, LogType.Event);
 
                 // 異動料斗狀態
                 OnBDischargeComplete();
@@ -701,9 +701,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                         RealTimeValue.HostRealTimeValue.SetValue = 0;
 
                         // 概要區塊訊息集合
-                        bhg = new ArrayList();
-                        bhg.Add("主磅排料完成，清空显示");
-                        Log.GetIns().WriteReadmeLog(bhg, LogType.Event, ScaleType);
+                        arrLog = new ArrayList();
+                        arrLog.Add("主磅排料完成，清空显示");
+                        Log.GetIns().WriteReadmeLog(arrLog, LogType.Event, ScaleType);
 
                         break;
                     case "2":
@@ -721,9 +721,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                         RealTimeValue.DeputyRealTimeValue.SetValue = 0;
 
                         // 概要區塊訊息集合
-                        bhg = new ArrayList();
-                        bhg.Add("副磅排料完成，清空显示");
-                        Log.GetIns().WriteReadmeLog(bhg, LogType.Event, ScaleType);
+                        arrLog = new ArrayList();
+                        arrLog.Add("副磅排料完成，清空显示");
+                        Log.GetIns().WriteReadmeLog(arrLog, LogType.Event, ScaleType);
 
                         break;
                     case "3":
@@ -741,9 +741,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                         RealTimeValue.LiquidRealTimeValue.SetValue = 0;
 
                         // 概要區塊訊息集合
-                        bhg = new ArrayList();
-                        bhg.Add("液磅排料完成，清空显示");
-                        Log.GetIns().WriteReadmeLog(bhg, LogType.Event, ScaleType);
+                        arrLog = new ArrayList();
+                        arrLog.Add("液磅排料完成，清空显示");
+                        Log.GetIns().WriteReadmeLog(arrLog, LogType.Event, ScaleType);
 
                         break;
                 }

@@ -107,9 +107,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
         {
             try
             {
-                bhg = new ArrayList();
-                bhg.Add("点击启动按钮");
-                Log.GetIns().WriteReadmeLog(bhg, Log.LogType.流程);
+                arrLog = new ArrayList();
+                arrLog.Add("点击启动按钮");
+                Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.流程);
 
                 // This returns true only when at least one work order was loaded and the system
                 // was set Ready.
@@ -700,9 +700,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         break;
                                 }
 
-                                bhg = new ArrayList();
-                                bhg.Add(string.Format("原料计量启动，存量：{0}", SystemClass.RealTimeValue.HostRealTimeValue.MaterialWeight));
-                                Log.GetIns().WriteReadmeLog(bhg, Log.LogType.流程, strScale);
+                                arrLog = new ArrayList();
+                                arrLog.Add(string.Format("原料计量启动，存量：{0}", SystemClass.RealTimeValue.HostRealTimeValue.MaterialWeight));
+                                Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.流程, strScale);
                             }
                             else
                             {
@@ -725,9 +725,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                     default:
                                         break;
                                 }
-                                bhg = new ArrayList();
-                                bhg.Add(string.Format("原料计量启动，查询存量为空", SystemClass.RealTimeValue.HostRealTimeValue.MaterialWeight));
-                                Log.GetIns().WriteReadmeLog(bhg, Log.LogType.流程, strScale);
+                                arrLog = new ArrayList();
+                                arrLog.Add(string.Format("原料计量启动，查询存量为空", SystemClass.RealTimeValue.HostRealTimeValue.MaterialWeight));
+                                Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.流程, strScale);
                             }
                         }
                         catch (Exception ex)

@@ -84,7 +84,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
         #region 画面全局变量定义
         private Button btnStart;//启动按钮
         protected string[] strLineNo;
-        protected ArrayList bhg;
+        protected ArrayList arrLog;
         protected const string hostFormulaType = "1";
         protected const string deputyFormulaType = "2";
         protected const string liquidFormulaType = "3";

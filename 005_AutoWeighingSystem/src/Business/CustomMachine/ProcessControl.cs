@@ -646,28 +646,28 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     {
                         case "1":
                             hasFormula = true;
-                            bhg = new ArrayList();
-                            bhg.Add("主磅计量旗标 1(通知PLC下载新的配方)");
-                            bhg.Add("开始写入计量旗标");
-                            global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local, "1");
+                            arrLog = new ArrayList();
+                            arrLog.Add("主磅计量旗标 1(通知PLC下载新的配方)");
+                            arrLog.Add("开始写入计量旗标");
+                            global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local, "1");
                             HostScale.MeteringFlag("1");
 
                             break;
                         case "2":
                             hasFormula = true;
-                            bhg = new ArrayList();
-                            bhg.Add("副磅计量旗标 1(通知PLC下载新的配方)");
-                            bhg.Add("开始写入计量旗标");
-                            global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local, "2");
+                            arrLog = new ArrayList();
+                            arrLog.Add("副磅计量旗标 1(通知PLC下载新的配方)");
+                            arrLog.Add("开始写入计量旗标");
+                            global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local, "2");
                             DeputyScale.MeteringFlag("1");
 
                             break;
                         case "3":
                             hasFormula = true;
-                            bhg = new ArrayList();
-                            bhg.Add("液磅计量旗标 1(通知PLC下载新的配方)");
-                            bhg.Add("开始写入计量旗标");
-                            global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local, "3");
+                            arrLog = new ArrayList();
+                            arrLog.Add("液磅计量旗标 1(通知PLC下载新的配方)");
+                            arrLog.Add("开始写入计量旗标");
+                            global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local, "3");
                             LiquidScale.MeteringFlag("1");
 
                             break;
@@ -711,9 +711,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                         // section can still be released.
                         sectionFormulaModel.meteringState = MeteringStateEnum.MoreSectionDischargeWait;
 
-                        bhg = new ArrayList();
-                        bhg.Add(string.Format("{0}中间桶有料,磅秤等待下料", ScaleType));
-                        global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local, ScaleType);
+                        arrLog = new ArrayList();
+                        arrLog.Add(string.Format("{0}中间桶有料,磅秤等待下料", ScaleType));
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local, ScaleType);
                     }
                     else
                     {
@@ -721,22 +721,22 @@ namespace AutoWeighingSystem.Business.CustomMachine
                         switch (ScaleType)
                         {
                             case "1":
-                                bhg = new ArrayList();
-                                bhg.Add("多段主磅开始通知PLC排料旗标");
-                                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local, ScaleType);
+                                arrLog = new ArrayList();
+                                arrLog.Add("多段主磅开始通知PLC排料旗标");
+                                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local, ScaleType);
                                 // Flag "0" here starts the scale-to-middle-bucket discharge.
                                 HostScale.DischargeFlag("0");
                                 break;
                             case "2":
-                                bhg = new ArrayList();
-                                bhg.Add("多段副磅开始通知PLC排料旗标");
-                                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local, ScaleType);
+                                arrLog = new ArrayList();
+                                arrLog.Add("多段副磅开始通知PLC排料旗标");
+                                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local, ScaleType);
                                 DeputyScale.DischargeFlag("0");
                                 break;
                             case "3":
-                                bhg = new ArrayList();
-                                bhg.Add("多段液磅开始通知PLC排料旗标");
-                                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local, ScaleType);
+                                arrLog = new ArrayList();
+                                arrLog.Add("多段液磅开始通知PLC排料旗标");
+                                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local, ScaleType);
                                 LiquidScale.DischargeFlag("0");
                                 break;
                             default:
@@ -776,21 +776,21 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 switch (ScaleType)
                 {
                     case "1":
-                        bhg = new ArrayList();
-                        bhg.Add("主磅开始校磅，获取中间桶以及中间桶允差值");
-                        global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local, ScaleType);
+                        arrLog = new ArrayList();
+                        arrLog.Add("主磅开始校磅，获取中间桶以及中间桶允差值");
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local, ScaleType);
                         HostScale.CheckWeighing();
                         break;
                     case "2":
-                        bhg = new ArrayList();
-                        bhg.Add("副磅开始校磅，获取中间桶以及中间桶允差值");
-                        global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local, ScaleType);
+                        arrLog = new ArrayList();
+                        arrLog.Add("副磅开始校磅，获取中间桶以及中间桶允差值");
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local, ScaleType);
                         DeputyScale.CheckWeighing();
                         break;
                     case "3":
-                        bhg = new ArrayList();
-                        bhg.Add("液磅开始校磅，获取中间桶以及中间桶允差值");
-                        global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local, ScaleType);
+                        arrLog = new ArrayList();
+                        arrLog.Add("液磅开始校磅，获取中间桶以及中间桶允差值");
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local, ScaleType);
                         LiquidScale.CheckWeighing();
                         break;
                     default:
@@ -819,9 +819,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     SectionFormulaModel sectionFormulaModel = scaleFormulaModel.listSectionFormulas.Where(sms => sms.meteringState == MeteringStateEnum.Discharge).FirstOrDefault();
                     if (sectionFormulaModel != null)
                     {
-                        bhg = new ArrayList();
-                        bhg.Add("多段中间桶开始较磅");
-                        global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local, ScaleType);
+                        arrLog = new ArrayList();
+                        arrLog.Add("多段中间桶开始较磅");
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local, ScaleType);
 
                         //校磅开始
                         sectionFormulaModel.meteringState = MeteringStateEnum.MiddleChecking;
@@ -857,10 +857,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
 
                                 listWeighingRecordModels.Add(weighingRecordModel);
 
-                                bhg = new ArrayList();
-                                bhg.Add(string.Format("准备保存称量记录，料号：{0}开始时间：{1}高速：{2}低速：{3}",
+                                arrLog = new ArrayList();
+                                arrLog.Add(string.Format("准备保存称量记录，料号：{0}开始时间：{1}高速：{2}低速：{3}",
                                     item.MaterialNo, item.StartTime, item.HighSpeedTime, item.LowSpeedTime));
-                                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local, ScaleType);
+                                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local, ScaleType);
 
                             }
                         }
@@ -869,9 +869,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     }
                 }
 
-                bhg = new ArrayList();
-                bhg.Add("排料讯号执行完成");
-                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local, ScaleType);
+                arrLog = new ArrayList();
+                arrLog.Add("排料讯号执行完成");
+                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local, ScaleType);
 
             }
             catch (Exception ex)
@@ -945,10 +945,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     //密炼机工控端可以放料
                     if (FeedingSelectQueue.Count > 0)
                     {
-                        bhg = new ArrayList();
-                        bhg.Add(string.Format("主磅当前批次:{0},工艺当前批次：{1}", CurrentWorkOrder.CurrentBatch, SystemClass.RealTimeValue.processNotify.CurrentBatch));
-                        bhg.Add(string.Format("主磅当前段:{0},工艺当前段：{1}", AutoScaleStep, SystemClass.RealTimeValue.processNotify.CurrentProcess.StepNo));
-                        global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local, "process");
+                        arrLog = new ArrayList();
+                        arrLog.Add(string.Format("主磅当前批次:{0},工艺当前批次：{1}", CurrentWorkOrder.CurrentBatch, SystemClass.RealTimeValue.processNotify.CurrentBatch));
+                        arrLog.Add(string.Format("主磅当前段:{0},工艺当前段：{1}", AutoScaleStep, SystemClass.RealTimeValue.processNotify.CurrentProcess.StepNo));
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local, "process");
 
                         if (SystemClass.RealTimeValue.systemParametersNotify.MainRemote)
                         {
@@ -972,9 +972,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     }
                     else
                     {
-                        bhg = new ArrayList();
-                        bhg.Add("没有排料讯号");
-                        global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local);
+                        arrLog = new ArrayList();
+                        arrLog.Add("没有排料讯号");
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local);
 
                         if (!SystemClass.RealTimeValue.lightsNotify.ADischargeReady)
                         {
@@ -1020,9 +1020,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                             // Interval is in seconds; an Interval of 3 sleeps 3000
                                             // ms before the start command.
                                             Thread.Sleep(itemSf.Interval * 1000);
-                                            bhg = new ArrayList();
-                                            bhg.Add("主磅中间桶排料启动");
-                                            global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local, "1");
+                                            arrLog = new ArrayList();
+                                            arrLog.Add("主磅中间桶排料启动");
+                                            global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local, "1");
                                             // The running flag is checked after the delay, so a
                                             // discharge already under way on this scale is not
                                             // started a second time.
@@ -1044,9 +1044,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         bkM2Work.DoWork += (send, args) =>
                                         {
                                             Thread.Sleep(itemSf.Interval * 1000);
-                                            bhg = new ArrayList();
-                                            bhg.Add("副磅中间桶排料启动");
-                                            global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local, "2");
+                                            arrLog = new ArrayList();
+                                            arrLog.Add("副磅中间桶排料启动");
+                                            global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local, "2");
                                             if (!SystemClass.RealTimeValue.DeputyRealTimeValue.isMiddleDischarge)
                                                 DeputyScale.MiddleDischargeStartRun();
 
@@ -1065,9 +1065,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         bkM3Work.DoWork += (send, args) =>
                                         {
                                             Thread.Sleep(itemSf.Interval * 1000);
-                                            bhg = new ArrayList();
-                                            bhg.Add("液磅中间桶排料启动");
-                                            global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local, "3");
+                                            arrLog = new ArrayList();
+                                            arrLog.Add("液磅中间桶排料启动");
+                                            global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local, "3");
                                             if (!SystemClass.RealTimeValue.LiquidRealTimeValue.isMiddleDischarge)
                                                 LiquidScale.MiddleDischargeStartRun();
 
@@ -1203,10 +1203,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
                         OnADischargeReadyOFF();
                     }
 
-                    bhg = new ArrayList();
-                    bhg.Add("一段排料完成");
-                    bhg.Add("执行排料完成交握讯号");
-                    global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local);
+                    arrLog = new ArrayList();
+                    arrLog.Add("一段排料完成");
+                    arrLog.Add("执行排料完成交握讯号");
+                    global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local);
 
                     // Clearing the call queue here means the next step needs a fresh call before
                     // MiddleStartDischarge will release anything.
@@ -1238,9 +1238,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
         {
             try
             {
-                bhg = new ArrayList();
-                bhg.Add("本地排料完成");
-                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local);
+                arrLog = new ArrayList();
+                arrLog.Add("本地排料完成");
+                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local);
 
                 //本批次实际重量
                 decimal BatchWeight;
@@ -1306,9 +1306,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     {
                         if (SystemClass.RealTimeValue.systemParametersNotify.MainLocal)
                         {
-                            bhg = new ArrayList();
-                            bhg.Add("主磅计量结束");
-                            global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local);
+                            arrLog = new ArrayList();
+                            arrLog.Add("主磅计量结束");
+                            global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local);
                         }
                         // True marks the call as coming from the host-scale side, so
                         // LocalWorkOrderEnd then checks whether the rubber side is also done.
@@ -1822,9 +1822,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                         // rubber sections remain in the list.
                         if (CurrentRubberWorkOrder.listRubberSectionFormulas.Count == 0)
                         {
-                            bhg = new ArrayList();
-                            bhg.Add("主磅计量和胶磅计量同时结束，PC Ready OFF");
-                            global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local);
+                            arrLog = new ArrayList();
+                            arrLog.Add("主磅计量和胶磅计量同时结束，PC Ready OFF");
+                            global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local);
 
                             // The state update is attempted only in MainLocal mode, and any
                             // failure is swallowed so that Ready OFF is still sent.
@@ -1867,9 +1867,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                         }
                         if (isFinish)
                         {
-                            bhg = new ArrayList();
-                            bhg.Add("主磅计量和胶磅计量同时结束，PC Ready OFF");
-                            global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local);
+                            arrLog = new ArrayList();
+                            arrLog.Add("主磅计量和胶磅计量同时结束，PC Ready OFF");
+                            global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local);
 
                             try
                             {
@@ -2029,24 +2029,24 @@ namespace AutoWeighingSystem.Business.CustomMachine
                             .Where(meterState => meterState.meteringState == MeteringStateEnum.MiddleDischarge).FirstOrDefault();
                         if (sectionFormulaModel != null)
                         {
-                            bhg = new ArrayList();
-                            bhg.Add(string.Format("胶料当前批次:{0},工艺当前批次：{1}", sectionFormulaModel.CurrentBatch, SystemClass.RealTimeValue.processNotify.CurrentBatch));
-                            bhg.Add(string.Format("胶料当前段:{0},工艺当前段：{1}", sectionFormulaModel.Section, SystemClass.RealTimeValue.processNotify.CurrentProcess.StepNo));
-                            global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local, "process");
+                            arrLog = new ArrayList();
+                            arrLog.Add(string.Format("胶料当前批次:{0},工艺当前批次：{1}", sectionFormulaModel.CurrentBatch, SystemClass.RealTimeValue.processNotify.CurrentBatch));
+                            arrLog.Add(string.Format("胶料当前段:{0},工艺当前段：{1}", sectionFormulaModel.Section, SystemClass.RealTimeValue.processNotify.CurrentProcess.StepNo));
+                            global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local, "process");
 
                             if (SystemClass.RealTimeValue.systemParametersNotify.MainRemote)
                             {
-                                bhg = new ArrayList();
-                                bhg.Add("主磅当前为远端叫料");
-                                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local, "0");
+                                arrLog = new ArrayList();
+                                arrLog.Add("主磅当前为远端叫料");
+                                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local, "0");
                                 // A mismatch leaves the bucket loaded and the call queued; the
                                 // next discharge completion calls this method again.
                                 if (SystemClass.RealTimeValue.processNotify.CurrentBatch == sectionFormulaModel.CurrentBatch
                                     && SystemClass.RealTimeValue.processNotify.CurrentProcess.StepNo == sectionFormulaModel.Section)
                                 {
-                                    bhg = new ArrayList();
-                                    bhg.Add("当前的胶料批次、段数和工艺的批次、段数相同，可以执行排料");
-                                    global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local, "0");
+                                    arrLog = new ArrayList();
+                                    arrLog.Add("当前的胶料批次、段数和工艺的批次、段数相同，可以执行排料");
+                                    global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local, "0");
                                     OnMixerDischargingStartTime();
                                     rubberScale.MiddleDischargeRun();
                                     // The batch timer starts only on the remote path, and only
@@ -2055,16 +2055,16 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                 }
                                 else
                                 {
-                                    bhg = new ArrayList();
-                                    bhg.Add("当前的胶料批次、段数和工艺的批次、段数不相同，不可以执行排料");
-                                    global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local, "0");
+                                    arrLog = new ArrayList();
+                                    arrLog.Add("当前的胶料批次、段数和工艺的批次、段数不相同，不可以执行排料");
+                                    global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local, "0");
                                 }
                             }
                             else if (SystemClass.RealTimeValue.systemParametersNotify.MainLocal)
                             {
-                                bhg = new ArrayList();
-                                bhg.Add("主磅当前为本地端叫料");
-                                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local, "0");
+                                arrLog = new ArrayList();
+                                arrLog.Add("主磅当前为本地端叫料");
+                                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local, "0");
 
                                 //本地叫料
                                 rubberScale.MiddleDischargeRun();
@@ -2077,9 +2077,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     }
                     else
                     {
-                        bhg = new ArrayList();
-                        bhg.Add("胶料中间桶没有可排的胶料");
-                        global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local, "0");
+                        arrLog = new ArrayList();
+                        arrLog.Add("胶料中间桶没有可排的胶料");
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local, "0");
                     }
                 }
             }
@@ -2319,18 +2319,18 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     // advances; in local mode the process is not advanced here.
                     if (SystemClass.RealTimeValue.systemParametersNotify.MainRemote)
                     {
-                        bhg = new ArrayList();
-                        bhg.Add("中间桶排料完成，主磅当前为远端叫料，执行下一工艺步序");
-                        global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local, "0");
+                        arrLog = new ArrayList();
+                        arrLog.Add("中间桶排料完成，主磅当前为远端叫料，执行下一工艺步序");
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local, "0");
 
                         OnMixerDischargingEndTime();
                         UpdateProcessStateAndNextProcess();
                     }
                     else
                     {
-                        bhg = new ArrayList();
-                        bhg.Add("中间桶排料完成，主磅当前为本地端叫料");
-                        global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local, "0");
+                        arrLog = new ArrayList();
+                        arrLog.Add("中间桶排料完成，主磅当前为本地端叫料");
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local, "0");
                     }
 
                     // The work order ends from the rubber side only when the batch target is
@@ -2345,24 +2345,24 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 // count is under RubberSNum.
                 if (CurrentRubberWorkOrder.listRubberSectionFormulas.Where(sms => sms.meteringState == MeteringStateEnum.Discharge).Count() > 0)
                 {
-                    bhg = new ArrayList();
-                    bhg.Add(string.Format("存在下料段数为：{0}", CurrentRubberWorkOrder.listRubberSectionFormulas
+                    arrLog = new ArrayList();
+                    arrLog.Add(string.Format("存在下料段数为：{0}", CurrentRubberWorkOrder.listRubberSectionFormulas
                         .Where(sms => sms.meteringState == MeteringStateEnum.MiddleDischarge).Count()));
-                    global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local, "0");
+                    global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local, "0");
 
                     if (CurrentRubberWorkOrder.listRubberSectionFormulas.Where(sms => sms.meteringState == MeteringStateEnum.MiddleDischarge).Count() < SystemClass.SystemSetting.RubberSNum)
                     {
-                        bhg = new ArrayList();
-                        bhg.Add("中间桶排料完成，计量磅需要排料，执行排料动作");
-                        global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local, "0");
+                        arrLog = new ArrayList();
+                        arrLog.Add("中间桶排料完成，计量磅需要排料，执行排料动作");
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local, "0");
 
                         rubberScale.DischargeRun();
                     }
                     else
                     {
-                        bhg = new ArrayList();
-                        bhg.Add("中间桶排料完成，计量磅需要排料，中间桶有料");
-                        global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Local, "0");
+                        arrLog = new ArrayList();
+                        arrLog.Add("中间桶排料完成，计量磅需要排料，中间桶有料");
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local, "0");
                     }
                 }
                 #endregion
@@ -2704,9 +2704,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
             // nothing is sent to the mixer.
             try
             {
-                bhg = new ArrayList();
-                bhg.Add("密炼机初始化完成");
-                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.ProcessWrite, "process");
+                arrLog = new ArrayList();
+                arrLog.Add("密炼机初始化完成");
+                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.ProcessWrite, "process");
                 if (UpdateCurrentProcessStep())//检查是否第一工艺指示
                 {
                     if (mixerStation != null)
@@ -2870,9 +2870,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
             // start values are recorded and the start command is sent.
             try
             {
-                bhg = new ArrayList();
-                bhg.Add(SystemClass.RealTimeValue.processNotify.CurrentProcess.Type + "," + SystemClass.RealTimeValue.processNotify.CurrentProcess.ProcessMassage + ":密炼机参数及命令写入完成");
-                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.ProcessWrite, "process");
+                arrLog = new ArrayList();
+                arrLog.Add(SystemClass.RealTimeValue.processNotify.CurrentProcess.Type + "," + SystemClass.RealTimeValue.processNotify.CurrentProcess.ProcessMassage + ":密炼机参数及命令写入完成");
+                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.ProcessWrite, "process");
 
                 OnMixerProcessStartParameter();
                 if (mixerStation != null)
@@ -2894,9 +2894,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
         {
             try
             {
-                bhg = new ArrayList();
-                bhg.Add("密炼机工艺继续执行完成");
-                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.ProcessWrite, "process");
+                arrLog = new ArrayList();
+                arrLog.Add("密炼机工艺继续执行完成");
+                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.ProcessWrite, "process");
             }
             catch (Exception ex)
             {
@@ -2912,9 +2912,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
         {
             try
             {
-                bhg = new ArrayList();
-                bhg.Add("密炼机工艺取消执行完成");
-                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.ProcessWrite, "process");
+                arrLog = new ArrayList();
+                arrLog.Add("密炼机工艺取消执行完成");
+                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.ProcessWrite, "process");
             }
             catch (Exception ex)
             {
@@ -2935,9 +2935,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
             {
                 if (SystemClass.RealTimeValue.mixerStateNotify.MixerControlMode)
                 {
-                    bhg = new ArrayList();
-                    bhg.Add("密炼机工艺继续");
-                    global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.ProcessWrite, "process");
+                    arrLog = new ArrayList();
+                    arrLog.Add("密炼机工艺继续");
+                    global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.ProcessWrite, "process");
 
                     // Marked before the command is sent, so ProcessRunComplete later sees Continue
                     // and performs the feeding.
@@ -2971,9 +2971,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
             {
                 if (SystemClass.RealTimeValue.mixerStateNotify.MixerControlMode)
                 {
-                    bhg = new ArrayList();
-                    bhg.Add("密炼机工艺取消");
-                    global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.ProcessWrite, "process");
+                    arrLog = new ArrayList();
+                    arrLog.Add("密炼机工艺取消");
+                    global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.ProcessWrite, "process");
 
                     // Marked before the cancel command is sent, so ProcessRunComplete later skips
                     // the feeding and moves to the next step.
@@ -3011,9 +3011,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     // Consumed by mixerStation_ProcessResetComplete, so only a reset started here
                     // ends the batch.
                     isMixerPasuse = true;
-                    bhg = new ArrayList();
-                    bhg.Add("密炼机工艺取消，密炼机复归");
-                    global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.ProcessWrite, "process");
+                    arrLog = new ArrayList();
+                    arrLog.Add("密炼机工艺取消，密炼机复归");
+                    global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.ProcessWrite, "process");
 
                     if (mixerStation != null)
                     {
@@ -3026,9 +3026,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 }
                 else
                 {
-                    bhg = new ArrayList();
-                    bhg.Add("取消工艺必须在工控状态下，本空状态下无法取消工艺");
-                    global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.ProcessWrite, "process");
+                    arrLog = new ArrayList();
+                    arrLog.Add("取消工艺必须在工控状态下，本空状态下无法取消工艺");
+                    global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.ProcessWrite, "process");
 
                     return false;
                 }
@@ -3109,9 +3109,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
             // flag is cleared first so it fires once.
             try
             {
-                bhg = new ArrayList();
-                bhg.Add("密炼机复归完成");
-                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.ProcessWrite, "process");
+                arrLog = new ArrayList();
+                arrLog.Add("密炼机复归完成");
+                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.ProcessWrite, "process");
 
                 if (isMixerPasuse)
                 {
@@ -3137,9 +3137,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
             // The reset signal handshake is done; the process reset is sent next.
             try
             {
-                bhg = new ArrayList();
-                bhg.Add("密炼机交握讯号复归完成");
-                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.ProcessWrite, "process");
+                arrLog = new ArrayList();
+                arrLog.Add("密炼机交握讯号复归完成");
+                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.ProcessWrite, "process");
 
                 if (mixerStation != null)
                 {
@@ -3391,9 +3391,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
             // CurrentBatch 4 with FinishBatch 5 runs batch 5; at 5 it stops.
             try
             {
-                bhg = new ArrayList();
-                bhg.Add("密炼机当前批次所有工艺完成");
-                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.ProcessWrite, "process");
+                arrLog = new ArrayList();
+                arrLog.Add("密炼机当前批次所有工艺完成");
+                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.ProcessWrite, "process");
 
                 #region 工艺完成批次加1
                 // The processed count is raised only when the first work order is the one the
@@ -3453,17 +3453,17 @@ namespace AutoWeighingSystem.Business.CustomMachine
             {
                 OnMixerProcessCompleteParameter(processParameters);
 
-                bhg = new ArrayList();
-                bhg.Add("工单号：" + processParameters.WorkOrderNo);
-                bhg.Add("批次：" + processParameters.Batch);
-                bhg.Add("歩序：" + processParameters.Type);
-                bhg.Add("时间：" + processParameters.Time);
-                bhg.Add("功率：" + processParameters.Power);
-                bhg.Add("压力：" + processParameters.Pressure);
-                bhg.Add("速度：" + processParameters.Speed);
-                bhg.Add("温度：" + processParameters.Temperature);
-                bhg.Add("电流：" + processParameters.Current);
-                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.ProcessWrite, "Parameters");
+                arrLog = new ArrayList();
+                arrLog.Add("工单号：" + processParameters.WorkOrderNo);
+                arrLog.Add("批次：" + processParameters.Batch);
+                arrLog.Add("歩序：" + processParameters.Type);
+                arrLog.Add("时间：" + processParameters.Time);
+                arrLog.Add("功率：" + processParameters.Power);
+                arrLog.Add("压力：" + processParameters.Pressure);
+                arrLog.Add("速度：" + processParameters.Speed);
+                arrLog.Add("温度：" + processParameters.Temperature);
+                arrLog.Add("电流：" + processParameters.Current);
+                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.ProcessWrite, "Parameters");
                 ProcessRunComplete();
             }
             catch (Exception ex)

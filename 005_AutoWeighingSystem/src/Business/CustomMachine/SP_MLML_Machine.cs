@@ -45,9 +45,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
             {
                 base.OnPLCRunning();
 
-                bhg = new ArrayList();
-                bhg.Add("PLC RUNNING 讯号 ON");
-                Log.GetIns().WriteReadmeLog(bhg);
+                arrLog = new ArrayList();
+                arrLog.Add("PLC RUNNING 讯号 ON");
+                Log.GetIns().WriteReadmeLog(arrLog);
 
                 // OnCallA and OnCallB act only in RUNNING state. Without loaded work orders, line
                 // calls are ignored and system ready is turned off.
@@ -55,17 +55,17 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 {
                     this.MState = RunningState.RUNNING;
 
-                    bhg = new ArrayList();
-                    bhg.Add("MState = RUNNING");
-                    Log.GetIns().WriteReadmeLog(bhg);
+                    arrLog = new ArrayList();
+                    arrLog.Add("MState = RUNNING");
+                    Log.GetIns().WriteReadmeLog(arrLog);
                 }
                 else
                 {
                     OnSystemReadyOFF();
 
-                    bhg = new ArrayList();
-                    bhg.Add("没有工单");
-                    Log.GetIns().WriteReadmeLog(bhg);
+                    arrLog = new ArrayList();
+                    arrLog.Add("没有工单");
+                    Log.GetIns().WriteReadmeLog(arrLog);
                 }
             }
             catch (Exception ex)
@@ -93,9 +93,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 {
                     // Calls are not taken while the main scale discharges to line A. This check
                     // comes before IsACalling is set, so returning here leaves no lock behind.
-                    bhg = new ArrayList();
-                    bhg.Add("启动主磅叫料讯号时，主磅正在排料中");
-                    Log.GetIns().WriteReadmeLog(bhg);
+                    arrLog = new ArrayList();
+                    arrLog.Add("启动主磅叫料讯号时，主磅正在排料中");
+                    Log.GetIns().WriteReadmeLog(arrLog);
                     return;
                 }
 
@@ -105,9 +105,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     // Ignores a call that arrives while an earlier one is still being handled. The
                     // flag is cleared at the end and in the catch, so an exception does not shut
                     // line A out of later calls.
-                    bhg = new ArrayList();
-                    bhg.Add("按A线叫料按钮时，正在执行叫料动作过程中，该次按钮动作无效");
-                    Log.GetIns().WriteReadmeLog(bhg);
+                    arrLog = new ArrayList();
+                    arrLog.Add("按A线叫料按钮时，正在执行叫料动作过程中，该次按钮动作无效");
+                    Log.GetIns().WriteReadmeLog(arrLog);
                     return;
                 }
 
@@ -119,9 +119,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 // throughout this class.
                 if (this.MState == RunningState.RUNNING && strLineNo.Length > 1)
                 {
-                    bhg = new ArrayList();
-                    bhg.Add("A线本地叫料信号");
-                    Log.GetIns().WriteReadmeLog(bhg);
+                    arrLog = new ArrayList();
+                    arrLog.Add("A线本地叫料信号");
+                    Log.GetIns().WriteReadmeLog(arrLog);
 
                     // Phase one: line A is not queued yet, and at most one queue entry per line is
                     // kept.
@@ -132,9 +132,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                         // is current.
                         if (ISMoreLineCallSelect(strLineNo[0]))
                         {
-                            bhg = new ArrayList();
-                            bhg.Add("A线叫料讯号成功");
-                            Log.GetIns().WriteReadmeLog(bhg);
+                            arrLog = new ArrayList();
+                            arrLog.Add("A线叫料讯号成功");
+                            Log.GetIns().WriteReadmeLog(arrLog);
 
                             //生成叫料队列列号
                             CallSelectQueue.Add(new CallSelectModel()
@@ -150,9 +150,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                         }
                         else
                         {
-                            bhg = new ArrayList();
-                            bhg.Add("A线叫料讯号无效");
-                            Log.GetIns().WriteReadmeLog(bhg);
+                            arrLog = new ArrayList();
+                            arrLog.Add("A线叫料讯号无效");
+                            Log.GetIns().WriteReadmeLog(arrLog);
                         }
                     }
                     else
@@ -185,9 +185,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         //排料判断
                                         if (DischargeJudge(out step))
                                         {
-                                            bhg = new ArrayList();
-                                            bhg.Add("A线排料讯号成功");
-                                            Log.GetIns().WriteReadmeLog(bhg);
+                                            arrLog = new ArrayList();
+                                            arrLog.Add("A线排料讯号成功");
+                                            Log.GetIns().WriteReadmeLog(arrLog);
 
                                             //写入选择
                                             this.AutoScaleStep = step;
@@ -238,17 +238,17 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 //作业规范1：主磅排料时叫料不上升
                 if (SystemClass.RealTimeValue.lightsNotify.BDischarge)
                 {
-                    bhg = new ArrayList();
-                    bhg.Add("启动B线叫料讯号时，主磅正在排料中");
-                    Log.GetIns().WriteReadmeLog(bhg);
+                    arrLog = new ArrayList();
+                    arrLog.Add("启动B线叫料讯号时，主磅正在排料中");
+                    Log.GetIns().WriteReadmeLog(arrLog);
                     return;
                 }
 
                 if (this.IsBCalling)
                 {
-                    bhg = new ArrayList();
-                    bhg.Add("按B线叫料按钮时，正在执行叫料动作过程中，该次按钮动作无效");
-                    Log.GetIns().WriteReadmeLog(bhg);
+                    arrLog = new ArrayList();
+                    arrLog.Add("按B线叫料按钮时，正在执行叫料动作过程中，该次按钮动作无效");
+                    Log.GetIns().WriteReadmeLog(arrLog);
                     return;
                 }
 
@@ -258,17 +258,17 @@ namespace AutoWeighingSystem.Business.CustomMachine
 
                 if (this.MState == RunningState.RUNNING && strLineNo.Length > 1)
                 {
-                    bhg = new ArrayList();
-                    bhg.Add("B线本地叫料信号");
-                    Log.GetIns().WriteReadmeLog(bhg);
+                    arrLog = new ArrayList();
+                    arrLog.Add("B线本地叫料信号");
+                    Log.GetIns().WriteReadmeLog(arrLog);
 
                     if (!CallSelectQueue.Select(ln => ln.LineNo).Contains(strLineNo[1]))
                     {
                         if (ISMoreLineCallSelect(strLineNo[1]))
                         {
-                            bhg = new ArrayList();
-                            bhg.Add("B线叫料讯号成功");
-                            Log.GetIns().WriteReadmeLog(bhg);
+                            arrLog = new ArrayList();
+                            arrLog.Add("B线叫料讯号成功");
+                            Log.GetIns().WriteReadmeLog(arrLog);
 
                             //生成叫料队列列号
                             CallSelectQueue.Add(new CallSelectModel()
@@ -302,9 +302,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         //排料判断
                                         if (DischargeJudge(out step))
                                         {
-                                            bhg = new ArrayList();
-                                            bhg.Add("B线排料讯号成功");
-                                            Log.GetIns().WriteReadmeLog(bhg);
+                                            arrLog = new ArrayList();
+                                            arrLog.Add("B线排料讯号成功");
+                                            Log.GetIns().WriteReadmeLog(arrLog);
 
                                             //写入选择
                                             this.AutoScaleStep = step;
@@ -352,9 +352,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
             // changes no suction flag. The method returns true even after a logged exception.
             try
             {
-                bhg = new ArrayList();
-                bhg.Add("计量开始事件");
-                Log.GetIns().WriteReadmeLog(bhg);
+                arrLog = new ArrayList();
+                arrLog.Add("计量开始事件");
+                Log.GetIns().WriteReadmeLog(arrLog);
 
                 //吸料
                 switch (ScaleType)
@@ -402,9 +402,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
             // goes on to the discharge check.
             try
             {
-                bhg = new ArrayList();
-                bhg.Add("磅秤计量完成事件");
-                Log.GetIns().WriteReadmeLog(bhg);
+                arrLog = new ArrayList();
+                arrLog.Add("磅秤计量完成事件");
+                Log.GetIns().WriteReadmeLog(arrLog);
 
                 //停止吸料
                 switch (ScaleType)
@@ -456,9 +456,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
 
                 //作业规范5：本磅计量完成后开始->排料开始
 
-                bhg = new ArrayList();
-                bhg.Add(string.Format("{0}磅计量完成执行排料判断", ScaleType.ToString()));
-                Log.GetIns().WriteReadmeLog(bhg);
+                arrLog = new ArrayList();
+                arrLog.Add(string.Format("{0}磅计量完成执行排料判断", ScaleType.ToString()));
+                Log.GetIns().WriteReadmeLog(arrLog);
 
                 // Each scale that finishes metering re-runs the step check. The step discharges on
                 // the call where its last scale has finished.
@@ -499,9 +499,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
 
             try
             {
-                bhg = new ArrayList();
-                bhg.Add("液磅中间桶排料完成");
-                Log.GetIns().WriteReadmeLog(bhg, Log.LogType.Info, ScaleType);
+                arrLog = new ArrayList();
+                arrLog.Add("液磅中间桶排料完成");
+                Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, ScaleType);
 
                 // Liquid scales count a section as discharged only here, after the middle bucket
                 // has emptied.
@@ -522,9 +522,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
             {
                 base.OnDischargeComplete();
 
-                bhg = new ArrayList();
-                bhg.Add("A线排料完成交握讯号完成");
-                Log.GetIns().WriteReadmeLog(bhg);
+                arrLog = new ArrayList();
+                arrLog.Add("A线排料完成交握讯号完成");
+                Log.GetIns().WriteReadmeLog(arrLog);
 
                 // The line handshake completes after every step, but OnALLScaleDischargeComplete
                 // closes the batch only once all steps of all scales are discharged.
@@ -545,9 +545,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
             {
                 base.OnBDischargeComplete();
 
-                bhg = new ArrayList();
-                bhg.Add("B线排料完成交握讯号完成");
-                Log.GetIns().WriteReadmeLog(bhg);
+                arrLog = new ArrayList();
+                arrLog.Add("B线排料完成交握讯号完成");
+                Log.GetIns().WriteReadmeLog(arrLog);
 
                 // Same as line A: closes the batch only when every section is discharged.
                 OnALLScaleDischargeComplete();
@@ -592,9 +592,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                         }
                         else
                         {
-                            bhg = new ArrayList();
-                            bhg.Add("没有排料讯号");
-                            Log.GetIns().WriteReadmeLog(bhg);
+                            arrLog = new ArrayList();
+                            arrLog.Add("没有排料讯号");
+                            Log.GetIns().WriteReadmeLog(arrLog);
 
                             // Otherwise the head line gets its discharge-ready signal, and its
                             // next call starts the discharge through OnCallA or OnCallB. The
@@ -701,15 +701,15 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                                     if (SystemClass.SystemSetting.ScaleType[0].ToString().ToUpper() == "L")
                                                     {
                                                         #region 主磅夜体排料启动
-                                                        bhg = new ArrayList();
-                                                        bhg.Add("A线主磅夜体排料启动");
-                                                        Log.GetIns().WriteReadmeLog(bhg, Log.LogType.Info, "1");
+                                                        arrLog = new ArrayList();
+                                                        arrLog.Add("A线主磅夜体排料启动");
+                                                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, "1");
 
                                                         HostScale.DischargeStartRun();
 
-                                                        bhg = new ArrayList();
-                                                        bhg.Add("A线主磅夜体，开始写入排料旗标");
-                                                        Log.GetIns().WriteReadmeLog(bhg, Log.LogType.Info, "1");
+                                                        arrLog = new ArrayList();
+                                                        arrLog.Add("A线主磅夜体，开始写入排料旗标");
+                                                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, "1");
                                                         // Discharge flag "1" addresses line A and "2"
                                                         // addresses line B, on all three scales.
                                                         HostScale.DischargeFlag("1");
@@ -718,9 +718,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                                     else
                                                     {
                                                         #region 主磅粉体排料启动
-                                                        bhg = new ArrayList();
-                                                        bhg.Add("A线主磅粉体排料启动,开始写入排料旗标");
-                                                        Log.GetIns().WriteReadmeLog(bhg, Log.LogType.Info, "1");
+                                                        arrLog = new ArrayList();
+                                                        arrLog.Add("A线主磅粉体排料启动,开始写入排料旗标");
+                                                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, "1");
                                                         HostScale.DischargeFlag("1");
                                                         #endregion
                                                     }
@@ -734,24 +734,24 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                                     if (SystemClass.SystemSetting.ScaleType[0].ToString().ToUpper() == "L")
                                                     {
                                                         #region 主磅夜体排料启动
-                                                        bhg = new ArrayList();
-                                                        bhg.Add("B线主磅夜体排料启动");
-                                                        Log.GetIns().WriteReadmeLog(bhg, Log.LogType.Info, "1");
+                                                        arrLog = new ArrayList();
+                                                        arrLog.Add("B线主磅夜体排料启动");
+                                                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, "1");
 
                                                         HostScale.DischargeStartRun();
 
-                                                        bhg = new ArrayList();
-                                                        bhg.Add("B线主磅夜体，开始写入排料旗标");
-                                                        Log.GetIns().WriteReadmeLog(bhg, Log.LogType.Info, "1");
+                                                        arrLog = new ArrayList();
+                                                        arrLog.Add("B线主磅夜体，开始写入排料旗标");
+                                                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, "1");
                                                         HostScale.DischargeFlag("2");
                                                         #endregion
                                                     }
                                                     else
                                                     {
                                                         #region 主磅粉体排料启动
-                                                        bhg = new ArrayList();
-                                                        bhg.Add("B线主磅粉体排料启动,开始写入排料旗标");
-                                                        Log.GetIns().WriteReadmeLog(bhg, Log.LogType.Info, "1");
+                                                        arrLog = new ArrayList();
+                                                        arrLog.Add("B线主磅粉体排料启动,开始写入排料旗标");
+                                                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, "1");
                                                         HostScale.DischargeFlag("2");
                                                         #endregion
                                                     }
@@ -789,24 +789,24 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                                     if (SystemClass.SystemSetting.ScaleType[1].ToString().ToUpper() == "L")
                                                     {
                                                         #region 副磅夜体排料启动
-                                                        bhg = new ArrayList();
-                                                        bhg.Add("A线副磅夜体排料启动");
-                                                        Log.GetIns().WriteReadmeLog(bhg, Log.LogType.Info, "1");
+                                                        arrLog = new ArrayList();
+                                                        arrLog.Add("A线副磅夜体排料启动");
+                                                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, "1");
 
                                                         DeputyScale.DischargeStartRun();
 
-                                                        bhg = new ArrayList();
-                                                        bhg.Add("A线副磅液体，开始写入排料旗标");
-                                                        Log.GetIns().WriteReadmeLog(bhg, Log.LogType.Info, "1");
+                                                        arrLog = new ArrayList();
+                                                        arrLog.Add("A线副磅液体，开始写入排料旗标");
+                                                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, "1");
                                                         DeputyScale.DischargeFlag("1");
                                                         #endregion
                                                     }
                                                     else
                                                     {
                                                         #region 副磅粉体排料启动
-                                                        bhg = new ArrayList();
-                                                        bhg.Add("A线副磅粉体排料启动,开始写入排料旗标");
-                                                        Log.GetIns().WriteReadmeLog(bhg, Log.LogType.Info, "1");
+                                                        arrLog = new ArrayList();
+                                                        arrLog.Add("A线副磅粉体排料启动,开始写入排料旗标");
+                                                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, "1");
                                                         DeputyScale.DischargeFlag("1");
                                                         #endregion
                                                     }
@@ -820,24 +820,24 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                                     if (SystemClass.SystemSetting.ScaleType[1].ToString().ToUpper() == "L")
                                                     {
                                                         #region 副磅夜体排料启动
-                                                        bhg = new ArrayList();
-                                                        bhg.Add("B线副磅夜体排料启动");
-                                                        Log.GetIns().WriteReadmeLog(bhg, Log.LogType.Info, "1");
+                                                        arrLog = new ArrayList();
+                                                        arrLog.Add("B线副磅夜体排料启动");
+                                                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, "1");
 
                                                         DeputyScale.DischargeStartRun();
 
-                                                        bhg = new ArrayList();
-                                                        bhg.Add("B线副磅液体，开始写入排料旗标");
-                                                        Log.GetIns().WriteReadmeLog(bhg, Log.LogType.Info, "1");
+                                                        arrLog = new ArrayList();
+                                                        arrLog.Add("B线副磅液体，开始写入排料旗标");
+                                                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, "1");
                                                         DeputyScale.DischargeFlag("2");
                                                         #endregion
                                                     }
                                                     else
                                                     {
                                                         #region 副磅粉体排料启动
-                                                        bhg = new ArrayList();
-                                                        bhg.Add("B线副磅粉体排料启动,开始写入排料旗标");
-                                                        Log.GetIns().WriteReadmeLog(bhg, Log.LogType.Info, "1");
+                                                        arrLog = new ArrayList();
+                                                        arrLog.Add("B线副磅粉体排料启动,开始写入排料旗标");
+                                                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, "1");
                                                         DeputyScale.DischargeFlag("2");
                                                         #endregion
                                                     }
@@ -874,24 +874,24 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                                     if (SystemClass.SystemSetting.ScaleType[2].ToString().ToUpper() == "L")
                                                     {
                                                         #region 液体排料启动
-                                                        bhg = new ArrayList();
-                                                        bhg.Add("A线液磅夜体排料启动");
-                                                        Log.GetIns().WriteReadmeLog(bhg, Log.LogType.Info, "1");
+                                                        arrLog = new ArrayList();
+                                                        arrLog.Add("A线液磅夜体排料启动");
+                                                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, "1");
 
                                                         LiquidScale.DischargeStartRun();
 
-                                                        bhg = new ArrayList();
-                                                        bhg.Add("A线液磅液体，开始写入排料旗标");
-                                                        Log.GetIns().WriteReadmeLog(bhg, Log.LogType.Info, "1");
+                                                        arrLog = new ArrayList();
+                                                        arrLog.Add("A线液磅液体，开始写入排料旗标");
+                                                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, "1");
                                                         LiquidScale.DischargeFlag("1");
                                                         #endregion
                                                     }
                                                     else
                                                     {
                                                         #region 液体粉体排料启动
-                                                        bhg = new ArrayList();
-                                                        bhg.Add("A线液磅粉体排料启动,开始写入排料旗标");
-                                                        Log.GetIns().WriteReadmeLog(bhg, Log.LogType.Info, "1");
+                                                        arrLog = new ArrayList();
+                                                        arrLog.Add("A线液磅粉体排料启动,开始写入排料旗标");
+                                                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, "1");
                                                         LiquidScale.DischargeFlag("1");
                                                         #endregion
                                                     }
@@ -905,24 +905,24 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                                     if (SystemClass.SystemSetting.ScaleType[2].ToString().ToUpper() == "L")
                                                     {
                                                         #region 液体排料启动
-                                                        bhg = new ArrayList();
-                                                        bhg.Add("B线液磅夜体排料启动");
-                                                        Log.GetIns().WriteReadmeLog(bhg, Log.LogType.Info, "1");
+                                                        arrLog = new ArrayList();
+                                                        arrLog.Add("B线液磅夜体排料启动");
+                                                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, "1");
 
                                                         LiquidScale.DischargeStartRun();
 
-                                                        bhg = new ArrayList();
-                                                        bhg.Add("B线液磅液体，开始写入排料旗标");
-                                                        Log.GetIns().WriteReadmeLog(bhg, Log.LogType.Info, "1");
+                                                        arrLog = new ArrayList();
+                                                        arrLog.Add("B线液磅液体，开始写入排料旗标");
+                                                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, "1");
                                                         LiquidScale.DischargeFlag("2");
                                                         #endregion
                                                     }
                                                     else
                                                     {
                                                         #region 液体排料启动
-                                                        bhg = new ArrayList();
-                                                        bhg.Add("B线液磅粉体排料启动,开始写入排料旗标");
-                                                        Log.GetIns().WriteReadmeLog(bhg, Log.LogType.Info, "1");
+                                                        arrLog = new ArrayList();
+                                                        arrLog.Add("B线液磅粉体排料启动,开始写入排料旗标");
+                                                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, "1");
                                                         LiquidScale.DischargeFlag("2");
                                                         #endregion
                                                     }
@@ -973,9 +973,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                             if (SystemClass.SystemSetting.ScaleType[0].ToString().ToUpper() == "L")
                             {
                                 #region 液体排料启动
-                                bhg = new ArrayList();
-                                bhg.Add("主磅排料旗标写入成功，当前磅为液体，执行中间桶排料启动");
-                                Log.GetIns().WriteReadmeLog(bhg, Log.LogType.Info, ScaleType);
+                                arrLog = new ArrayList();
+                                arrLog.Add("主磅排料旗标写入成功，当前磅为液体，执行中间桶排料启动");
+                                Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, ScaleType);
 
                                 HostScale.MiddleDischargeStartRun();
                                 #endregion
@@ -983,9 +983,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                             else
                             {
                                 #region 粉体排料启动
-                                bhg = new ArrayList();
-                                bhg.Add("主磅排料旗标写入成功，当前磅为粉体，执行计量桶排料启动");
-                                Log.GetIns().WriteReadmeLog(bhg, Log.LogType.Info, ScaleType);
+                                arrLog = new ArrayList();
+                                arrLog.Add("主磅排料旗标写入成功，当前磅为粉体，执行计量桶排料启动");
+                                Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, ScaleType);
 
                                 HostScale.DischargeStartRun();
                                 #endregion
@@ -1001,9 +1001,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                             if (SystemClass.SystemSetting.ScaleType[1].ToString().ToUpper() == "L")
                             {
                                 #region 液体排料启动
-                                bhg = new ArrayList();
-                                bhg.Add("副磅排料旗标写入成功，当前磅为液体，执行中间桶排料启动");
-                                Log.GetIns().WriteReadmeLog(bhg, Log.LogType.Info, ScaleType);
+                                arrLog = new ArrayList();
+                                arrLog.Add("副磅排料旗标写入成功，当前磅为液体，执行中间桶排料启动");
+                                Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, ScaleType);
 
                                 DeputyScale.MiddleDischargeStartRun();
                                 #endregion
@@ -1011,9 +1011,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                             else
                             {
                                 #region 粉体排料启动
-                                bhg = new ArrayList();
-                                bhg.Add("副磅排料旗标写入成功，当前磅为粉体，执行计量桶排料启动");
-                                Log.GetIns().WriteReadmeLog(bhg, Log.LogType.Info, ScaleType);
+                                arrLog = new ArrayList();
+                                arrLog.Add("副磅排料旗标写入成功，当前磅为粉体，执行计量桶排料启动");
+                                Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, ScaleType);
 
                                 DeputyScale.DischargeStartRun();
                                 #endregion
@@ -1029,9 +1029,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                             if (SystemClass.SystemSetting.ScaleType[2].ToString().ToUpper() == "L")
                             {
                                 #region 液体排料启动
-                                bhg = new ArrayList();
-                                bhg.Add("液磅排料旗标写入成功，当前磅为液体，执行中间桶排料启动");
-                                Log.GetIns().WriteReadmeLog(bhg, Log.LogType.Info, ScaleType);
+                                arrLog = new ArrayList();
+                                arrLog.Add("液磅排料旗标写入成功，当前磅为液体，执行中间桶排料启动");
+                                Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, ScaleType);
 
                                 LiquidScale.MiddleDischargeStartRun();
                                 #endregion
@@ -1039,9 +1039,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                             else
                             {
                                 #region 粉体排料启动
-                                bhg = new ArrayList();
-                                bhg.Add("液磅排料旗标写入成功，当前磅为粉体，执行计量桶排料启动");
-                                Log.GetIns().WriteReadmeLog(bhg, Log.LogType.Info, ScaleType);
+                                arrLog = new ArrayList();
+                                arrLog.Add("液磅排料旗标写入成功，当前磅为粉体，执行计量桶排料启动");
+                                Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, ScaleType);
 
                                 LiquidScale.DischargeStartRun();
                                 #endregion
@@ -1171,9 +1171,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     SectionFormulaModel itemSf = itemSfs.listSectionFormulas.Where(sms => sms.meteringState == MeteringStateEnum.Discharge).FirstOrDefault();
                     if (itemSf != null)
                     {
-                        bhg = new ArrayList();
-                        bhg.Add("单段排料完成");
-                        Log.GetIns().WriteReadmeLog(bhg, Log.LogType.Info, ScaleType);
+                        arrLog = new ArrayList();
+                        arrLog.Add("单段排料完成");
+                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, ScaleType);
 
                         // Marked complete before the step check, because
                         // ScaleDischargeCompleteJudge and DischargeJudge count DischargeComplete
@@ -1219,9 +1219,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     }
                 }
 
-                bhg = new ArrayList();
-                bhg.Add("排料讯号执行完成");
-                Log.GetIns().WriteReadmeLog(bhg, Log.LogType.Info, ScaleType);
+                arrLog = new ArrayList();
+                arrLog.Add("排料讯号执行完成");
+                Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, ScaleType);
 
                 ScaleDischargeCompleteJudge(ScaleType);
             }
@@ -1348,28 +1348,28 @@ namespace AutoWeighingSystem.Business.CustomMachine
 
                 if (isComplete)
                 {
-                    bhg = new ArrayList();
-                    bhg.Add("一段排料完成");
-                    bhg.Add("执行排料完成交握讯号");
-                    Log.GetIns().WriteReadmeLog(bhg);
+                    arrLog = new ArrayList();
+                    arrLog.Add("一段排料完成");
+                    arrLog.Add("执行排料完成交握讯号");
+                    Log.GetIns().WriteReadmeLog(arrLog);
 
                     // The handshake goes to the line at the head of FeedingSelectQueue: line A
                     // through OnDischargeCompleteRun, line B through OnRemoteDischargeCompleteRun.
                     // The matching completion events lead on to OnALLScaleDischargeComplete.
                     if (FeedingSelectQueue.Count > 0 && FeedingSelectQueue[0].LineNo == strLineNo[0])
                     {
-                        bhg = new ArrayList();
-                        bhg.Add("启动A线排料完成交握讯号");
-                        Log.GetIns().WriteReadmeLog(bhg);
+                        arrLog = new ArrayList();
+                        arrLog.Add("启动A线排料完成交握讯号");
+                        Log.GetIns().WriteReadmeLog(arrLog);
 
                         // エリア報知完了出力開始
                         OnDischargeCompleteRun();
                     }
                     else if (FeedingSelectQueue.Count > 0 && FeedingSelectQueue[0].LineNo == strLineNo[1])
                     {
-                        bhg = new ArrayList();
-                        bhg.Add("启动B线排料完成交握讯号");
-                        Log.GetIns().WriteReadmeLog(bhg);
+                        arrLog = new ArrayList();
+                        arrLog.Add("启动B线排料完成交握讯号");
+                        Log.GetIns().WriteReadmeLog(arrLog);
 
                         // エリア報知完了出力開始
                         OnRemoteDischargeCompleteRun();
@@ -1431,9 +1431,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
         {
             try
             {
-                bhg = new ArrayList();
-                bhg.Add("所有磅秤排料完成");
-                Log.GetIns().WriteReadmeLog(bhg);
+                arrLog = new ArrayList();
+                arrLog.Add("所有磅秤排料完成");
+                Log.GetIns().WriteReadmeLog(arrLog);
 
                 // BatchWeight is the sum of ActualValue over every detail of every section of all
                 // auto-discharge scales. For example, 12.5 and 3.0 on the main scale plus 4.5 on
@@ -1462,9 +1462,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
 
                 if (isAllScaleOver)
                 {
-                    bhg = new ArrayList();
-                    bhg.Add("一个批次完成");
-                    Log.GetIns().WriteReadmeLog(bhg);
+                    arrLog = new ArrayList();
+                    arrLog.Add("一个批次完成");
+                    Log.GetIns().WriteReadmeLog(arrLog);
 
                     #region 生产记录接口
                     WorkOrderCompletionModel w = new WorkOrderCompletionModel();
@@ -1512,9 +1512,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                         //切换工单号
                         ExcuteWorkOrderChange();
 
-                        bhg = new ArrayList();
-                        bhg.Add(string.Format("更新工单{0}状态为3", CurrentWorkOrder.WorkOrderNo));
-                        Log.GetIns().WriteReadmeLog(bhg);
+                        arrLog = new ArrayList();
+                        arrLog.Add(string.Format("更新工单{0}状态为3", CurrentWorkOrder.WorkOrderNo));
+                        Log.GetIns().WriteReadmeLog(arrLog);
 
                         // Line A clears production notice A; any other line clears notice B.
                         if (SystemClass.RealTimeValue.currentProductionNotify.LineNo == strLineNo[0])
@@ -1616,26 +1616,26 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     {
                         case "1":
                             isUseScale = true;
-                            bhg = new ArrayList();
-                            bhg.Add("主磅计量旗标 1(通知PLC下载新的配方)");
-                            bhg.Add("开始写入计量旗标");
-                            Log.GetIns().WriteReadmeLog(bhg, Log.LogType.Info, "1");
+                            arrLog = new ArrayList();
+                            arrLog.Add("主磅计量旗标 1(通知PLC下载新的配方)");
+                            arrLog.Add("开始写入计量旗标");
+                            Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, "1");
                             HostScale.MeteringFlag("1");//写入计量开始标志
                             break;
                         case "2":
                             isUseScale = true;
-                            bhg = new ArrayList();
-                            bhg.Add("副磅计量旗标 1(通知PLC下载新的配方)");
-                            bhg.Add("开始写入计量旗标");
-                            Log.GetIns().WriteReadmeLog(bhg, Log.LogType.Info, "2");
+                            arrLog = new ArrayList();
+                            arrLog.Add("副磅计量旗标 1(通知PLC下载新的配方)");
+                            arrLog.Add("开始写入计量旗标");
+                            Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, "2");
                             DeputyScale.MeteringFlag("1");//写入计量开始标志
                             break;
                         case "3":
                             isUseScale = true;
-                            bhg = new ArrayList();
-                            bhg.Add("液磅计量旗标 1(通知PLC下载新的配方)");
-                            bhg.Add("开始写入计量旗标");
-                            Log.GetIns().WriteReadmeLog(bhg, Log.LogType.Info, "3");
+                            arrLog = new ArrayList();
+                            arrLog.Add("液磅计量旗标 1(通知PLC下载新的配方)");
+                            arrLog.Add("开始写入计量旗标");
+                            Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.Info, "3");
                             LiquidScale.MeteringFlag("1");//写入计量开始标志
                             break;
                     }
@@ -1915,9 +1915,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         //切换工单
                                         ExcuteWorkOrderChange();
 
-                                        bhg = new ArrayList();
-                                        bhg.Add(string.Format("更新工单{0}状态为2", CurrentWorkOrder.WorkOrderNo));
-                                        Log.GetIns().WriteReadmeLog(bhg);
+                                        arrLog = new ArrayList();
+                                        arrLog.Add(string.Format("更新工单{0}状态为2", CurrentWorkOrder.WorkOrderNo));
+                                        Log.GetIns().WriteReadmeLog(arrLog);
                                     }
                                 }
                                 catch (Exception ex)

@@ -465,10 +465,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     AutoScaleStep = iStep;
                     if (FeedingSelectQueue.Count > 0)
                     {
-                        bhg = new ArrayList();
-                        bhg.Add(string.Format("主磅当前批次:{0},工艺当前批次：{1}", CurrentWorkOrder.CurrentBatch, SystemClass.RealTimeValue.processNotify.CurrentBatch));
-                        bhg.Add(string.Format("主磅当前段:{0},工艺当前段：{1}", AutoScaleStep, SystemClass.RealTimeValue.processNotify.CurrentProcess.StepNo));
-                        Log.GetIns().WriteReadmeLog(bhg, Log.LogType.SCALE, "process");
+                        arrLog = new ArrayList();
+                        arrLog.Add(string.Format("主磅当前批次:{0},工艺当前批次：{1}", CurrentWorkOrder.CurrentBatch, SystemClass.RealTimeValue.processNotify.CurrentBatch));
+                        arrLog.Add(string.Format("主磅当前段:{0},工艺当前段：{1}", AutoScaleStep, SystemClass.RealTimeValue.processNotify.CurrentProcess.StepNo));
+                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SCALE, "process");
                         if (SystemClass.RealTimeValue.systemParametersNotify.MainRemote)
                         {
                             if (CurrentWorkOrder.CurrentBatch == SystemClass.RealTimeValue.processNotify.CurrentBatch && SystemClass.RealTimeValue.processNotify.CurrentProcess.StepNo == AutoScaleStep)
@@ -483,9 +483,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     }
                     else
                     {
-                        bhg = new ArrayList();
-                        bhg.Add("没有排料讯号");
-                        Log.GetIns().WriteReadmeLog(bhg, Log.LogType.SCALE);
+                        arrLog = new ArrayList();
+                        arrLog.Add("没有排料讯号");
+                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SCALE);
                         // With no call queued, discharge ready is raised once and not raised again
                         // while it is on.
                         if (!SystemClass.RealTimeValue.lightsNotify.ADischargeReady)
@@ -527,9 +527,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
             try
             {
                 OnMixerDischargingEndTime();
-                bhg = new ArrayList();
-                bhg.Add("本地排料完成");
-                Log.GetIns().WriteReadmeLog(bhg, Log.LogType.SCALE);
+                arrLog = new ArrayList();
+                arrLog.Add("本地排料完成");
+                Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SCALE);
                 decimal ActualValue = 0;
                 bool result = true;
                 foreach (ScaleFormulaModel scaleFormula in CurrentWorkOrder.listScaleFormulas.Where(ft => ft.ScaleFormulaType == ScaleFormulaTypeEnum.AutoDischarge))
@@ -635,9 +635,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     {
                         if (SystemClass.RealTimeValue.systemParametersNotify.MainLocal)
                         {
-                            bhg = new ArrayList();
-                            bhg.Add("主磅计量结束");
-                            Log.GetIns().WriteReadmeLog(bhg, Log.LogType.SCALE);
+                            arrLog = new ArrayList();
+                            arrLog.Add("主磅计量结束");
+                            Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SCALE);
                         }
 
                         LocalWorkOrderEnd(true);
@@ -1025,17 +1025,17 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     CurrentRubberWorkOrder.listRubberSectionFormulas.Remove(sectionFormula);
                     if (SystemClass.RealTimeValue.systemParametersNotify.MainRemote)
                     {
-                        bhg = new ArrayList();
-                        bhg.Add("没有投料输送机，投料完成，主磅当前为远端叫料，执行下一工艺步序");
-                        Log.GetIns().WriteReadmeLog(bhg, Log.LogType.SCALE, "0");
+                        arrLog = new ArrayList();
+                        arrLog.Add("没有投料输送机，投料完成，主磅当前为远端叫料，执行下一工艺步序");
+                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SCALE, "0");
                         OnMixerDischargingEndTime();
                         UpdateProcessStateAndNextProcess();
                     }
                     else
                     {
-                        bhg = new ArrayList();
-                        bhg.Add("没有投料输送机，投料完成，主磅当前为本地端叫料");
-                        Log.GetIns().WriteReadmeLog(bhg, Log.LogType.SCALE, "0");
+                        arrLog = new ArrayList();
+                        arrLog.Add("没有投料输送机，投料完成，主磅当前为本地端叫料");
+                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SCALE, "0");
                     }
                     // The order ends only when the rubber batch count is reached and no section is
                     // left.
@@ -1098,20 +1098,20 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     SectionFormulaModel sectionFormula = CurrentRubberWorkOrder.listRubberSectionFormulas.Where(meterState => meterState.meteringState == dischargeState).FirstOrDefault();
                     if (sectionFormula != null)
                     {
-                        bhg = new ArrayList();
-                        bhg.Add(string.Format("胶料当前批次:{0},工艺当前批次：{1}", sectionFormula.CurrentBatch, SystemClass.RealTimeValue.processNotify.CurrentBatch));
-                        bhg.Add(string.Format("胶料当前段:{0},工艺当前段：{1}", sectionFormula.Section, SystemClass.RealTimeValue.processNotify.CurrentProcess.StepNo));
-                        Log.GetIns().WriteReadmeLog(bhg, Log.LogType.SCALE, "process");
+                        arrLog = new ArrayList();
+                        arrLog.Add(string.Format("胶料当前批次:{0},工艺当前批次：{1}", sectionFormula.CurrentBatch, SystemClass.RealTimeValue.processNotify.CurrentBatch));
+                        arrLog.Add(string.Format("胶料当前段:{0},工艺当前段：{1}", sectionFormula.Section, SystemClass.RealTimeValue.processNotify.CurrentProcess.StepNo));
+                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SCALE, "process");
                         if (SystemClass.RealTimeValue.systemParametersNotify.MainRemote)
                         {
-                            bhg = new ArrayList();
-                            bhg.Add("主磅当前为远端叫料");
-                            Log.GetIns().WriteReadmeLog(bhg, Log.LogType.SCALE, "0");
+                            arrLog = new ArrayList();
+                            arrLog.Add("主磅当前为远端叫料");
+                            Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SCALE, "0");
                             if (SystemClass.RealTimeValue.processNotify.CurrentBatch == sectionFormula.CurrentBatch && SystemClass.RealTimeValue.processNotify.CurrentProcess.StepNo == sectionFormula.Section)
                             {
-                                bhg = new ArrayList();
-                                bhg.Add("当前的胶料批次、段数和工艺的批次、段数相同，可以执行排料");
-                                Log.GetIns().WriteReadmeLog(bhg, Log.LogType.SCALE, "0");
+                                arrLog = new ArrayList();
+                                arrLog.Add("当前的胶料批次、段数和工艺的批次、段数相同，可以执行排料");
+                                Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SCALE, "0");
                                 // The discharge start time is recorded only in remote mode, and
                                 // only when batch and step match.
                                 OnMixerDischargingStartTime();
@@ -1126,16 +1126,16 @@ namespace AutoWeighingSystem.Business.CustomMachine
                             }
                             else
                             {
-                                bhg = new ArrayList();
-                                bhg.Add("当前的胶料批次、段数和工艺的批次、段数不相同，不可以执行排料");
-                                Log.GetIns().WriteReadmeLog(bhg, Log.LogType.SCALE, "0");
+                                arrLog = new ArrayList();
+                                arrLog.Add("当前的胶料批次、段数和工艺的批次、段数不相同，不可以执行排料");
+                                Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SCALE, "0");
                             }
                         }
                         else if (SystemClass.RealTimeValue.systemParametersNotify.MainLocal)
                         {
-                            bhg = new ArrayList();
-                            bhg.Add("主磅当前为本地端叫料");
-                            Log.GetIns().WriteReadmeLog(bhg, Log.LogType.SCALE, "0");
+                            arrLog = new ArrayList();
+                            arrLog.Add("主磅当前为本地端叫料");
+                            Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SCALE, "0");
                             if (conveyorExist)
                             {
                                 OnRubberMiddleDischargeRun();
@@ -1150,9 +1150,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     }
                     else
                     {
-                        bhg = new ArrayList();
-                        bhg.Add(conveyorExist ? "胶料中间桶没有可排的胶料" : "没有投料输送机,没有可排的胶料");
-                        Log.GetIns().WriteReadmeLog(bhg, Log.LogType.SCALE, "0");
+                        arrLog = new ArrayList();
+                        arrLog.Add(conveyorExist ? "胶料中间桶没有可排的胶料" : "没有投料输送机,没有可排的胶料");
+                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SCALE, "0");
                     }
                 }
             }
@@ -1184,17 +1184,17 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     CurrentRubberWorkOrder.listRubberSectionFormulas.Remove(sectionFormula);
                     if (SystemClass.RealTimeValue.systemParametersNotify.MainRemote)
                     {
-                        bhg = new ArrayList();
-                        bhg.Add("中间桶排料完成，主磅当前为远端叫料，执行下一工艺步序");
-                        Log.GetIns().WriteReadmeLog(bhg, Log.LogType.SCALE, "0");
+                        arrLog = new ArrayList();
+                        arrLog.Add("中间桶排料完成，主磅当前为远端叫料，执行下一工艺步序");
+                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SCALE, "0");
                         OnMixerDischargingEndTime();
                         UpdateProcessStateAndNextProcess();
                     }
                     else
                     {
-                        bhg = new ArrayList();
-                        bhg.Add("中间桶排料完成，主磅当前为本地端叫料");
-                        Log.GetIns().WriteReadmeLog(bhg, Log.LogType.SCALE, "0");
+                        arrLog = new ArrayList();
+                        arrLog.Add("中间桶排料完成，主磅当前为本地端叫料");
+                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SCALE, "0");
                     }
                     if (CurrentRubberWorkOrder.FinishBatch <= CurrentRubberWorkOrder.CurrentRubberBatch && CurrentRubberWorkOrder.listRubberSectionFormulas.Count == 0)
                     {
@@ -1204,24 +1204,24 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 if (CurrentRubberWorkOrder.listRubberSectionFormulas.Where(sms => sms.meteringState == MeteringStateEnum.Discharge).Count() > 0)
                 {
                     int middleCount = CurrentRubberWorkOrder.listRubberSectionFormulas.Where(sms => sms.meteringState == MeteringStateEnum.MiddleDischarge).Count();
-                    bhg = new ArrayList();
-                    bhg.Add(string.Format("存在下料段数为：{0}", middleCount));
-                    Log.GetIns().WriteReadmeLog(bhg, Log.LogType.SCALE, "0");
+                    arrLog = new ArrayList();
+                    arrLog.Add(string.Format("存在下料段数为：{0}", middleCount));
+                    Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SCALE, "0");
                     // A section waiting on the scale at Discharge moves into the middle bucket
                     // only while fewer than RubberSNum sections are there. With RubberSNum 2, one
                     // section there lets it discharge; with two it waits.
                     if (CurrentRubberWorkOrder.listRubberSectionFormulas.Where(sms => sms.meteringState == MeteringStateEnum.MiddleDischarge).Count() < SystemClass.SystemSetting.RubberSNum)
                     {
-                        bhg = new ArrayList();
-                        bhg.Add("中间桶排料完成，计量磅需要排料，执行排料动作");
-                        Log.GetIns().WriteReadmeLog(bhg, Log.LogType.SCALE, "0");
+                        arrLog = new ArrayList();
+                        arrLog.Add("中间桶排料完成，计量磅需要排料，执行排料动作");
+                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SCALE, "0");
                         OnRubberScaleDischargeRun();
                     }
                     else
                     {
-                        bhg = new ArrayList();
-                        bhg.Add("中间桶排料完成，计量磅需要排料，中间桶有料");
-                        Log.GetIns().WriteReadmeLog(bhg, Log.LogType.SCALE, "0");
+                        arrLog = new ArrayList();
+                        arrLog.Add("中间桶排料完成，计量磅需要排料，中间桶有料");
+                        Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SCALE, "0");
                     }
                 }
             }
@@ -1472,9 +1472,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
             // and the button keeps whatever state the caller set.
             try
             {
-                bhg = new ArrayList();
-                bhg.Add("密炼机初始化完成");
-                Log.GetIns().WriteReadmeLog(bhg, Log.LogType.PROCESS, "process");
+                arrLog = new ArrayList();
+                arrLog.Add("密炼机初始化完成");
+                Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.PROCESS, "process");
                 if (UpdateCurrentProcessStep())
                 {
                     if (mixerStation != null)
@@ -1643,9 +1643,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
         {
             try
             {
-                bhg = new ArrayList();
-                bhg.Add(string.Format("{0},{1}:密炼机参数及命令写入完成", SystemClass.RealTimeValue.processNotify.CurrentProcess.Type, SystemClass.RealTimeValue.processNotify.CurrentProcess.ProcessMassage));
-                Log.GetIns().WriteReadmeLog(bhg, Log.LogType.PROCESS, "process");
+                arrLog = new ArrayList();
+                arrLog.Add(string.Format("{0},{1}:密炼机参数及命令写入完成", SystemClass.RealTimeValue.processNotify.CurrentProcess.Type, SystemClass.RealTimeValue.processNotify.CurrentProcess.ProcessMassage));
+                Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.PROCESS, "process");
 
                 // Set values are read from CurrentProcess, so UpdateCurrentProcessStep must have
                 // run before WriteProcess.
@@ -1669,9 +1669,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
         {
             try
             {
-                bhg = new ArrayList();
-                bhg.Add("密炼机工艺继续执行完成");
-                Log.GetIns().WriteReadmeLog(bhg, Log.LogType.PROCESS, "process");
+                arrLog = new ArrayList();
+                arrLog.Add("密炼机工艺继续执行完成");
+                Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.PROCESS, "process");
             }
             catch (Exception ex)
             {
@@ -1682,9 +1682,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
         {
             try
             {
-                bhg = new ArrayList();
-                bhg.Add("密炼机工艺取消执行完成");
-                Log.GetIns().WriteReadmeLog(bhg, Log.LogType.PROCESS, "process");
+                arrLog = new ArrayList();
+                arrLog.Add("密炼机工艺取消执行完成");
+                Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.PROCESS, "process");
             }
             catch (Exception ex)
             {
@@ -1703,9 +1703,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 // Continue is refused with false unless the mixer is in MixerControlMode.
                 if (SystemClass.RealTimeValue.mixerStateNotify.MixerControlMode)
                 {
-                    bhg = new ArrayList();
-                    bhg.Add("密炼机工艺继续");
-                    Log.GetIns().WriteReadmeLog(bhg, Log.LogType.PROCESS, "process");
+                    arrLog = new ArrayList();
+                    arrLog.Add("密炼机工艺继续");
+                    Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.PROCESS, "process");
                     // processExecute is set before the mixer command because ProcessRunComplete
                     // reads it, when the step's actual values arrive, to decide whether to
                     // advance.
@@ -1738,9 +1738,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
             {
                 if (SystemClass.RealTimeValue.mixerStateNotify.MixerControlMode)
                 {
-                    bhg = new ArrayList();
-                    bhg.Add("密炼机工艺取消");
-                    Log.GetIns().WriteReadmeLog(bhg, Log.LogType.PROCESS, "process");
+                    arrLog = new ArrayList();
+                    arrLog.Add("密炼机工艺取消");
+                    Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.PROCESS, "process");
                     // With ProcessSkip, ProcessRunComplete clears the feeding queue for types 1
                     // and 2 and moves on without waiting for a discharge.
                     SystemClass.RealTimeValue.processNotify.CurrentProcess.processExecute = ProcessExecute.ProcessSkip;
@@ -1778,9 +1778,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 if (SystemClass.RealTimeValue.mixerStateNotify.MixerControlMode)
                 {
                     isMixerPasuse = true;
-                    bhg = new ArrayList();
-                    bhg.Add("密炼机工艺取消，密炼机复归");
-                    Log.GetIns().WriteReadmeLog(bhg, Log.LogType.PROCESS, "process");
+                    arrLog = new ArrayList();
+                    arrLog.Add("密炼机工艺取消，密炼机复归");
+                    Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.PROCESS, "process");
                     if (mixerStation != null)
                     {
                         // With ProcessCancel set, ProcessRunComplete does not advance the step if
@@ -1792,9 +1792,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 }
                 else
                 {
-                    bhg = new ArrayList();
-                    bhg.Add("取消工艺必须在工控状态下，本空状态下无法取消工艺");
-                    Log.GetIns().WriteReadmeLog(bhg, Log.LogType.PROCESS, "process");
+                    arrLog = new ArrayList();
+                    arrLog.Add("取消工艺必须在工控状态下，本空状态下无法取消工艺");
+                    Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.PROCESS, "process");
                     return false;
                 }
             }
@@ -1862,9 +1862,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
         {
             try
             {
-                bhg = new ArrayList();
-                bhg.Add("密炼机复归完成");
-                Log.GetIns().WriteReadmeLog(bhg, Log.LogType.PROCESS, "process");
+                arrLog = new ArrayList();
+                arrLog.Add("密炼机复归完成");
+                Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.PROCESS, "process");
                 // Only a cancel from the pause window sets this flag. A reset from OnMixerReset
                 // leaves it false and stops here without ending the batch. The flag is cleared
                 // before ProcessEndRun, so a further reset completion does not end a second batch.
@@ -1890,9 +1890,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
         {
             try
             {
-                bhg = new ArrayList();
-                bhg.Add("密炼机交握讯号复归完成");
-                Log.GetIns().WriteReadmeLog(bhg, Log.LogType.PROCESS, "process");
+                arrLog = new ArrayList();
+                arrLog.Add("密炼机交握讯号复归完成");
+                Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.PROCESS, "process");
                 if (mixerStation != null)
                 {
                     mixerStation.ProcessResetRun();
@@ -2109,9 +2109,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
         {
             try
             {
-                bhg = new ArrayList();
-                bhg.Add("密炼机当前批次所有工艺完成");
-                Log.GetIns().WriteReadmeLog(bhg, Log.LogType.PROCESS, "process");
+                arrLog = new ArrayList();
+                arrLog.Add("密炼机当前批次所有工艺完成");
+                Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.PROCESS, "process");
                 if (!string.IsNullOrWhiteSpace(SystemClass.RealTimeValue.processNotify.WorkOrderNo))
                 {
                     if (listWorkOrders.Count > 0 && listWorkOrders[0].WorkOrderNo == SystemClass.RealTimeValue.processNotify.WorkOrderNo)
@@ -2160,17 +2160,17 @@ namespace AutoWeighingSystem.Business.CustomMachine
             {
                 OnMixerProcessCompleteParameter(processParameters);
 
-                bhg = new ArrayList();
-                bhg.Add("工单号：" + processParameters.WorkOrderNo);
-                bhg.Add("批次：" + processParameters.Batch);
-                bhg.Add("歩序：" + processParameters.Type);
-                bhg.Add("时间：" + processParameters.Time);
-                bhg.Add("功率：" + processParameters.Power);
-                bhg.Add("压力：" + processParameters.Pressure);
-                bhg.Add("速度：" + processParameters.Speed);
-                bhg.Add("温度：" + processParameters.Temperature);
-                bhg.Add("电流：" + processParameters.Current);
-                Log.GetIns().WriteReadmeLog(bhg, Log.LogType.PROCESS, "Parameters");
+                arrLog = new ArrayList();
+                arrLog.Add("工单号：" + processParameters.WorkOrderNo);
+                arrLog.Add("批次：" + processParameters.Batch);
+                arrLog.Add("歩序：" + processParameters.Type);
+                arrLog.Add("时间：" + processParameters.Time);
+                arrLog.Add("功率：" + processParameters.Power);
+                arrLog.Add("压力：" + processParameters.Pressure);
+                arrLog.Add("速度：" + processParameters.Speed);
+                arrLog.Add("温度：" + processParameters.Temperature);
+                arrLog.Add("电流：" + processParameters.Current);
+                Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.PROCESS, "Parameters");
                 ProcessRunComplete();
             }
             catch (Exception ex)
@@ -2582,9 +2582,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     {
                         if (CurrentRubberWorkOrder.listRubberSectionFormulas.Count == 0)
                         {
-                            bhg = new ArrayList();
-                            bhg.Add("主磅计量和胶磅计量同时结束，PC Ready OFF");
-                            Log.GetIns().WriteReadmeLog(bhg, Log.LogType.SCALE);
+                            arrLog = new ArrayList();
+                            arrLog.Add("主磅计量和胶磅计量同时结束，PC Ready OFF");
+                            Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SCALE);
                             try
                             {
                                 if (SystemClass.RealTimeValue.systemParametersNotify.MainLocal)
@@ -2652,9 +2652,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                         }
                         if (bend)
                         {
-                            bhg = new ArrayList();
-                            bhg.Add("主磅计量和胶磅计量同时结束，PC Ready OFF");
-                            Log.GetIns().WriteReadmeLog(bhg, Log.LogType.SCALE);
+                            arrLog = new ArrayList();
+                            arrLog.Add("主磅计量和胶磅计量同时结束，PC Ready OFF");
+                            Log.GetIns().WriteReadmeLog(arrLog, Log.LogType.SCALE);
                             try
                             {
                                 if (SystemClass.RealTimeValue.systemParametersNotify.MainLocal)

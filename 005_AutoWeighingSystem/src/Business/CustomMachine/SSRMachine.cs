@@ -559,9 +559,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
             {
                 if (SystemClass.RealTimeValue.currentRubberNotify.isMiddleDischarge)
                 {
-                    bhg = new ArrayList();
-                    bhg.Add("启动胶料叫料讯号时，胶料正在排料中");
-                    global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.动作系统日志);
+                    arrLog = new ArrayList();
+                    arrLog.Add("启动胶料叫料讯号时，胶料正在排料中");
+                    global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.动作系统日志);
                     return;
                 }
                 // In local mode the bin discharges at once, but only during a type 1 process with
@@ -603,13 +603,13 @@ namespace AutoWeighingSystem.Business.CustomMachine
                             SectionFormulaModel currentRecord = CurrentRubberWorkOrder.listRubberSectionFormulas.Where(meterState => meterState.meteringState == MeteringStateEnum.MiddleDischarge).FirstOrDefault();
                             if (currentRecord != null)
                             {
-                                bhg = new ArrayList();
-                                bhg.Add(string.Format("胶料当前批次:{0},工艺当前批次：{1}", currentRecord.CurrentBatch, SystemClass.RealTimeValue.processNotify.CurrentBatch));
-                                bhg.Add(string.Format("胶料当前段:{0},工艺当前段：{1}", currentRecord.Section, SystemClass.RealTimeValue.processNotify.CurrentProcess.StepNo));
-                                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.动作系统日志, "process");
-                                bhg = new ArrayList();
-                                bhg.Add("主磅当前为远端叫料");
-                                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.动作系统日志, "0");
+                                arrLog = new ArrayList();
+                                arrLog.Add(string.Format("胶料当前批次:{0},工艺当前批次：{1}", currentRecord.CurrentBatch, SystemClass.RealTimeValue.processNotify.CurrentBatch));
+                                arrLog.Add(string.Format("胶料当前段:{0},工艺当前段：{1}", currentRecord.Section, SystemClass.RealTimeValue.processNotify.CurrentProcess.StepNo));
+                                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.动作系统日志, "process");
+                                arrLog = new ArrayList();
+                                arrLog.Add("主磅当前为远端叫料");
+                                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.动作系统日志, "0");
                                 // Discharge is tied to the mixer, so rubber enters only at the
                                 // batch and step the section was metered for.
                                 if (SystemClass.RealTimeValue.processNotify.CurrentBatch == currentRecord.CurrentBatch && SystemClass.RealTimeValue.processNotify.CurrentProcess.StepNo == currentRecord.Section)
@@ -655,9 +655,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 {
                     if (SystemClass.RealTimeValue.processNotify.CurrentProcess.Type != 1)
                     {
-                        bhg = new ArrayList();
-                        bhg.Add("当前工艺非胶料排料");
-                        global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.动作系统日志, "0");
+                        arrLog = new ArrayList();
+                        arrLog.Add("当前工艺非胶料排料");
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.动作系统日志, "0");
                         return;
                     }
                     if (CurrentRubberWorkOrder.listRubberSectionFormulas.Where(sms => sms.meteringState == MeteringStateEnum.MiddleDischarge).Count() > 0)
@@ -665,16 +665,16 @@ namespace AutoWeighingSystem.Business.CustomMachine
                         SectionFormulaModel currentRecord = CurrentRubberWorkOrder.listRubberSectionFormulas.Where(meterState => meterState.meteringState == MeteringStateEnum.MiddleDischarge).FirstOrDefault();
                         if (currentRecord != null)
                         {
-                            global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.动作系统日志, "0");
+                            global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.动作系统日志, "0");
                             OnRubberMiddleDischargeRun();//不论是否有胶料请求，都要执行胶料中分排料动作
                             SystemClass.RealTimeValue.currentRubberNotify.isMiddleDischarge = true;
                         }
                     }
                     else
                     {
-                        bhg = new ArrayList();
-                        bhg.Add("胶料中间桶没有可排的胶料");
-                        global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.动作系统日志, "0");
+                        arrLog = new ArrayList();
+                        arrLog.Add("胶料中间桶没有可排的胶料");
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.动作系统日志, "0");
                     }
                 }
             }
@@ -708,15 +708,15 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     CurrentRubberWorkOrder.listRubberSectionFormulas.Remove(currentRecord);
                     if (SystemClass.RealTimeValue.systemParametersNotify.MainLocal)
                     {
-                        bhg = new ArrayList();
-                        bhg.Add("中间桶排料完成，主磅当前为本地端叫料");
-                        global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.动作系统日志, "0");
+                        arrLog = new ArrayList();
+                        arrLog.Add("中间桶排料完成，主磅当前为本地端叫料");
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.动作系统日志, "0");
                     }
                     else
                     {
-                        bhg = new ArrayList();
-                        bhg.Add("中间桶排料完成，主磅当前为远端端叫料");
-                        global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.动作系统日志, "0");
+                        arrLog = new ArrayList();
+                        arrLog.Add("中间桶排料完成，主磅当前为远端端叫料");
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.动作系统日志, "0");
                     }
                     // The mixer process advances only when a section was actually in
                     // MiddleDischarge.
@@ -726,9 +726,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 // rubberScale_MeteringComplete is discharged now.
                 if (CurrentRubberWorkOrder.listRubberSectionFormulas.Where(sms => sms.meteringState == MeteringStateEnum.Discharge).Count() > 0)//如果有需要排料则排料
                 {
-                    bhg = new ArrayList();
-                    bhg.Add("中间桶排料完成，计量磅需要排料，执行排料动作");
-                    global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.动作系统日志, "0");
+                    arrLog = new ArrayList();
+                    arrLog.Add("中间桶排料完成，计量磅需要排料，执行排料动作");
+                    global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.动作系统日志, "0");
                     rubberScale.DischargeRun();//称量完成排料
                 }
             }
@@ -813,9 +813,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     {
                         global::Common.Log.GetIns().WriteErrorLog(ex, global::Common.Log.LogType.异常系统日志);
                     }
-                    bhg = new ArrayList();
-                    bhg.Add("PC Ready 讯号 OFF 启动");
-                    global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.动作系统日志);
+                    arrLog = new ArrayList();
+                    arrLog.Add("PC Ready 讯号 OFF 启动");
+                    global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.动作系统日志);
                     // processNotify is disposed before ready off goes out.
                     SystemClass.RealTimeValue.processNotify.Dispose();
                     OnSystemReadyOFF();
@@ -843,33 +843,33 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 switch (SystemClass.RealTimeValue.processNotify.CurrentProcess.Type)
                 {
                     case 1://胶料工艺杯称量
-                        bhg = new ArrayList();
-                        bhg.Add("胶料工艺执行中，开始执行胶料排料动作 SSR");
-                        global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.动作系统日志, "process");
+                        arrLog = new ArrayList();
+                        arrLog.Add("胶料工艺执行中，开始执行胶料排料动作 SSR");
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.动作系统日志, "process");
                         if (SystemClass.RealTimeValue.systemParametersNotify.MainRemote)//如果为服务器叫料
                         {
                             if (RubberFeedingQueue.Count > 0)
                             {
-                                bhg = new ArrayList();
-                                bhg.Add("胶料工艺执行中，开始执行胶料排料动作,执行中间桶排料");
-                                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.动作系统日志, "process");
+                                arrLog = new ArrayList();
+                                arrLog.Add("胶料工艺执行中，开始执行胶料排料动作,执行中间桶排料");
+                                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.动作系统日志, "process");
                                 // This re-checks whether the last bin load can be discharged now
                                 // that the step is running.
                                 OnRubberCallComplete();//中分叫料完后需要，验证是否排最后一个空桶的料
                             }
                             else
                             {
-                                bhg = new ArrayList();
-                                bhg.Add("胶料工艺执行中，开始执行胶料排料动作,没有排料讯号");
-                                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.动作系统日志, "process");
+                                arrLog = new ArrayList();
+                                arrLog.Add("胶料工艺执行中，开始执行胶料排料动作,没有排料讯号");
+                                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.动作系统日志, "process");
                             }
                         }
                         break;
                     case 2://主磅称量
                     case 3:
-                        bhg = new ArrayList();
-                        bhg.Add("主磅工艺执行中，开始执行主磅排料动作");
-                        global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.动作系统日志, "process");
+                        arrLog = new ArrayList();
+                        arrLog.Add("主磅工艺执行中，开始执行主磅排料动作");
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.动作系统日志, "process");
                         if (SystemClass.RealTimeValue.systemParametersNotify.MainRemote)//如果是远端叫料
                         {
                             MeteringCompleteDischargeJudge();//称量完成时判断是否排料

@@ -579,28 +579,28 @@ namespace AutoWeighingSystem.Business.CustomMachine
                         case "1"://主磅
                             isMetering = true;
 
-                            bhg = new ArrayList();
-                            bhg.Add("主磅计量旗标 1(通知PLC下载新的配方)");
-                            bhg.Add("开始写入计量旗标");
-                            global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme, "1");
+                            arrLog = new ArrayList();
+                            arrLog.Add("主磅计量旗标 1(通知PLC下载新的配方)");
+                            arrLog.Add("开始写入计量旗标");
+                            global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme, "1");
                             HostScale.MeteringFlag("1");
                             break;
                         case "2":
                             isMetering = true;
 
-                            bhg = new ArrayList();
-                            bhg.Add("副磅计量旗标 1(通知PLC下载新的配方)");
-                            bhg.Add("开始写入计量旗标");
-                            global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme, "2");
+                            arrLog = new ArrayList();
+                            arrLog.Add("副磅计量旗标 1(通知PLC下载新的配方)");
+                            arrLog.Add("开始写入计量旗标");
+                            global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme, "2");
                             DeputyScale.MeteringFlag("1");
                             break;
                         case "3":
                             isMetering = true;
 
-                            bhg = new ArrayList();
-                            bhg.Add("液磅计量旗标 1(通知PLC下载新的配方)");
-                            bhg.Add("开始写入计量旗标");
-                            global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme, "3");
+                            arrLog = new ArrayList();
+                            arrLog.Add("液磅计量旗标 1(通知PLC下载新的配方)");
+                            arrLog.Add("开始写入计量旗标");
+                            global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme, "3");
                             LiquidScale.MeteringFlag("1");
                             break;
                     }
@@ -633,9 +633,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     if (sectionFormulaModel != null)
                     {
                         sectionFormulaModel.meteringState = MeteringStateEnum.MoreSectionDischargeWait;
-                        bhg = new ArrayList();
-                        bhg.Add(ScaleType + "中间桶有料,磅秤等待下料");
-                        global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme, ScaleType);
+                        arrLog = new ArrayList();
+                        arrLog.Add(ScaleType + "中间桶有料,磅秤等待下料");
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme, ScaleType);
                     }
                     else
                     {
@@ -643,21 +643,21 @@ namespace AutoWeighingSystem.Business.CustomMachine
                         switch (ScaleType)
                         {
                             case "1":
-                                bhg = new ArrayList();
-                                bhg.Add("多段主磅开始通知PLC排料旗标");
-                                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme, ScaleType);
+                                arrLog = new ArrayList();
+                                arrLog.Add("多段主磅开始通知PLC排料旗标");
+                                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme, ScaleType);
                                 HostScale.DischargeFlag("0");
                                 break;
                             case "2":
-                                bhg = new ArrayList();
-                                bhg.Add("多段副磅开始通知PLC排料旗标");
-                                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme, ScaleType);
+                                arrLog = new ArrayList();
+                                arrLog.Add("多段副磅开始通知PLC排料旗标");
+                                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme, ScaleType);
                                 DeputyScale.DischargeFlag("0");
                                 break;
                             case "3":
-                                bhg = new ArrayList();
-                                bhg.Add("多段液磅开始通知PLC排料旗标");
-                                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme, ScaleType);
+                                arrLog = new ArrayList();
+                                arrLog.Add("多段液磅开始通知PLC排料旗标");
+                                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme, ScaleType);
                                 LiquidScale.DischargeFlag("0");
                                 break;
                         }
@@ -687,22 +687,22 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 switch (ScaleType)
                 {
                     case "1":
-                        bhg = new ArrayList();
-                        bhg.Add("主磅开始校磅，获取中间桶以及中间桶允差值");
-                        global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme, ScaleType);
+                        arrLog = new ArrayList();
+                        arrLog.Add("主磅开始校磅，获取中间桶以及中间桶允差值");
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme, ScaleType);
                         // The check's result arrives in OnScaleMiddleCheckComplete.
                         HostScale.CheckWeighing();
                         break;
                     case "2":
-                        bhg = new ArrayList();
-                        bhg.Add("副磅开始校磅，获取中间桶以及中间桶允差值");
-                        global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme, ScaleType);
+                        arrLog = new ArrayList();
+                        arrLog.Add("副磅开始校磅，获取中间桶以及中间桶允差值");
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme, ScaleType);
                         DeputyScale.CheckWeighing();
                         break;
                     case "3":
-                        bhg = new ArrayList();
-                        bhg.Add("液磅开始校磅，获取中间桶以及中间桶允差值");
-                        global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme, ScaleType);
+                        arrLog = new ArrayList();
+                        arrLog.Add("液磅开始校磅，获取中间桶以及中间桶允差值");
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme, ScaleType);
                         LiquidScale.CheckWeighing();
                         break;
                 }
@@ -729,9 +729,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     SectionFormulaModel sectionFormulaModel = scaleFormulaModel.listSectionFormulas.Where(sms => sms.meteringState == MeteringStateEnum.Discharge).FirstOrDefault();
                     if (sectionFormulaModel != null)
                     {
-                        bhg = new ArrayList();
-                        bhg.Add("多段中间桶开始较磅");
-                        global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme, ScaleType);
+                        arrLog = new ArrayList();
+                        arrLog.Add("多段中间桶开始较磅");
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme, ScaleType);
                         sectionFormulaModel.meteringState = MeteringStateEnum.MiddleChecking;
                         List<WeighingRecordModel> wrml = new List<WeighingRecordModel>();
                         foreach (FormulaDetailModel fd in sectionFormulaModel.listFormulaDetails)
@@ -755,9 +755,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                 weighingRecordModel.HighSpeedTime = fd.HighSpeedTime;
                                 weighingRecordModel.LowSpeedTime = fd.LowSpeedTime;
                                 wrml.Add(weighingRecordModel);
-                                bhg = new ArrayList();
-                                bhg.Add(string.Format("准备保存称量记录，料号：{0}开始时间：{1}高速：{2}低速：{3}", fd.MaterialNo, fd.StartTime, fd.HighSpeedTime, fd.LowSpeedTime));
-                                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme, ScaleType);
+                                arrLog = new ArrayList();
+                                arrLog.Add(string.Format("准备保存称量记录，料号：{0}开始时间：{1}高速：{2}低速：{3}", fd.MaterialNo, fd.StartTime, fd.HighSpeedTime, fd.LowSpeedTime));
+                                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme, ScaleType);
                             }
                         }
                         // One call saves all weighings of the section. When nothing was weighed,
@@ -766,9 +766,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
 
                     }
                 }
-                bhg = new ArrayList();
-                bhg.Add("排料讯号执行完成");
-                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme, ScaleType);
+                arrLog = new ArrayList();
+                arrLog.Add("排料讯号执行完成");
+                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme, ScaleType);
             }
             catch (Exception ex)
             {
@@ -835,10 +835,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     AutoScaleStep = Step;
                     if (FeedingSelectQueue.Count > 0)
                     {
-                        bhg = new ArrayList();
-                        bhg.Add(string.Format("主磅当前批次:{0},工艺当前批次：{1}", CurrentWorkOrder.CurrentBatch, SystemClass.RealTimeValue.processNotify.CurrentBatch));
-                        bhg.Add(string.Format("主磅当前段:{0},工艺当前段：{1}", AutoScaleStep, SystemClass.RealTimeValue.processNotify.CurrentProcess.StepNo));
-                        global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme, "process");
+                        arrLog = new ArrayList();
+                        arrLog.Add(string.Format("主磅当前批次:{0},工艺当前批次：{1}", CurrentWorkOrder.CurrentBatch, SystemClass.RealTimeValue.processNotify.CurrentBatch));
+                        arrLog.Add(string.Format("主磅当前段:{0},工艺当前段：{1}", AutoScaleStep, SystemClass.RealTimeValue.processNotify.CurrentProcess.StepNo));
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme, "process");
                         // In remote mode the bins discharge only when the main scale batch equals
                         // the mixer program's batch and AutoScaleStep equals its step. Otherwise
                         // the call stays queued and nothing moves yet. In local mode the bins
@@ -863,9 +863,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     {
                         // With the bins ready but no call queued, the ready lamp is raised once.
                         // The discharge then waits for OnCallA or ProcessCallHost to queue a call.
-                        bhg = new ArrayList();
-                        bhg.Add("没有排料讯号");
-                        global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme);
+                        arrLog = new ArrayList();
+                        arrLog.Add("没有排料讯号");
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme);
                         if (!SystemClass.RealTimeValue.lightsNotify.ADischargeReady)//一级投料中间桶准备
                         {
                             OnADischargeReadyON();
@@ -911,9 +911,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                             // worker captures its own section and its own
                                             // interval.
                                             System.Threading.Thread.Sleep(itemSf.Interval * 1000);
-                                            bhg = new ArrayList();
-                                            bhg.Add("主磅中间桶排料启动");
-                                            global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme, "1");
+                                            arrLog = new ArrayList();
+                                            arrLog.Add("主磅中间桶排料启动");
+                                            global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme, "1");
                                             // A bin that is already discharging is not started a
                                             // second time.
                                             if (SystemClass.RealTimeValue.HostRealTimeValue.isMiddleDischarge == false)
@@ -935,9 +935,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         worker.DoWork += new System.ComponentModel.DoWorkEventHandler((object send, System.ComponentModel.DoWorkEventArgs args) =>
                                         {
                                             System.Threading.Thread.Sleep(itemSf.Interval * 1000);
-                                            bhg = new ArrayList();
-                                            bhg.Add("副磅中间桶排料启动");
-                                            global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme, "2");
+                                            arrLog = new ArrayList();
+                                            arrLog.Add("副磅中间桶排料启动");
+                                            global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme, "2");
                                             if (SystemClass.RealTimeValue.DeputyRealTimeValue.isMiddleDischarge == false)
                                             {
                                                 DeputyScale.MiddleDischargeStartRun();
@@ -957,9 +957,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         worker.DoWork += new System.ComponentModel.DoWorkEventHandler((object send, System.ComponentModel.DoWorkEventArgs args) =>
                                         {
                                             System.Threading.Thread.Sleep(itemSf.Interval * 1000);
-                                            bhg = new ArrayList();
-                                            bhg.Add("液磅中间桶排料启动");
-                                            global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme, "3");
+                                            arrLog = new ArrayList();
+                                            arrLog.Add("液磅中间桶排料启动");
+                                            global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme, "3");
                                             if (SystemClass.RealTimeValue.LiquidRealTimeValue.isMiddleDischarge == false)
                                             {
                                                 LiquidScale.MiddleDischargeStartRun();
@@ -1109,10 +1109,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
                         OnADischargeReadyOFF();
                     }
 
-                    bhg = new ArrayList();
-                    bhg.Add("一段排料完成");
-                    bhg.Add("执行排料完成交握讯号");
-                    global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme);
+                    arrLog = new ArrayList();
+                    arrLog.Add("一段排料完成");
+                    arrLog.Add("执行排料完成交握讯号");
+                    global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme);
 
                     // Clearing the call queue here means that the next step needs a fresh call
                     // before its bins can discharge.
@@ -1140,9 +1140,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
         {
             try
             {
-                bhg = new ArrayList();
-                bhg.Add("本地排料完成");
-                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme);
+                arrLog = new ArrayList();
+                arrLog.Add("本地排料完成");
+                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme);
                 // The batch is complete only when every section of every auto-discharge scale is
                 // MiddleDischargeComplete. The batch weight sums ActualValue over all details,
                 // e.g. sections of 10.5 and 4.2 give 14.7. When the loop stops early, the partial
@@ -1218,9 +1218,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                         if (SystemClass.RealTimeValue.systemParametersNotify.MainLocal)
                         {
                             //判断本地所有批次完成是否正确
-                            bhg = new ArrayList();
-                            bhg.Add("主磅计量结束");
-                            global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme);
+                            arrLog = new ArrayList();
+                            arrLog.Add("主磅计量结束");
+                            global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme);
                             // Completion on the main scales ends the order only if the rubber side
                             // is also finished. LocalWorkOrderEnd(true) checks that before
                             // dropping ready.
@@ -1707,9 +1707,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                         //判断混料磅是否无料
                         if (CurrentRubberWorkOrder.listRubberSectionFormulas.Count == 0)
                         {
-                            bhg = new ArrayList();
-                            bhg.Add("主磅计量和胶磅计量同时结束，PC Ready OFF");
-                            global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme);
+                            arrLog = new ArrayList();
+                            arrLog.Add("主磅计量和胶磅计量同时结束，PC Ready OFF");
+                            global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme);
                             try
                             {
                                 // The order is Complete when the finish count has reached the
@@ -1747,9 +1747,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
 
                         if (isComplete)
                         {
-                            bhg = new ArrayList();
-                            bhg.Add("主磅计量和胶磅计量同时结束，PC Ready OFF");
-                            global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme);
+                            arrLog = new ArrayList();
+                            arrLog.Add("主磅计量和胶磅计量同时结束，PC Ready OFF");
+                            global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme);
                             try
                             {
                                 OnUpdateWorkOrderState(new AutoScale.Model.WorkOrderModel
@@ -1894,40 +1894,40 @@ namespace AutoWeighingSystem.Business.CustomMachine
                         SectionFormulaModel smm = CurrentRubberWorkOrder.listRubberSectionFormulas.Where(meterState => meterState.meteringState == MeteringStateEnum.MiddleDischarge).FirstOrDefault();
                         if (smm != null)
                         {
-                            bhg = new ArrayList();
-                            bhg.Add(string.Format("胶料当前批次:{0},工艺当前批次：{1}", smm.CurrentBatch, SystemClass.RealTimeValue.processNotify.CurrentBatch));
-                            bhg.Add(string.Format("胶料当前段:{0},工艺当前段：{1}", smm.Section, SystemClass.RealTimeValue.processNotify.CurrentProcess.StepNo));
-                            global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme, "process");
+                            arrLog = new ArrayList();
+                            arrLog.Add(string.Format("胶料当前批次:{0},工艺当前批次：{1}", smm.CurrentBatch, SystemClass.RealTimeValue.processNotify.CurrentBatch));
+                            arrLog.Add(string.Format("胶料当前段:{0},工艺当前段：{1}", smm.Section, SystemClass.RealTimeValue.processNotify.CurrentProcess.StepNo));
+                            global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme, "process");
                             //远程情况批次和段数比较
                             if (SystemClass.RealTimeValue.systemParametersNotify.MainRemote)
                             {
-                                bhg = new ArrayList();
-                                bhg.Add("主磅当前为远端叫料");
-                                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme, "0");
+                                arrLog = new ArrayList();
+                                arrLog.Add("主磅当前为远端叫料");
+                                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme, "0");
                                 // In remote mode the bin discharges only when the section's batch
                                 // and section number equal the mixer program's batch and step.
                                 // Otherwise the call stays queued until the next trigger.
                                 if (SystemClass.RealTimeValue.processNotify.CurrentBatch == smm.CurrentBatch && SystemClass.RealTimeValue.processNotify.CurrentProcess.StepNo == smm.Section)
                                 {
-                                    bhg = new ArrayList();
-                                    bhg.Add("当前的胶料批次、段数和工艺的批次、段数相同，可以执行排料");
-                                    global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme, "0");
+                                    arrLog = new ArrayList();
+                                    arrLog.Add("当前的胶料批次、段数和工艺的批次、段数相同，可以执行排料");
+                                    global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme, "0");
                                     OnMixerDischargingStartTime();
                                     rubberScale.MiddleDischargeRun();
                                     FirstFeedingStartJudge();
                                 }
                                 else
                                 {
-                                    bhg = new ArrayList();
-                                    bhg.Add("当前的胶料批次、段数和工艺的批次、段数不相同，不可以执行排料");
-                                    global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme, "0");
+                                    arrLog = new ArrayList();
+                                    arrLog.Add("当前的胶料批次、段数和工艺的批次、段数不相同，不可以执行排料");
+                                    global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme, "0");
                                 }
                             }
                             else if (SystemClass.RealTimeValue.systemParametersNotify.MainLocal)
                             {
-                                bhg = new ArrayList();
-                                bhg.Add("主磅当前为本地端叫料");
-                                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme, "0");
+                                arrLog = new ArrayList();
+                                arrLog.Add("主磅当前为本地端叫料");
+                                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme, "0");
                                 //本地情况直接中间桶排料
                                 rubberScale.MiddleDischargeRun();
                                 SystemClass.RealTimeValue.currentRubberNotify.isMiddleDischarge = true;
@@ -1936,9 +1936,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     }
                     else
                     {
-                        bhg = new ArrayList();
-                        bhg.Add("胶料中间桶没有可排的胶料");
-                        global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme, "0");
+                        arrLog = new ArrayList();
+                        arrLog.Add("胶料中间桶没有可排的胶料");
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme, "0");
                     }
                 }
             }
@@ -2160,17 +2160,17 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     // checked for completion instead.
                     if (SystemClass.RealTimeValue.systemParametersNotify.MainRemote)
                     {
-                        bhg = new ArrayList();
-                        bhg.Add("中间桶排料完成，主磅当前为远端叫料，执行下一工艺步序");
-                        global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme, "0");
+                        arrLog = new ArrayList();
+                        arrLog.Add("中间桶排料完成，主磅当前为远端叫料，执行下一工艺步序");
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme, "0");
                         OnMixerDischargingEndTime();
                         UpdateProcessStateAndNextProcess();
                     }
                     else
                     {
-                        bhg = new ArrayList();
-                        bhg.Add("中间桶排料完成，主磅当前为本地端叫料");
-                        global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme, "0");
+                        arrLog = new ArrayList();
+                        arrLog.Add("中间桶排料完成，主磅当前为本地端叫料");
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme, "0");
                         LocalWorkOrderEnd(false);
                     }
                 }
@@ -2178,24 +2178,24 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 //检查是否存在下料==》
                 if (CurrentRubberWorkOrder.listRubberSectionFormulas.Where(sms => sms.meteringState == MeteringStateEnum.Discharge).Count() > 0)
                 {
-                    bhg = new ArrayList();
-                    bhg.Add(string.Format("存在下料段数为：{0}", CurrentRubberWorkOrder.listRubberSectionFormulas.Where(sms => sms.meteringState == MeteringStateEnum.MiddleDischarge).Count()));
-                    global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme, "0");
+                    arrLog = new ArrayList();
+                    arrLog.Add(string.Format("存在下料段数为：{0}", CurrentRubberWorkOrder.listRubberSectionFormulas.Where(sms => sms.meteringState == MeteringStateEnum.MiddleDischarge).Count()));
+                    global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme, "0");
                     // The scale discharges again only while fewer than RubberSNum sections are in
                     // the bin state.
                     if (CurrentRubberWorkOrder.listRubberSectionFormulas.Where(sms => sms.meteringState == MeteringStateEnum.MiddleDischarge).Count() < SystemClass.SystemSetting.RubberSNum)
                     {
-                        bhg = new ArrayList();
-                        bhg.Add("中间桶排料完成，计量磅需要排料，执行排料动作");
-                        global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme, "0");
+                        arrLog = new ArrayList();
+                        arrLog.Add("中间桶排料完成，计量磅需要排料，执行排料动作");
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme, "0");
                         //检查是否存在下料==》
                         rubberScale.DischargeRun();
                     }
                     else
                     {
-                        bhg = new ArrayList();
-                        bhg.Add("中间桶排料完成，计量磅需要排料，中间桶有料");
-                        global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Readme, "0");
+                        arrLog = new ArrayList();
+                        arrLog.Add("中间桶排料完成，计量磅需要排料，中间桶有料");
+                        global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme, "0");
                     }
                 }
             }
@@ -2376,9 +2376,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
             try
             {
 
-                bhg = new ArrayList();
-                bhg.Add("密炼机初始化完成");
-                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Process, "process");
+                arrLog = new ArrayList();
+                arrLog.Add("密炼机初始化完成");
+                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Process, "process");
                 // The first pending step is marked running and written to the mixer. Nothing is
                 // written when no step is pending.
                 if (UpdateCurrentProcessStep())
@@ -2538,9 +2538,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
         {
             try
             {
-                bhg = new ArrayList();
-                bhg.Add(string.Format("{0},{1}:密炼机参数及命令写入完成", SystemClass.RealTimeValue.processNotify.CurrentProcess.Type, SystemClass.RealTimeValue.processNotify.CurrentProcess.ProcessMassage));
-                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Process, "process");
+                arrLog = new ArrayList();
+                arrLog.Add(string.Format("{0},{1}:密炼机参数及命令写入完成", SystemClass.RealTimeValue.processNotify.CurrentProcess.Type, SystemClass.RealTimeValue.processNotify.CurrentProcess.ProcessMassage));
+                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Process, "process");
 
                 // The step's settings are recorded first. Slope control starts after the start
                 // command, so its first speed write follows that command.
@@ -2606,9 +2606,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
             {
                 if (SystemClass.RealTimeValue.processNotify.CurrentProcess.Type == (short)MixerProcessModel.ProcessType.TemperatureRiseSlope)
                 {
-                    bhg = new ArrayList();
-                    bhg.Add(string.Format("{0},{1}:温升斜率控制" + (Start ? "开始" : "结束"), SystemClass.RealTimeValue.processNotify.CurrentProcess.Type, SystemClass.RealTimeValue.processNotify.CurrentProcess.ProcessMassage));
-                    global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Process, "process");
+                    arrLog = new ArrayList();
+                    arrLog.Add(string.Format("{0},{1}:温升斜率控制" + (Start ? "开始" : "结束"), SystemClass.RealTimeValue.processNotify.CurrentProcess.Type, SystemClass.RealTimeValue.processNotify.CurrentProcess.ProcessMassage));
+                    global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Process, "process");
 
                     if (Start)
                     {
@@ -3099,9 +3099,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
         {
             try
             {
-                bhg = new ArrayList();
-                bhg.Add("密炼机工艺继续执行完成");
-                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Process, "process");
+                arrLog = new ArrayList();
+                arrLog.Add("密炼机工艺继续执行完成");
+                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Process, "process");
             }
             catch (Exception ex)
             {
@@ -3117,9 +3117,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
         {
             try
             {
-                bhg = new ArrayList();
-                bhg.Add("密炼机工艺取消执行完成");
-                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Process, "process");
+                arrLog = new ArrayList();
+                arrLog.Add("密炼机工艺取消执行完成");
+                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Process, "process");
             }
             catch (Exception ex)
             {
@@ -3138,9 +3138,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 // Pause-window actions are accepted only under control mode.
                 if (SystemClass.RealTimeValue.mixerStateNotify.MixerControlMode)
                 {
-                    bhg = new ArrayList();
-                    bhg.Add("密炼机工艺继续");
-                    global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Process, "process");
+                    arrLog = new ArrayList();
+                    arrLog.Add("密炼机工艺继续");
+                    global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Process, "process");
                     // The flag is set before the command. When the step later finishes,
                     // ProcessRunComplete reads Continue from it.
                     SystemClass.RealTimeValue.processNotify.CurrentProcess.processExecute = PropertyUI.ProcessExecute.ProcessContinue;
@@ -3170,9 +3170,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
             {
                 if (SystemClass.RealTimeValue.mixerStateNotify.MixerControlMode)
                 {
-                    bhg = new ArrayList();
-                    bhg.Add("密炼机工艺取消");
-                    global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Process, "process");
+                    arrLog = new ArrayList();
+                    arrLog.Add("密炼机工艺取消");
+                    global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Process, "process");
                     // The stored choice is Skip, while the PLC receives the cancel command.
                     // ProcessRunComplete then advances past the step.
                     SystemClass.RealTimeValue.processNotify.CurrentProcess.processExecute = PropertyUI.ProcessExecute.ProcessSkip;
@@ -3206,9 +3206,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     // ProcessResetRun, then ProcessResetComplete. It ends with ProcessEndRun only
                     // while this flag is true.
                     isMixerPasuse = true;
-                    bhg = new ArrayList();
-                    bhg.Add("密炼机工艺取消，密炼机复归");
-                    global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Process, "process");
+                    arrLog = new ArrayList();
+                    arrLog.Add("密炼机工艺取消，密炼机复归");
+                    global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Process, "process");
                     if (mixerStation != null)
                     {
                         SystemClass.RealTimeValue.processNotify.CurrentProcess.processExecute = PropertyUI.ProcessExecute.ProcessCancel;
@@ -3216,9 +3216,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     }
                     return true;
                 }
-                bhg = new ArrayList();
-                bhg.Add("取消工艺必须在工控状态下，本空状态下无法取消工艺");
-                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Process, "process");
+                arrLog = new ArrayList();
+                arrLog.Add("取消工艺必须在工控状态下，本空状态下无法取消工艺");
+                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Process, "process");
                 return false;
             }
             catch (Exception ex)
@@ -3295,9 +3295,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
         {
             try
             {
-                bhg = new ArrayList();
-                bhg.Add("密炼机复归完成");
-                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Process, "process");
+                arrLog = new ArrayList();
+                arrLog.Add("密炼机复归完成");
+                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Process, "process");
                 // Only a reset started by a forced cancel ends the batch. The flag is cleared
                 // first, so this happens once per cancel.
                 if (isMixerPasuse)
@@ -3323,9 +3323,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
         {
             try
             {
-                bhg = new ArrayList();
-                bhg.Add("密炼机交握讯号复归完成");
-                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Process, "process");
+                arrLog = new ArrayList();
+                arrLog.Add("密炼机交握讯号复归完成");
+                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Process, "process");
                 if (mixerStation != null)
                 {
                     mixerStation.ProcessResetRun();
@@ -3528,9 +3528,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
         {
             try
             {
-                bhg = new ArrayList();
-                bhg.Add("密炼机当前批次所有工艺完成");
-                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Process, "process");
+                arrLog = new ArrayList();
+                arrLog.Add("密炼机当前批次所有工艺完成");
+                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Process, "process");
                 if (listWorkOrders.Count > 0)
                 {
                     try
@@ -3608,17 +3608,17 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 // stored under the finished step.
                 OnMixerProcessCompleteParameter(processParameters);
 
-                bhg = new ArrayList();
-                bhg.Add("工单号：" + processParameters.WorkOrderNo);
-                bhg.Add("批次：" + processParameters.Batch);
-                bhg.Add("歩序：" + processParameters.Type);
-                bhg.Add("时间：" + processParameters.Time);
-                bhg.Add("功率：" + processParameters.Power);
-                bhg.Add("压力：" + processParameters.Pressure);
-                bhg.Add("速度：" + processParameters.Speed);
-                bhg.Add("温度：" + processParameters.Temperature);
-                bhg.Add("电流：" + processParameters.Current);
-                global::Common.Log.GetIns().WriteReadmeLog(bhg, global::Common.Log.LogType.Process, "Parameters");
+                arrLog = new ArrayList();
+                arrLog.Add("工单号：" + processParameters.WorkOrderNo);
+                arrLog.Add("批次：" + processParameters.Batch);
+                arrLog.Add("歩序：" + processParameters.Type);
+                arrLog.Add("时间：" + processParameters.Time);
+                arrLog.Add("功率：" + processParameters.Power);
+                arrLog.Add("压力：" + processParameters.Pressure);
+                arrLog.Add("速度：" + processParameters.Speed);
+                arrLog.Add("温度：" + processParameters.Temperature);
+                arrLog.Add("电流：" + processParameters.Current);
+                global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Process, "Parameters");
 
                 ProcessRunComplete();
             }
