@@ -135,7 +135,7 @@ namespace CymeTor
         /// Needs exactly one IController export; none or several fail composition.
         /// </summary>
         [Import(typeof(IController))]
-        public IController calculator;
+        public IController controller;
 
         /// <summary>
         /// SubDeviceRun
@@ -154,7 +154,7 @@ namespace CymeTor
                 //填充值
                 try
                 {
-                    // Composition failure is only logged, leaving calculator null for callers.
+                    // Composition failure is only logged, leaving controller null for callers.
                     this._container.ComposeParts(this);
                 }
                 catch (CompositionException ex)
