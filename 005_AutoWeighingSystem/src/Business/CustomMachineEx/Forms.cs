@@ -29,7 +29,7 @@ namespace OPC.AutoWeighingSystem.Business.SystemConfig
 
     /// <summary>
     /// 校秤：列出三台秤（主称、副称、液体称）的当前秤值，每半秒刷新。
-    /// 校秤本身的按钮（清零、砝码标定）第一版代码里没有说明，这里没有。
+    /// 校秤本身的按钮（清零、砝码标定）不在这里。
     /// </summary>
     public class frm_CalibrationForMitsubishi : Form
     {
