@@ -754,8 +754,6 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
 
                 // Cleared on every attempt, including retries, so only this attempt's columns are
                 // awaited.
-                lock (this.listFormula)
-                {
                 this.listFormula.Clear();
 
                 List<FormulaDetail> listFormulaDetailsDownload = null;
@@ -947,7 +945,6 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                             break;
                     }
                 }
-                }
 
                 // Waits up to 10 s for all columns to be acknowledged. A retry rewrites every
                 // column, not only the ones still missing.
@@ -1015,21 +1012,15 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                 // The reply is matched only by its first key, so that key must equal the start
                 // address passed to WriteSeriesData. A reply with no keys throws and is logged,
                 // and its column stays pending.
-                bool allSet;
-                lock (this.listFormula)
+                var fsc = this.listFormula.Where(ia => ia.IO_Address == pointValue.Keys.First()).FirstOrDefault();
+
+                if (fsc != null)
                 {
-                    var fsc = this.listFormula.Where(ia => ia.IO_Address == pointValue.Keys.First()).FirstOrDefault();
-
-                    if (fsc != null)
-                    {
-                        fsc.isSetComplete = true;
-                    }
-
-                    allSet = this.listFormula.Where(isc => !isc.isSetComplete).Count() == 0;
+                    fsc.isSetComplete = true;
                 }
 
                 // 判断数字
-                if (allSet)
+                if (this.listFormula.Where(isc => !isc.isSetComplete).Count() == 0)
                 {
                     // Reached only when all registered columns are acknowledged. isDownload is set
                     // here, before the state change and the handshake, so the wait in

@@ -620,8 +620,6 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                 // Cleared before any write is issued, so a reply that arrives quickly is not lost.
                 isDownload = false;
                 Group group = deviceService.listGroups.Where(n => n.Name == deviceParam.Formula_Type).FirstOrDefault();
-                lock (listFormula)
-                {
                 listFormula.Clear();
                 FormulaDetail formulaDetail;
                 // If no section or material is in Metering, a new FormulaDetail with its default
@@ -734,7 +732,6 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                             break;
                     }
                 }
-                }
 
                 // Waits up to 10 s (100 polls, 100 ms apart) for the completion handlers to set
                 // isDownload. The calling thread is blocked during the wait.
@@ -802,19 +799,14 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                 }
                 global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.WritePlc);
 
-                bool allSet;
-                lock (listFormula)
+                FormulaSetComplete fc = listFormula.Where(ia => ia.IO_Address == pointValue.Keys.First()).FirstOrDefault();
+                if (fc != null)
                 {
-                    FormulaSetComplete fc = listFormula.Where(ia => ia.IO_Address == pointValue.Keys.First()).FirstOrDefault();
-                    if (fc != null)
-                    {
-                        fc.isSetComplete = true;
-                    }
-                    allSet = listFormula.Where(isc => isc.isSetComplete == false).Count() == 0;
+                    fc.isSetComplete = true;
                 }
                 // When no entry is open, the download counts as done and the metering start is
                 // sent to the scale.
-                if (allSet)
+                if (listFormula.Where(isc => isc.isSetComplete == false).Count() == 0)
                 {
                     isDownload = true;
                     try
@@ -985,17 +977,12 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                 }
                 global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.WritePlc);
 
-                bool allSet;
-                lock (listFormula)
+                FormulaSetComplete fc = listFormula.Where(ia => ia.IO_Address == pointValue.Keys.First()).FirstOrDefault();
+                if (fc != null)
                 {
-                    FormulaSetComplete fc = listFormula.Where(ia => ia.IO_Address == pointValue.Keys.First()).FirstOrDefault();
-                    if (fc != null)
-                    {
-                        fc.isSetComplete = true;
-                    }
-                    allSet = listFormula.Where(isc => isc.isSetComplete == false).Count() == 0;
+                    fc.isSetComplete = true;
                 }
-                if (allSet)
+                if (listFormula.Where(isc => isc.isSetComplete == false).Count() == 0)
                 {
                     isDownload = true;
                     try
