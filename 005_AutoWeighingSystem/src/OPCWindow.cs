@@ -496,10 +496,10 @@ namespace AutoWeighingSystem
                 case Business.Common.SystemClass.MenuEnum.WoBatchChanged:
                     {
                         // obj must be a WorkOrderModel whose TargetBatchNum has a value; a null
-                        // target throws. ct is not checked on this path.
+                        // target throws. Without ct, no batch is updated.
                         WorkOrderModel workOrder = (WorkOrderModel)obj;
                         int sotingid;
-                        if (ct.UpdateWorkOrderBatch(workOrder.WorkOrderNo, workOrder.TargetBatchNum.Value, out sotingid, true))
+                        if (ct != null && ct.UpdateWorkOrderBatch(workOrder.WorkOrderNo, workOrder.TargetBatchNum.Value, out sotingid, true))
                         {
                         }
                     }
