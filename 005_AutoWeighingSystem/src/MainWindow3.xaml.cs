@@ -164,7 +164,7 @@ namespace AutoWeighingSystem
                     c1.SetBinding(ccAutoScale.xBlowerState, "BlowerState");
                 }
 
-                // This compares the enum's text form with "1" and switches to the one-material,
+                // This compares the machine type's text form with "1" and switches to the one-material,
                 // two-mixer layout.
                 if (Common.Mtd.MachineType.ToString() == "1")
                 {
