@@ -30,9 +30,8 @@ namespace DataBackupRestore
                 // in the catch and returns null.
                 return xmlDS.Tables[0];
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                String str = ex.Message;
                 return null;
             }
             finally
@@ -44,7 +43,6 @@ namespace DataBackupRestore
         {
             try
             {
-                XDocument xDoc = new XDocument();
                 // An empty table writes only the root element, replacing any existing file at the path.
                 if (dtDBLinkServers.Rows.Count > 0)
                 {
