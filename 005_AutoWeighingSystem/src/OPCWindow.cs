@@ -498,8 +498,8 @@ namespace AutoWeighingSystem
                         // obj must be a WorkOrderModel whose TargetBatchNum has a value; a null
                         // target throws. Without ct, no batch is updated.
                         WorkOrderModel workOrder = (WorkOrderModel)obj;
-                        int sotingid;
-                        if (ct != null && ct.UpdateWorkOrderBatch(workOrder.WorkOrderNo, workOrder.TargetBatchNum.Value, out sotingid, true))
+                        int targetBatch;
+                        if (ct != null && ct.UpdateWorkOrderBatch(workOrder.WorkOrderNo, workOrder.TargetBatchNum.Value, out targetBatch, true))
                         {
                         }
                     }
@@ -710,13 +710,13 @@ namespace AutoWeighingSystem
                 B_MainForm b_MainForm = new B_MainForm();
                 if (ct != null)
                 {
-                    int sotingid;
+                    int targetBatch;
                     // Ends the order at the batch it has reached by making the current batch its
                     // batch count. The database sort and target update, the log entry and the
                     // refresh only follow when that update succeeds.
-                    if (ct.UpdateWorkOrderBatch(workOrderNo, ct.CurrentProcessWorkOrder.CurrentBatch, out sotingid, true))
+                    if (ct.UpdateWorkOrderBatch(workOrderNo, ct.CurrentProcessWorkOrder.CurrentBatch, out targetBatch, true))
                     {
-                        b_MainForm.UpdateTargetBatchNum(workOrderNo, sotingid.ToString());
+                        b_MainForm.UpdateTargetBatchNum(workOrderNo, targetBatch.ToString());
                         //record operation history start
                         if (ct.CurrentProcessWorkOrder.WorkOrderNo != null)
                         {
@@ -800,10 +800,10 @@ namespace AutoWeighingSystem
                     return;
                 if (ct != null)
                 {
-                    int sotingid;
+                    int targetBatch;
                     // Unlike the end-order action, the last argument here is false, and the
                     // following order is moved ahead of the current one using its sort ID.
-                    if (ct.UpdateWorkOrderBatch(currentWorkOrderNo, ct.CurrentProcessWorkOrder.CurrentBatch, out sotingid, false))
+                    if (ct.UpdateWorkOrderBatch(currentWorkOrderNo, ct.CurrentProcessWorkOrder.CurrentBatch, out targetBatch, false))
                     {
                         b_MainForm.UpdateSortIDForChaDan(currentWorkOrderNo, nextWorkOrderNo, currentSortID);
                         //record operation history start
@@ -1158,8 +1158,8 @@ namespace AutoWeighingSystem
         {
             if (ct != null)
             {
-                int sotingID;
-                ct.UpdateWorkOrderBatch(strWorkOrderNO, Batch, out sotingID, true);
+                int targetBatch;
+                ct.UpdateWorkOrderBatch(strWorkOrderNO, Batch, out targetBatch, true);
             }
         }
     }

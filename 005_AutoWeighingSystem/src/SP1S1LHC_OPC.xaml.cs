@@ -636,10 +636,10 @@ namespace AutoWeighingSystem
                 
                 if (ct != null)
                 {
-                    int status;
+                    int targetBatch;
                     // The sort swap and the queue reload happen only when the batch update
                     // succeeds.
-                    if (ct.UpdateWorkOrderBatch(wo, ct.CurrentProcessWorkOrder.CurrentBatch, out status, false))
+                    if (ct.UpdateWorkOrderBatch(wo, ct.CurrentProcessWorkOrder.CurrentBatch, out targetBatch, false))
                     {
                         clss.UpdateSortIDForChaDan(wo, woNext, sortid);
                         WorkOrderSechdule_Refresh();
@@ -657,7 +657,7 @@ namespace AutoWeighingSystem
 
 
         /// <summary>
-        /// Finishes the current order at its current batch; the status returned by the update is
+        /// Finishes the current order at its current batch; the batch returned by the update is
         /// saved as the order's target batch number.
         /// </summary>
         private void FunBtn_ClickKanDan()
@@ -678,10 +678,10 @@ namespace AutoWeighingSystem
                 AutoScale.BLL.AWS.B_MainForm clss = new AutoScale.BLL.AWS.B_MainForm();
                 if (ct != null)
                 {
-                    int status;
-                    if (ct.UpdateWorkOrderBatch(wo, ct.CurrentProcessWorkOrder.CurrentBatch, out status, true))
+                    int targetBatch;
+                    if (ct.UpdateWorkOrderBatch(wo, ct.CurrentProcessWorkOrder.CurrentBatch, out targetBatch, true))
                     {
-                        clss.UpdateTargetBatchNum(wo, status.ToString());
+                        clss.UpdateTargetBatchNum(wo, targetBatch.ToString());
                         MessageBox.Show(Application.Current.FindResource("A599").ToString());
                         WorkOrderSechdule_Refresh();
                     }
@@ -832,8 +832,8 @@ namespace AutoWeighingSystem
                         // obj must be a WorkOrderModel with a TargetBatchNum; a null target throws
                         // and is shown as a message.
                         WorkOrderModel woBatchChangedWorkOrderModel = (WorkOrderModel)obj;
-                        int status;
-                        if (ct.UpdateWorkOrderBatch(woBatchChangedWorkOrderModel.WorkOrderNo, woBatchChangedWorkOrderModel.TargetBatchNum.Value, out status, true))
+                        int targetBatch;
+                        if (ct.UpdateWorkOrderBatch(woBatchChangedWorkOrderModel.WorkOrderNo, woBatchChangedWorkOrderModel.TargetBatchNum.Value, out targetBatch, true))
                         {
                         }
 

@@ -277,8 +277,8 @@ namespace AutoWeighingSystem
                 case "WoBatchChanged":
                     {
                         AutoScale.Model.WorkOrderModel wo = (AutoScale.Model.WorkOrderModel)obj;
-                        int CalculateWeight=0;
-                        if(ct != null && ct.UpdateWorkOrderBatch(wo.WorkOrderNo, wo.TargetBatchNum.Value,out CalculateWeight,true)) 
+                        int targetBatch=0;
+                        if(ct != null && ct.UpdateWorkOrderBatch(wo.WorkOrderNo, wo.TargetBatchNum.Value,out targetBatch,true)) 
                         {
                            
                         }
@@ -488,13 +488,13 @@ namespace AutoWeighingSystem
                 AutoScale.BLL.AWS.B_MainForm bll = new AutoScale.BLL.AWS.B_MainForm();
                 if (ct != null)
                 {
-                    int CalculateWeight = 0;
+                    int targetBatch = 0;
                     // The target batch count is set to the current batch, and the value returned
-                    // through CalculateWeight is written back as the target batch number before
+                    // through targetBatch is written back as the target batch number before
                     // the schedule is refreshed.
-                    if (ct.UpdateWorkOrderBatch(strCurrentWoNo, ct.CurrentProcessWorkOrder.CurrentBatch, out CalculateWeight, true))//将工单的目标批次数改为完成批次数
+                    if (ct.UpdateWorkOrderBatch(strCurrentWoNo, ct.CurrentProcessWorkOrder.CurrentBatch, out targetBatch, true))//将工单的目标批次数改为完成批次数
                     {
-                        bll.UpdateTargetBatchNum(strCurrentWoNo, CalculateWeight.ToString());
+                        bll.UpdateTargetBatchNum(strCurrentWoNo, targetBatch.ToString());
                         MessageBox.Show(Application.Current.FindResource("A599").ToString());
                         WorkOrderSechdule_Refresh();
                     }

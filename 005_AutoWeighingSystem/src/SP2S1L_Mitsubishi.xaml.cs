@@ -539,11 +539,11 @@ namespace AutoWeighingSystem
 
                 if (ct != null)
                 {
-                    int multiple;
+                    int targetBatch;
                     // The running order is first stopped at its current batch (isCut false); only
                     // when that succeeds is the next order's sort position swapped in, so a failed
                     // batch update leaves the queue order untouched.
-                    if (ct.UpdateWorkOrderBatch(firstWoNo, ct.CurrentProcessWorkOrder.CurrentBatch, out multiple, false))
+                    if (ct.UpdateWorkOrderBatch(firstWoNo, ct.CurrentProcessWorkOrder.CurrentBatch, out targetBatch, false))
                     {
                         bll.UpdateSortIDForChaDan(firstWoNo, captureWoNo, captureSortID);
                         WorkOrderSechdule_Refresh();
@@ -577,13 +577,13 @@ namespace AutoWeighingSystem
 
                 if (ct != null)
                 {
-                    int multiple;
+                    int targetBatch;
                     // Cuts the running order at its current batch; the target batch number stored
-                    // in the database is the multiple returned by the machine control, not the
+                    // in the database is the batch returned by the machine control, not the
                     // current batch.
-                    if (ct.UpdateWorkOrderBatch(woNo, ct.CurrentProcessWorkOrder.CurrentBatch, out multiple, true))
+                    if (ct.UpdateWorkOrderBatch(woNo, ct.CurrentProcessWorkOrder.CurrentBatch, out targetBatch, true))
                     {
-                        bll.UpdateTargetBatchNum(woNo, multiple.ToString());
+                        bll.UpdateTargetBatchNum(woNo, targetBatch.ToString());
                         MessageBox.Show(Application.Current.FindResource("A599").ToString());
                         WorkOrderSechdule_Refresh();
                     }
