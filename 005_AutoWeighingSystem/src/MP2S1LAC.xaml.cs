@@ -186,19 +186,19 @@ namespace AutoWeighingSystem
                     if (System.Windows.Forms.Screen.AllScreens.Length > 1)
                     {
                         var wind = new WinRubberScale(0);
-                        var seZb = System.Windows.Forms.Screen.AllScreens.Where(p => !p.Primary).FirstOrDefault();
-                        if (seZb != null)
+                        var screen = System.Windows.Forms.Screen.AllScreens.Where(p => !p.Primary).FirstOrDefault();
+                        if (screen != null)
                         {  
-                            var seW = seZb.WorkingArea;
-                            wind.Top = seW.Top;
-                            wind.Left = seW.Left;
-                            wind.Width = seZb.WorkingArea.Width;
-                            wind.Height = seZb.WorkingArea.Height;
+                            var area = screen.WorkingArea;
+                            wind.Top = area.Top;
+                            wind.Left = area.Left;
+                            wind.Width = screen.WorkingArea.Width;
+                            wind.Height = screen.WorkingArea.Height;
                             var paraList = new ArrayList();
-                            paraList.Add(string.Format("top{0}", seW.Top));
-                            paraList.Add(string.Format("Left{0}", seW.Left));
-                            paraList.Add(string.Format("Width{0}", seZb.WorkingArea.Width));
-                            paraList.Add(string.Format("Height{0}", seZb.WorkingArea.Height));
+                            paraList.Add(string.Format("top{0}", area.Top));
+                            paraList.Add(string.Format("Left{0}", area.Left));
+                            paraList.Add(string.Format("Width{0}", screen.WorkingArea.Width));
+                            paraList.Add(string.Format("Height{0}", screen.WorkingArea.Height));
                             Common.Log.GetIns().WriteReadmeLog(paraList, Common.Log.LogType.System, "wh");
                             wind.Show();
                         }

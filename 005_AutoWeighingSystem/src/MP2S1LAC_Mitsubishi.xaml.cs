@@ -880,8 +880,8 @@ namespace AutoWeighingSystem
                     }
                     break;
                 case "HelixFillRun":
-                    var satm = new WindowR(subSystemSetting);
-                    satm.ShowDialog();
+                    var winHelixFill = new WindowR(subSystemSetting);
+                    winHelixFill.ShowDialog();
                     break;
                 case "SuctionSetting":
                     var winSuction = new WindowS(subSystemSetting);
