@@ -52,6 +52,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 // as the PLC answers, and clearing it afterwards would erase that confirmation and
                 // trigger a needless retry.
                 isAMeteringOFF = false;
+                aMeteringSeq++;
 
                 // Looks up the point by group "OtherParameter" and title "MeteringA" on every
                 // attempt. If either is absent, FirstOrDefault gives null and the next dereference

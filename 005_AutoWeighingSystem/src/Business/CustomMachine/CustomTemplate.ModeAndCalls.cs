@@ -931,6 +931,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
             isBCallOFF = true;
         }
 
+        // Changed by each AMeteringOFF call so a pending AMeteringON retry can tell it is outdated.
+        private volatile int aMeteringSeq;
+
         /// <summary>
         /// 称量ON
         /// </summary>
@@ -939,8 +942,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
             try
             {
                 // Writes the single point "MeteringA" of group "OtherParameter" to 1. It waits up
-                // to 5 s for isAMeteringON and retries without limit.
+                // to 5 s for isAMeteringON and retries until confirmed or until AMeteringOFF is
+                // called.
                 isAMeteringON = false;
+                int seq = aMeteringSeq;
                 ((FatekProtocolYH) FpAMeteringON).WriteSeriesData(deviceService.IP, deviceService.Port, deviceService.StationNo, CommandCode.WRITE_SERIES_DATA_MR,
                     deviceService.listGroups.Where(g => g.Name == "OtherParameter").ToList().FirstOrDefault().listDevices.Where(t => t.Title == "MeteringA")
                         .FirstOrDefault().IO_Address, new string[1] { "1" });
@@ -963,11 +968,11 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     t.Dispose();
                 }
 
-                if (!isAMeteringON)
+                if (!isAMeteringON && seq == aMeteringSeq)
                 {
                     using (BackgroundWorker worker = new BackgroundWorker())
                     {
-                        worker.DoWork += (send, args) => { AMeteringON(); };
+                        worker.DoWork += (send, args) => { if (seq == aMeteringSeq) { AMeteringON(); } };
                         worker.RunWorkerCompleted += (send, args) => { worker.Dispose(); };
                         worker.RunWorkerAsync();
                     }
