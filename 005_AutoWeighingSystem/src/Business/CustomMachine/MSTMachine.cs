@@ -946,9 +946,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                         {
                             WordCodeGroupModel itemWordCodeGroupModel = SystemClass.LoadDeviceXml.listWordCodeGroupModels.Where(gName => gName.GroupName == "ProcessConfigTable").FirstOrDefault();
 
-                            // Mixer process steps are loaded only for the first work order,
-                            // although the query covers all of them.
-                            listWorkOrders[0].listMixerProcessModels = chMixerProcessModel.ConvertToList(dsMixerProcess.Tables[0]);
+                            // Mixer process steps are loaded only for the first work order, and
+                            // only its own rows of the query, which covers all of them.
+                            listWorkOrders[0].listMixerProcessModels = chMixerProcessModel.ConvertToList(dsMixerProcess.Tables[0]).Where(mp => mp.WorkOrderNo == listWorkOrders[0].WorkOrderNo).ToList();
                             if (listWorkOrders[0].listMixerProcessModels != null)
                             {
                                 // The displayed step list is replaced only when the conversion
