@@ -2681,8 +2681,8 @@ namespace AutoWeighingSystem.Business.CustomMachine
         }
 
         /// <summary>
-        /// Process steps from the first table are attached only to the first work order. With three
-        /// orders loaded, only listWorkOrders[0] gets steps.
+        /// Process steps from the first table are attached only to the first work order, which
+        /// gets only its own rows. With three orders loaded, only listWorkOrders[0] gets steps.
         /// </summary>
         protected override void OnGetWorkOrder(string[] strLineNo)
         {
@@ -2696,7 +2696,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     {
                         if (listWorkOrders.Count > 0)
                         {
-                            listWorkOrders[0].listMixerProcessModels = chMixerProcessModel.ConvertToList(dt.Tables[0]);
+                            listWorkOrders[0].listMixerProcessModels = chMixerProcessModel.ConvertToList(dt.Tables[0]).Where(mp => mp.WorkOrderNo == listWorkOrders[0].WorkOrderNo).ToList();
                         }
                     }
                 }
