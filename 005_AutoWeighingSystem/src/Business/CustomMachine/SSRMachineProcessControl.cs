@@ -427,7 +427,8 @@ namespace AutoWeighingSystem.Business.CustomMachine
 
         /// <summary>
         /// Process recipes are requested for all loaded orders, but only the first order receives
-        /// the first result table. An empty result leaves its previous list in place.
+        /// its own rows of the first result table. An empty result leaves its previous list in
+        /// place.
         /// </summary>
         protected override void OnGetWorkOrder(string[] strLineNo)
         {
@@ -442,7 +443,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     {
                         if (listWorkOrders.Count > 0)
                         {
-                            listWorkOrders[0].listMixerProcessModels = chMixerProcessModel.ConvertToList(dataSet.Tables[0]);                   //当前工单之后的工艺参数
+                            listWorkOrders[0].listMixerProcessModels = chMixerProcessModel.ConvertToList(dataSet.Tables[0]).Where(mp => mp.WorkOrderNo == listWorkOrders[0].WorkOrderNo).ToList();                   //当前工单之后的工艺参数
                         }
                     }
                 }
