@@ -691,6 +691,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                 var workOrderCompletionModel = new AutoScale.Model.AWS.WorkOrderCompletionModel();
                                 workOrderCompletionModel.WorkOrderNo = CurrentWorkOrder.WorkOrderNo;
                                 workOrderCompletionModel.Batch = CurrentWorkOrder.CurrentBatch;
+                                workOrderCompletionModel.BatchWeight = count;
                                 AddWorkOrderCompletion(workOrderCompletionModel);
 
                                 bool bResult = b_WorkOrder.UpdateWorkOrderFinishBatch(new AutoScale.Model.WorkOrderModel { FinishBatchNum = CurrentWorkOrder.CurrentBatch, WorkOrderNo = CurrentWorkOrder.WorkOrderNo });
