@@ -1033,6 +1033,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         };
                                         bkM1Work.RunWorkerCompleted += (send, args) =>
                                         {
+                                            if (args.Error != null)
+                                            {
+                                                global::Common.Log.GetIns().WriteErrorLog(args.Error, global::Common.Log.LogType.Exception);
+                                            }
                                             bkM1Work.Dispose();
                                         };
                                         bkM1Work.RunWorkerAsync();
@@ -1054,6 +1058,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         };
                                         bkM2Work.RunWorkerCompleted += (send, args) =>
                                         {
+                                            if (args.Error != null)
+                                            {
+                                                global::Common.Log.GetIns().WriteErrorLog(args.Error, global::Common.Log.LogType.Exception);
+                                            }
                                             bkM2Work.Dispose();
                                         };
                                         bkM2Work.RunWorkerAsync();
@@ -1075,6 +1083,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         };
                                         bkM3Work.RunWorkerCompleted += (send, args) =>
                                         {
+                                            if (args.Error != null)
+                                            {
+                                                global::Common.Log.GetIns().WriteErrorLog(args.Error, global::Common.Log.LogType.Exception);
+                                            }
                                             bkM3Work.Dispose();
                                         };
                                         bkM3Work.RunWorkerAsync();
