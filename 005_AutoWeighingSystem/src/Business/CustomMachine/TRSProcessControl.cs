@@ -924,6 +924,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         });
                                         worker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler((object send, System.ComponentModel.RunWorkerCompletedEventArgs args) =>
                                         {
+                                            if (args.Error != null)
+                                            {
+                                                global::Common.Log.GetIns().WriteErrorLog(args.Error, global::Common.Log.LogType.Error);
+                                            }
                                             worker.Dispose();
                                         });
                                         worker.RunWorkerAsync();
@@ -946,6 +950,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         });
                                         worker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler((object send, System.ComponentModel.RunWorkerCompletedEventArgs args) =>
                                         {
+                                            if (args.Error != null)
+                                            {
+                                                global::Common.Log.GetIns().WriteErrorLog(args.Error, global::Common.Log.LogType.Error);
+                                            }
                                             worker.Dispose();
                                         });
                                         worker.RunWorkerAsync();
@@ -968,6 +976,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         });
                                         worker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler((object send, System.ComponentModel.RunWorkerCompletedEventArgs args) =>
                                         {
+                                            if (args.Error != null)
+                                            {
+                                                global::Common.Log.GetIns().WriteErrorLog(args.Error, global::Common.Log.LogType.Error);
+                                            }
                                             worker.Dispose();
                                         });
                                         worker.RunWorkerAsync();
