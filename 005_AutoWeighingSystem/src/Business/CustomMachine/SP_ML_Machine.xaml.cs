@@ -275,6 +275,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         };
                                         b.RunWorkerCompleted += (send, args) =>
                                         {
+                                            if (args.Error != null)
+                                            {
+                                                Log.GetIns().WriteErrorLog(args.Error, Log.LogType.Flow);
+                                            }
                                             b.Dispose();
                                         };
                                         b.RunWorkerAsync();
@@ -310,6 +314,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         };
                                         b.RunWorkerCompleted += (send, args) =>
                                         {
+                                            if (args.Error != null)
+                                            {
+                                                Log.GetIns().WriteErrorLog(args.Error, Log.LogType.Flow);
+                                            }
                                             b.Dispose();
                                         };
                                         b.RunWorkerAsync();
@@ -344,6 +352,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         };
                                         b.RunWorkerCompleted += (send, args) =>
                                         {
+                                            if (args.Error != null)
+                                            {
+                                                Log.GetIns().WriteErrorLog(args.Error, Log.LogType.Flow);
+                                            }
                                             b.Dispose();
                                         };
                                         b.RunWorkerAsync();
