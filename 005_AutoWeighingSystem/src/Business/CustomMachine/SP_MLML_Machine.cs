@@ -763,6 +763,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         };
                                         b.RunWorkerCompleted += (send, args) =>
                                         {
+                                            if (args.Error != null)
+                                            {
+                                                Log.GetIns().WriteErrorLog(args.Error);
+                                            }
                                             b.Dispose();
                                         };
                                         b.RunWorkerAsync();
@@ -849,6 +853,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         };
                                         b.RunWorkerCompleted += (send, args) =>
                                         {
+                                            if (args.Error != null)
+                                            {
+                                                Log.GetIns().WriteErrorLog(args.Error);
+                                            }
                                             b.Dispose();
                                         };
                                         b.RunWorkerAsync();
@@ -934,6 +942,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         };
                                         b.RunWorkerCompleted += (send, args) =>
                                         {
+                                            if (args.Error != null)
+                                            {
+                                                Log.GetIns().WriteErrorLog(args.Error);
+                                            }
                                             b.Dispose();
                                         };
                                         b.RunWorkerAsync();
