@@ -183,6 +183,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
 
                                         b.RunWorkerCompleted += (send, args) =>
                                         {
+                                            if (args.Error != null)
+                                            {
+                                                Log.GetIns().WriteErrorLog(args.Error, Log.LogType.SystemError);
+                                            }
                                             b.Dispose();
                                         };
 
@@ -219,6 +223,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
 
                                         b.RunWorkerCompleted += (send, args) =>
                                         {
+                                            if (args.Error != null)
+                                            {
+                                                Log.GetIns().WriteErrorLog(args.Error, Log.LogType.SystemError);
+                                            }
                                             b.Dispose();
                                         };
 
@@ -255,6 +263,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
 
                                         b.RunWorkerCompleted += (send, args) =>
                                         {
+                                            if (args.Error != null)
+                                            {
+                                                Log.GetIns().WriteErrorLog(args.Error, Log.LogType.SystemError);
+                                            }
                                             b.Dispose();
                                         };
 
