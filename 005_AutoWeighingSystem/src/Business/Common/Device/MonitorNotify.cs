@@ -110,7 +110,14 @@ namespace AutoWeighingSystem.Business.Common.Device
                     }
                     while (true)
                     {
-                        FpSignal.ReadSeriesData(IP, int.Parse(Port), StationNo, CommandCode.MRMultiPoint, device.IO_Address, 1);
+                        try
+                        {
+                            FpSignal.ReadSeriesData(IP, int.Parse(Port), StationNo, CommandCode.MRMultiPoint, device.IO_Address, 1);
+                        }
+                        catch (Exception ex)
+                        {
+                            Log.GetIns().WriteErrorLog(ex, Log.LogType.DEVICE);
+                        }
                         Thread.Sleep(1000);
                     }
                 });
@@ -142,7 +149,14 @@ namespace AutoWeighingSystem.Business.Common.Device
 
                     while (true)
                     {
-                        FpHandshake.ReadSeriesData(IP, int.Parse(Port), StationNo, CommandCode.MRMultiPoint, device.IO_Address, 1);
+                        try
+                        {
+                            FpHandshake.ReadSeriesData(IP, int.Parse(Port), StationNo, CommandCode.MRMultiPoint, device.IO_Address, 1);
+                        }
+                        catch (Exception ex)
+                        {
+                            Log.GetIns().WriteErrorLog(ex, Log.LogType.DEVICE);
+                        }
                         Thread.Sleep(1000);
                     }
                 });
