@@ -86,6 +86,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                         catch (Exception ex)
                         {
                             Log.GetIns().WriteErrorLog(ex, Log.LogType.ERROR);
+                            // A probe that throws before sleepTime is set still waits 5 s before
+                            // the next one, so a failing first pass does not spin.
+                            sleepTime = 5000;
                         }
                     }
                 });
