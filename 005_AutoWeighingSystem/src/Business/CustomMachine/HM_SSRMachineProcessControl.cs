@@ -1237,8 +1237,8 @@ namespace AutoWeighingSystem.Business.CustomMachine
 
                 HighMStateProcess = Business.PropertyUI.RunningState.IDLE;
 
-                // Close on a window that has been closed throws on any later Show. The pause
-                // window is created once in OnChildConstructors.
+                // Close only hides the window: HighMixerPause.OnClosing cancels it, so the pause
+                // window, created once in OnChildConstructors, can be shown again.
                 mixerPasuse.Dispatcher.Invoke((Action)(() =>
                 {
                     mixerPasuse.Close();

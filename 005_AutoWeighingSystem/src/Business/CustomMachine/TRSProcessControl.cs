@@ -3287,7 +3287,8 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 mixerStation.ProcessResetRun();
 
                 MStateProcess = PropertyUI.RunningState.IDLE;
-                // The pause window is closed here, not hidden.
+                // Close only hides the pause window (MixerPause.OnClosing cancels it), so it can
+                // be shown again.
                 mixerPasuse.Dispatcher.Invoke(new Action(() =>
                 {
                     mixerPasuse.Close();
