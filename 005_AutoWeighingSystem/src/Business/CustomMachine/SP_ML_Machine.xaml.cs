@@ -26,7 +26,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
         /// <summary>
         /// 运行记录日志内容
         /// </summary>
-        private System.Collections.ArrayList Lc;
+        private System.Collections.ArrayList runLog;
         /// <summary>
         /// Reuses the CustomTemplate default style, so no separate style is needed for this type.
         /// </summary>
@@ -102,10 +102,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
             {
                 if (SystemClass.RealTimeValue.lightsNotify.ADischarge)
                 {
-                    Lc = new ArrayList();
-                    Lc.Add("启动主磅叫料讯号时，主磅正在排料中");
+                    runLog = new ArrayList();
+                    runLog.Add("启动主磅叫料讯号时，主磅正在排料中");
 
-                    Log.GetIns().WriteReadmeLog(Lc, Log.LogType.Process);
+                    Log.GetIns().WriteReadmeLog(runLog, Log.LogType.Process);
                     return;
                 }
 
@@ -201,10 +201,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     }
                     else
                     {
-                        Lc = new ArrayList();
-                        Lc.Add("没有排料讯号");
+                        runLog = new ArrayList();
+                        runLog.Add("没有排料讯号");
 
-                        Log.GetIns().WriteReadmeLog(Lc, Log.LogType.Process);
+                        Log.GetIns().WriteReadmeLog(runLog, Log.LogType.Process);
                         if (!SystemClass.RealTimeValue.lightsNotify.ADischargeReady)
                         {
                             OnADischargeReadyON();
@@ -247,12 +247,12 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                             // blocked.
                                             Thread.Sleep(itemSf.Interval * 1000);
 
-                                            Lc = new ArrayList();
+                                            runLog = new ArrayList();
                                             // The discharge flag is written only when the scale is
                                             // not already in a middle-bucket discharge.
                                             if (!SystemClass.RealTimeValue.HostRealTimeValue.isMiddleDischarge)
                                             {
-                                                Lc.Add("主磅排料启动,开始写入排料旗标");
+                                                runLog.Add("主磅排料启动,开始写入排料旗标");
                                                 HostScale.DischargeFlag("0");
                                             }
 
@@ -264,12 +264,12 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                             {
                                                 if (SystemClass.SystemSetting.ScaleType[0].ToString().ToUpper() == "L")
                                                 {
-                                                    Lc.Add("单段排料，液体中间桶启动");
+                                                    runLog.Add("单段排料，液体中间桶启动");
                                                     HostScale.MiddleDischargeStartRun();
                                                 }
                                             }
 
-                                            Log.GetIns().WriteReadmeLog(Lc, Log.LogType.Process, "1");
+                                            Log.GetIns().WriteReadmeLog(runLog, Log.LogType.Process, "1");
 
                                             args.Result = 0;
                                         };
@@ -291,10 +291,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         {
                                             Thread.Sleep(itemSf.Interval * 1000);
 
-                                            Lc = new ArrayList();
+                                            runLog = new ArrayList();
                                             if (!SystemClass.RealTimeValue.DeputyRealTimeValue.isMiddleDischarge)
                                             {
-                                                Lc.Add("副磅排料启动,开始写入排料旗标");
+                                                runLog.Add("副磅排料启动,开始写入排料旗标");
                                                 DeputyScale.DischargeFlag("0");
                                             }
 
@@ -302,13 +302,13 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                             {
                                                 if (SystemClass.SystemSetting.ScaleType[1].ToString().ToUpper() == "L")
                                                 {
-                                                    Lc.Add("单段排料，液体中间桶启动");
+                                                    runLog.Add("单段排料，液体中间桶启动");
                                                     DeputyScale.MiddleDischargeStartRun();
                                                 }
                                             }
 
 
-                                            Log.GetIns().WriteReadmeLog(Lc, Log.LogType.Process, "2");
+                                            Log.GetIns().WriteReadmeLog(runLog, Log.LogType.Process, "2");
 
                                             args.Result = 0;
                                         };
@@ -330,10 +330,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         {
                                             Thread.Sleep(itemSf.Interval * 1000);
 
-                                            Lc = new ArrayList();
+                                            runLog = new ArrayList();
                                             if (!SystemClass.RealTimeValue.LiquidRealTimeValue.isMiddleDischarge)
                                             {
-                                                Lc.Add("液磅排料启动,开始写入排料旗标");
+                                                runLog.Add("液磅排料启动,开始写入排料旗标");
                                                 LiquidScale.DischargeFlag("0");
                                             }
 
@@ -341,12 +341,12 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                             {
                                                 if (SystemClass.SystemSetting.ScaleType[2].ToString().ToUpper() == "L")
                                                 {
-                                                    Lc.Add("单段排料，液体中间桶启动");
+                                                    runLog.Add("单段排料，液体中间桶启动");
                                                     LiquidScale.MiddleDischargeStartRun();
                                                 }
                                             }
 
-                                            Log.GetIns().WriteReadmeLog(Lc, Log.LogType.Process, "3");
+                                            Log.GetIns().WriteReadmeLog(runLog, Log.LogType.Process, "3");
 
                                             args.Result = 0;
                                         };
@@ -491,9 +491,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     SectionFormulaModel itemSf = sf.listSectionFormulas.Where(sms => sms.meteringState == MeteringStateEnum.Discharge).FirstOrDefault();
                     if (itemSf != null)
                     {
-                        Lc = new ArrayList();
-                        Lc.Add("单段排料完成");
-                        Log.GetIns().WriteReadmeLog(Lc, Log.LogType.Process, ScaleType);
+                        runLog = new ArrayList();
+                        runLog.Add("单段排料完成");
+                        Log.GetIns().WriteReadmeLog(runLog, Log.LogType.Process, ScaleType);
 
                         // The state must change before ScaleDischargeCompleteJudge runs, or the
                         // section would still count as unfinished.
@@ -531,10 +531,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 }
 
 
-                Lc = new ArrayList();
-                Lc.Add("排料讯号执行完成");
+                runLog = new ArrayList();
+                runLog.Add("排料讯号执行完成");
 
-                Log.GetIns().WriteReadmeLog(Lc, Log.LogType.Process, ScaleType);
+                Log.GetIns().WriteReadmeLog(runLog, Log.LogType.Process, ScaleType);
                 ScaleDischargeCompleteJudge(ScaleType);
             }
             catch (Exception ex)
@@ -628,9 +628,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
         {
             try
             {
-                Lc = new ArrayList();
-                Lc.Add("液磅中间桶排料完成");
-                Log.GetIns().WriteReadmeLog(Lc, Log.LogType.Process, ScaleType);
+                runLog = new ArrayList();
+                runLog.Add("液磅中间桶排料完成");
+                Log.GetIns().WriteReadmeLog(runLog, Log.LogType.Process, ScaleType);
 
                 ScaleTypeJudge(true, ScaleType);
             }
@@ -667,10 +667,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
 
                 if (isCompleted)
                 {
-                    Lc = new ArrayList();
-                    Lc.Add("一段排料完成");
-                    Lc.Add("执行排料完成交握讯号");
-                    Log.GetIns().WriteReadmeLog(Lc, Log.LogType.Process);
+                    runLog = new ArrayList();
+                    runLog.Add("一段排料完成");
+                    runLog.Add("执行排料完成交握讯号");
+                    Log.GetIns().WriteReadmeLog(runLog, Log.LogType.Process);
 
                     // Sends the discharge-complete handshake only when every auto-discharge scale
                     // has finished this section.
@@ -838,10 +838,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
             try
             {
                 base.OnDischargeComplete();
-                Lc = new ArrayList();
-                Lc.Add("本地排料完成交握讯号完成，执行下一个工艺");
+                runLog = new ArrayList();
+                runLog.Add("本地排料完成交握讯号完成，执行下一个工艺");
 
-                Log.GetIns().WriteReadmeLog(Lc, Log.LogType.Process);
+                Log.GetIns().WriteReadmeLog(runLog, Log.LogType.Process);
                 OnALLScaleDischargeComplete();
             }
             catch (Exception ex)
@@ -893,11 +893,11 @@ namespace AutoWeighingSystem.Business.CustomMachine
                         case "1":
                             {
                                 result = true;
-                                Lc = new ArrayList();
-                                Lc.Add("主磅计量旗标 1(通知PLC下载新的配方)");
-                                Lc.Add("开始写入计量旗标");
+                                runLog = new ArrayList();
+                                runLog.Add("主磅计量旗标 1(通知PLC下载新的配方)");
+                                runLog.Add("开始写入计量旗标");
 
-                                Log.GetIns().WriteReadmeLog(Lc, Log.LogType.Process, ScaleType: "1");
+                                Log.GetIns().WriteReadmeLog(runLog, Log.LogType.Process, ScaleType: "1");
 
                                 HostScale.MeteringFlag("1");
                                 break;
@@ -905,20 +905,20 @@ namespace AutoWeighingSystem.Business.CustomMachine
                         case "2":
                             {
                                 result = true;
-                                Lc = new ArrayList();
-                                Lc.Add("副磅计量旗标 1(通知PLC下载新的配方)");
-                                Lc.Add("开始写入计量旗标");
-                                Log.GetIns().WriteReadmeLog(Lc, Log.LogType.Process, ScaleType: "2");
+                                runLog = new ArrayList();
+                                runLog.Add("副磅计量旗标 1(通知PLC下载新的配方)");
+                                runLog.Add("开始写入计量旗标");
+                                Log.GetIns().WriteReadmeLog(runLog, Log.LogType.Process, ScaleType: "2");
                                 DeputyScale.MeteringFlag("1");
                                 break;
                             }
                         case "3":
                             {
                                 result = true;
-                                Lc = new ArrayList();
-                                Lc.Add("液磅计量旗标 1(通知PLC下载新的配方)");
-                                Lc.Add("开始写入计量旗标");
-                                Log.GetIns().WriteReadmeLog(Lc, Log.LogType.Process, ScaleType: "3");
+                                runLog = new ArrayList();
+                                runLog.Add("液磅计量旗标 1(通知PLC下载新的配方)");
+                                runLog.Add("开始写入计量旗标");
+                                Log.GetIns().WriteReadmeLog(runLog, Log.LogType.Process, ScaleType: "3");
                                 LiquidScale.MeteringFlag("1");
                                 break;
                             }
@@ -1105,17 +1105,17 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 {
                     case 1:
                         {
-                            Lc = new ArrayList();
-                            Lc.Add("胶料工艺执行中，开始执行胶料排料动作,MS");
-                            Log.GetIns().WriteReadmeLog(Lc, Log.LogType.Process, ScaleType: "process");
+                            runLog = new ArrayList();
+                            runLog.Add("胶料工艺执行中，开始执行胶料排料动作,MS");
+                            Log.GetIns().WriteReadmeLog(runLog, Log.LogType.Process, ScaleType: "process");
                             break;
                         }
                     case 2:
                     case 3:
                         {
-                            Lc = new ArrayList();
-                            Lc.Add("主磅工艺执行中，开始执行主磅排料动作");
-                            Log.GetIns().WriteReadmeLog(Lc, Log.LogType.Process, ScaleType: "process");
+                            runLog = new ArrayList();
+                            runLog.Add("主磅工艺执行中，开始执行主磅排料动作");
+                            Log.GetIns().WriteReadmeLog(runLog, Log.LogType.Process, ScaleType: "process");
 
                             if (SystemClass.RealTimeValue.systemParametersNotify.MainRemote)
                             {
@@ -1170,9 +1170,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     {
                         Log.GetIns().WriteErrorLog(ex, Log.LogType.Error);
                     }
-                    Lc = new ArrayList();
-                    Lc.Add("PC Ready 讯号 OFF 启动");
-                    Log.GetIns().WriteReadmeLog(Lc, Log.LogType.Process);
+                    runLog = new ArrayList();
+                    runLog.Add("PC Ready 讯号 OFF 启动");
+                    Log.GetIns().WriteReadmeLog(runLog, Log.LogType.Process);
 
                     SystemClass.RealTimeValue.processNotify.Dispose();
                     OnSystemReadyOFF();
