@@ -24,7 +24,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
         /// <summary>
         /// 运行记录日志内容
         /// </summary>
-        private System.Collections.ArrayList list;
+        private System.Collections.ArrayList runLog;
         static MSTMachine()
         {
             // Points this control's default style key at CustomTemplate, so WPF looks up the style
@@ -124,9 +124,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     if (itemSectionFormulaModel != null)
                     {
 
-                        list = new ArrayList();
-                        list.Add("多段中间桶开始较磅");
-                        Log.GetIns().WriteReadmeLog(list, Log.LogType.BIZ, ScaleType);
+                        runLog = new ArrayList();
+                        runLog.Add("多段中间桶开始较磅");
+                        Log.GetIns().WriteReadmeLog(runLog, Log.LogType.BIZ, ScaleType);
 
                         itemSectionFormulaModel.meteringState = MeteringStateEnum.MiddleChecking;
 
@@ -158,9 +158,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     }
                 }
                 // Logged even when no matching section was found.
-                list = new ArrayList();
-                list.Add("排料讯号执行完成");
-                Log.GetIns().WriteReadmeLog(list, Log.LogType.BIZ, ScaleType);
+                runLog = new ArrayList();
+                runLog.Add("排料讯号执行完成");
+                Log.GetIns().WriteReadmeLog(runLog, Log.LogType.BIZ, ScaleType);
 
             }
             catch (Exception e)
@@ -190,27 +190,27 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 {
                     case "1":
 
-                        list = new ArrayList();
-                        list.Add("主磅开始校磅，获取中间桶以及中间桶允差值");
-                        Log.GetIns().WriteReadmeLog(list, Log.LogType.BIZ, ScaleType);
+                        runLog = new ArrayList();
+                        runLog.Add("主磅开始校磅，获取中间桶以及中间桶允差值");
+                        Log.GetIns().WriteReadmeLog(runLog, Log.LogType.BIZ, ScaleType);
 
                         HostScale.CheckWeighing();
 
                         break;
                     case "2":
 
-                        list = new ArrayList();
-                        list.Add("副磅开始校磅，获取中间桶以及中间桶允差值");
-                        Log.GetIns().WriteReadmeLog(list, Log.LogType.BIZ, ScaleType);
+                        runLog = new ArrayList();
+                        runLog.Add("副磅开始校磅，获取中间桶以及中间桶允差值");
+                        Log.GetIns().WriteReadmeLog(runLog, Log.LogType.BIZ, ScaleType);
 
                         DeputyScale.CheckWeighing();
 
                         break;
                     case "3":
 
-                        list = new ArrayList();
-                        list.Add("液磅开始校磅，获取中间桶以及中间桶允差值");
-                        Log.GetIns().WriteReadmeLog(list, Log.LogType.BIZ, ScaleType);
+                        runLog = new ArrayList();
+                        runLog.Add("液磅开始校磅，获取中间桶以及中间桶允差值");
+                        Log.GetIns().WriteReadmeLog(runLog, Log.LogType.BIZ, ScaleType);
 
                         LiquidScale.CheckWeighing();
 
@@ -243,9 +243,9 @@ namespace AutoWeighingSystem.Business.CustomMachine
                     {
                         itemSectionFormulaModel.meteringState = MeteringStateEnum.MiddleDischargeComplete;
 
-                        list = new ArrayList();
-                        list.Add("中间桶排料完成");
-                        Log.GetIns().WriteReadmeLog(list, Log.LogType.BIZ, ScaleType);
+                        runLog = new ArrayList();
+                        runLog.Add("中间桶排料完成");
+                        Log.GetIns().WriteReadmeLog(runLog, Log.LogType.BIZ, ScaleType);
                     }
                 }
             }
@@ -283,10 +283,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
                         OnADischargeReadyOFF();
                     }
 
-                    list = new ArrayList();
-                    list.Add("一段排料完成");
-                    list.Add("执行排料完成交握讯号");
-                    Log.GetIns().WriteReadmeLog(list, Log.LogType.BIZ);
+                    runLog = new ArrayList();
+                    runLog.Add("一段排料完成");
+                    runLog.Add("执行排料完成交握讯号");
+                    Log.GetIns().WriteReadmeLog(runLog, Log.LogType.BIZ);
 
                     // The feeding queue is cleared before the completion handshake runs.
                     FeedingSelectQueue.Clear();
@@ -891,25 +891,25 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                 case "1":
                                     items = true;
                                     HostScale.MeteringFlag("1");
-                                    list = new ArrayList();
-                                    list.Add("Write 主磅计量旗标 1(通知PLC下载新的配方)");
-                                    Log.GetIns().WriteReadmeLog(list, Log.LogType.BIZ);
+                                    runLog = new ArrayList();
+                                    runLog.Add("Write 主磅计量旗标 1(通知PLC下载新的配方)");
+                                    Log.GetIns().WriteReadmeLog(runLog, Log.LogType.BIZ);
                                     break;
 
                                 case "2":
                                     items = true;
                                     DeputyScale.MeteringFlag("1");
-                                    list = new ArrayList();
-                                    list.Add("Write 副磅计量旗标 1(通知PLC下载新的配方)");
-                                    Log.GetIns().WriteReadmeLog(list, Log.LogType.BIZ);
+                                    runLog = new ArrayList();
+                                    runLog.Add("Write 副磅计量旗标 1(通知PLC下载新的配方)");
+                                    Log.GetIns().WriteReadmeLog(runLog, Log.LogType.BIZ);
                                     break;
 
                                 case "3":
                                     items = true;
                                     LiquidScale.MeteringFlag("1");
-                                    list = new ArrayList();
-                                    list.Add("Write 液磅计量旗标 1(通知PLC下载新的配方)");
-                                    Log.GetIns().WriteReadmeLog(list, Log.LogType.BIZ);
+                                    runLog = new ArrayList();
+                                    runLog.Add("Write 液磅计量旗标 1(通知PLC下载新的配方)");
+                                    Log.GetIns().WriteReadmeLog(runLog, Log.LogType.BIZ);
                                     break;
                             }
                         }
