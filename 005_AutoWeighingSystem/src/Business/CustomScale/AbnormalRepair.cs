@@ -44,7 +44,6 @@ namespace AutoWeighingSystem.Business.CustomScale
         DeviceService.FatekProtocol FpKeepOFF;
 
         System.Threading.Mutex myMutex = null;
-        bool winArClosed = false;
 
         AbnormalRepairPA WinAr;
         
@@ -443,7 +442,7 @@ namespace AutoWeighingSystem.Business.CustomScale
             try
             {
                 // The named mutex is created already owned, and ret is true only when this call
-                // created it. A named mutex is machine-wide, so later calls while the window is open, or another running
+                // created it. A named mutex is machine-wide, so later calls, or another running
                 // instance, fall to the branch that only re-shows the window. If the constructor
                 // throws, ret stays false.
                 myMutex = new Mutex(true, "AbnormalRepairPA", out ret);
@@ -451,7 +450,7 @@ namespace AutoWeighingSystem.Business.CustomScale
             catch (Exception)
             {               
             }
-            if (ret || winArClosed)
+            if (ret)
             {
                 // The window is created on the UI dispatcher because this method is also reached
                 // from handshake callbacks. Invoke waits until the window is shown.
@@ -460,8 +459,6 @@ namespace AutoWeighingSystem.Business.CustomScale
                     try
                     {
                         WinAr = new AbnormalRepairPA();
-                        winArClosed = false;
-                        WinAr.Closed += (s, e) => winArClosed = true;
                         WinAr.RepairData += new Action(WinAr_RepairData);
                         WinAr.GiveUpData += new Action(WinAr_GiveUpData);
                         WinAr.GiveUpSave += new Action(WinAr_GiveUpSave);
