@@ -216,8 +216,8 @@ namespace AutoWeighingSystem.Business.WindowsForm
                     // the time span takes it after. The first sample of a batch is rank 0 at 1 s,
                     // and the tenth is rank 9 at 10 s. The x axis counts one second per tick, not
                     // elapsed wall time.
-                    MixerRealTimeParameterNotify shitObj = new MixerRealTimeParameterNotify { OrderRank = sort++, OrderRankTimeSpan = new TimeSpan(0, 0, sort), Current = SystemClass.RealTimeValue.mixerRealTimeParameterNotify.Current, Power = SystemClass.RealTimeValue.mixerRealTimeParameterNotify.Power, Pressure = SystemClass.RealTimeValue.mixerRealTimeParameterNotify.Pressure, Speed = SystemClass.RealTimeValue.mixerRealTimeParameterNotify.Speed, Temperature = SystemClass.RealTimeValue.mixerRealTimeParameterNotify.Temperature };
-                    listmixerParams.Add(shitObj);
+                    MixerRealTimeParameterNotify mixerParams = new MixerRealTimeParameterNotify { OrderRank = sort++, OrderRankTimeSpan = new TimeSpan(0, 0, sort), Current = SystemClass.RealTimeValue.mixerRealTimeParameterNotify.Current, Power = SystemClass.RealTimeValue.mixerRealTimeParameterNotify.Power, Pressure = SystemClass.RealTimeValue.mixerRealTimeParameterNotify.Pressure, Speed = SystemClass.RealTimeValue.mixerRealTimeParameterNotify.Speed, Temperature = SystemClass.RealTimeValue.mixerRealTimeParameterNotify.Temperature };
+                    listmixerParams.Add(mixerParams);
 
                     // The whole window is re-appended each tick so that samples trimmed from the
                     // head also leave the graphs. All five sources share the same sample objects.
