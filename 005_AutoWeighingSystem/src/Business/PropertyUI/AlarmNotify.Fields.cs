@@ -1623,8 +1623,8 @@ namespace AutoWeighingSystem.Business.PropertyUI
                 // going off.
                 importantAlarm.Remove(alarmKey);
             }
-            // Runs on every call, both raise and clear. ImportantMassage therefore ends up holding
-            // the key of the alarm touched last, not the text of an active alarm.
+            // Runs on every call, both raise and clear. The key only triggers the setter, which
+            // rebuilds the summary from the text of the alarms still listed.
             RealTimeValue.MachineAlarm.ImportantMassage = alarmKey;
         }
     }
