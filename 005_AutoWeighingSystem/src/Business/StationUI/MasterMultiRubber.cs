@@ -595,7 +595,7 @@ namespace AutoWeighingSystem.Business.StationUI
 
                 foreach (ScaleFormulaType item in CurrentWorkOrder.listScaleFormulas.Where(ft => ft.FormulaTypeSelection == FormulaTypes.AutoDischarge))
                 {
-                    if ((item.listSectionFormulas != null) && (item.listSectionFormulas.Where(sms => (sms.DischargeIndex == AutoScaleStep) && (sms.meteringState != MeteringState.MiddleDischargeComplete)).Count() > 0))
+                    if (item.listSectionFormulas.Where(sms => (sms.DischargeIndex == AutoScaleStep) && (sms.meteringState != MeteringState.MiddleDischargeComplete)).Count() > 0)
                     {
                         disChargeComplete = false;
                         break;
@@ -652,9 +652,6 @@ namespace AutoWeighingSystem.Business.StationUI
                 // section on any scale stops the loop and nothing is recorded.
                 foreach (ScaleFormulaType item in CurrentWorkOrder.listScaleFormulas.Where(ft => ft.FormulaTypeSelection == FormulaTypes.AutoDischarge))
                 {
-                    if (item.listSectionFormulas == null)
-                        continue;
-
                     if (item.listSectionFormulas.Where(sms => sms.meteringState != MeteringState.MiddleDischargeComplete).Count() > 0)
                     {
                         isSucceed = false;
@@ -744,9 +741,6 @@ namespace AutoWeighingSystem.Business.StationUI
                     // or middle-checking, but with one at Discharge, is sent DischargeFlag("0").
                     foreach (ScaleFormulaType item in CurrentWorkOrder.listScaleFormulas.Where(ft => ft.FormulaTypeSelection == FormulaTypes.AutoDischarge))
                     {
-                        if (item.listSectionFormulas == null)
-                            continue;
-
                         if (item.listSectionFormulas.Where(sms => (sms.meteringState == MeteringState.MoreSectionDischargeWait) || (sms.meteringState == MeteringState.MiddleDischarge) || (sms.meteringState == MeteringState.MiddleChecking)).Count() > 0)
                         { }
                         else
