@@ -90,6 +90,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                         FormulaDetail fd = new FormulaDetail();
                                         fd.MaterialNo = item1.MaterialNo;
                                         fd.MaterialName = item1.MaterialName;
+                                        fd.MaterialType = item1.MaterialType;
                                         fd.Weight = item1.Weight;
                                         fd.AreaNo = item1.AreaNo;
                                         fd.BarrelNo = item1.BarrelNo;
