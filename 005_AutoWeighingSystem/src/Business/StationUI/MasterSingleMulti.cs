@@ -276,7 +276,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                                 // down in parallel.
                                                 Thread.Sleep(itemSf.Interval * 1000);
 
-                                                arrLog = new ArrayList();
+                                                var arrLog = new ArrayList();
 
                                                 //写入中间桶排料旗标
                                                 if (!SystemClass.RealTimeValue.HostRealTimeValue.isMiddleDischarge)
@@ -324,7 +324,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                                 #region 排料动作
                                                 Thread.Sleep(itemSf.Interval * 1000);
 
-                                                arrLog = new ArrayList();
+                                                var arrLog = new ArrayList();
 
                                                 arrLog.Add("副磅排料启动,开始写入排料旗标");
 
@@ -359,7 +359,7 @@ namespace AutoWeighingSystem.Business.StationUI
                                             {
                                                 Thread.Sleep(itemSf.Interval * 1000);
 
-                                                arrLog = new ArrayList();
+                                                var arrLog = new ArrayList();
 
                                                 //写入中间桶排料旗标
                                                 if (!SystemClass.RealTimeValue.LiquidRealTimeValue.isMiddleDischarge)
