@@ -1020,7 +1020,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                             // Interval is in seconds; an Interval of 3 sleeps 3000
                                             // ms before the start command.
                                             Thread.Sleep(itemSf.Interval * 1000);
-                                            arrLog = new ArrayList();
+                                            var arrLog = new ArrayList();
                                             arrLog.Add("主磅中间桶排料启动");
                                             global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local, "1");
                                             // The running flag is checked after the delay, so a
@@ -1048,7 +1048,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         bkM2Work.DoWork += (send, args) =>
                                         {
                                             Thread.Sleep(itemSf.Interval * 1000);
-                                            arrLog = new ArrayList();
+                                            var arrLog = new ArrayList();
                                             arrLog.Add("副磅中间桶排料启动");
                                             global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local, "2");
                                             if (!SystemClass.RealTimeValue.DeputyRealTimeValue.isMiddleDischarge)
@@ -1073,7 +1073,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         bkM3Work.DoWork += (send, args) =>
                                         {
                                             Thread.Sleep(itemSf.Interval * 1000);
-                                            arrLog = new ArrayList();
+                                            var arrLog = new ArrayList();
                                             arrLog.Add("液磅中间桶排料启动");
                                             global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Local, "3");
                                             if (!SystemClass.RealTimeValue.LiquidRealTimeValue.isMiddleDischarge)
