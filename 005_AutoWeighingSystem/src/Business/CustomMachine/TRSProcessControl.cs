@@ -911,7 +911,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                             // worker captures its own section and its own
                                             // interval.
                                             System.Threading.Thread.Sleep(itemSf.Interval * 1000);
-                                            arrLog = new ArrayList();
+                                            var arrLog = new ArrayList();
                                             arrLog.Add("主磅中间桶排料启动");
                                             global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme, "1");
                                             // A bin that is already discharging is not started a
@@ -939,7 +939,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         worker.DoWork += new System.ComponentModel.DoWorkEventHandler((object send, System.ComponentModel.DoWorkEventArgs args) =>
                                         {
                                             System.Threading.Thread.Sleep(itemSf.Interval * 1000);
-                                            arrLog = new ArrayList();
+                                            var arrLog = new ArrayList();
                                             arrLog.Add("副磅中间桶排料启动");
                                             global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme, "2");
                                             if (SystemClass.RealTimeValue.DeputyRealTimeValue.isMiddleDischarge == false)
@@ -965,7 +965,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         worker.DoWork += new System.ComponentModel.DoWorkEventHandler((object send, System.ComponentModel.DoWorkEventArgs args) =>
                                         {
                                             System.Threading.Thread.Sleep(itemSf.Interval * 1000);
-                                            arrLog = new ArrayList();
+                                            var arrLog = new ArrayList();
                                             arrLog.Add("液磅中间桶排料启动");
                                             global::Common.Log.GetIns().WriteReadmeLog(arrLog, global::Common.Log.LogType.Readme, "3");
                                             if (SystemClass.RealTimeValue.LiquidRealTimeValue.isMiddleDischarge == false)
