@@ -685,6 +685,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                             // example, Interval 3 waits 3000 ms and 0 starts at
                                             // once.
                                             System.Threading.Thread.Sleep(itemSf.Interval * 1000);
+                                            ArrayList arrLog;
 
                                             //A线
                                             if (FeedingSelectQueue.Count > 0 && FeedingSelectQueue[0].LineNo == strLineNo[0])
@@ -784,6 +785,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         b.DoWork += (send, args) =>
                                         {
                                             System.Threading.Thread.Sleep(itemSf.Interval * 1000);
+                                            ArrayList arrLog;
 
                                             //A线
                                             if (FeedingSelectQueue.Count > 0 && FeedingSelectQueue[0].LineNo == strLineNo[0])
@@ -873,6 +875,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         b.DoWork += (send, args) =>
                                         {
                                             System.Threading.Thread.Sleep(itemSf.Interval * 1000);
+                                            ArrayList arrLog;
 
                                             //A线
                                             if (FeedingSelectQueue.Count > 0 && FeedingSelectQueue[0].LineNo == strLineNo[0])
