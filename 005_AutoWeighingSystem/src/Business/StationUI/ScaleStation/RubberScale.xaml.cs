@@ -171,7 +171,7 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                 FpDownloadON = new DeviceService.FatekProtocol();
                 FpDownloadON.WriteMixedDataComplete += FpDownloadON_WriteMixedDataComplete;
                 FpDownloadOFF = new DeviceService.FatekProtocol();
-                FpDownloadOFF.WriteMixedDataComplete += FpDownloadOFF_WriteSeriesDataComplete;
+                FpDownloadOFF.WriteMixedDataComplete += FpDownloadOFF_WriteMixedDataComplete;
 
                 // The first-pass writers share one completion handler that ends in
                 // MNMeteringStartRun. They are used when DownloadFormula runs with isRunOrEnd
@@ -937,7 +937,7 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
         /// <summary>
         /// FP 下载信号OFF
         /// </summary>
-        private void FpDownloadOFF_WriteSeriesDataComplete(object sender, Dictionary<string, string> pointValue)
+        private void FpDownloadOFF_WriteMixedDataComplete(object sender, Dictionary<string, string> pointValue)
         {
             try
             {
