@@ -455,7 +455,7 @@ namespace AutoWeighingSystem.Forms
                 if (!Common.Mtd.UseHighMixerControl)
                 {
                     // iCount is the largest row count of all tables, not necessarily that of
-                    // dtMaxData. The right-step button and the phase loop compare against it.
+                    // dtMaxData. The right-step button and the phase strip width use it.
                     iCount = dtPressure.Rows.Count;
                     if (iCount < dtSpeed.Rows.Count)
                         iCount = dtSpeed.Rows.Count;
