@@ -17,9 +17,9 @@ namespace AutoWeighingSystem.Forms
         {
             try
             {
-                // Tabs are hidden by clearing Parent. Only a high-mixer setup without automatic
-                // control keeps the high and low tabs; every other setup keeps the general tab.
-                if (!Common.Mtd.UseAutomaticControl && Common.Mtd.UseHighMixerControl)//仅只有单高混
+                // Tabs are hidden by clearing Parent. A high-mixer setup keeps the high and low
+                // tabs, as the formula form does; every other setup keeps the general tab.
+                if (Common.Mtd.UseHighMixerControl)//仅只有单高混
                 {
                     tabProcess.Parent = null;
                 }
@@ -29,7 +29,7 @@ namespace AutoWeighingSystem.Forms
                     tabLProcess.Parent = null;
                 }
                 AutoScale.BLL.AWS.B_Formula Balance = new AutoScale.BLL.AWS.B_Formula();
-                if (Common.Mtd.UseAutomaticControl || !Common.Mtd.UseHighMixerControl)
+                if (!Common.Mtd.UseHighMixerControl)
                 {
                     // An empty type argument loads the general steps, while "HM" and "LM" load the
                     // high- and low-mixer steps.
