@@ -31,8 +31,8 @@ namespace AutoWeighingSystem.Forms
         bool RubberScaleExist = ConfigurationManager.AppSettings["RubberScaleExist"].ToString().ToUpper() == "Y";
 
         /// <summary>
-        /// FirstOrDefault yields null for a missing device name, and BindConfigItems dereferences
-        /// all three.
+        /// FirstOrDefault yields null for a missing device name. BindConfigItems skips the mixer
+        /// group when MixerScale01 is missing and dereferences the other two.
         /// </summary>
         Business.Common.SystemClass.DeviceService ds = LoadDeviceXml.listDeviceServices.Where(g => g.Name == "Scale01").FirstOrDefault();
         Business.Common.SystemClass.DeviceService ds2 = LoadDeviceXml.listDeviceServices.Where(g => g.Name == "MixerScale01").FirstOrDefault();
@@ -147,9 +147,9 @@ namespace AutoWeighingSystem.Forms
                 DataRow[] dr;
                 //主磅
                 List<IOConfig> lt = new List<IOConfig>();
-                // Every group below is built whatever features are enabled. So Scale01,
-                // MixerScale01 and HighLowMixerScale01 and each named IOConfig group must all
-                // exist, because FirstOrDefault gives null otherwise. The resulting exception
+                // Every group below is built whatever features are enabled, the mixer group only
+                // when MixerScale01 exists. So Scale01, HighLowMixerScale01 and each named IOConfig
+                // group must all exist, because FirstOrDefault gives null otherwise. The resulting exception
                 // becomes a message, and the later groups stay unbound.
                 gg = ds.listGroups.Where(d => d.Name == "IOConfig_Main").FirstOrDefault();
                 foreach (Business.Common.SystemClass.Device item in gg.listDevices)
@@ -313,6 +313,8 @@ namespace AutoWeighingSystem.Forms
                 OlddtRS = ToDataTableTow(lt);
 
                 //密炼机
+                if (ds2 != null)
+                {
                 lt = new List<IOConfig>();
                 gg = ds2.listGroups.Where(d => d.Name == "IOConfig_Banbury").FirstOrDefault();
                 foreach (Business.Common.SystemClass.Device item in gg.listDevices)
@@ -330,6 +332,7 @@ namespace AutoWeighingSystem.Forms
                 dgvB.AutoGenerateColumns = false;
                 dgvB.DataSource = lt.ToArray();
                 OldtIM = ToDataTableTow(lt);
+                }
 
                 //混合机
                 lt = new List<IOConfig>();
