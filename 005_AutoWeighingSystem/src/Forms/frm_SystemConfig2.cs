@@ -300,10 +300,11 @@ namespace AutoWeighingSystem.Forms
                     return;
                 }
 
-                // Invoke needs a window handle. This waits, spinning without sleep, until the
-                // tab's handle exists.
-                while (!tabPage3.IsHandleCreated) { }
-                tabPage3.Invoke(new Action(() =>
+                // Invoke needs a window handle. It goes through tabControl1, since the rubber tab
+                // has no handle until it is selected. This waits, spinning without sleep, until
+                // the handle exists or the form closes.
+                while (!tabControl1.IsHandleCreated && readFlag) { }
+                if (tabControl1.IsHandleCreated) tabControl1.Invoke(new Action(() =>
                 {
                     BindReadValue(pointValue, btnCalibrateRubber, "btn", ggRubber);
                     BindReadValue(pointValue, btnZeroSettingRubber, "btn", ggRubber);
@@ -472,8 +473,8 @@ namespace AutoWeighingSystem.Forms
                     return;
                 }
 
-                while (!tabPage2.IsHandleCreated) { }
-                tabPage2.Invoke(new Action(() =>
+                while (!tabControl1.IsHandleCreated && readFlag) { }
+                if (tabControl1.IsHandleCreated) tabControl1.Invoke(new Action(() =>
                 {
                     BindReadValue(pointValue, btnCalibrate1, "btn", gg);
                     BindReadValue(pointValue, btnCalibrate2, "btn", gg);
@@ -639,10 +640,10 @@ namespace AutoWeighingSystem.Forms
         {
             try
             {
-                // The reply may come from a non-UI thread. This waits for the grid handle and then
-                // marshals the update.
-                while (!dgvConfig.IsHandleCreated) { }
-                dgvConfig.Invoke(new Action(() =>
+                // The reply may come from a non-UI thread. This waits for the grid handle, unless
+                // the form has closed, and then marshals the update.
+                while (!dgvConfig.IsHandleCreated && readFlag) { }
+                if (dgvConfig.IsHandleCreated) dgvConfig.Invoke(new Action(() =>
                 {
                     foreach (DataGridViewRow dr_G in dgvConfig.Rows)
                     {
