@@ -28,27 +28,27 @@ namespace AutoWeighingSystem.Forms
                     tabHProcess.Parent = null;
                     tabLProcess.Parent = null;
                 }
-                AutoScale.BLL.AWS.B_Formula Balance = new AutoScale.BLL.AWS.B_Formula();
+                AutoScale.BLL.AWS.B_Formula bf = new AutoScale.BLL.AWS.B_Formula();
                 if (!Common.Mtd.UseHighMixerControl)
                 {
                     // An empty type argument loads the general steps, while "HM" and "LM" load the
                     // high- and low-mixer steps.
-                    DataTable fromula = Balance.GetProcessEntryByFormula(WorkOrderNo,"");
+                    DataTable dtProcess = bf.GetProcessEntryByFormula(WorkOrderNo,"");
                     // Only designer columns show, matched by DataPropertyName; unmatched fields
                     // stay hidden.
                     dgvProcessEntry.AutoGenerateColumns = false;
-                    dgvProcessEntry.DataSource = fromula;
+                    dgvProcessEntry.DataSource = dtProcess;
                 }
                 else
                 {
-                    DataTable fromula = Balance.GetProcessEntryByFormula(WorkOrderNo, "HM");
+                    DataTable dtProcess = bf.GetProcessEntryByFormula(WorkOrderNo, "HM");
                     dgvHMProcessEntry.AutoGenerateColumns = false;
-                    dgvHMProcessEntry.DataSource = fromula;
+                    dgvHMProcessEntry.DataSource = dtProcess;
                     if (Common.Mtd.UseLowMixerControl)
                     {
-                        fromula = Balance.GetProcessEntryByFormula(WorkOrderNo, "LM");
+                        dtProcess = bf.GetProcessEntryByFormula(WorkOrderNo, "LM");
                         dgvLMProcessEntry.AutoGenerateColumns = false;
-                        dgvLMProcessEntry.DataSource = fromula;
+                        dgvLMProcessEntry.DataSource = dtProcess;
                     }
                     else
                         tabLProcess.Parent = null;
