@@ -187,7 +187,7 @@ namespace AutoWeighingSystem.UserControls
                     // Shifts the arrow 20 units right for the P hopper image.
                     imgArrowToMixer.Margin = new Thickness(20, 0, -20, 0);
                 }
-                if ((bool)GetValue(xWeighingBucketAlarm))
+                if (WeighingBucketAlarm)
                 {
                     WeighingBucketAlarm = true;
                 }
