@@ -34,7 +34,7 @@ namespace AutoWeighingSystem.UserControls
         /// handler, so a reply reaches the handler of the step that sent it. fpWriteWO has no
         /// handler, so its writes are never confirmed.
         /// </summary>
-        FatekProtocol fpMonitor, fpReadWorkOrderCompleteStatus, fpWritePackingData, fpWritePackingData2, fpWritePackingOddData, fpWritePackingOddData2, fpWriteReprint, fpWriteReprint2, fpWritePackingComplete, fpWritePackingComplete2, fpWriteWO;
+        FatekProtocolYH fpMonitor, fpReadWorkOrderCompleteStatus, fpWritePackingData, fpWritePackingData2, fpWritePackingOddData, fpWritePackingOddData2, fpWriteReprint, fpWriteReprint2, fpWritePackingComplete, fpWritePackingComplete2, fpWriteWO;
         #region 包装数据确认交握
         /// <summary>
         /// 包装数据确认交握
