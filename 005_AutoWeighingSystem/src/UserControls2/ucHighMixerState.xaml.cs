@@ -74,6 +74,7 @@ namespace AutoWeighingSystem.UserControls2
             set
             {
                 SetValue(GradeProperty3, value);
+                SetCurrentValue(xPaiLiao, value);
                 try
                 {
                     // Creates new BitmapImage objects on every set instead of reusing the shared
