@@ -59,8 +59,8 @@ namespace AutoWeighingSystem.UserControls
             DependencyProperty.Register("ArrowToBucket", typeof(bool), typeof(ucAssistantScale),
                 new PropertyMetadata(false, delegate (DependencyObject p, DependencyPropertyChangedEventArgs args)
                 {
-                    ucAssistantScale p2 = (ucAssistantScale)p;
-                    p2.ArrowToBucket = (bool)args.NewValue;
+                    ucAssistantScale ucScale = (ucAssistantScale)p;
+                    ucScale.ArrowToBucket = (bool)args.NewValue;
                 })
                 );
 
@@ -113,8 +113,8 @@ namespace AutoWeighingSystem.UserControls
             DependencyProperty.Register("ArrowToMiddleBucket", typeof(bool), typeof(ucAssistantScale),
                 new PropertyMetadata(false, delegate (DependencyObject p, DependencyPropertyChangedEventArgs args)
                 {
-                    ucAssistantScale p2 = (ucAssistantScale)p;
-                    p2.ArrowToMiddleBucket = (bool)args.NewValue;
+                    ucAssistantScale ucScale = (ucAssistantScale)p;
+                    ucScale.ArrowToMiddleBucket = (bool)args.NewValue;
                 })
                 );
 
@@ -160,8 +160,8 @@ namespace AutoWeighingSystem.UserControls
             DependencyProperty.Register("ArrowToMixer", typeof(bool), typeof(ucAssistantScale),
                 new PropertyMetadata(false, delegate (DependencyObject p, DependencyPropertyChangedEventArgs args)
                 {
-                    ucAssistantScale p2 = (ucAssistantScale)p;
-                    p2.ArrowToMixer = (bool)args.NewValue;
+                    ucAssistantScale ucScale = (ucAssistantScale)p;
+                    ucScale.ArrowToMixer = (bool)args.NewValue;
                 })
                 );
 
@@ -206,8 +206,8 @@ namespace AutoWeighingSystem.UserControls
             DependencyProperty.Register("WeighingBucketAlarm", typeof(bool), typeof(ucAssistantScale),
                 new PropertyMetadata(false, delegate (DependencyObject p, DependencyPropertyChangedEventArgs args)
                 {
-                    ucAssistantScale p2 = (ucAssistantScale)p;
-                    p2.WeighingBucketAlarm = (bool)args.NewValue;
+                    ucAssistantScale ucScale = (ucAssistantScale)p;
+                    ucScale.WeighingBucketAlarm = (bool)args.NewValue;
                 })
                 );
 
@@ -269,8 +269,8 @@ namespace AutoWeighingSystem.UserControls
             DependencyProperty.Register("MiddleBucketAlarm", typeof(bool), typeof(ucAssistantScale),
                 new PropertyMetadata(false, delegate (DependencyObject p, DependencyPropertyChangedEventArgs args)
                 {
-                    ucAssistantScale p2 = (ucAssistantScale)p;
-                    p2.MiddleBucketAlarm = (bool)args.NewValue;
+                    ucAssistantScale ucScale = (ucAssistantScale)p;
+                    ucScale.MiddleBucketAlarm = (bool)args.NewValue;
                 })
                 );
 

@@ -28,8 +28,8 @@ namespace AutoWeighingSystem.UserControls
             DependencyProperty.Register("ShangDingShuan", typeof(bool), typeof(ucBanburyState), new PropertyMetadata(false,
                 (DependencyObject p, DependencyPropertyChangedEventArgs args) =>
                 {
-                    ucBanburyState ff = (ucBanburyState)p;
-                    ff.ShangDingShuan = (bool)args.NewValue;
+                    ucBanburyState control = (ucBanburyState)p;
+                    control.ShangDingShuan = (bool)args.NewValue;
                 }));
 
         public bool ShangDingShuan
@@ -69,8 +69,8 @@ namespace AutoWeighingSystem.UserControls
             DependencyProperty.Register("RuJiaoMen", typeof(bool), typeof(ucBanburyState), new PropertyMetadata(false,
                 (DependencyObject p, DependencyPropertyChangedEventArgs args) =>
                 {
-                    ucBanburyState ff = (ucBanburyState)p;
-                    ff.RuJiaoMen = (bool)args.NewValue;
+                    ucBanburyState control = (ucBanburyState)p;
+                    control.RuJiaoMen = (bool)args.NewValue;
                 }));
 
         public bool RuJiaoMen
@@ -103,8 +103,8 @@ namespace AutoWeighingSystem.UserControls
             DependencyProperty.Register("PaiLiao", typeof(bool), typeof(ucBanburyState), new PropertyMetadata(false,
                 (DependencyObject p, DependencyPropertyChangedEventArgs args) =>
                 {
-                    ucBanburyState ff = (ucBanburyState)p;
-                    ff.PaiLiao = (bool)args.NewValue;
+                    ucBanburyState control = (ucBanburyState)p;
+                    control.PaiLiao = (bool)args.NewValue;
                 }));
 
         public bool PaiLiao

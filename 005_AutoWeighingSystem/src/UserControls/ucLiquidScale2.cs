@@ -42,8 +42,8 @@ namespace AutoWeighingSystem.UserControls
                 {
                     // A binding that sets ArrowToBucket bypasses the CLR setter, so this callback
                     // forwards the new value to it. That keeps Grade1 and the arrow image in step.
-                    ucLiquidScale2 box = (ucLiquidScale2)p;
-                    box.ArrowToBucket = (bool)(args.NewValue);
+                    ucLiquidScale2 ucScale = (ucLiquidScale2)p;
+                    ucScale.ArrowToBucket = (bool)(args.NewValue);
                 }));
 
         public static readonly DependencyProperty GradeProperty2 =
@@ -57,8 +57,8 @@ namespace AutoWeighingSystem.UserControls
                {
                    // The same forwarding applies here: the value is stored in Grade2 and the arrow
                    // into the middle bucket is redrawn.
-                   ucLiquidScale2 box = (ucLiquidScale2)p;
-                   box.ArrowToMiddleBucket = (bool)(args.NewValue);
+                   ucLiquidScale2 ucScale = (ucLiquidScale2)p;
+                   ucScale.ArrowToMiddleBucket = (bool)(args.NewValue);
                }));
 
         public static readonly DependencyProperty GradeProperty3 =
@@ -72,8 +72,8 @@ namespace AutoWeighingSystem.UserControls
                {
                    // The same forwarding applies here: the value is stored in Grade3 and the arrow
                    // into the mixer is redrawn.
-                   ucLiquidScale2 box = (ucLiquidScale2)p;
-                   box.ArrowToMixer = (bool)(args.NewValue);
+                   ucLiquidScale2 ucScale = (ucLiquidScale2)p;
+                   ucScale.ArrowToMixer = (bool)(args.NewValue);
                }));
 
         public static readonly DependencyProperty GradeProperty4 =
@@ -87,8 +87,8 @@ namespace AutoWeighingSystem.UserControls
             {
                 // An alarm change is stored in Grade4, and the whole weighing tank image is
                 // swapped for its error version.
-                ucLiquidScale2 box = (ucLiquidScale2)p;
-                box.WeighingBucketAlarm = (bool)(args.NewValue);
+                ucLiquidScale2 ucScale = (ucLiquidScale2)p;
+                ucScale.WeighingBucketAlarm = (bool)(args.NewValue);
             }));
 
         public static readonly DependencyProperty GradeProperty =
@@ -102,8 +102,8 @@ namespace AutoWeighingSystem.UserControls
             {
                 // An alarm change is stored in Grade, and the relay tank image is swapped for its
                 // error version.
-                ucLiquidScale2 box = (ucLiquidScale2)p;
-                box.MiddleBucketAlarm = (bool)(args.NewValue);
+                ucLiquidScale2 ucScale = (ucLiquidScale2)p;
+                ucScale.MiddleBucketAlarm = (bool)(args.NewValue);
             }));
 
         #endregion

@@ -50,8 +50,8 @@ namespace AutoWeighingSystem.UserControls
         public static readonly DependencyProperty xArrowToBucket = DependencyProperty.Register("ArrowToBucket", typeof(bool), typeof(ucLiquidScale_SP),
                             new PropertyMetadata(false, (p, args) =>
                             {
-                                ucLiquidScale_SP p2 = (ucLiquidScale_SP)p;
-                                p2.ArrowToBucket = (bool)args.NewValue;
+                                ucLiquidScale_SP ucScale = (ucLiquidScale_SP)p;
+                                ucScale.ArrowToBucket = (bool)args.NewValue;
                             }));
         /// <summary>
         /// Reads Grade1, not the registered ArrowToBucket value. Setting this from code swaps the
@@ -101,8 +101,8 @@ namespace AutoWeighingSystem.UserControls
         public static readonly DependencyProperty xArrowToMixer = DependencyProperty.Register("ArrowToMixer", typeof(bool), typeof(ucLiquidScale_SP),
                            new PropertyMetadata(false, (p, args) =>
                            {
-                               ucLiquidScale_SP p2 = (ucLiquidScale_SP)p;
-                               p2.ArrowToMixer = (bool)args.NewValue;
+                               ucLiquidScale_SP ucScale = (ucLiquidScale_SP)p;
+                               ucScale.ArrowToMixer = (bool)args.NewValue;
                            }));
         #endregion
 
@@ -131,8 +131,8 @@ namespace AutoWeighingSystem.UserControls
         public static readonly DependencyProperty xWeighingBucketAlarm = DependencyProperty.Register("WeighingBucketAlarm", typeof(bool), typeof(ucLiquidScale_SP),
                           new PropertyMetadata(false, (p, args) =>
                           {
-                              ucLiquidScale_SP p2 = (ucLiquidScale_SP)p;
-                              p2.WeighingBucketAlarm = (bool)args.NewValue;
+                              ucLiquidScale_SP ucScale = (ucLiquidScale_SP)p;
+                              ucScale.WeighingBucketAlarm = (bool)args.NewValue;
                           }));
 
         #endregion

@@ -75,8 +75,8 @@ namespace AutoWeighingSystem.UserControls
             DependencyProperty.Register(nameof(ArrowToBucket),
                 typeof(bool), typeof(ucMasterScale2), new PropertyMetadata(false, new PropertyChangedCallback((p, args) =>
                 {
-                    ucMasterScale2 tr= (ucMasterScale2)p;
-                    tr.ArrowToBucket = (bool)args.NewValue;
+                    ucMasterScale2 ucScale= (ucMasterScale2)p;
+                    ucScale.ArrowToBucket = (bool)args.NewValue;
                 })));
 
         /// <summary>
@@ -132,8 +132,8 @@ namespace AutoWeighingSystem.UserControls
                 typeof(bool), typeof(ucMasterScale2), new PropertyMetadata(false,
                     new PropertyChangedCallback((p, args) =>
                     {
-                        ucMasterScale2 tr = (ucMasterScale2)p;
-                        tr.ArrowToMiddleBucket = (bool)args.NewValue;
+                        ucMasterScale2 ucScale = (ucMasterScale2)p;
+                        ucScale.ArrowToMiddleBucket = (bool)args.NewValue;
                     })));
 
         public bool ArrowToMiddleBucket
@@ -179,8 +179,8 @@ namespace AutoWeighingSystem.UserControls
             DependencyProperty.Register(nameof(ArrowToMixer), typeof(bool), typeof(ucMasterScale2),
                 new PropertyMetadata(false, new PropertyChangedCallback((p, args) =>
                 {
-                    ucMasterScale2 tr = (ucMasterScale2)p;
-                    tr.ArrowToMixer = (bool)args.NewValue;
+                    ucMasterScale2 ucScale = (ucMasterScale2)p;
+                    ucScale.ArrowToMixer = (bool)args.NewValue;
                 })));
 
         public bool ArrowToMixer
@@ -228,8 +228,8 @@ namespace AutoWeighingSystem.UserControls
                 typeof(bool), typeof(ucMasterScale2), new PropertyMetadata(
                     false, new PropertyChangedCallback((p, args) =>
                     {
-                        ucMasterScale2 tr = (ucMasterScale2)p;
-                        tr.WeighingBucketAlarm = (bool)args.NewValue;
+                        ucMasterScale2 ucScale = (ucMasterScale2)p;
+                        ucScale.WeighingBucketAlarm = (bool)args.NewValue;
                     })));
 
         public bool WeighingBucketAlarm
@@ -281,8 +281,8 @@ namespace AutoWeighingSystem.UserControls
                 typeof(bool), typeof(ucMasterScale2), new PropertyMetadata(
                     false, new PropertyChangedCallback((p, args) =>
                     {
-                        ucMasterScale2 tr = (ucMasterScale2)p;
-                        tr.MiddleBucketAlarm = (bool)args.NewValue;
+                        ucMasterScale2 ucScale = (ucMasterScale2)p;
+                        ucScale.MiddleBucketAlarm = (bool)args.NewValue;
                     })));
 
         public bool MiddleBucketAlarm

@@ -40,8 +40,8 @@ namespace AutoWeighingSystem.UserControls
                 DependencyProperty.Register("ArrowToBucket", typeof(bool), typeof(ucMasterScale_SP), new PropertyMetadata(false,
                     new PropertyChangedCallback((DependencyObject p, DependencyPropertyChangedEventArgs args) =>
                     {
-                        ucMasterScale_SP series = (ucMasterScale_SP)p;
-                        series.ArrowToBucket = (bool)args.NewValue;
+                        ucMasterScale_SP ucScale = (ucMasterScale_SP)p;
+                        ucScale.ArrowToBucket = (bool)args.NewValue;
                     })));
         public bool ArrowToBucket
         {
@@ -87,8 +87,8 @@ namespace AutoWeighingSystem.UserControls
                 DependencyProperty.Register("ArrowToMixer", typeof(bool), typeof(ucMasterScale_SP), new PropertyMetadata(false,
                     new PropertyChangedCallback((DependencyObject p, DependencyPropertyChangedEventArgs args) =>
                     {
-                        ucMasterScale_SP series = (ucMasterScale_SP)p;
-                        series.ArrowToMixer = (bool)args.NewValue;
+                        ucMasterScale_SP ucScale = (ucMasterScale_SP)p;
+                        ucScale.ArrowToMixer = (bool)args.NewValue;
                     })));
         public bool ArrowToMixer
         {
@@ -130,8 +130,8 @@ namespace AutoWeighingSystem.UserControls
                 DependencyProperty.Register("WeighingBucketAlarm", typeof(bool), typeof(ucMasterScale_SP), new PropertyMetadata(false,
                     new PropertyChangedCallback((DependencyObject p, DependencyPropertyChangedEventArgs args) =>
                     {
-                        ucMasterScale_SP series = (ucMasterScale_SP)p;
-                        series.WeighingBucketAlarm = (bool)args.NewValue;
+                        ucMasterScale_SP ucScale = (ucMasterScale_SP)p;
+                        ucScale.WeighingBucketAlarm = (bool)args.NewValue;
                     })));
         public bool WeighingBucketAlarm
         {
