@@ -531,6 +531,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                         };
                                         b.RunWorkerCompleted += (object send, RunWorkerCompletedEventArgs args) =>
                                         {
+                                            if (args.Error != null)
+                                            {
+                                                Log.GetIns().WriteErrorLog(args.Error, Log.LogType.SerialPort);
+                                            }
                                             b.Dispose();
                                         };
                                         b.RunWorkerAsync();
@@ -555,6 +559,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                         };
                                         b.RunWorkerCompleted += (object send, RunWorkerCompletedEventArgs args) =>
                                         {
+                                            if (args.Error != null)
+                                            {
+                                                Log.GetIns().WriteErrorLog(args.Error, Log.LogType.SerialPort);
+                                            }
                                             b.Dispose();
                                         };
                                         b.RunWorkerAsync();
@@ -579,6 +587,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                         };
                                         b.RunWorkerCompleted += (object send, RunWorkerCompletedEventArgs args) =>
                                         {
+                                            if (args.Error != null)
+                                            {
+                                                Log.GetIns().WriteErrorLog(args.Error, Log.LogType.SerialPort);
+                                            }
                                             b.Dispose();
                                         };
                                         b.RunWorkerAsync();
