@@ -485,6 +485,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                             bwt.RunWorkerCompleted += new RunWorkerCompletedEventHandler(
                                             delegate(object send, RunWorkerCompletedEventArgs args)
                                             {
+                                                if (args.Error != null)
+                                                {
+                                                    Log.GetIns().WriteErrorLog(args.Error, LogType.PLCCommLog);
+                                                }
                                                 bwt.Dispose();
                                             });
 
@@ -521,6 +525,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                             bwt.RunWorkerCompleted += new RunWorkerCompletedEventHandler(
                                             delegate(object send, RunWorkerCompletedEventArgs args)
                                             {
+                                                if (args.Error != null)
+                                                {
+                                                    Log.GetIns().WriteErrorLog(args.Error, LogType.PLCCommLog);
+                                                }
                                                 bwt.Dispose();
                                             });
 
@@ -557,6 +565,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                             bwt.RunWorkerCompleted += new RunWorkerCompletedEventHandler(
                                             delegate(object send, RunWorkerCompletedEventArgs args)
                                             {
+                                                if (args.Error != null)
+                                                {
+                                                    Log.GetIns().WriteErrorLog(args.Error, LogType.PLCCommLog);
+                                                }
                                                 bwt.Dispose();
                                             });
 
