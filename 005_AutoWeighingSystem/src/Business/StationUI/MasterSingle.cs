@@ -512,6 +512,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                             };
                                             worker.RunWorkerCompleted += (send, args) =>
                                             {
+                                                if (args.Error != null)
+                                                {
+                                                    global::Common.Log.GetIns().WriteErrorLog(args.Error, global::Common.Log.LogType.WriteDataBaseLog);
+                                                }
                                                 worker.Dispose();
                                             };
                                             worker.RunWorkerAsync();
@@ -539,6 +543,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                             };
                                             worker1.RunWorkerCompleted += (send, args) =>
                                             {
+                                                if (args.Error != null)
+                                                {
+                                                    global::Common.Log.GetIns().WriteErrorLog(args.Error, global::Common.Log.LogType.WriteDataBaseLog);
+                                                }
                                                 worker1.Dispose();
                                             };
                                             worker1.RunWorkerAsync();
@@ -566,6 +574,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                             };
                                             worker2.RunWorkerCompleted += (send, args) =>
                                             {
+                                                if (args.Error != null)
+                                                {
+                                                    global::Common.Log.GetIns().WriteErrorLog(args.Error, global::Common.Log.LogType.WriteDataBaseLog);
+                                                }
                                                 worker2.Dispose();
                                             };
                                             worker2.RunWorkerAsync();
