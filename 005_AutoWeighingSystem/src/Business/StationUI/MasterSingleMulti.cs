@@ -309,6 +309,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                             };
                                             b.RunWorkerCompleted += (object send, RunWorkerCompletedEventArgs args) =>
                                             {
+                                                if (args.Error != null)
+                                                {
+                                                    Log.GetIns().WriteErrorLog(args.Error, LogType.Main);
+                                                }
                                                 b.Dispose();
                                             };
                                             b.RunWorkerAsync();
@@ -345,6 +349,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                             };
                                             b.RunWorkerCompleted += (object send, RunWorkerCompletedEventArgs args) =>
                                             {
+                                                if (args.Error != null)
+                                                {
+                                                    Log.GetIns().WriteErrorLog(args.Error, LogType.Main);
+                                                }
                                                 b.Dispose();
                                             };
                                             b.RunWorkerAsync();
@@ -386,6 +394,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                             };
                                             b.RunWorkerCompleted += (object send, RunWorkerCompletedEventArgs args) =>
                                             {
+                                                if (args.Error != null)
+                                                {
+                                                    Log.GetIns().WriteErrorLog(args.Error, LogType.Main);
+                                                }
                                                 b.Dispose();
                                             };
                                             b.RunWorkerAsync();
