@@ -1087,6 +1087,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                         b.RunWorkerCompleted += new RunWorkerCompletedEventHandler(
                                         delegate(object send, RunWorkerCompletedEventArgs args)
                                         {
+                                            if (args.Error != null)
+                                            {
+                                                Log.GetIns().WriteErrorLog(args.Error, LogType.双称LogType);
+                                            }
                                             b.Dispose();
                                         });
                                         b.RunWorkerAsync();
@@ -1111,6 +1115,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                         b.RunWorkerCompleted += new RunWorkerCompletedEventHandler(
                                         delegate(object send, RunWorkerCompletedEventArgs args)
                                         {
+                                            if (args.Error != null)
+                                            {
+                                                Log.GetIns().WriteErrorLog(args.Error, LogType.双称LogType);
+                                            }
                                             b.Dispose();
                                         });
                                         b.RunWorkerAsync();
@@ -1135,6 +1143,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                         b.RunWorkerCompleted += new RunWorkerCompletedEventHandler(
                                         delegate(object send, RunWorkerCompletedEventArgs args)
                                         {
+                                            if (args.Error != null)
+                                            {
+                                                Log.GetIns().WriteErrorLog(args.Error, LogType.双称LogType);
+                                            }
                                             b.Dispose();
                                         });
                                         b.RunWorkerAsync();
