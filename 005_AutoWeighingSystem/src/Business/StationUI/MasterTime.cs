@@ -1267,6 +1267,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                                         workerHost.RunWorkerCompleted +=
                                                             (object send, RunWorkerCompletedEventArgs args) =>
                                                             {
+                                                                if (args.Error != null)
+                                                                {
+                                                                    global::Common.Log.GetIns().WriteErrorLog(args.Error, Log.LogType.异常日志);
+                                                                }
                                                                 workerHost.Dispose();
                                                             };
 
@@ -1294,6 +1298,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                                         workerDuputy.RunWorkerCompleted +=
                                                             (object send, RunWorkerCompletedEventArgs args) =>
                                                             {
+                                                                if (args.Error != null)
+                                                                {
+                                                                    global::Common.Log.GetIns().WriteErrorLog(args.Error, Log.LogType.异常日志);
+                                                                }
                                                                 workerDuputy.Dispose();
                                                             };
 
@@ -1320,6 +1328,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                                         workerLiquid.RunWorkerCompleted +=
                                                             (object send, RunWorkerCompletedEventArgs args) =>
                                                             {
+                                                                if (args.Error != null)
+                                                                {
+                                                                    global::Common.Log.GetIns().WriteErrorLog(args.Error, Log.LogType.异常日志);
+                                                                }
                                                                 workerLiquid.Dispose();
                                                             };
 
@@ -1393,6 +1405,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                                     workerHost.RunWorkerCompleted +=
                                                         (object send, RunWorkerCompletedEventArgs args) =>
                                                         {
+                                                            if (args.Error != null)
+                                                            {
+                                                                global::Common.Log.GetIns().WriteErrorLog(args.Error, Log.LogType.异常日志);
+                                                            }
                                                             workerHost.Dispose();
                                                         };
 
@@ -1420,6 +1436,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                                     workerDuputy.RunWorkerCompleted +=
                                                         (object send, RunWorkerCompletedEventArgs args) =>
                                                         {
+                                                            if (args.Error != null)
+                                                            {
+                                                                global::Common.Log.GetIns().WriteErrorLog(args.Error, Log.LogType.异常日志);
+                                                            }
                                                             workerDuputy.Dispose();
                                                         };
 
@@ -1446,6 +1466,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                                     workerLiquid.RunWorkerCompleted +=
                                                         (object send, RunWorkerCompletedEventArgs args) =>
                                                         {
+                                                            if (args.Error != null)
+                                                            {
+                                                                global::Common.Log.GetIns().WriteErrorLog(args.Error, Log.LogType.异常日志);
+                                                            }
                                                             workerLiquid.Dispose();
                                                         };
 
