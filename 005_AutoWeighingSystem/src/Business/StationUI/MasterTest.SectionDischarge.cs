@@ -180,6 +180,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                                 };
                                                 bw.RunWorkerCompleted += (send, args) =>
                                                 {
+                                                    if (args.Error != null)
+                                                    {
+                                                        global::Common.Log.GetIns().WriteErrorLog(args.Error, global::Common.Log.LogType.Error);
+                                                    }
                                                 };
                                                 bw.RunWorkerAsync();
                                             };
@@ -198,6 +202,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                                 };
                                                 bw.RunWorkerCompleted += (send, args) =>
                                                 {
+                                                    if (args.Error != null)
+                                                    {
+                                                        global::Common.Log.GetIns().WriteErrorLog(args.Error, global::Common.Log.LogType.Error);
+                                                    }
                                                 };
                                                 bw.RunWorkerAsync();
                                             };
@@ -216,6 +224,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                                 };
                                                 bw.RunWorkerCompleted += (send, args) =>
                                                 {
+                                                    if (args.Error != null)
+                                                    {
+                                                        global::Common.Log.GetIns().WriteErrorLog(args.Error, global::Common.Log.LogType.Error);
+                                                    }
                                                 };
                                                 bw.RunWorkerAsync();
                                             };
@@ -253,6 +265,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                                 };
                                                 bw.RunWorkerCompleted += (send, args) =>
                                                 {
+                                                    if (args.Error != null)
+                                                    {
+                                                        global::Common.Log.GetIns().WriteErrorLog(args.Error, global::Common.Log.LogType.Error);
+                                                    }
                                                 };
                                                 bw.RunWorkerAsync();
                                             };
@@ -271,6 +287,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                                 };
                                                 bw.RunWorkerCompleted += (send, args) =>
                                                 {
+                                                    if (args.Error != null)
+                                                    {
+                                                        global::Common.Log.GetIns().WriteErrorLog(args.Error, global::Common.Log.LogType.Error);
+                                                    }
                                                 };
                                                 bw.RunWorkerAsync();
                                             };
@@ -289,6 +309,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                                 };
                                                 bw.RunWorkerCompleted += (send, args) =>
                                                 {
+                                                    if (args.Error != null)
+                                                    {
+                                                        global::Common.Log.GetIns().WriteErrorLog(args.Error, global::Common.Log.LogType.Error);
+                                                    }
                                                 };
                                                 bw.RunWorkerAsync();
                                             };
@@ -790,6 +814,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                                 };
                                                 bw.RunWorkerCompleted += (send, args) =>
                                                 {
+                                                    if (args.Error != null)
+                                                    {
+                                                        global::Common.Log.GetIns().WriteErrorLog(args.Error, global::Common.Log.LogType.Error);
+                                                    }
                                                 };
                                                 bw.RunWorkerAsync();
                                             };
@@ -809,6 +837,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                                 };
                                                 bw.RunWorkerCompleted += (send, args) =>
                                                 {
+                                                    if (args.Error != null)
+                                                    {
+                                                        global::Common.Log.GetIns().WriteErrorLog(args.Error, global::Common.Log.LogType.Error);
+                                                    }
                                                 };
                                                 bw.RunWorkerAsync();
                                             };
@@ -827,6 +859,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                                 };
                                                 bw.RunWorkerCompleted += (send, args) =>
                                                 {
+                                                    if (args.Error != null)
+                                                    {
+                                                        global::Common.Log.GetIns().WriteErrorLog(args.Error, global::Common.Log.LogType.Error);
+                                                    }
                                                 };
                                                 bw.RunWorkerAsync();
                                             };
