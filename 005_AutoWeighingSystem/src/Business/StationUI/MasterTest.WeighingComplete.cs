@@ -498,7 +498,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                             };
                                             backgroundWorkerDischargeHost.RunWorkerCompleted += (send, args) =>
                                             {
-
+                                                if (args.Error != null)
+                                                {
+                                                    Log.GetIns().WriteErrorLog(args.Error);
+                                                }
                                             };
                                             backgroundWorkerDischargeHost.RunWorkerAsync();
                                         }
@@ -519,7 +522,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                             };
                                             backgroundWorkerDischargeDeputy.RunWorkerCompleted += (send, args) =>
                                             {
-
+                                                if (args.Error != null)
+                                                {
+                                                    Log.GetIns().WriteErrorLog(args.Error);
+                                                }
                                             };
                                             backgroundWorkerDischargeDeputy.RunWorkerAsync();
                                         }
@@ -540,7 +546,10 @@ namespace AutoWeighingSystem.Business.StationUI
                                             };
                                             backgroundWorkerDischargeLiquid.RunWorkerCompleted += (send, args) =>
                                             {
-
+                                                if (args.Error != null)
+                                                {
+                                                    Log.GetIns().WriteErrorLog(args.Error);
+                                                }
                                             };
                                             backgroundWorkerDischargeLiquid.RunWorkerAsync();
                                         }
