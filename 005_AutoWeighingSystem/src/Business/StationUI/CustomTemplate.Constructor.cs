@@ -652,6 +652,9 @@ namespace AutoWeighingSystem.Business.StationUI
                         catch (Exception loopEx)
                         {
                             global::Common.Log.GetIns().WriteErrorLog(loopEx, global::Common.Log.LogType.PLC);
+                            // A probe that throws before sleepTime is set still waits 5 s before
+                            // the next one, so a failing first pass does not spin.
+                            sleepTime = 5000;
                         }
                     }
                 });
