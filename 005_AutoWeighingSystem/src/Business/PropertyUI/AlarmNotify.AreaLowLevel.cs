@@ -62,9 +62,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                     }
                     // This runs on both edges, and also when the add was skipped because the key
                     // already existed. It comes after the add or remove, so the table already
-                    // holds the new state when the name is set. A reader can therefore see the
-                    // same name for both raising and clearing, and must check the table to tell
-                    // which one happened.
+                    // holds the new state when the setter rebuilds the summary from it.
                     SystemClass.RealTimeValue.MachineAlarm.ImportantMassage = "OneAreaLowDataLevel_NO_11";
                     // The field is written last. If anything above throws, the old value stays,
                     // and the same change is handled again on the next write.
