@@ -11,7 +11,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
         /// text in RealTimeValue.MachineAlarm.ImportantAlarm under the property name and reports it
         /// through AddMachineAlarm. Setting it false removes the entry. Every property below
         /// follows this pattern and differs only in the key string and the resource key. The key
-        /// string must match in ContainsKey, Add, Remove and ImportantMassage, or a cleared fault
+        /// string must match in ContainsKey, Add and Remove, or a cleared fault
         /// stays listed or a raised one is listed twice under different names.
         /// </summary>
         public  bool TwoAreaLowDataLevel_NO_12
@@ -56,15 +56,14 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         // nothing.
                         if(RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("TwoAreaLowDataLevel_NO_12"))
                         {
-                            // After this removal the fault no longer appears in the list, but
-                            // ImportantMassage below still names it, so readers of the list and of
-                            // the last change see both sides of the transition.
+                            // After this removal the fault no longer appears in the list, so the
+                            // summary that ImportantMassage below rebuilds leaves it out.
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("TwoAreaLowDataLevel_NO_12");
                         }
                     }
-                    // This is set on both raise and clear, to the same name. It tells which alarm
-                    // changed last but not in which direction. The dictionary, already updated
-                    // above, holds the direction. A write of an unchanged value skips this, so
+                    // This is set on both raise and clear, to the same name. The setter ignores
+                    // the name and rebuilds the summary from the dictionary, already updated
+                    // above. A write of an unchanged value skips this, so
                     // repeated reads of a steady signal leave it alone.
                     RealTimeValue.MachineAlarm.ImportantMassage = "TwoAreaLowDataLevel_NO_12";
                     // The backing field is written last. If FindResource or the dictionary call
