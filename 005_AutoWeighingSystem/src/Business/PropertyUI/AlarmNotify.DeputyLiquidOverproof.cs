@@ -74,8 +74,8 @@ namespace AutoWeighingSystem.Business.PropertyUI
                     }
 
                     // This runs on raise and on clear alike, and only after the list has been
-                    // updated. It names the alarm that changed most recently, not the one that is
-                    // still active.
+                    // updated. The setter ignores the name and rebuilds the summary from the
+                    // alarms still listed.
                     RealTimeValue.MachineAlarm.ImportantMassage = "DeputyMeteringOverproof_NO_3";
                     // The backing field is written last. If FindResource throws because the
                     // resource key is missing, the exception leaves the property before the list
