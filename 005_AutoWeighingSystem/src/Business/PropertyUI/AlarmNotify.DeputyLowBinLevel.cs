@@ -61,8 +61,8 @@ namespace AutoWeighingSystem.Business.PropertyUI
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("DeputySpiralStorageBucketLowbinlevel_02");
                         }
                     }
-                    // This runs on both the raise and the clear edge. It therefore names the flag
-                    // that changed most recently, not the most recent alarm still active.
+                    // This runs on both the raise and the clear edge. The setter ignores the name
+                    // and rebuilds the summary from the alarms still listed.
                     RealTimeValue.MachineAlarm.ImportantMassage = "DeputySpiralStorageBucketLowbinlevel_02";
                     // The field is written last, after the list and the message. An exception in
                     // any earlier step leaves the flag at its old value, and the change guard does
@@ -105,8 +105,8 @@ namespace AutoWeighingSystem.Business.PropertyUI
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("DeputySpiralStorageBucketLowbinlevel_03");
                         }
                     }
-                    // Set on every change, including the clear, so it ends up naming this flag
-                    // even when no alarm remains.
+                    // Set on every change, including the clear, so the summary is rebuilt, and is
+                    // empty when no alarm remains.
                     RealTimeValue.MachineAlarm.ImportantMassage = "DeputySpiralStorageBucketLowbinlevel_03";
                     this._DeputySpiralStorageBucketLowbinlevel_03 = value;
                 }
@@ -505,8 +505,8 @@ namespace AutoWeighingSystem.Business.PropertyUI
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("OneAreaLowDataLevel_NO_1");
                         }
                     }
-                    // Written on both edges, so it names the last bin flag that changed, raised or
-                    // cleared.
+                    // Written on both edges, so the summary is rebuilt from the alarms still
+                    // listed after a raise or a clear.
                     RealTimeValue.MachineAlarm.ImportantMassage = "OneAreaLowDataLevel_NO_1";
                     // The field is written last, so a failure earlier in the setter leaves the
                     // flag unchanged.
@@ -860,8 +860,8 @@ namespace AutoWeighingSystem.Business.PropertyUI
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("OneAreaLowDataLevel_NO_10");
                         }
                     }
-                    // Set on every change, including the clear, so it ends up naming this flag
-                    // even when no alarm remains.
+                    // Set on every change, including the clear, so the summary is rebuilt, and is
+                    // empty when no alarm remains.
                     RealTimeValue.MachineAlarm.ImportantMassage = "OneAreaLowDataLevel_NO_10";
                     this._OneAreaLowDataLevel_NO_10 = value;
                 }
