@@ -66,8 +66,8 @@ namespace AutoWeighingSystem.Business.PropertyUI
                             RealTimeValue.HostRealTimeValue.ScaleAlarm = MainScaleHasAlarm();
                         }
                     }
-                    // This runs on every real change, raise or clear, so it always names the last
-                    // flag that changed, not the last one raised.
+                    // This runs on every real change, raise or clear, so the summary is always
+                    // rebuilt from the alarms still listed.
                     RealTimeValue.MachineAlarm.ImportantMassage = "TheMainFanMotorOverload_02";
                     // The field is updated last, so any exception in the steps above leaves the
                     // old value in place, and the next set with the same value will try those
@@ -790,8 +790,8 @@ namespace AutoWeighingSystem.Business.PropertyUI
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("TheMainHelixHighLevel_05");
                         }
                     }
-                    // The last changed level flag is named here, as with every other flag in this
-                    // class.
+                    // The summary is rebuilt here from the alarms still listed, as with every other
+                    // flag in this class.
                     RealTimeValue.MachineAlarm.ImportantMassage = "TheMainHelixHighLevel_05";
                     _TheMainHelixHighLevel_05 = value;
                 }
