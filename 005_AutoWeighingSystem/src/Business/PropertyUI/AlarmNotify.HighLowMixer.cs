@@ -53,8 +53,8 @@ namespace AutoWeighingSystem.Business.PropertyUI
                             RealTimeValue.DeputyRealTimeValue.ScaleAlarm = DeputyScaleHasAlarm();
                         }
                     }
-                    // This records the key of the most recent change in either direction, so a
-                    // clear also overwrites it. It holds the key, not the localized text.
+                    // This runs in either direction. The setter ignores the key and rebuilds the
+                    // summary from the localized text of the alarms still listed.
                     RealTimeValue.MachineAlarm.ImportantMassage = "AbsorptionSystemAbnormal";
                     // The backing field is written last. Anything that reads this property while
                     // the dictionary or ImportantMassage is being updated still sees the old
@@ -89,8 +89,8 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         if (RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("HighConditionsNotSatisfied"))
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("HighConditionsNotSatisfied");
                     }
-                    // This is set on both raise and clear, so it names whichever flag changed
-                    // last, not the last one raised.
+                    // This is set on both raise and clear; the setter ignores the name and
+                    // rebuilds the summary from the alarms still listed.
                     RealTimeValue.MachineAlarm.ImportantMassage = "HighConditionsNotSatisfied";
                     _HighConditionsNotSatisfied = value;
                 }
