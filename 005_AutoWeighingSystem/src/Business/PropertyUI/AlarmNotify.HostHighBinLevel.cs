@@ -59,9 +59,9 @@ namespace AutoWeighingSystem.Business.PropertyUI
                     // of them writes it here from its own new value and the entries still listed.
                     // The flag is therefore true while any of them is still over tolerance.
                     RealTimeValue.LiquidRealTimeValue.ScaleAlarm = value || AnyMeteringOverproof("LiquidMeteringOverproof_NO_");
-                    // ImportantMassage is written on both raise and clear, so it names the signal
-                    // that changed last, not one that is still active. After a clear it holds the
-                    // key that was just removed from ImportantAlarm.
+                    // ImportantMassage is written on both raise and clear. Its setter ignores the
+                    // key and rebuilds the summary from the alarms still in ImportantAlarm, so
+                    // after a clear the alarm just removed is left out.
                     RealTimeValue.MachineAlarm.ImportantMassage = "LiquidMeteringOverproof_NO_10";
                     // The backing field is written only after the list, the event and the
                     // messages. If FindResource throws on a missing key, the field keeps its old
@@ -272,9 +272,9 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         }
                     }
 
-                    // The ImportantAlarm key is the property name itself, and ImportantMassage
-                    // uses the same string. Renaming the property without changing both strings
-                    // would leave the entry and the message out of step with it.
+                    // The ImportantAlarm key is the property name itself. ImportantMassage is
+                    // passed the same string but ignores it, so only the key strings must change
+                    // together if the property is renamed.
                     RealTimeValue.MachineAlarm.ImportantMassage = "HostSpiralStorageBucketHighbinlevel_04";
                     _HostSpiralStorageBucketHighbinlevel_04 = value;
                 }
@@ -564,8 +564,8 @@ namespace AutoWeighingSystem.Business.PropertyUI
                         }
                     }
 
-                    // As with the main bins, this records the last changed key on clear as well as
-                    // on raise, and leaves ScaleAlarm alone.
+                    // As with the main bins, this rebuilds the summary on clear as well as on
+                    // raise, and leaves ScaleAlarm alone.
                     RealTimeValue.MachineAlarm.ImportantMassage = "DeputySpiralStorageBucketHighbinlevel_01";
                     _DeputySpiralStorageBucketHighbinlevel_01 = value;
                 }
