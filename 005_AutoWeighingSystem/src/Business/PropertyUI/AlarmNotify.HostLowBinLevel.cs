@@ -27,9 +27,8 @@ namespace AutoWeighingSystem.Business.PropertyUI
                 {
                     if (value == true)
                     {
-                        // The key is the property name spelled out. ContainsKey, Add, Remove and
-                        // ImportantMassage must all use exactly the same string, or the alarm can
-                        // never be cleared.
+                        // The key is the property name spelled out. ContainsKey, Add and Remove must
+                        // all use exactly the same string, or the alarm can never be cleared.
                         if (RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("DeputySpiralStorageBucketHighbinlevel_06") == false)
                         {
 
@@ -54,8 +53,8 @@ namespace AutoWeighingSystem.Business.PropertyUI
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("DeputySpiralStorageBucketHighbinlevel_06");
                         }
                     }
-                    // This runs on both edges, after the list has been updated. It names the
-                    // signal that changed last, whether it was raised or cleared.
+                    // This runs on both edges, after the list has been updated, so the summary is
+                    // rebuilt from the alarms still listed, whether one was raised or cleared.
                     RealTimeValue.MachineAlarm.ImportantMassage = "DeputySpiralStorageBucketHighbinlevel_06";
                     // The backing field is written last, so any exception above leaves the old
                     // value in place.
@@ -137,7 +136,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("DeputySpiralStorageBucketHighbinlevel_08");
                         }
                     }
-                    // Records bin 08 as the last changed signal on either edge.
+                    // Rebuilds the summary after bin 08 changes, on either edge.
                     RealTimeValue.MachineAlarm.ImportantMassage = "DeputySpiralStorageBucketHighbinlevel_08";
                     _DeputySpiralStorageBucketHighbinlevel_08 = value;
                 }
@@ -289,7 +288,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("DeputySpiralStorageBucketHighbinlevel_12");
                         }
                     }
-                    // Records bin 12 as the last changed signal on either edge.
+                    // Rebuilds the summary after bin 12 changes, on either edge.
                     RealTimeValue.MachineAlarm.ImportantMassage = "DeputySpiralStorageBucketHighbinlevel_12";
                     _DeputySpiralStorageBucketHighbinlevel_12 = value;
                 }
@@ -742,7 +741,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                             RealTimeValue.MachineAlarm.ImportantAlarm.Remove("HostSpiralStorageBucketLowbinlevel_12");
                         }
                     }
-                    // Records main-side bin 12 as the last changed signal on either edge.
+                    // Rebuilds the summary after main-side bin 12 changes, on either edge.
                     RealTimeValue.MachineAlarm.ImportantMassage = "HostSpiralStorageBucketLowbinlevel_12";
                     _HostSpiralStorageBucketLowbinlevel_12 = value;
                 }
