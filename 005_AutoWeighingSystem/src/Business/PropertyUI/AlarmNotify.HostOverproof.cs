@@ -54,9 +54,9 @@ namespace AutoWeighingSystem.Business.PropertyUI
                             SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.Remove("LiquidStressShortage");
                     }
                     // ImportantMassage is written on both raise and clear and always gets this
-                    // property's own name, so it names whichever alarm changed last, not the
-                    // newest active one. For example, raising HostMeteringOverproof_NO_3 and then
-                    // clearing LiquidScrap leaves it at "LiquidScrap" while the NO_3 entry is
+                    // property's own name, which its setter ignores: it rebuilds the summary from
+                    // the alarms still listed. For example, raising HostMeteringOverproof_NO_3 and
+                    // then clearing LiquidScrap leaves the NO_3 text in the summary, as that entry is
                     // still listed. It is written before the backing field, so any code this
                     // assignment triggers that reads LiquidStressShortage still sees the previous
                     // value.
@@ -715,8 +715,8 @@ namespace AutoWeighingSystem.Business.PropertyUI
                             SystemClass.RealTimeValue.DeputyRealTimeValue.ScaleAlarm = DeputyScaleHasAlarm();
                         }
                     }
-                    // Written on both raise and clear, like every other alarm, so auxiliary and
-                    // host changes overwrite each other here.
+                    // Written on both raise and clear, like every other alarm, so the summary
+                    // lists auxiliary and host alarms alike.
                     SystemClass.RealTimeValue.MachineAlarm.ImportantMassage = "DeputyMeteringOverproof_NO_1";
                     _DeputyMeteringOverproof_NO_1 = value;
                 }
