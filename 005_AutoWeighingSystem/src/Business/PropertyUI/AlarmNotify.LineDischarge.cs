@@ -9,8 +9,8 @@ namespace AutoWeighingSystem.Business.PropertyUI
         /// <summary>
         /// Each flag below mirrors one alarm bit. Raising it adds the property name with its
         /// localized text to the shared ImportantAlarm list and records it through AddMachineAlarm
-        /// with "0" and the resource key. Clearing it removes the entry. Both directions mark it as
-        /// the latest change. These setters raise no PropertyChanged themselves.
+        /// with "0" and the resource key. Clearing it removes the entry. Both directions rebuild
+        /// the summary through ImportantMassage. These setters raise no PropertyChanged themselves.
         /// </summary>
         public bool B_LineFeedOverload
         {
@@ -42,7 +42,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
                     else
                     {
                         // Clearing is tolerant: if the key is already gone, nothing is removed,
-                        // but ImportantMassage still names this alarm as the latest change.
+                        // but ImportantMassage below still rebuilds the summary.
                         if (Business.Common.SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.ContainsKey("B_LineFeedOverload") == true)
                         {
                             // Removal uses the property name, so any other writer of this list
