@@ -313,7 +313,7 @@ namespace AutoWeighingSystem.Business.PropertyUI
 
                     }
                     // The property name is used both as the ImportantAlarm key and as the
-                    // ImportantMassage value, so the two must stay equal.
+                    // ImportantMassage value, which the setter ignores.
                     SystemClass.RealTimeValue.MachineAlarm.ImportantMassage = "TheMainHelixLowLevel_01";
                     // The field is written last, so a failed text lookup leaves the old state and
                     // the raise can be retried.
