@@ -16,9 +16,9 @@ namespace AutoWeighingSystem.Business.PropertyUI
         public bool RubberMeasurementTimeout
         {
             // Raising adds the localized message under this property's name to the shared
-            // ImportantAlarm list and may report it. Clearing removes it. Both directions record
-            // the name in ImportantMassage. Every setter in this region follows these steps, apart
-            // from the differences noted on each one.
+            // ImportantAlarm list and may report it. Clearing removes it. Both directions pass
+            // the name to ImportantMassage, which rebuilds the summary. Every setter in this
+            // region follows these steps, apart from the differences noted on each one.
             set
             {
                 // Work happens only when the value flips. A flag polled and set to the same value
@@ -62,9 +62,9 @@ namespace AutoWeighingSystem.Business.PropertyUI
                             SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.Remove("RubberMeasurementTimeout");
                         }
                     }
-                    // ImportantMassage is written on both raise and clear, so it names the alarm
-                    // that changed last, not the last one that became active. It holds the
-                    // property name, the same string used as the list key, not the message text.
+                    // ImportantMassage is written on both raise and clear. It is passed the
+                    // property name, the same string used as the list key, but ignores it and
+                    // rebuilds the summary from the message text of the alarms still listed.
                     SystemClass.RealTimeValue.MachineAlarm.ImportantMassage = "RubberMeasurementTimeout";
                     // The backing field is written last, so a change counts as done only once the
                     // list and ImportantMassage are updated. If any earlier step throws, the field
@@ -215,8 +215,8 @@ namespace AutoWeighingSystem.Business.PropertyUI
                             SystemClass.RealTimeValue.MachineAlarm.ImportantAlarm.Remove("RubberMeteringProcess");
                         }
                     }
-                    // Recorded even though this alarm has no resource lookup, so it can be named
-                    // last changed like any other.
+                    // Set even though this alarm has no resource lookup, so the summary is rebuilt
+                    // like any other.
                     SystemClass.RealTimeValue.MachineAlarm.ImportantMassage = "RubberMeteringProcess";
                     _RubberMeteringProcess = value;
                 }
@@ -366,8 +366,8 @@ namespace AutoWeighingSystem.Business.PropertyUI
                     }
 
                     // As in every other setter, this is written after the add or remove and before
-                    // the backing field, so it is the name of this alarm even when the flag was
-                    // just cleared.
+                    // the backing field, so the summary already leaves this alarm out when the flag
+                    // was just cleared.
                     SystemClass.RealTimeValue.MachineAlarm.ImportantMassage = "MixerDischargeGateBoltAbnormal";
                     _MixerDischargeGateBoltAbnormal = value;
                 }
