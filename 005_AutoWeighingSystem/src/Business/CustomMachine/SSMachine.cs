@@ -390,7 +390,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                                 // waits on its own worker and the delays of
                                                 // different scales overlap instead of adding up.
                                                 Thread.Sleep(itemSf.Interval * 1000);
-                                                arrReadme = new ArrayList();
+                                                var arrReadme = new ArrayList();
                                                 arrReadme.Add("主磅排料启动,开始写入排料旗标");
                                                 HostScale.DischargeFlag("0");
                                                 Log.GetIns().WriteReadmeLog(arrReadme, Log.LogType.AWS, "1");
@@ -398,6 +398,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                             };
                                             bgdoA.RunWorkerCompleted += (send, args) =>
                                             {
+                                                if (args.Error != null)
+                                                {
+                                                    Log.GetIns().WriteErrorLog(args.Error, Log.LogType.AWS);
+                                                }
                                                 bgdoA.Dispose();
                                             };
                                             bgdoA.RunWorkerAsync();
@@ -412,7 +416,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                             bgdoB.DoWork += (send, args) =>
                                             {
                                                 Thread.Sleep(itemSf.Interval * 1000);
-                                                arrReadme = new ArrayList();
+                                                var arrReadme = new ArrayList();
                                                 arrReadme.Add("副磅排料启动,开始写入排料旗标");
                                                 DeputyScale.DischargeFlag("0");
                                                 Log.GetIns().WriteReadmeLog(arrReadme, Log.LogType.AWS, "2");
@@ -420,6 +424,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                             };
                                             bgdoB.RunWorkerCompleted += (send, args) =>
                                             {
+                                                if (args.Error != null)
+                                                {
+                                                    Log.GetIns().WriteErrorLog(args.Error, Log.LogType.AWS);
+                                                }
                                                 bgdoB.Dispose();
                                             };
                                             bgdoB.RunWorkerAsync();
@@ -434,7 +442,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                             bgdoC.DoWork += (send, args) =>
                                             {
                                                 Thread.Sleep(itemSf.Interval * 1000);
-                                                arrReadme = new ArrayList();
+                                                var arrReadme = new ArrayList();
                                                 arrReadme.Add("液磅排料启动,开始写入排料旗标");
                                                 LiquidScale.DischargeFlag("0");
                                                 Log.GetIns().WriteReadmeLog(arrReadme, Log.LogType.AWS, "3");
@@ -442,6 +450,10 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                             };
                                             bgdoC.RunWorkerCompleted += (send, args) =>
                                             {
+                                                if (args.Error != null)
+                                                {
+                                                    Log.GetIns().WriteErrorLog(args.Error, Log.LogType.AWS);
+                                                }
                                                 bgdoC.Dispose();
                                             };
                                             bgdoC.RunWorkerAsync();
