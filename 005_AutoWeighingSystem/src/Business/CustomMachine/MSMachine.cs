@@ -564,7 +564,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                                 // hopper. A negative Interval makes Thread.Sleep
                                                 // throw inside the worker.
                                                 Thread.Sleep(itemSf.Interval * 1000);    // 启动后等待间隔时间,避免启动后太快关闭,实现点动效果
-                                                strRecord = new ArrayList();
+                                                var strRecord = new ArrayList();
                                                 strRecord.Add("主磅中间桶排料启动");
                                                 Log.GetIns().WriteReadmeLog(strRecord, Log.LogType.AUTORUN, "1");
 
@@ -596,7 +596,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                             delegate(object send, DoWorkEventArgs args)
                                             {
                                                 Thread.Sleep(itemSf.Interval * 1000);    // 启动后等待间隔时间,避免启动后太快关闭,实现点动效果
-                                                strRecord = new ArrayList();
+                                                var strRecord = new ArrayList();
                                                 strRecord.Add("副磅中间桶排料启动");
                                                 Log.GetIns().WriteReadmeLog(strRecord, Log.LogType.AUTORUN, "2");
 
@@ -628,7 +628,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                             delegate(object send, DoWorkEventArgs args)
                                             {
                                                 Thread.Sleep(itemSf.Interval * 1000);    // 启动后等待间隔时间,避免启动后太快关闭,实现点动效果
-                                                strRecord = new ArrayList();
+                                                var strRecord = new ArrayList();
                                                 strRecord.Add("液磅中间桶排料启动");
                                                 Log.GetIns().WriteReadmeLog(strRecord, Log.LogType.AUTORUN, "3");
 
