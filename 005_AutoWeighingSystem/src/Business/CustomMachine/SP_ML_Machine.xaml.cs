@@ -247,7 +247,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                             // blocked.
                                             Thread.Sleep(itemSf.Interval * 1000);
 
-                                            runLog = new ArrayList();
+                                            var runLog = new ArrayList();
                                             // The discharge flag is written only when the scale is
                                             // not already in a middle-bucket discharge.
                                             if (!SystemClass.RealTimeValue.HostRealTimeValue.isMiddleDischarge)
@@ -291,7 +291,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         {
                                             Thread.Sleep(itemSf.Interval * 1000);
 
-                                            runLog = new ArrayList();
+                                            var runLog = new ArrayList();
                                             if (!SystemClass.RealTimeValue.DeputyRealTimeValue.isMiddleDischarge)
                                             {
                                                 runLog.Add("副磅排料启动,开始写入排料旗标");
@@ -330,7 +330,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                                         {
                                             Thread.Sleep(itemSf.Interval * 1000);
 
-                                            runLog = new ArrayList();
+                                            var runLog = new ArrayList();
                                             if (!SystemClass.RealTimeValue.LiquidRealTimeValue.isMiddleDischarge)
                                             {
                                                 runLog.Add("液磅排料启动,开始写入排料旗标");
