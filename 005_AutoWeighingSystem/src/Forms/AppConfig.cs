@@ -50,6 +50,7 @@ namespace Common
             {
                 this.Validate();
                 dgvConfig.EndEdit();
+                this.BindingContext[dt].EndCurrentEdit();
                 Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
                 foreach (DataRow dr in dt.Rows)
                 {
