@@ -48,6 +48,7 @@ namespace AutoWeighingSystem.Forms
             {
                 this.Validate();
                 dgvStock.EndEdit();
+                this.BindingContext[dt].EndCurrentEdit();
                 B_BucketStockAdjust bs = new B_BucketStockAdjust();
                 foreach (DataRow dr in dt.Rows)
                 {
