@@ -91,6 +91,26 @@ namespace Forms.Tests
         }
 
         [Fact]
+        public void ModSortSavesASortIdStillOpenInItsRow()
+        {
+            string wo = Ui.NewCode("W");
+            Ui.Exec("INSERT INTO WorkOrder (WorkOrderNo, ProductNo, SortID) SELECT @0, 'P', IFNULL(MAX(SortID), 0) + 1 FROM WorkOrder", wo);
+            int sort = (int)Ui.Scalar("SELECT SortID FROM WorkOrder WHERE WorkOrderNo = @0", wo);
+            using (frm_WorkOrderModSort frm = Ui.Open(new frm_WorkOrderModSort()))
+            {
+                // 格中改过 SortID、还停在这一行时就存：GridSaveHelper 按行状态存档
+                DataGridView dgv = Ui.Get<DataGridView>(frm, "dgvWorkOrder");
+                foreach (DataGridViewRow r in dgv.Rows)
+                    if (r.Cells["WorkOrderNo"].Value.ToString() == wo) dgv.CurrentCell = r.Cells["WorkOrderNo"];
+                DataRowView drv = (DataRowView)dgv.CurrentRow.DataBoundItem;
+                drv.BeginEdit();
+                drv["SortID"] = sort + 5;
+                Ui.Click(frm, "tsmiSave_Click");
+            }
+            Assert.Equal(sort + 5, Ui.Scalar("SELECT SortID FROM WorkOrder WHERE WorkOrderNo = @0", wo));
+        }
+
+        [Fact]
         public void WorkingParameterSavesAnEditStillOpenInItsRow()
         {
             string f = Ui.NewCode("F"), wo = Ui.NewCode("W");
