@@ -87,7 +87,6 @@ namespace AutoWeighingSystem.Forms
                 // Validate commits the cell still being edited into the bound table. Without it,
                 // the last typed value would be missing from the save.
                 this.Validate();
-                this.BindingContext[dtMenuLevels].EndCurrentEdit();
                 B_Config bll = new B_Config();
                 bll.SaveMenuLevels(dtMenuLevels, dgvMenuLevel);
                 // Reloading replaces the bound table, so the grid shows what was actually stored
@@ -169,7 +168,6 @@ namespace AutoWeighingSystem.Forms
             try
             {
                 this.Validate();
-                this.BindingContext[dtPara].EndCurrentEdit();
                 B_Config bll = new B_Config();
                 if (!Common.Mtd.IntegratedDbMode)
                 {

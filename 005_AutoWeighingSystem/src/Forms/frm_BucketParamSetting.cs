@@ -72,7 +72,6 @@ namespace AutoWeighingSystem.Forms
                 // Validate commits the cell being edited into dtPara, so the value typed last is
                 // included in the save.
                 Validate();
-                BindingContext[dtPara].EndCurrentEdit();
                 B_Config b_Config = new B_Config();
                 b_Config.SaveDefaultParameter(dtPara, dgvPara);
                 // Reload so the grid shows the values as stored.

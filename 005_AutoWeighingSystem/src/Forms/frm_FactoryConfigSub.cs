@@ -40,11 +40,9 @@ namespace AutoWeighingSystem.Forms
         {
             try
             {
-                // Commits the cell still being edited and ends its row's edit, so dtMenuLevels
-                // marks the row changed; without this the last typed value is left out of the
-                // save. The blank new-row line is left alone, so it adds no empty row.
+                // Commits the cell still being edited into dtMenuLevels; without this the last
+                // typed value is left out of the save.
                 this.Validate();
-                if (dgvMenuLevel.CurrentRow != null && !dgvMenuLevel.CurrentRow.IsNewRow) this.BindingContext[dtMenuLevels].EndCurrentEdit();
                 B_Config bll = new B_Config();
                 bll.SaveMenuLevels(dtMenuLevels, this.dgvMenuLevel);
                 // Reloads so the grid shows what was stored, and FinishModified fires only after

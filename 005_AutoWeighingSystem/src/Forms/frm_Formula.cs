@@ -682,7 +682,6 @@ namespace AutoWeighingSystem.Forms
                 // Validate commits the cell being edited into the DataTable. Without it, the last
                 // typed value would be neither checked nor saved.
                 this.Validate();
-                this.BindingContext[dtFormulaEntry].EndCurrentEdit();
                 Mtd mtd = new Mtd();
                 foreach (DataGridViewRow dgvr in dgvFormulaEntry.Rows)
                 {
@@ -1263,7 +1262,6 @@ namespace AutoWeighingSystem.Forms
                 string strFormulaCode = dgvFormula.SelectedRows[0].Cells["FormulaCode"].Value.ToString();
                 if (!Mtd.UseHighMixerControl)
                 {
-                    this.BindingContext[dtFormulaProcess].EndCurrentEdit();
                     bfa.SaveFormulaProcess(dtFormulaProcess, dgvProcessEntry);
                     try
                     {
@@ -1279,7 +1277,6 @@ namespace AutoWeighingSystem.Forms
                 {
                     if (tabControl1.SelectedTab.Name == "tabHProcess")
                     {
-                        this.BindingContext[dtHFormulaProcess].EndCurrentEdit();
                         bfa.SaveFormulaProcess(dtHFormulaProcess, dgvHMProcessEntry);
                         try
                         {
@@ -1293,7 +1290,6 @@ namespace AutoWeighingSystem.Forms
                     }
                     else
                     {
-                        this.BindingContext[dtLFormulaProcess].EndCurrentEdit();
                         bfa.SaveFormulaProcess(dtLFormulaProcess, dgvLMProcessEntry);
                         try
                         {

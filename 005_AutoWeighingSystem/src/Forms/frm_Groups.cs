@@ -51,7 +51,6 @@ namespace AutoWeighingSystem.Forms
             {
                 this.Validate();
                 dgvGroups.EndEdit();
-                if (dgvGroups.CurrentRow != null && !dgvGroups.CurrentRow.IsNewRow) this.BindingContext[dt].EndCurrentEdit();
                 B_Groups bll = new B_Groups();
                 bll.SaveGroups(dt, dgvGroups);
                 AddtOperationLog(olddt, dt, dgvGroups, this.Text, "GroupNo", null, null);

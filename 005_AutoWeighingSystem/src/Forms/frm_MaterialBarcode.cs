@@ -51,7 +51,6 @@ namespace AutoWeighingSystem.Forms
             {
                 this.Validate();
                 dgvMaterialBarcode.EndEdit();
-                if (dgvMaterialBarcode.CurrentRow != null && !dgvMaterialBarcode.CurrentRow.IsNewRow) this.BindingContext[dt].EndCurrentEdit();
                 B_MaterialBarcode bll = new B_MaterialBarcode();
                 bll.SaveMaterialBarcode(dt, dgvMaterialBarcode);
                 AddtOperationLog(olddt, dt, dgvMaterialBarcode, this.Text, "Barcode", null, null);

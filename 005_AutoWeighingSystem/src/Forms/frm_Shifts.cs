@@ -51,7 +51,6 @@ namespace AutoWeighingSystem.Forms
             {
                 this.Validate();
                 dgvShifts.EndEdit();
-                if (dgvShifts.CurrentRow != null && !dgvShifts.CurrentRow.IsNewRow) this.BindingContext[dt].EndCurrentEdit();
                 B_Shifts bll = new B_Shifts();
                 bll.SaveShifts(dt, dgvShifts);
                 AddtOperationLog(olddt, dt, dgvShifts, this.Text, "ShiftName", null, null);

@@ -81,7 +81,6 @@ namespace AutoWeighingSystem.Forms
             try
             {
                 this.Validate();
-                this.BindingContext[dt.DefaultView].EndCurrentEdit();
                 B_WorkOrder bo = new B_WorkOrder();
                 bo.SaveWorkOrderSort(dt, dgvWorkOrder);
                 if (EndModifyWorkOrderSort != null)

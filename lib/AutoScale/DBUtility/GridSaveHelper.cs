@@ -19,6 +19,8 @@ namespace AutoScale.DBUtility
         /// </summary>
         public static int Save(string tableName, string keyColumn, DataTable dt, DataGridView dgv, IDictionary<string, object> fixedValues = null)
         {
+            // 当前行还在编辑中（改过值、未离开该行）时先结束编辑，行状态才变为已修改；表格末尾的空白新行不结束，以免存成空行
+            if (dgv.CurrentRow != null && !dgv.CurrentRow.IsNewRow) dgv.BindingContext[dgv.DataSource, dgv.DataMember].EndCurrentEdit();
             HashSet<string> tableColumns = GetTableColumns(tableName);
             List<string> columns = new List<string>();
             foreach (DataGridViewColumn col in dgv.Columns)
