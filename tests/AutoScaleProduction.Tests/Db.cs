@@ -1,5 +1,9 @@
 using System;
 using AutoScale.DBUtility;
+using Xunit;
+
+// 各测试类共用一个数据库；并行时 Mono 首次同时加载 MySqlConnector 偶尔失败（Method has zero rva）
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace AutoScaleProduction.Tests
 {
