@@ -465,7 +465,7 @@ namespace AutoWeighingSystem.Business.CustomMachine
                 // are in MiddleDischarge and at least one is in Discharge. With RubberSNum 2 and
                 // two sections in MiddleDischarge, this returns without discharging. The held load
                 // is discharged later by OnRubberMiddleDischargeComplete.
-                if (CurrentRubberWorkOrder.listRubberSectionFormulas.Where(sms => sms.meteringState == MeteringStateEnum.MiddleDischarge).Count() >= SystemClass.SystemSetting.RubberSNum)//有空间需要排料 
+                if (CurrentRubberWorkOrder.listRubberSectionFormulas.Where(sms => sms.meteringState == MeteringStateEnum.MiddleDischarge).Count() >= SystemClass.SystemSetting.RubberSNum)//没有空间，不排料 
                 {
                     return;
                 }
