@@ -1246,8 +1246,8 @@ namespace AutoWeighingSystem.Forms
                 }
                 else
                 {
-                    while (!tabPage4.IsHandleCreated) { }
-                    tabPage4.Invoke(new Action(() =>
+                    while (!tabPage4.IsHandleCreated && readFlag) { }
+                    if (tabPage4.IsHandleCreated) tabPage4.Invoke(new Action(() =>
                     {
                         btnAutoCalibrate1.Enabled = true;
                         btnCheckScale.Enabled = true;
