@@ -44,26 +44,19 @@ namespace DataBackupRestore
             try
             {
                 // An empty table writes only the root element, replacing any existing file at the path.
-                if (dtDBLinkServers.Rows.Count > 0)
+                XElement xbean = new XElement(RootElementName);
+                foreach (DataRow r in dtDBLinkServers.Rows)
                 {
-                    XElement xbean = new XElement(RootElementName);
-                    foreach (DataRow r in dtDBLinkServers.Rows)
+                    XElement xel = new XElement(RowElementName);
+                    foreach (DataColumn c in dtDBLinkServers.Columns)
                     {
-                        XElement xel = new XElement(RowElementName);
-                        foreach (DataColumn c in dtDBLinkServers.Columns)
-                        {
-                            // Each column becomes a child element; DBNull values are written as
-                            // empty strings.
-                            xel.SetElementValue(c.ColumnName, r[c.ColumnName].ToString());
-                        }
-                        xbean.Add(xel);
+                        // Each column becomes a child element; DBNull values are written as
+                        // empty strings.
+                        xel.SetElementValue(c.ColumnName, r[c.ColumnName].ToString());
                     }
-                    xbean.Save(xmlFilePath);
+                    xbean.Add(xel);
                 }
-                else
-                {
-                    new XElement(RootElementName).Save(xmlFilePath);
-                }
+                xbean.Save(xmlFilePath);
             }
             catch
             {
