@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using AutoScale.BLL.AWS;
 using AutoScale.Model.AWS;
@@ -51,6 +53,20 @@ namespace Forms.Tests
                 dgv.Rows[0].Selected = true;
                 Ui.Click(frm, "btnSave_Click");
                 Assert.Equal(p + "B", chosen);
+            }
+        }
+
+        [Fact]
+        public void PartBeforeTheOldPartsDashIsShownAfterItIsPutInTheBucket()
+        {
+            string p = Ui.NewCode("P");
+            Ui.Exec("INSERT INTO Buckets (AreaNo, BucketNo, BucketGroup, PartNo) VALUES (1, 1, '1', @0)", p + "-2");
+            string id = Ui.Scalar("SELECT id FROM Buckets WHERE PartNo = @0", p + "-2").ToString();
+            using (frm_MaterialAndTanks frm = Ui.Open(new frm_MaterialAndTanks()))
+            {
+                Ui.Get<DataGridView>(frm, "dgvBucket").Rows.Cast<DataGridViewRow>().First(r => r.Cells["id"].Value.ToString() == id).Selected = true;
+                typeof(frm_MaterialAndTanks).GetMethod("SaveMaterial", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(frm, new object[] { id, p });
+                Assert.Equal(p, Ui.Get<DataTable>(frm, "dtBucket").Select("id = " + id)[0]["PartNo"]);
             }
         }
 

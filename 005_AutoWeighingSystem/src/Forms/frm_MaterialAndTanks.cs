@@ -98,7 +98,7 @@ namespace AutoWeighingSystem.Forms
                 {
                     AutoScale.Model.OperationLog operationLlog = new AutoScale.Model.OperationLog();
                     operationLlog.Field = "W0555";
-                    // All grid reads must happen before BindTanksMaterial at line 159, because
+                    // All grid reads must happen before BindTanksMaterial below, because
                     // rebinding replaces the data source and the selection. Until then the row
                     // still shows the values from the last bind.
                     operationLlog.NewValue = dgvBucket.SelectedRows[0].Cells["BucketGroup"].Value.ToString();
@@ -118,21 +118,13 @@ namespace AutoWeighingSystem.Forms
                     operationLlog.NewValue = spn;
                     listOper.Add(operationLlog);
 
-                    // The previous part number is split on '-'. If it has more than one segment
-                    // and the first equals the new part number, the log is dropped and the method
-                    // returns. Example: old "P100-2", new "P100". The update at line 95 has
-                    // already run, but the rebind and the change notice below are skipped.
-                    string[] arPno = operationLlog.OldValve.Split('-');
-                    List<string> arNewPno = new List<string>(arPno);
-                    if (arNewPno.Count > 1)
+                    // An unchanged part number writes no log and needs no rebind or change notice.
+                    if (operationLlog.OldValve == spn)
                     {
-                        if (arNewPno[0].ToString() == spn)
-                        {
-                            // listOper is shared by every save, so it must be emptied on every
-                            // exit. Otherwise stale entries would go into the next log.
-                            listOper.Clear();
-                            return;
-                        }
+                        // listOper is shared by every save, so it must be emptied on every
+                        // exit. Otherwise stale entries would go into the next log.
+                        listOper.Clear();
+                        return;
                     }
 
                     this.AddOperationLogs("W0414", "W1232", "W0414", listOper);
@@ -141,7 +133,7 @@ namespace AutoWeighingSystem.Forms
                 else //有物料，变为清空
                 {
                     // Clearing a bucket that already has no part number writes no log, does not
-                    // rebind and sends no change notice. The update at line 95 has still run.
+                    // rebind and sends no change notice. The update above has still run.
                     if (string.IsNullOrWhiteSpace(dgvBucket.SelectedRows[0].Cells["PartNo"].Value.ToString()))
                         return;
 
@@ -251,7 +243,7 @@ namespace AutoWeighingSystem.Forms
 
                 AutoScale.Model.OperationLog operationLlog = new AutoScale.Model.OperationLog();
                 operationLlog.Field = "W0555";
-                // The old group must be read before the rebind at line 240.
+                // The old group must be read before the rebind below.
                 operationLlog.OldValve = dgvBucket.SelectedRows[0].Cells["BucketGroup"].Value.ToString();
                 operationLlog.NewValue = spn;
                 listOper.Add(operationLlog);
