@@ -130,9 +130,8 @@ namespace AutoWeighingSystem.Forms
 
                 LoadPLCValue3();
             }
-            // The reads above are asynchronous, so this stores whatever the grids hold at this
-            // moment. Each read callback saves its group again once values arrive.
-            saveXML();
+            // The reads above are asynchronous: each read callback saves its group once values
+            // arrive, so the grids' zeros never overwrite the saved values.
         }
         #endregion 初始化函数
 
@@ -364,7 +363,7 @@ namespace AutoWeighingSystem.Forms
                 {
                     case 1:
                         // Setting Parent to null detaches the page from the tab control. The page
-                        // and its grid remain fields, and saveXML still reads the grid.
+                        // and its grid remain fields.
                         tabPage2.Parent = null;
                         tabPage3.Parent = null;
                         ltA.Clear();
