@@ -94,10 +94,10 @@ namespace AutoWeighingSystem.Business.Common.GroupDevice
                         //完成所有值写入
                         if (moreDeviceValue.Where(ic => ic.IsComplete == false).Count() == 0)
                         {
-                            // isComplete is raised only when a listener is attached.
+                            // isComplete is set whether or not a listener is attached.
+                            isComplete = true;
                             if (DeviceActionComplete != null)
                             {
-                                isComplete = true;
                                 DeviceActionComplete(moreDeviceValue);
                             }
                         }
