@@ -221,11 +221,10 @@ namespace AutoWeighingSystem.Business.Common.GroupDevice
                         //完成所有值读取
                         if (moreDeviceValue.Where(ic => ic.IsComplete == false).Count() == 0)
                         {
-                            // isComplete is raised only when a listener is attached; without one
-                            // it stays false even after every group finished.
+                            // isComplete is set whether or not a listener is attached.
+                            isComplete = true;
                             if (DeviceActionComplete != null)
                             {
-                                isComplete = true;
                                 // The listener receives the shared list itself, on whichever
                                 // thread the protocol reports completion.
                                 DeviceActionComplete(moreDeviceValue);
@@ -245,7 +244,7 @@ namespace AutoWeighingSystem.Business.Common.GroupDevice
         /// </summary>
         public event DeviceActionEventArgs DeviceActionComplete;
         /// <summary>
-        /// Set only when the completion event fires; cleared by Dispose.
+        /// Set once every group has finished; cleared by Dispose.
         /// </summary>
         public bool isComplete { get; set; }
         /// <summary>
