@@ -946,12 +946,12 @@ namespace AutoWeighingSystem.Business.StationUI
 			}
 			set
 			{
-				SetValue(xStateMachine, value);
-				// Dispatcher.Invoke runs the button update synchronously on the button's thread.
-				// The setter can therefore be called from a thread other than the UI thread, and
-				// it returns only after the update has finished.
+				// Dispatcher.Invoke runs the store and the button update synchronously on the
+				// button's thread. The setter can therefore be called from a thread other than the
+				// UI thread, and it returns only after the update has finished.
 				btnStart.Dispatcher.Invoke((Action)delegate
 				{
+					SetValue(xStateMachine, value);
 					// The switch reads MState back through the dependency property rather than
 					// using the assigned value. A state not listed here leaves the button,
 					// runningState and RealTimeValue.runningState unchanged.
