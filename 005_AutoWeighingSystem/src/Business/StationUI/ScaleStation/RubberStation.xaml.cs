@@ -941,8 +941,8 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                                     fd.ActualValue = decimal.Parse(Function.GetIns().Convert16To10(pointValue[IO_Address]).ToString()) / 100;
                                     #region 记录胶料计量重量
                                     // A failure while building or raising the record is caught
-                                    // with nothing logged. The state change above stays, and the
-                                    // sequence goes on.
+                                    // and logged. The state change above stays, and the sequence
+                                    // goes on.
                                     try
                                     {
                                         WeighingRecordModel wrm = new WeighingRecordModel();
@@ -967,8 +967,9 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                                             ScaleWeighingRecordBarcode(wrm);
                                         }
                                     }
-                                    catch (Exception)
+                                    catch (Exception ex)
                                     {
+                                        Log.GetIns().WriteErrorLog(ex, Log.LogType.ERROR);
                                     }
                                     #endregion
 
