@@ -1327,7 +1327,7 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                                 catch (Exception) { }
                                 // Records are raised only for a material that was in Metering. The
                                 // barcode record goes out before the weighing record, and an
-                                // exception from either handler is swallowed.
+                                // exception from either handler is logged.
                                 if (formulaDetail != null)//计量
                                 {
                                     formulaDetail.materialMeteringState = MaterialMeteringState.MeteringComplete;
@@ -1353,8 +1353,9 @@ namespace AutoWeighingSystem.Business.StationUI.ScaleStation
                                             ScaleWeighingRecord(new List<WeighingRecordModel>() { weighingRecordModel });
                                         }
                                     }
-                                    catch (Exception)
+                                    catch (Exception ex)
                                     {
+                                        global::Common.Log.GetIns().WriteErrorLog(ex);
                                     }
                                     // Only one of the two current-material display slots is
                                     // updated. With neither flag set, the display keeps its old
