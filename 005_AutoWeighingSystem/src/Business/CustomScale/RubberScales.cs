@@ -989,8 +989,9 @@ namespace AutoWeighingSystem.Business.CustomScale
                                             ScaleWeighingRecordBarcode(scaleGroupParam.ScaleType, new List<WeighingRecordModel>() { WRM });
                                         }
                                     }
-                                    catch (Exception)
+                                    catch (Exception ex)
                                     {
+                                        Log.GetIns().WriteErrorLog(ex, Log.LogType.Error);
                                     }
                                     // The actual value goes to whichever of the two display slots
                                     // is flagged as metering. If neither is flagged, it is not
