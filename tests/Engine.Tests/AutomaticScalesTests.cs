@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows;
+using AutoScale.DBUtility;
 using AutoWeighingSystem.Business.Common.SystemClass;
 using AutoWeighingSystem.Business.CustomModel;
 using AutoWeighingSystem.Business.CustomScale;
@@ -35,17 +38,44 @@ namespace Engine.Tests
         [Fact]
         public void TheDischargeFlagHoldsTheValueTheEngineWrites()
         {
-            // CustomTemplate's HostScaleParam
-            AutomaticScales scale = new AutomaticScales(new ScaleGroupParamModel
+            AutomaticScales scale = HostScale(new WorkOrderModel());
+            scale.DischargeFlag("2");
+            string address = ds.listGroups.First(g => g.Name == "HostFunctionFlag").listDevices.First(d => d.Title == "DischargeFlag").IO_Address;
+            Assert.Equal(2, Convert.ToInt32(plc.Get(address), 16));
+        }
+
+        // With constant-temperature mixing on, the PLC's formula request first sends the formula's P/I/D and speed limits to the mixer.
+        [Fact]
+        public void TheFormulaRequestSendsTheConstantTempMixingParamsToTheMixer()
+        {
+            string code = "ENG" + DateTime.Now.Ticks;
+            DbHelperMySQL.ExecuteSql("INSERT INTO Formula (GUID, FormulaCode, P, I, D, MinRotatingSpeed, MaxRotatingSpeed) VALUES (@Code, @Code, 3, 4, 5, 6, 7)", DbHelperMySQL.Param("@Code", code));
+            LoadDeviceXml.listDeviceServices.First(d => d.Name == "MixerScale01").Port = plc.Port.ToString();
+            SystemSetting.UseConstantTempMixing = true;
+            RealTimeValue.runningState = AutoWeighingSystem.Business.PropertyUI.RunningState.IDLE;   // not MANUAL, which only acknowledges the request
+            try
+            {
+                AutomaticScales scale = HostScale(new WorkOrderModel { FormulaNo = code });
+                typeof(AutomaticScales).GetMethod("FpDownloadON_WriteSeriesDataComplete", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(scale, new object[] { null, new Dictionary<string, string>() });
+                Assert.Equal(new[] { 3, 4, 5, 6, 7 }, new[] { "R02190", "R02191", "R02192", "R02193", "R02194" }.Select(a => Convert.ToInt32(plc.Get(a), 16)));
+            }
+            finally
+            {
+                SystemSetting.UseConstantTempMixing = false;
+                DbHelperMySQL.ExecuteSql("DELETE FROM Formula WHERE FormulaCode = @Code", DbHelperMySQL.Param("@Code", code));
+            }
+        }
+
+        // CustomTemplate's HostScaleParam
+        private AutomaticScales HostScale(WorkOrderModel workOrder)
+        {
+            return new AutomaticScales(new ScaleGroupParamModel
             {
                 ConduitNo = "HostConduitNo", DischargeStart = "HostDischargeStart", DownLoadFormula = "HostDownLoadFormula", Fromula = "Formula_Host",
                 FunctionFlag = "HostFunctionFlag", GetWeighings = "HostGetWeighings", Measurement = "HostMeasurement", MeasurementConduitNo = "HostMeasurementConduitNo",
                 MeteringStart = "HostMeteringStart", MiddleCheck = "HostMiddleCheck", MiddleDischargeStart = "HostMiddleDischargeStart", RealTime = "", ScaleType = "1",
                 UploadWeighings = "HostUploadWeighings", GetSpeeds = "HostGetSpeedTimes", SpeedItems = "HostSpeedTimes"
-            }, ds, new WorkOrderModel(), new SystemParameterModel());
-            scale.DischargeFlag("2");
-            string address = ds.listGroups.First(g => g.Name == "HostFunctionFlag").listDevices.First(d => d.Title == "DischargeFlag").IO_Address;
-            Assert.Equal(2, Convert.ToInt32(plc.Get(address), 16));
+            }, ds, workOrder, new SystemParameterModel());
         }
     }
 }

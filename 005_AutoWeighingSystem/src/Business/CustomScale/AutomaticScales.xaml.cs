@@ -807,6 +807,8 @@ namespace AutoWeighingSystem.Business.CustomScale
             this.FpDownloadBarrelNo.WriteSeriesDataComplete += new DeviceService.NetWork.ReceiveEvent.PLCRespondHandler(FpDownload_WriteSeriesDataComplete);
             this.FpDownloadInch = new FatekProtocol();
             this.FpDownloadInch.WriteSeriesDataComplete += new DeviceService.NetWork.ReceiveEvent.PLCRespondHandler(FpDownload_WriteSeriesDataComplete);
+            this.fpLoadConstantTempMixingParams = new FatekProtocol();
+            this.fpLoadConstantTempMixingParams.WriteMixedDataComplete += new DeviceService.NetWork.ReceiveEvent.PLCRespondHandler(fpLoadConstantTempMixingParams_WriteMixedDataComplete);
 
             this.listFormula = new List<FormulaSetCompleteModel>();
             #endregion
@@ -1064,14 +1066,15 @@ namespace AutoWeighingSystem.Business.CustomScale
         }
 
         /// <summary>
-        /// Sends the PID and rotating-speed limits to the MixerScale01 device in one mixed write,
-        /// then waits for the reply with the same 10 s poll-and-retry as the other handshake steps.
+        /// Sends the PID and rotating-speed limits to the MixerScale01 device's
+        /// ConstantTempMixingParams group in one mixed write, then waits for the reply with the same 10 s poll-and-retry as the other handshake steps.
         /// </summary>
         private void DownloadConstantTempMixingParams(decimal paramP, decimal paramI, decimal paramD, decimal minRotatingSpeed, decimal maxRotatingSpeed)
         {
             try
             {
                 isDownloadConstantTempMixingParams = false;
+                gConstantTempMixingParams = dsConstantTempMixingParams.listGroups.Where(g => g.Name == "ConstantTempMixingParams").FirstOrDefault();
 
                 #region 写入数据
                 // One row per device in the group: column 0 holds the address and column 1 the hex
@@ -3295,9 +3298,9 @@ namespace AutoWeighingSystem.Business.CustomScale
         public void Dispose()
         {
             // Setting every wait flag to true ends any pending 10 s wait on its next check without
-            // starting a retry. isConduitWeighing and isDownloadConstantTempMixingParams are not
-            // in this list.
+            // starting a retry. isConduitWeighing is not in this list.
             isDownload = true;
+            isDownloadConstantTempMixingParams = true;
             isDownloadOFF = true;
             isDischargeFlag = true;
             isDownloadON = true;
