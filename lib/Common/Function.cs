@@ -33,10 +33,12 @@ namespace Common
         }
 
         /// <summary>
-        /// 十进制转十六进制，补零到 length 位；负数取补码：(-1, 4) → "FFFF"
+        /// 十进制转十六进制，补零到 length 位；负数取补码：(-1, 4) → "FFFF"。
+        /// length 为点位的 Byte（1 = 一个暂存器，2 = 两个）时按 4 位、8 位
         /// </summary>
         public string Convert10To16(int value, int length)
         {
+            if (length < 4) length *= 4;
             string hex = value.ToString("X").PadLeft(length, '0');
             return hex.Substring(hex.Length - length);
         }

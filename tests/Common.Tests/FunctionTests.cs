@@ -14,6 +14,9 @@ namespace Common.Tests
             Assert.Equal("000004D2", f.Convert10To16(1234, 8));
             Assert.Equal("FFF3", f.Convert10To16(-13, 4));
             Assert.Equal("FFFFFFF3", f.Convert10To16(-13, 8));
+            // or to a device's Byte: 1 a word, 2 a double word
+            Assert.Equal("003C", f.Convert10To16(60, 1));
+            Assert.Equal("0001E240", f.Convert10To16(123456, 2));
             // hex text back to decimal, signed by its width
             Assert.Equal(1234, f.Convert16To10("04D2"));
             Assert.Equal(-13, f.Convert16To10("FFF3"));
