@@ -78,6 +78,40 @@ namespace AutoWeighingSystem.WindowClass
             }
         }
 
+        private string _FormulaCode;
+        /// <summary>
+        /// 配方编号 (FormulaNo shows the name instead when Mtd.ShowFormulaName is on)
+        /// </summary>
+        public string FormulaCode
+        {
+            get
+            {
+                return this._FormulaCode;
+            }
+            set
+            {
+                this._FormulaCode = value;
+                this.OnPropertyChanged("FormulaCode");
+            }
+        }
+
+        private string _FormulaName;
+        /// <summary>
+        /// 配方名称
+        /// </summary>
+        public string FormulaName
+        {
+            get
+            {
+                return this._FormulaName;
+            }
+            set
+            {
+                this._FormulaName = value;
+                this.OnPropertyChanged("FormulaName");
+            }
+        }
+
         /// <summary>
         /// "0" is the starting state and the value Dispose puts back, so a fresh slot and a cleared
         /// one look the same.
@@ -114,6 +148,8 @@ namespace AutoWeighingSystem.WindowClass
             this.SerialNo = "";
             this.WorkOrderNo = "";
             this.FormulaNo = "";
+            this.FormulaCode = "";
+            this.FormulaName = "";
             this.Batch = "";
             this.OrderState = "0";
         }
