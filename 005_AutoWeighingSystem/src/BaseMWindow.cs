@@ -180,6 +180,8 @@ namespace AutoWeighingSystem
                                 TempClass.SerialNo = (i + 1).ToString();
                                 TempClass.WorkOrderNo = dt.Rows[i]["WorkOrderNo"].ToString();
                                 TempClass.FormulaNo = Common.Mtd.ShowFormulaName ? dt.Rows[i]["FormulaName"].ToString() : dt.Rows[i]["FormulaCode"].ToString();
+                                TempClass.FormulaCode = dt.Rows[i]["FormulaCode"].ToString();
+                                TempClass.FormulaName = dt.Rows[i]["FormulaName"].ToString();
                                 TempClass.Batch = dt.Rows[i]["BatchNum"].ToString();
                                 TempClass.OrderState = dt.Rows[i]["OrderState"].ToString();
 
