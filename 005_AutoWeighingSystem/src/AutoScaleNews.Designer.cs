@@ -1186,7 +1186,7 @@ namespace AutoWeighingSystem
                                     WorkOrderNo = wrn.WorkOrderNo;
                                 }
                                 dgWorkOrderlist.ListWorkOrderDetails.Add(wrn);
-                                if (i <= 6) listW.Add(new WindowClass.WorkOrderNotify() { SerialNo = wrn.NO, WorkOrderNo = wrn.WorkOrderNo, FormulaNo = Common.Mtd.ShowFormulaName ? dr["FormulaName"].ToString() : wrn.FormulaNo, Batch = wrn.Batch.ToString(), OrderState = wrn.OrderState.ToString() });
+                                if (i <= 6) listW.Add(new WindowClass.WorkOrderNotify() { SerialNo = wrn.NO, WorkOrderNo = wrn.WorkOrderNo, FormulaNo = Common.Mtd.ShowFormulaName ? dr["FormulaName"].ToString() : wrn.FormulaNo, FormulaCode = wrn.FormulaNo, FormulaName = dr["FormulaName"].ToString(), Batch = wrn.Batch.ToString(), OrderState = wrn.OrderState.ToString() });
                                 i++;
 
                                 if (wrn.WorkOrderNo == RealTimeValue.currentProductionNotify.WorkOrderNo && objs != null && Convert.ToBoolean(objs))
@@ -2070,8 +2070,8 @@ namespace AutoWeighingSystem
                     wr.SerialNo = w.SerialNo;
                     wr.WorkOrderNo = w.WorkOrderNo;
                     wr.Batch = w.Batch;
-                    wr.FormulaName = w.FormulaNo;
-                    wr.FormulaNo = w.FormulaNo;
+                    wr.FormulaName = w.FormulaName;
+                    wr.FormulaNo = w.FormulaCode;
                     wr.OrderState = int.Parse(w.OrderState);
                     list.Add(wr);
                 }
