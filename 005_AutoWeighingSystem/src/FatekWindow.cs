@@ -1592,8 +1592,8 @@ namespace AutoWeighingSystem
                     schedule.SerialNo = item.SerialNo;
                     schedule.WorkOrderNo = item.WorkOrderNo;
                     schedule.Batch = item.Batch;
-                    schedule.FormulaName = item.FormulaNo;
-                    schedule.FormulaNo = item.FormulaNo;
+                    schedule.FormulaName = item.FormulaName;
+                    schedule.FormulaNo = item.FormulaCode;
                     // OrderState must be a numeric string. A value that does not parse throws, and
                     // the catch below then skips the whole schedule for this pass.
                     schedule.OrderState = Int32.Parse(item.OrderState);
