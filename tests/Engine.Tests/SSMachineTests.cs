@@ -28,6 +28,8 @@ namespace Engine.Tests
             LoadDeviceXml.listDeviceServices_1.First(d => d.Name == "Scale01").Port = plc.Port;
             if (Application.Current == null) new Application();
             engine = new SSMachine();
+            // Now and then (about one run in ten here) the start-up reset starts no restart handshake while the earlier tests' engines still poll; a reset as the button makes it then does.
+            if (!WaitFor(() => plc.Get("M0500") == "1")) engine.SystemReset();
             Assert.True(WaitFor(() => plc.Get("M0500") == "1"));
         }
 
