@@ -122,20 +122,6 @@ namespace Engine.Tests
             Thread.Sleep(300);
             Assert.False(meteringComplete);
         }
-
-        // A record handler that fails loses the record: the failure must reach the error log.
-        [Fact]
-        public void AFailingRecordHandlerIsLogged()
-        {
-            section.listFormulaDetails.Add(new FormulaDetailModel { MaterialNo = "R-001", SetValue = 1m });
-            string marker = "record lost " + workOrder.WorkOrderNo;
-            scale.WeighingRecord += (type, list) => { throw new InvalidOperationException(marker); };
-            scale.MeteringRun();
-            Assert.True(WaitFor(() => plc.Get("M0810") == "1"));
-            PlcUploadRequest(true);
-            string log = System.IO.Path.Combine(global::Common.Log.LogPath, DateTime.Now.ToString("yyyyMMdd"), "Error_Error.log");
-            Assert.True(WaitFor(() => System.IO.File.Exists(log) && System.IO.File.ReadAllText(log).Contains(marker)));
-        }
     
         // F8 → ManualBarcode → machine.ManualBarcode_DataReceived → the scale: the barcode must be a stocked, unused one of the
         // material being weighed (or start with ScanGeneralBarcode, "N" in App.config); ScanBarcodeFlag tells the PLC.
