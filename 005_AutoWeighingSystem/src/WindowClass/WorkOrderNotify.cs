@@ -4,8 +4,8 @@ using System.ComponentModel;
 namespace AutoWeighingSystem.WindowClass
 {
     /// <summary>
-    /// One batch slot shown on screen; every setter raises PropertyChanged so bound fields update
-    /// at once.
+    /// One batch slot shown on screen; every shown field's setter raises PropertyChanged so bound
+    /// fields update at once.
     /// </summary>
     public class WorkOrderNotify : INotifyPropertyChanged, IDisposable
     {
@@ -78,39 +78,15 @@ namespace AutoWeighingSystem.WindowClass
             }
         }
 
-        private string _FormulaCode;
         /// <summary>
-        /// 配方编号 (FormulaNo shows the name instead when Mtd.ShowFormulaName is on)
+        /// 配方编号 (FormulaNo shows the name instead when Mtd.ShowFormulaName is on); not shown, so it raises no PropertyChanged
         /// </summary>
-        public string FormulaCode
-        {
-            get
-            {
-                return this._FormulaCode;
-            }
-            set
-            {
-                this._FormulaCode = value;
-                this.OnPropertyChanged("FormulaCode");
-            }
-        }
+        public string FormulaCode { get; set; }
 
-        private string _FormulaName;
         /// <summary>
-        /// 配方名称
+        /// 配方名称; not shown, so it raises no PropertyChanged
         /// </summary>
-        public string FormulaName
-        {
-            get
-            {
-                return this._FormulaName;
-            }
-            set
-            {
-                this._FormulaName = value;
-                this.OnPropertyChanged("FormulaName");
-            }
-        }
+        public string FormulaName { get; set; }
 
         /// <summary>
         /// "0" is the starting state and the value Dispose puts back, so a fresh slot and a cleared
